@@ -1,0 +1,7 @@
+namespace Lanravia.Data
+{
+    /// <summary>
+    /// Returns a yes-or-no verdict on one untyped value.
+    /// </summary>
+    public delegate bool MyDataExeCompareFun(object val);
+}

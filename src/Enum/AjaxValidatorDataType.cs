@@ -1,0 +1,14 @@
+namespace Lanravia.Enum
+{
+    /// <summary>
+    /// Lowercase names, so ToString() yields exactly "json", "xml" and so on.
+    /// </summary>
+    public enum AjaxValidatorDataType
+    {
+        xml,
+        html,
+        script,
+        json,
+        text
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+namespace Lanravia
+{
+    /// <summary>
+    /// 回收资源接口
+    /// </summary>
+    public interface ICustomDisposable : IDisposable
+    {
+        /// <summary>
+        /// 判断是否已经被回收
+        /// </summary>
+        bool Disposed { get; }
+
+        /// <summary>
+        ///( 记录当前回收事件函数；
+        /// 在执行Dispose函数之后执行；
+        /// 并不是触发之后执行；
+        /// 不要捕获异常，保留原执行流程；
+        /// )
+        /// </summary>
+        event EventHandler OnDisposed;
+    }
+}

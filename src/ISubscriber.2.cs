@@ -1,0 +1,19 @@
+namespace Lanravia
+{
+    /// <summary>
+    /// 被观察者
+    /// </summary>
+    public interface ISubscriber
+    {
+        /// <summary>
+        /// Tag and key identify this subscriber; the delegate receives published subjects.
+        /// </summary>
+        string GetTagName();
+        string GetKey();
+        AcceptDelegate<object> GetAcceptDelegate();
+        /// <summary>
+        /// Subjects must be classes with a public parameterless constructor.
+        /// </summary>
+        public delegate void AcceptDelegate<TSubject>(TSubject subject) where TSubject : class, new();
+    }
+}

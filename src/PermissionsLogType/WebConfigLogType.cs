@@ -1,0 +1,11 @@
+namespace Lanravia.PermissionsLogType
+{
+    public enum WebConfigLogType
+    {
+
+        /// <summary>
+        /// Zero matches the enum default, so uninitialized values read as WebConfig.
+        /// </summary>
+        WebConfig = 0
+    }
+}

@@ -1,0 +1,21 @@
+using Lanravia.MySystemData;
+using System.Data.Entity;
+using System.Linq.Expressions;
+using QuartzNet.Entity;
+
+namespace Lanravia.QuartzModel.DAL
+{
+    public class FIRED_TRIGGERSServices : MySystemDataServiceBase<Models.FIRED_TRIGGERS>
+    {
+        public static string TableName()
+        {
+            // Table name is resolved from the model class name, so renaming it changes the lookup.
+            return ScheduleEFTable.GetTableName(typeof(Models.FIRED_TRIGGERS).Name);
+        }
+
+        public override void ModelCreating(DbModelBuilder builder)
+        {
+            builder.Entity<Models.FIRED_TRIGGERS>().ToTable(TableName());
+        }
+    }
+}

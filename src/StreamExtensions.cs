@@ -1,0 +1,19 @@
+using System.IO;
+
+namespace Lanravia
+{
+    public static class StreamExtensions
+    {
+        /// <summary>
+        /// to a byte array
+        /// </summary>
+        public static byte[] Lanravia_ToBytes(this Stream stream)
+        {
+            byte[] data = new byte[stream.Length];
+            stream.Read(data, 0, data.Length);
+            // Rewinds to the start afterwards so the caller can read the stream again.
+            stream.Seek(0, SeekOrigin.Begin);
+            return data;
+        }
+    }
+}
