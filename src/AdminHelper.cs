@@ -194,7 +194,7 @@ namespace Lanravia
         //检查菜单授权
         public static ResultModel CheckMenus(this Lanravia.Models.PermissionsAdmin admin, string pkey)
         {
-            long webId = HttpContext.Current.Items["WebInfoId"] == null ? 0 : SetHelper.GetLong(HttpContext.Current.Items["WebInfoId"]?.ToString() ?? "");
+            long webId = HttpContext.Current.Items["WebInfoId"] == null ? 0 : SetHelper.GetLong(HttpContext.Current.Items["WebInfoId"]?.ToString() ?? "", 0);
             pkey = (pkey ?? "").Trim().ToLower().ToLower();
             ResultModel rm = new ResultModel("CheckMenus", 0, false);
             if (admin == null)

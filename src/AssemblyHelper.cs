@@ -16,7 +16,7 @@ namespace Lanravia
             // Assemblies are loaded from disk on every call; only the type maps below are cached.
             List<Assembly> list = new List<Assembly>();
 
-            var path = AppDomain.CurrentDomain.BaseDirectory + "Bin\\";
+            var path = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "bin");
             // Keyed by file location, so a DLL matching both patterns, or seen twice, appears once
             // and the later load wins.
             var AssemblyDictionary = new Dictionary<string, Assembly>();

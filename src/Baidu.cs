@@ -49,9 +49,9 @@ namespace Lanravia
         /// </summary> 
         public string ModeName { get { return "百度"; } }
         /// <summary>
-        /// 百度API
+        /// 百度API,appSettings的BaiduUrlSubmitApiUrl可改
         /// </summary>
-        private static string apiUrl = "http://data.zz.baidu.com";
+        private static string apiUrl = System.Configuration.ConfigurationManager.AppSettings["BaiduUrlSubmitApiUrl"] ?? "http://data.zz.baidu.com";
 
         /// <summary>
         /// 推送一条URL
@@ -167,9 +167,8 @@ namespace Lanravia
                 webrequest.Method = "POST";
                 webrequest.UserAgent = "curl/7.12.1";
                 webrequest.ContentType = "text/plain";
-                // This must name the same host as apiUrl. Changing one without the other sends a
-                // mismatched Host header.
-                webrequest.Host = "data.zz.baidu.com";
+                // This must name the same host as apiUrl, so it is taken from apiUrl.
+                webrequest.Host = new Uri(apiUrl).Authority;
                 webrequest.ContentLength = bytes.Length;
                 // The timeout is in milliseconds: 150 * 1000 is 150 seconds. It applies to both
                 // GetRequestStream and GetResponse.

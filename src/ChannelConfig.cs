@@ -72,7 +72,7 @@ namespace Lanravia
         /// <summary>
         /// 联动验证正则（可验证邮箱、手机、身份证等等）
         /// </summary>
-        public Lanravia.Enum.FormValidType FormValidType { get; set; } = Lanravia.Enum.FormValidType.None;
+        public Lanravia.Enum.FormValidType FormValidType { get; set; } = Lanravia.Enum.FormValidType.Size;
         /// <summary>
         /// 联动验证正则列表
         /// </summary>

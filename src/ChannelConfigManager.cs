@@ -303,7 +303,7 @@ namespace Lanravia
             res.Set(Command);
             // Any validation type other than 常规 needs an error message. This is enforced here
             // because the form item for ValidError allows 0 characters.
-            if (model.ValidList!=EnumFormValid.常规 && string.IsNullOrWhiteSpace(model.ValidError))
+            if (model.ValidList!=RegexEnum.none && string.IsNullOrWhiteSpace(model.ValidError))
             {
                 res.Set(false, 10002, "请输入正则错误提示!");
                 return res;
@@ -357,7 +357,7 @@ namespace Lanravia
                 return res;
             }
             res.Set(Command);
-            if (model.ValidList != EnumFormValid.常规 && string.IsNullOrWhiteSpace(model.ValidError))
+            if (model.ValidList != RegexEnum.none && string.IsNullOrWhiteSpace(model.ValidError))
             {
                 res.Set(false, 20001, "请输入正则错误提示!");
                 return res;

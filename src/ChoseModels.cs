@@ -540,4 +540,254 @@ namespace Lanravia
     }
 
     #endregion
+    #region 其它控件的选项与列表值模型
+    /// <summary>
+    /// 上传文件后设置标题的选项
+    /// </summary>
+    public class UploadFileOption
+    {
+        /// <summary>
+        /// 上传后写入文件名的控件ID
+        /// </summary>
+        public string TitleKey { get; set; } = string.Empty;
+        /// <summary>
+        /// 是否覆盖已有值
+        /// </summary>
+        public bool IsOver { get; set; }
+        /// <summary>
+        /// 是否保留扩展名
+        /// </summary>
+        public bool IsHasFileExtension { get; set; }
+    }
+
+    /// <summary>
+    /// 文件+标题列表的选项
+    /// </summary>
+    public class UploaderFileTextListOption : UploadFileOption
+    {
+        /// <summary>
+        /// 标题最大长度(0不限制)
+        /// </summary>
+        public int TitleMaxLength { get; set; }
+    }
+
+    /// <summary>
+    /// 图片(文件)+标题
+    /// </summary>
+    public class ImageTextListModel : IModels
+    {
+        public string Image { get; set; } = string.Empty;
+        public string Title { get; set; } = string.Empty;
+    }
+
+    /// <summary>
+    /// 图片+标题+描述
+    /// </summary>
+    public class ImageText2ListModel : IModels
+    {
+        public string Image { get; set; } = string.Empty;
+        public string Title { get; set; } = string.Empty;
+        public string Description { get; set; } = string.Empty;
+    }
+
+    /// <summary>
+    /// 图片+标题+链接
+    /// </summary>
+    public class UploaderImageLinkListModel : IModels
+    {
+        public string Image { get; set; } = string.Empty;
+        public string Title { get; set; } = string.Empty;
+        public string Url { get; set; } = string.Empty;
+    }
+
+    /// <summary>
+    /// 视频+标题+视频地址(页面以Description提交)
+    /// </summary>
+    public class UploaderVideoListModel : IModels
+    {
+        public string Image { get; set; } = string.Empty;
+        public string Title { get; set; } = string.Empty;
+        [Newtonsoft.Json.JsonProperty("Description")]
+        public string Url { get; set; } = string.Empty;
+    }
+
+    /// <summary>
+    /// 图片+3个文本
+    /// </summary>
+    public class UploaderImageText3ListModel : IModels
+    {
+        public string Image { get; set; } = string.Empty;
+        public string Text1 { get; set; } = string.Empty;
+        public string Text2 { get; set; } = string.Empty;
+        public string Text3 { get; set; } = string.Empty;
+    }
+
+    /// <summary>
+    /// 图片+描述
+    /// </summary>
+    public class UploaderImageTextAreaListModel : IModels
+    {
+        public string Image { get; set; } = string.Empty;
+        public string Description { get; set; } = string.Empty;
+    }
+
+    /// <summary>
+    /// 图片+标题+描述+链接
+    /// </summary>
+    public class UploaderImageTextDesLinkListModel : IModels
+    {
+        public string Image { get; set; } = string.Empty;
+        public string Title { get; set; } = string.Empty;
+        public string Description { get; set; } = string.Empty;
+        public string Url { get; set; } = string.Empty;
+    }
+
+    /// <summary>
+    /// 表格列(标题+类型+值)
+    /// </summary>
+    public class TableTitleValueListModel : IModels
+    {
+        public string Title { get; set; } = string.Empty;
+        public Lanravia.Enum.TableListModelType Type { get; set; }
+        public Lanravia.Enum.TableListValueType ValueType { get; set; }
+        public List<string> Values { get; set; }
+    }
+
+    /// <summary>
+    /// 表格行(标题+类型+值)
+    /// </summary>
+    public class TableRowListModel : IModels
+    {
+        public string Title { get; set; } = string.Empty;
+        public Lanravia.Enum.TableRowListModelType Type { get; set; }
+        public List<string> Values { get; set; }
+    }
+
+    /// <summary>
+    /// 评价
+    /// </summary>
+    public class RateMessageListModel : IModels
+    {
+        public int Index { get; set; }
+        public string NickName { get; set; } = string.Empty;
+        public string Content { get; set; } = string.Empty;
+        public int Value { get; set; }
+    }
+
+    /// <summary>
+    /// 题目(判断题/选择题)
+    /// </summary>
+    public class QuestionsAndAnswersEditorListModel : IModels
+    {
+        public int Index { get; set; }
+        public Lanravia.Enum.QuestionsAndAnswersEditorMode Type { get; set; }
+        public string Title { get; set; } = string.Empty;
+        /// <summary>
+        /// 选择题选项(选项,是否正确)
+        /// </summary>
+        public List<Tuple<string, bool>> Values { get; set; }
+        /// <summary>
+        /// 判断题答案
+        /// </summary>
+        public bool Value { get; set; }
+    }
+
+    /// <summary>
+    /// 标题+描述
+    /// </summary>
+    public class DoubleTextListModel : IModels
+    {
+        public string Title { get; set; } = string.Empty;
+        public string Value { get; set; } = string.Empty;
+    }
+
+    /// <summary>
+    /// 图文编辑项
+    /// </summary>
+    public class TextImageEditorListModel : IModels
+    {
+        public Lanravia.Enum.TextImageEditorMode Type { get; set; }
+        public string Value { get; set; } = string.Empty;
+    }
+
+    /// <summary>
+    /// 标题+多行文本
+    /// </summary>
+    public class TextTextAreaListModel : IModels
+    {
+        public string Title { get; set; } = string.Empty;
+        public string Content { get; set; } = string.Empty;
+    }
+
+    /// <summary>
+    /// 标题+编辑器内容
+    /// </summary>
+    public class TitleKindEditorListModel : IModels
+    {
+        public string Title { get; set; } = string.Empty;
+        public string Content { get; set; } = string.Empty;
+    }
+
+    /// <summary>
+    /// 单图多文本控件的选项
+    /// </summary>
+    public class SingleImageAndTextsListOption : ImageCropOption
+    {
+        public List<SingleImageAndTextsListItemOption> Texts { get; set; }
+    }
+
+    /// <summary>
+    /// 单图多文本控件的文本项选项
+    /// </summary>
+    public class SingleImageAndTextsListItemOption
+    {
+        public string Title { get; set; } = string.Empty;
+        public int MaxLength { get; set; }
+        public bool IsTextArea { get; set; }
+    }
+
+    /// <summary>
+    /// 单图多文本的值
+    /// </summary>
+    public class SingleImageAndTextsListModel : IModels
+    {
+        public string Image { get; set; } = string.Empty;
+        public List<string> Texts { get; set; }
+    }
+
+    /// <summary>
+    /// Sku表格行的基类(规格组合+是否选中)
+    /// </summary>
+    public class SkuTableVueModel : IModels
+    {
+        public Dictionary<string, string> Keys { get; set; } = new Dictionary<string, string>();
+        public bool Checked { get; set; }
+    }
+
+    /// <summary>
+    /// 水印项
+    /// </summary>
+    public class WaterMarkListModel : IModels
+    {
+        public Lanravia.Enum.WaterMarkItemType itemType { get; set; }
+        public decimal? width { get; set; }
+        public decimal? height { get; set; }
+        public decimal? coordX { get; set; }
+        public decimal? coordY { get; set; }
+        public string markUrl { get; set; } = string.Empty;
+        public int moveable { get; set; }
+
+        /// <summary>
+        /// 水印项的验证器
+        /// </summary>
+        public static UIContextBase.FormValidator GetUpdate(string groupName)
+        {
+            return UIContextBase.SimpleFormValidator("水印", "WaterMarkListModel_GetUpdate").SetGroup(groupName)
+                .AddFormValidatorItem(op => { op.Creat("相对宽度", "width", Lanravia.Enum.DoNetControl.FloatBox).SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Number, "0", "", "请输入正确的相对宽度")); })
+                .AddFormValidatorItem(op => { op.Creat("相对高度", "height", Lanravia.Enum.DoNetControl.FloatBox).SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Number, "0", "", "请输入正确的相对高度")); })
+                .AddFormValidatorItem(op => { op.Creat("x坐标", "coordX", Lanravia.Enum.DoNetControl.FloatBox).SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Number, "", "", "请输入正确的x坐标")); })
+                .AddFormValidatorItem(op => { op.Creat("y坐标", "coordY", Lanravia.Enum.DoNetControl.FloatBox).SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Number, "", "", "请输入正确的y坐标")); });
+        }
+    }
+    #endregion
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
-using UIContextBase;
+using static Lanravia.UIContextBase;
 
 namespace Lanravia
 {
@@ -38,7 +38,7 @@ namespace Lanravia
                         // Each pattern becomes /pattern/.test(value+''), so numbers are tested as
                         // text. Patterns are placed between slashes as they are, so they must be
                         // valid inside a JavaScript regex literal.
-                        var cond = it.regexValidator.datatype == Enum.RegexValidatorDataType.Config ?
+                        var cond = it.regexValidator.datatype == Enum.RegexValidatorDataType.Enum ?
                              it.regexValidator.regexpEnum.Select(x => "/" + RegexHelper.GetRegexString(x) + "/.test(value+'')") :
                              it.regexValidator.regexpString.Select(x => "/" + x + "/.test(value+'')");
                         // And joins the tests with &&. Any other compare type joins them with ||.
@@ -104,8 +104,8 @@ namespace Lanravia
                             list.Add(new ElementPlusFormRuleRange()
                             {
                                 type = "number",
-                                min = it.inputValidator.min.GetLong(0),
-                                max = it.inputValidator.max.GetLong(long.MaxValue),
+                                min = SetHelper.GetLong(it.inputValidator.min, 0),
+                                max = SetHelper.GetLong(it.inputValidator.max, long.MaxValue),
                                 message = LangHelper.GetLang(lang, formValidator.Command, it.name + "_input_emptyerror", it.inputValidator.onerror, true),
                             });
                         }
@@ -114,8 +114,8 @@ namespace Lanravia
                             list.Add(new ElementPlusFormRuleRange()
                             {
                                 type = "string",
-                                min = it.inputValidator.min.GetLong(0),
-                                max = it.inputValidator.max.GetLong(long.MaxValue),
+                                min = SetHelper.GetLong(it.inputValidator.min, 0),
+                                max = SetHelper.GetLong(it.inputValidator.max, long.MaxValue),
                                 message = LangHelper.GetLang(lang, formValidator.Command, it.name + "_input_emptyerror", it.inputValidator.onerror, true),
                             });
                         }

@@ -304,7 +304,7 @@ namespace Lanravia
                         subject = model.TemplateName;
 
                         result = Current.Send(Option, new MailAddressModel(tomail), subject, body, charset, ishtml, null, fileList);
-                        EmailLogManager.Log(Option.SuperEmail, subject, body, charset, ishtml, null, fileList, result.Key, result.Value);
+                        EmailLogManager.Log(tomail, subject, body, charset, ishtml, null, fileList, result.Key, result.Value);
                     }
 
                     return result;
@@ -314,7 +314,7 @@ namespace Lanravia
             }
             catch (Exception ex)
             {
-                EmailLogManager.Log(Option.SuperEmail, subject, body, charset, ishtml, null, fileList, false, ex.Message);
+                EmailLogManager.Log(tomail, subject, body, charset, ishtml, null, fileList, false, ex.Message);
                 return new KeyValuePair<bool, string>(false, "发送失败：" + ex.Message);
             }
         }
@@ -342,7 +342,7 @@ namespace Lanravia
                 if (!string.IsNullOrWhiteSpace(tomail))
                 {
                     result = Current.Send(Option, new MailAddressModel(tomail), subject, body, charset, ishtml, null, fileList);
-                    EmailLogManager.Log(Option.SuperEmail, subject, body, charset, ishtml, null, fileList, result.Key, result.Value);
+                    EmailLogManager.Log(tomail, subject, body, charset, ishtml, null, fileList, result.Key, result.Value);
                     return result;
                 }
 
@@ -350,7 +350,7 @@ namespace Lanravia
             }
             catch (Exception ex)
             {
-                EmailLogManager.Log(Option.SuperEmail, subject, body, charset, ishtml, null, fileList, false, ex.Message);
+                EmailLogManager.Log(tomail, subject, body, charset, ishtml, null, fileList, false, ex.Message);
                 return new KeyValuePair<bool, string>(false, "发送失败：" + ex.Message);
             }
         }
@@ -382,7 +382,7 @@ namespace Lanravia
                     // Keys are addresses and values are display names. The first entry goes to To
                     // and the rest go to CC.
                     result = Current.Send(Option, tomail.Select(m => new MailAddressModel(m.Key, m.Value)).ToList(), subject, body, charset, ishtml, imgList, fileList);
-                    EmailLogManager.Log(Option.SuperEmail, subject, body, charset, ishtml, imgList, fileList, result.Key, result.Value);
+                    EmailLogManager.Log(tomail, subject, body, charset, ishtml, imgList, fileList, result.Key, result.Value);
                     return result;
                 }
 
@@ -390,7 +390,7 @@ namespace Lanravia
             }
             catch (Exception ex)
             {
-                EmailLogManager.Log(Option.SuperEmail, subject, body, charset, ishtml, imgList, fileList, false, ex.Message);
+                EmailLogManager.Log(tomail, subject, body, charset, ishtml, imgList, fileList, false, ex.Message);
                 return new KeyValuePair<bool, string>(false, "发送失败：" + ex.Message);
             }
         }

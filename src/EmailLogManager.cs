@@ -6,7 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using UIContextBase;
+using static Lanravia.UIContextBase;
 
 namespace Lanravia
 {
@@ -28,14 +28,14 @@ namespace Lanravia
         /// <returns></returns>
         public static FlexiGrid GetGrid()
         {
-            FlexiGrid grid = Lanravia.UI.SimpleGrid(Command + "List")
+            FlexiGrid grid = UIContextBase.SimpleGrid(Command + "List")
                 .SetUsePager(true)
-                .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<EmailLog>(m => m.ID), width: 50))
+                .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<EmailLog>(m => m.ID), Width: 50))
                 .AddGridColumn(new GridColumn("目标邮箱", "ToEmail", GridServiceFun.Creat<EmailLog>(m => EncodingHelper.HtmlEncode(m.ToEmail))))
                 .AddGridColumn(new GridColumn("标题", "Title", GridServiceFun.Creat<EmailLog>(m => EncodingHelper.HtmlEncode(m.Title))))
-                .AddGridColumn(new GridColumn("Html", "IsHtml", GridServiceFun.Creat<EmailLog>(m => m.IsHtml.ToString()), width: 50))
-                .AddGridColumn(new GridColumn("添加时间", "AddTime", GridServiceFun.Creat<EmailLog>(m => m.AddTime.FormatTime()), width: 120))
-                .AddGridColumn(new GridColumn("状态", "Status", GridServiceFun.Creat<EmailLog>(m => m.Status ? "成功" : "失败"), width: 50))
+                .AddGridColumn(new GridColumn("Html", "IsHtml", GridServiceFun.Creat<EmailLog>(m => m.IsHtml.ToString()), Width: 50))
+                .AddGridColumn(new GridColumn("添加时间", "AddTime", GridServiceFun.Creat<EmailLog>(m => m.AddTime.Lanravia_FormatTime()), Width: 120))
+                .AddGridColumn(new GridColumn("状态", "Status", GridServiceFun.Creat<EmailLog>(m => m.Status ? "成功" : "失败"), Width: 50))
                 .AddGridColumn(new GridColumn("提示", "Msg", GridServiceFun.Creat<EmailLog>(m => EncodingHelper.HtmlEncode(m.Msg))));
 
             // Action buttons are added only for an admin whose menus include EmailLogEdit or
@@ -48,7 +48,7 @@ namespace Lanravia
                 {
                     // The Edit permission appears as the resend button (重发). It carries the row ID
                     // into EmailLogEdit?id={id}.
-                    grid.AddGridColumnButton(new GridColumnButton("ApiManager", GridColumnButtonType.Operate, "重发", "Edit_ID", GridServiceFun.Creat<EmailLog>(m => m.ID), "edit", Command + "Edit?id={id}", width: 60));
+                    grid.AddGridColumnButton(new GridColumnButton("ApiManager", GridColumnButtonType.Operate, "重发", "Edit_ID", GridServiceFun.Creat<EmailLog>(m => m.ID), "edit", Command + "Edit?id={id}", Width: 60));
                 }
                 if (AdminHelper.CheckMenus(user.UserModel, Command + "Delete").success)
                 {
@@ -57,7 +57,7 @@ namespace Lanravia
             }
 
             grid.AddGridSearch(new GridSearch(DoNetControl.TextBox, false, "ToEmail", "目标邮箱"))
-                 .AddGridSearch(new GridSearch(DoNetControl.ChosenSelect, true, "Status", "状态", "", op: GetStatusList()))
+                 .AddGridSearch(new GridSearch(DoNetControl.ChosenSelect, true, "Status", "状态", "", 0, GetStatusList()))
                 .AddGridSearch(new GridSearch(DoNetControl.DateTimeBox, true, "MinTime", "开始时间", "", 120))
                 .AddGridSearch(new GridSearch(DoNetControl.DateTimeBox, true, "MaxTime", "结束时间", "", 120));
             return grid;
@@ -83,7 +83,7 @@ namespace Lanravia
         {
             // Insert checks group "1" of this validator, so the limits below apply to every logged
             // mail, not only to form input.
-            return Lanravia.UI.SimpleFormValidator("邮箱日志", "EmailLogManager_GetEmailUpdate")
+            return UIContextBase.SimpleFormValidator("邮箱日志", "EmailLogManager_GetEmailUpdate")
                 .SetGroup(groupName)
                 .AddFormValidatorItem(op =>
                 {
@@ -158,9 +158,9 @@ namespace Lanravia
             {
                 ToEmail = tomail ?? "",
                 CC = new Dictionary<string, string>() { { tomail ?? "", tomail ?? "" } }.Lanravia_ToJsonString(),
-                Title = (subject ?? "").GetLength2(1000),
+                Title = (subject ?? "").Lanravia_SubStringPading(1000),
                 Body = body ?? "",
-                Charset = charset.GetLength2(50),
+                Charset = charset.Lanravia_SubStringPading(50),
                 IsHtml = ishtml,
                 ImgList = imgList?.Lanravia_ToJsonString() ?? "",
                 FileList = fileList?.Lanravia_ToJsonString() ?? "",
@@ -181,9 +181,9 @@ namespace Lanravia
             {
                 ToEmail = tomail?.Count > 0 ? tomail.FirstOrDefault().Key ?? "" : "",
                 CC = (tomail ?? new Dictionary<string, string>()).Lanravia_ToJsonString(),
-                Title = (subject ?? "").GetLength2(1000),
+                Title = (subject ?? "").Lanravia_SubStringPading(1000),
                 Body = body ?? "",
-                Charset = charset.GetLength2(50),
+                Charset = charset.Lanravia_SubStringPading(50),
                 IsHtml = ishtml,
                 ImgList = imgList?.Lanravia_ToJsonString() ?? "",
                 FileList = fileList?.Lanravia_ToJsonString() ?? "",
@@ -260,7 +260,7 @@ namespace Lanravia
                 // Resending never reads ToEmail. Recipients come only from the CC JSON dictionary,
                 // and ImgList and FileList are parsed back from the JSON that Log wrote. The
                 // stored record is not changed by a resend.
-                var send = Lanravia.EmailHelper.Send(model.CC.StringToJson<Dictionary<string, string>>(), model.Title, model.Body, model.Charset, model.IsHtml, model.ImgList.StringToJson<Dictionary<string, string>>(), model.FileList.StringToJson<Dictionary<string, string>>());
+                var send = Lanravia.EmailHelper.Send(JsonHelper.StringToJson<Dictionary<string, string>>(model.CC), model.Title, model.Body, model.Charset, model.IsHtml, JsonHelper.StringToJson<Dictionary<string, string>>(model.ImgList), JsonHelper.StringToJson<Dictionary<string, string>>(model.FileList));
                 result.Set(send.Key, 0, send.Value, null, false);
             }
             return result;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using System.Web;
-using CLOUI;
 
 namespace Lanravia
 {
@@ -299,7 +298,7 @@ namespace Lanravia
             // false, so mail stays disabled until settings are first saved. The default is not
             // cached, so every call queries the store again until a row exists.
             if (model == null) model = new EmailParamConfig() { status = false };
-            return model.Clone();
+            return model.Clone<EmailParamConfig>();
         }
 
         /// <summary>
@@ -325,7 +324,7 @@ namespace Lanravia
                     .SetDefaultValue(null)
                     .SetParam(EmailHelper.GetEmailModeList())
                     .SetOnShow("请选择发送邮件的服务", "请选择发送邮件的服务", "请选择发送邮件的服务")
-                    .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Size, "1", int.MaxValue + "", "请选择发送邮件的服务", notNull: true, IsIllegalCharFilter: true));
+                    .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "1", int.MaxValue + "", "请选择发送邮件的服务"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -333,9 +332,9 @@ namespace Lanravia
                   .Creat("管理员邮箱", "SuperEmail", Lanravia.Enum.DoNetControl.TextBox)
                   .SetDefaultValue("")
                   .SetOnShow("管理员邮箱用作收取重要信息，如订单提示等", "请输入管理员邮箱", "请输入管理员邮箱")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Size, "1", "100", "管理员邮箱请输入1-100字符", notNull: true, IsIllegalCharFilter: true))
-                  .SetRegexValidator(new CLOUI.RegexValidator(Lanravia.Enum.RegexEnum.useremail, "管理员邮箱请输入的正确格式",
-                                                                 Lanravia.Enum.RegexValidatorCompareType.And, compareParams: Lanravia.Enum.RegexValidatorParam.gi));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "1", "100", "管理员邮箱请输入1-100字符"))
+                  .SetRegexValidator(new RegexValidator(Lanravia.Enum.RegexEnum.useremail, "管理员邮箱请输入的正确格式",
+                                                                 Lanravia.Enum.RegexValidatorCompareType.And, parAm: Lanravia.Enum.RegexValidatorParam.gi));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -343,7 +342,7 @@ namespace Lanravia
                   .Creat("邮件服务器", "SmtpPost", Lanravia.Enum.DoNetControl.TextBox)
                   .SetDefaultValue("")
                   .SetOnShow("邮件服务器是邮箱帐号分发服务器，例如：smtp.qiye.163.com", "请输入邮件服务器", "请输入邮件服务器")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Size, "1", "200", "邮件服务器请输入1-200字符", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "1", "200", "邮件服务器请输入1-200字符"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -351,7 +350,7 @@ namespace Lanravia
                   .Creat("服务器端口", "SmtpPort", Lanravia.Enum.DoNetControl.IntBox)
                   .SetDefaultValue("")
                   .SetOnShow("有些邮件服务器邮件服务器需要端口号,若不确定端口号则填写65536", "请输入邮件服务器端口", "请输入邮件服务器端口")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Number, "0", "65536", "服务器端口范围为0-65535", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Number, "0", "65536", "服务器端口范围为0-65535"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -359,7 +358,7 @@ namespace Lanravia
                   .Creat("发送人", "SmtpName", Lanravia.Enum.DoNetControl.TextBox)
                   .SetDefaultValue("")
                   .SetOnShow("发送人用作邮件中发送人的名称，例如:admin", "请输入发送人", "请输入发送人")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Size, "1", "100", "发送人请输入1-100字符", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "1", "100", "发送人请输入1-100字符"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -367,8 +366,8 @@ namespace Lanravia
                   .Creat("邮箱账号", "SmtpEmail", Lanravia.Enum.DoNetControl.TextBox)
                   .SetDefaultValue("")
                   .SetOnShow("邮箱账号邮箱帐号用作发送网站信息", "请输入邮箱账号", "请输入邮箱账号")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Size, "1", "100", "邮箱账号请输入1-100字符", notNull: true, IsIllegalCharFilter: true))
-                  .SetRegexValidator(new CLOUI.RegexValidator(Lanravia.Enum.RegexEnum.useremail, "邮箱账号请输入正确的格式", Lanravia.Enum.RegexValidatorCompareType.And, compareParams: Lanravia.Enum.RegexValidatorParam.gi));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "1", "100", "邮箱账号请输入1-100字符"))
+                  .SetRegexValidator(new RegexValidator(Lanravia.Enum.RegexEnum.useremail, "邮箱账号请输入正确的格式", Lanravia.Enum.RegexValidatorCompareType.And, parAm: Lanravia.Enum.RegexValidatorParam.gi));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -376,7 +375,7 @@ namespace Lanravia
                   .Creat("邮箱授权码", "SmtpPass", Lanravia.Enum.DoNetControl.TextBox)
                   .SetDefaultValue("")
                   .SetOnShow("邮箱授权码和邮箱帐号相配用来发送信息", "请输入邮箱授权码", "请输入邮箱授权码")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Size, "1", "100", "邮箱授权码请输入1-100字符", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "1", "100", "邮箱授权码请输入1-100字符"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -385,7 +384,7 @@ namespace Lanravia
                   .SetDefaultValue(null)
                   .SetParam(EmailParamConfigManager.GetEnableSsl())
                   .SetOnShow("请选择SSL加密", "请选择SSL加密", "请选择SSL加密")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Size, "1", int.MaxValue + "", "请选择SSL加密", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "1", int.MaxValue + "", "请选择SSL加密"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -394,7 +393,7 @@ namespace Lanravia
                   .SetDefaultValue(null)
                   .SetParam(EmailParamConfigManager.GetDefaultCredentials())
                   .SetOnShow("请选择身份认证", "请选择身份认证", "请选择身份认证")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Size, "1", int.MaxValue + "", "请选择身份认证", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "1", int.MaxValue + "", "请选择身份认证"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -407,7 +406,7 @@ namespace Lanravia
                   .SetDefaultValue("")
                   .SetParam(GetTemplate(false))
                   .SetOnShow("请选择注册模板", "请选择注册模板", "")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Size, "0", int.MaxValue + "", "请选择注册模板", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "0", int.MaxValue + "", "请选择注册模板"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -416,7 +415,7 @@ namespace Lanravia
                   .SetDefaultValue("")
                   .SetParam(GetTemplate(false))
                   .SetOnShow("请选择找回密码模板", "请选择找回密码模板", "")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Size, "0", int.MaxValue + "", "请选择找回密码模板", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "0", int.MaxValue + "", "请选择找回密码模板"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -425,7 +424,7 @@ namespace Lanravia
                   .SetDefaultValue("")
                   .SetParam(GetTemplate(false))
                   .SetOnShow("请选择修改邮箱模板", "请选择修改邮箱模板", "")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Size, "0", int.MaxValue + "", "请选择修改邮箱模板", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "0", int.MaxValue + "", "请选择修改邮箱模板"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -436,7 +435,7 @@ namespace Lanravia
                   .SetDefaultValue("")
                   .SetParam(GetTemplate(true))
                   .SetOnShow("请选择创建订单模板", "请选择创建订单模板", "请选择创建订单模板")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Size, "0", int.MaxValue + "", "请选择创建订单模板", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "0", int.MaxValue + "", "请选择创建订单模板"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -445,7 +444,7 @@ namespace Lanravia
                   .SetDefaultValue("")
                   .SetParam(GetTemplate(true))
                   .SetOnShow("请选择支付订单模板", "请选择支付订单模板", "请选择支付订单模板")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Size, "0", int.MaxValue + "", "请选择支付订单模板", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "0", int.MaxValue + "", "请选择支付订单模板"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -454,7 +453,7 @@ namespace Lanravia
                   .SetDefaultValue("")
                   .SetParam(GetTemplate(true))
                   .SetOnShow("请选择发货订单模板", "请选择发货订单模板", "请选择发货订单模板")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Size, "0", int.MaxValue + "", "请选择发货订单模板", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "0", int.MaxValue + "", "请选择发货订单模板"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -463,7 +462,7 @@ namespace Lanravia
                   .SetDefaultValue("")
                   .SetParam(GetTemplate(true))
                   .SetOnShow("请选择退款模板", "请选择退款模板", "请选择退款模板")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Size, "0", int.MaxValue + "", "请选择退款模板", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "0", int.MaxValue + "", "请选择退款模板"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -473,7 +472,7 @@ namespace Lanravia
                   .Creat("两次之间间隔", "SpaceTime", Lanravia.Enum.DoNetControl.IntBox)
                   .SetDefaultValue("")
                   .SetOnShow("同一邮箱地址两次请求发送之间的间隔时间，0不间隔，单位分钟", "请输入两次之间间隔时间", "请输入两次之间间隔时间")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Number, "0", int.MaxValue + "", "两次之间间隔为0-" + int.MaxValue + "之间的数字", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Number, "0", int.MaxValue + "", "两次之间间隔为0-" + int.MaxValue + "之间的数字"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -484,7 +483,7 @@ namespace Lanravia
                   .Creat("日限制数量", "LimitDayCount", Lanravia.Enum.DoNetControl.IntBox)
                   .SetDefaultValue("")
                   .SetOnShow("同一邮箱地址每日请求发送的邮件达到该数量禁止再发送，0不限制,网站主动发送不包含在内", "请输入邮箱地址日限制数量", "请输入邮箱地址日限制数量")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Number, "0", int.MaxValue + "", "邮箱地址日限制数量为0-" + int.MaxValue + "之间的数字", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Number, "0", int.MaxValue + "", "邮箱地址日限制数量为0-" + int.MaxValue + "之间的数字"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -494,7 +493,7 @@ namespace Lanravia
                   .Creat("月限制数量", "LimitMonthCount", Lanravia.Enum.DoNetControl.IntBox)
                   .SetDefaultValue("")
                   .SetOnShow("同一邮箱地址30日内请求发送的邮件达到该数量则禁止再发送，0不限制,网站主动发送不包含在内", "请输入邮箱地址月限制数量", "请输入邮箱地址月限制数量")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Number, "0", int.MaxValue + "", "邮箱地址月限制数量为0-" + int.MaxValue + "之间的数字", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Number, "0", int.MaxValue + "", "邮箱地址月限制数量为0-" + int.MaxValue + "之间的数字"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -502,7 +501,7 @@ namespace Lanravia
                   .Creat("IP日限制数量", "IPLimitDayCount", Lanravia.Enum.DoNetControl.IntBox)
                   .SetDefaultValue("")
                   .SetOnShow("同一IP每日请求发送的邮件达到该数量禁止再发送，0不限制,网站主动发送不包含在内", "请输入IP日限制数量", "请输入IP日限制数量")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Number, "0", int.MaxValue + "", "IP日限制数量为0-" + int.MaxValue + "之间的数字", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Number, "0", int.MaxValue + "", "IP日限制数量为0-" + int.MaxValue + "之间的数字"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -510,7 +509,7 @@ namespace Lanravia
                   .Creat("IP月限制数量", "IPLimitMonthCount", Lanravia.Enum.DoNetControl.IntBox)
                   .SetDefaultValue("")
                   .SetOnShow("同一IP30日内请求发送的邮件达到该数量则禁止再发送，0不限制,网站主动发送不包含在内", "请输入IP月限制数量", "请输入IP月限制数量")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Number, "0", int.MaxValue + "", "IP月限制数量为0-" + int.MaxValue + "之间的数字", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Number, "0", int.MaxValue + "", "IP月限制数量为0-" + int.MaxValue + "之间的数字"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -518,7 +517,7 @@ namespace Lanravia
                   .Creat("备注", "Comment", Lanravia.Enum.DoNetControl.KindEditor)
                   .SetDefaultValue("")
                   .SetOnShow("请输入备注", "请输入备注", "")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Size, "0", "40000", "备注请输入40000个以内的字符", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "0", "40000", "备注请输入40000个以内的字符"));
                 })
                 .AddFormValidatorItem((op) =>
                 {
@@ -527,7 +526,7 @@ namespace Lanravia
                   .SetDefaultValue("")
                   .SetParam(EmailParamConfigManager.GetStatusShow())
                   .SetOnShow("请选择邮件功能状态", "请选择邮件功能状态", "请选择邮件功能状态")
-                  .SetInputValidator(new CLOUI.InputValidator(Lanravia.Enum.FormValidType.Size, "1", int.MaxValue + "", "请选择邮件功能状态", notNull: true, IsIllegalCharFilter: true));
+                  .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "1", int.MaxValue + "", "请选择邮件功能状态"));
                 });
         }
 

@@ -6,7 +6,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using UIContextBase;
+using static Lanravia.UIContextBase;
 
 namespace Lanravia
 {
@@ -28,11 +28,11 @@ namespace Lanravia
         /// <returns></returns>
         public static FlexiGrid GetGrid()
         {
-            FlexiGrid grid = Lanravia.UI.SimpleGrid(Command + "List")
+            FlexiGrid grid = UIContextBase.SimpleGrid(Command + "List")
                 .SetUsePager(true)
-                .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<EmailTemplate>(m => m.ID), width: 50))
+                .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<EmailTemplate>(m => m.ID), Width: 50))
                 .AddGridColumn(new GridColumn("模板名称", "TemplateName", GridServiceFun.Creat<EmailTemplate>(m => m.TemplateName)))
-                .AddGridColumn(new GridColumn("添加时间", "addTime", GridServiceFun.Creat<EmailTemplate>(m => m.addTime.FormatTime()), width: 120));
+                .AddGridColumn(new GridColumn("添加时间", "addTime", GridServiceFun.Creat<EmailTemplate>(m => m.addTime.Lanravia_FormatTime()), Width: 120));
             var user = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             if (user != null && user.UserModel != null)
             {
@@ -41,7 +41,7 @@ namespace Lanravia
                 // EmailTemplateEdit, EmailTemplateAdd or EmailTemplateDelete menu.
                 if (AdminHelper.CheckMenus(user.UserModel, Command + "Edit").success)
                 {
-                    grid.AddGridColumnButton(new GridColumnButton(GridColumnButtonType.OpenUrl, "修改", "Edit_ID", GridServiceFun.Creat<EmailTemplate>(m => m.ID), "edit", Command + "Edit?id={id}", width: 60));
+                    grid.AddGridColumnButton(new GridColumnButton(GridColumnButtonType.OpenUrl, "修改", "Edit_ID", GridServiceFun.Creat<EmailTemplate>(m => m.ID), "edit", Command + "Edit?id={id}", Width: 60));
                 }
                 if (AdminHelper.CheckMenus(user.UserModel, Command + "Add").success)
                 {
@@ -63,7 +63,7 @@ namespace Lanravia
         /// <returns></returns>
         public static FormValidator GetFormValidator(string groupName)
         {
-            return Lanravia.UI.SimpleFormValidator("邮箱设置", "EmailTemplateManager_GetEmailUpdate")
+            return UIContextBase.SimpleFormValidator("邮箱设置", "EmailTemplateManager_GetEmailUpdate")
                 .SetGroup(groupName)
                 .AddFormValidatorItem(op =>
                 {

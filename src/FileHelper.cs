@@ -94,8 +94,9 @@ namespace Lanravia
         /// <param name="path">当前路径</param>
         public static bool IsAbsolute(string path)
         {
+            // 非 Windows：已映射的路径以站点根目录开头
             if (System.IO.Path.VolumeSeparatorChar != ':')
-                return path.IndexOf('\\') > 0;
+                return path.IndexOf('\\') > 0 || path.StartsWith(_ContentRootPath.TrimEnd('/') + "/");
             else
                 return path.IndexOf(System.IO.Path.VolumeSeparatorChar) > 0;
         }

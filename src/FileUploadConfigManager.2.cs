@@ -1,6 +1,4 @@
 using Lanravia.Enum;
-using DotNet.Utilities;
-using DotNet.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
@@ -11,7 +9,7 @@ namespace Lanravia
 	/// <summary>
 	/// FileUploadConfigManager
 	/// </summary>
-	public class FileUploadConfigManager
+	public partial class FileUploadConfigManager
 	{
         /// <summary>
         /// Command prefixes every cache key and names the validator. RemoveCache clears on the

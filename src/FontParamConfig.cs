@@ -1,6 +1,4 @@
 using Lanravia.Enum;
-using DotNet.Models;
-using DotNet.Utilities;
 using System;
 using System.Linq.Expressions;
 

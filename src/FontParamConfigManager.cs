@@ -1,11 +1,8 @@
 using Lanravia.Enum;
-using DotNet.Models;
-using DotNet.Utilities;
 using System;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Text;
-using UIWeb.Controll;
 
 namespace Lanravia
 {

@@ -325,7 +325,7 @@ namespace Lanravia
                 }
                 catch
                 {
-                    em = Enum.Parse(typeof(T), get, true);
+                    em = System.Enum.Parse(typeof(T), get, true);
                 }
                 result = (T)em;
             }
@@ -351,7 +351,7 @@ namespace Lanravia
                 }
                 catch
                 {
-                    em = Enum.Parse(typeof(T), get, true);
+                    em = System.Enum.Parse(typeof(T), get, true);
                 }
                 result = (T)em;
             }

@@ -181,7 +181,7 @@ namespace Lanravia
                 // adds.
                 Exception objErr = HttpContext.Current.Server.GetLastError().GetBaseException();
                 sbRec.Append("应用程序出错:" + Environment.NewLine);
-                sbRec.Append("发生异常页: " + IPUrlHelper.GetUrl().GetLength(1000) + Environment.NewLine);
+                sbRec.Append("发生异常页: " + IPUrlHelper.GetUrl().Lanravia_SubStringPading(1000) + Environment.NewLine);
                 sbRec.AppendFormat("异常描述：{0}" + Environment.NewLine, objErr.Message);
                 // One file per day; the quoted '.txt' in the pattern is kept as literal text.
                 LogHelper.WriteRollingFile(sbRec.ToString(), "yyyy-MM-dd'.txt'", @"log\error\", "%date   %message%newline");

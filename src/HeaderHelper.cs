@@ -268,7 +268,7 @@ namespace Lanravia
                 }
                 catch
                 {
-                    em = Enum.Parse(typeof(T), value, true);
+                    em = System.Enum.Parse(typeof(T), value, true);
                 }
                 result = (T)em;
             }
@@ -297,7 +297,7 @@ namespace Lanravia
                 }
                 catch
                 {
-                    em = Enum.Parse(typeof(T), value, true);
+                    em = System.Enum.Parse(typeof(T), value, true);
                 }
                 result = (T)em;
             }

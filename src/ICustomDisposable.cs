@@ -1,4 +1,6 @@
 using System;
+using System.Runtime.Serialization;
+using System.Xml.Serialization;
 namespace Lanravia
 {
     /// <summary>
@@ -9,6 +11,8 @@ namespace Lanravia
         /// <summary>
         /// 判断是否已经被回收
         /// </summary>
+        [XmlIgnore()]
+        [IgnoreDataMember()]
         bool Disposed { get; }
 
         /// <summary>

@@ -273,7 +273,7 @@ namespace Lanravia
             // These rules span two fields, which the validator above cannot check: choosing a
             // regex rule needs its message, and choosing an equality field needs its message.
             // GetUseFormValidator later uses these messages.
-            if ((model.ValidList != RegexEnum.None) && string.IsNullOrWhiteSpace(model.ValidError))
+            if ((model.ValidList != RegexEnum.none) && string.IsNullOrWhiteSpace(model.ValidError))
             {
                 rd.Set(false, 10002, "请输入正则错误提示!");
                 return rd;
@@ -346,7 +346,7 @@ namespace Lanravia
             {
                 rd.Set(Command);
             }
-            if ((model.ValidList != RegexEnum.None) && string.IsNullOrWhiteSpace(model.ValidError))
+            if ((model.ValidList != RegexEnum.none) && string.IsNullOrWhiteSpace(model.ValidError))
             {
                 rd.Set(false, 20001, "请输入正则错误提示!");
                 return rd;
@@ -641,7 +641,7 @@ namespace Lanravia
                             {
                                 op.SetInputValidator(new InputValidator(li.FormValidType, li.MinLength ?? "", li.MaxLength ?? "", li.LengthError));
                             }
-                            if (li.ValidList != RegexEnum.None)
+                            if (li.ValidList != RegexEnum.none)
                             {
                                 op.SetRegexValidator(new RegexValidator(new RegexEnum[] { li.ValidList }, li.ValidError, RegexValidatorCompareType.And, RegexValidatorParam.gi));
                             }

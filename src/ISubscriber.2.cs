@@ -11,9 +11,5 @@ namespace Lanravia
         string GetTagName();
         string GetKey();
         AcceptDelegate<object> GetAcceptDelegate();
-        /// <summary>
-        /// Subjects must be classes with a public parameterless constructor.
-        /// </summary>
-        public delegate void AcceptDelegate<TSubject>(TSubject subject) where TSubject : class, new();
     }
 }

@@ -73,16 +73,4 @@ namespace Lanravia
         }
     }
 
-    /// <summary>
-    /// 通过标签或类名订阅接收者抽象
-    /// </summary>
-    [Serializable]
-    public abstract partial class ISubscriber
-    {
-        /// <summary>
-        /// 接收
-        /// </summary>
-        /// <param name="subject"></param>
-        public delegate void AcceptDelegate<TSubject>(TSubject subject);
-    }
 }

@@ -250,7 +250,7 @@ namespace Lanravia
                 {
                     rt.Set(false, name + "_input_emptyerror", emptyerror);
                 }
-                else if (type == FormValidType.Str)
+                else if (type == FormValidType.Size)
                 {
                     try
                     {
@@ -300,12 +300,12 @@ namespace Lanravia
                             decimal? minno = null;
                             if (!string.IsNullOrWhiteSpace(min))
                             {
-                                minno = SetHelper.GetDecimal(min);
+                                minno = SetHelper.GetDecimal(min, (decimal?)null);
                             }
                             decimal? maxno = null;
                             if (!string.IsNullOrWhiteSpace(max))
                             {
-                                maxno = SetHelper.GetDecimal(max);
+                                maxno = SetHelper.GetDecimal(max, (decimal?)null);
                             }
                             // Parsed with the current culture. Example: min "1", max "100" and
                             // value "150" records onerrormax if it is set, otherwise onerror.
@@ -357,12 +357,12 @@ namespace Lanravia
                             DateTime? minno = null;
                             if (!string.IsNullOrWhiteSpace(min))
                             {
-                                minno = SetHelper.GetDateTime(min);
+                                minno = SetHelper.GetDateTime(min, (DateTime?)null);
                             }
                             DateTime? maxno = null;
                             if (!string.IsNullOrWhiteSpace(max))
                             {
-                                maxno = SetHelper.GetDateTime(max);
+                                maxno = SetHelper.GetDateTime(max, (DateTime?)null);
                             }
                             // Parsed with the current culture; text that is not a date fails
                             // through the catch.

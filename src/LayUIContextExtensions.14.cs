@@ -65,7 +65,7 @@ namespace Lanravia
 
                         // loopli decides each field's layout. It receives name, control HTML,
                         // translated title, tip mode and tip id.
-                        sb.Append(((loopli).Compile()((new FormValidatorItemToHtmlModel(name: item.name, html: htmlData.Value, title: title, mode: mode, tipId: Get_FormValidator_TipId(item))))) + Environment.NewLine);
+                        sb.Append(((loopli).Compile()((new FormValidatorItemToHtmlModel(name: item.name, controlHtml: htmlData.Value, title: title, mode: mode, tipsId: Get_FormValidator_TipId(item))))) + Environment.NewLine);
                         // Collects each control's script entries by key for the page.
                         dysc.Lanravia_AddRangeOrCover(htmlData.Key);
                     }
@@ -115,7 +115,7 @@ namespace Lanravia
                             item.defaultvalue = "";
                         var htmlData = ToLayHtml(item.ToLayControl(c.Language, c.FormTranslate, c.Command, c.OverId ? "form" + c.GroupName + "_" : ""));
 
-                        sb.Append(((loopli).Compile()((new FormValidatorItemToHtmlModel(name: item.name, html: htmlData.Value, title: title, mode: mode, tipId: Get_FormValidator_TipId(item))))) + Environment.NewLine);
+                        sb.Append(((loopli).Compile()((new FormValidatorItemToHtmlModel(name: item.name, controlHtml: htmlData.Value, title: title, mode: mode, tipsId: Get_FormValidator_TipId(item))))) + Environment.NewLine);
                         dysc.Lanravia_AddRangeOrCover(htmlData.Key);
                     }
 
@@ -265,7 +265,7 @@ namespace Lanravia
             sbJS.AppendFormat((("\"type\":\"{0}\"")), inputValidator.type.ToString().ToLower());
             sbJS.AppendFormat(((",\"isDouble\":{0}")), inputValidator.isDouble.ToString().ToLower());
             // For Length, an empty max becomes -1, and this is written back to inputValidator.max.
-            if (inputValidator.type == FormValidType.Length)
+            if (inputValidator.type == FormValidType.Size)
             {
                 sbJS.AppendFormat(((",\"min\":{0}")), inputValidator.min);
                 if (string.IsNullOrEmpty(inputValidator.max))
@@ -566,7 +566,7 @@ namespace Lanravia
 
                     // Controls of type Unknown are still emitted, only hidden, so their values
                     // still go into getWhere.
-                    sbSerach.AppendFormat("<div class=\"layui-col-xs6 layui-col-sm4 layui-col-md3 layui-col-lg1 {0}\">", glItem.doNetControl == DoNetControl.Unknown ? "layui-hide" : "");
+                    sbSerach.AppendFormat("<div class=\"layui-col-xs6 layui-col-sm4 layui-col-md3 layui-col-lg1 {0}\">", glItem.doNetControl == DoNetControl.Default ? "layui-hide" : "");
                     sbSerach.Append("<div class=\"layui-input-block\" style=\"margin-left:0px;\">");
 	                sbSerach.Append(htmlData.Value);
 	                sbSerach.Append("</div>");

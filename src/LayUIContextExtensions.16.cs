@@ -1,5 +1,3 @@
-using Lanravia.Attribute;
-using Lanravia.Config;
 using Lanravia.Enum;
 using System;
 using System.Linq;
@@ -45,7 +43,7 @@ namespace Lanravia
                     dysc.Lanravia_AddRangeOrCover(crljs.Key);
                     // Controls marked DoNetDisabled are still rendered and still read by getWhere.
                     // Only the layui-hide class hides them.
-                    Filters.AppendFormat("<div class=\"layui-col-xs6 layui-col-sm4 layui-col-md3 layui-col-lg1 {0}\">", child.doNetControl == ControlEvent.DoNetDisabled ? "layui-hide" : "");
+                    Filters.AppendFormat("<div class=\"layui-col-xs6 layui-col-sm4 layui-col-md3 layui-col-lg1 {0}\">", child.doNetControl == Lanravia.Enum.DoNetControl.Default ? "layui-hide" : "");
                     Filters.Append("<div class=\"layui-input-block\" style=\"margin-left:0px;\">");
                     Filters.Append(crljs.Value);
                     Filters.Append("</div>");

@@ -8,7 +8,6 @@ using System.Web.Mvc;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Lanravia.Enum;
-using Lanravia.Exceptions;
 
 namespace Lanravia
 {
@@ -196,12 +195,12 @@ namespace Lanravia
                         }
                     }
                 }
-                else if (c.FunMode == FunMode.ChosenDisableList || c.FunMode == FunMode.Default)
+                else if (c.FunMode == FunMode.ChosenDisableList || c.FunMode == FunMode.String)
                 {
                     // In Default mode a non-empty Param is evaluated into the disable list and
                     // stored on the control before the list is read below. This mutates the
                     // control, and the list check that follows depends on this order.
-                    if (c.FunMode == FunMode.Default && !string.IsNullOrWhiteSpace(c.Param))
+                    if (c.FunMode == FunMode.String && !string.IsNullOrWhiteSpace(c.Param))
                     {
                         c.SetParam(EvalHelper.Eval<IList<ChosenDisableModel>>("", c.Param));
                     }

@@ -280,7 +280,7 @@ namespace Lanravia
 
                     HtmlStringBuilder.Append("<script language=\"javascript\" type=\"text/javascript\">" + Environment.NewLine);
                     HtmlStringBuilder.Append("$(document).ready(function(){" + Environment.NewLine);
-                    HtmlStringBuilder.AppendFormat("$(\"#{0}\").val(Base64.decode(\"{1}\"));", currentID, (ss ?? "").EncodeBase64()).AppendLine();//Base64编码
+                    HtmlStringBuilder.AppendFormat("$(\"#{0}\").val(Base64.decode(\"{1}\"));", currentID, EncodingHelper.EncodeBase64(ss ?? "")).AppendLine();//Base64编码
                     HtmlStringBuilder.Append("\t});" + Environment.NewLine);
                     HtmlStringBuilder.Append("\t</script>" + Environment.NewLine);
                 }
@@ -610,7 +610,7 @@ namespace Lanravia
                 }")
                             .Append(@" that.list.push({")
                             .Append($@"'Index':that.list.length,")
-                            .Append($@"'Type':{((int)Lanravia.UIContextBase.QuestionsAndAnswersEditorListType.TrueOrFalse)},")
+                            .Append($@"'Type':{((int)Lanravia.Enum.QuestionsAndAnswersEditorMode.TrueOrFalse)},")
                             .Append(@"'Title':'',")
                             .Append(@"'Values':null,")
                             .Append(@"'Value':true")

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Text;
 using System.Web;
-using Lanravia.Func;
 using Lanravia;
 using Lanravia.Enum;
 using Newtonsoft.Json;
@@ -263,9 +262,9 @@ let currentIndex=that.list.length;
                 t.Append(">");
                 t.Append("<option value=\"\" selected=\"selected\">"+HttpUtility.HtmlEncode(Tishi)+"</option>");
                 System.Collections.Generic.List<SelectOption> options = new System.Collections.Generic.List<SelectOption>();
-                if(c.FunMode == Lanravia.Enum.FunMode.Common || c.FunMode == Lanravia.Enum.FunMode.Dictionary)
+                if(c.FunMode == Lanravia.Enum.FunMode.String || c.FunMode == Lanravia.Enum.FunMode.Dictionary)
                 {
-                    if(c.FunMode == Lanravia.Enum.FunMode.Common || c.FunMode == Lanravia.Enum.FunMode.Dictionary)
+                    if(c.FunMode == Lanravia.Enum.FunMode.String || c.FunMode == Lanravia.Enum.FunMode.Dictionary)
                     {
                         System.Collections.Generic.Dictionary<string,string> paramWork = new System.Collections.Generic.Dictionary<string, string>();
                         if(!string.IsNullOrWhiteSpace(c.Param))

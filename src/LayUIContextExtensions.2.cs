@@ -65,9 +65,9 @@ namespace Lanravia
                 // no key. A null Value is treated as an empty list string.
                 List<string> valueStringToList = (c.Value ?? "").Split(',').ToList();
                 Dictionary<long, string> selectOptionDic = new Dictionary<long, string>();
-                if (c.FunMode == Enum.FunMode.Auto || c.FunMode == Enum.FunMode.Dictionary)
+                if (c.FunMode == Enum.FunMode.String || c.FunMode == Enum.FunMode.Dictionary)
                 {
-                    if (c.FunMode == Enum.FunMode.Auto && !string.IsNullOrWhiteSpace(c.Param))
+                    if (c.FunMode == Enum.FunMode.String && !string.IsNullOrWhiteSpace(c.Param))
                     {
                         // In Auto mode, Param is evaluated into a string dictionary and passed to
                         // SetParam before DictionaryList is read below.
@@ -200,7 +200,7 @@ namespace Lanravia
             if (c != null)
             {
                 IChosenSelectAjaxHelper api = null;
-                if (c.FunMode == Enum.FunMode.Auto)
+                if (c.FunMode == Enum.FunMode.String)
                 {
                     // Param is split into a type name and that type's own parameters. The type is
                     // created by reflection, so it needs a public parameterless constructor and
@@ -268,7 +268,7 @@ namespace Lanravia
                 }
                 else if (c.FunMode == Enum.FunMode.Dictionary)
                 {
-                    if (c.FunMode == Enum.FunMode.Auto && !string.IsNullOrWhiteSpace(c.Param))
+                    if (c.FunMode == Enum.FunMode.String && !string.IsNullOrWhiteSpace(c.Param))
                     {
                         c.SetParam(EvalHelper.Eval<Dictionary<string, string>>("", c.Param));
                     }
@@ -460,9 +460,9 @@ namespace Lanravia
                 // placeholder applies only when nothing matches.
                 html.Append("<option value=\"\" selected=\"selected\">" + EncodingHelper.ControlEncode(title) + "</option>");
                 List<SelectOption> xmSelectOptionList = new List<SelectOption>();
-                if (c.FunMode == Enum.FunMode.Auto || c.FunMode == Enum.FunMode.Dictionary)
+                if (c.FunMode == Enum.FunMode.String || c.FunMode == Enum.FunMode.Dictionary)
                 {
-                    if (c.FunMode == Enum.FunMode.Auto && !string.IsNullOrWhiteSpace(c.Param))
+                    if (c.FunMode == Enum.FunMode.String && !string.IsNullOrWhiteSpace(c.Param))
                     {
                         c.SetParam(EvalHelper.Eval<Dictionary<string, string>>("", c.Param));
                     }
@@ -583,7 +583,7 @@ namespace Lanravia
             if (c != null)
             {
                 IChosenSelectAjaxHelper api = null;
-                if (c.FunMode == Enum.FunMode.Auto)
+                if (c.FunMode == Enum.FunMode.String)
                 {
                     // Same reflection step as the multi-select Ajax variant: the named type must
                     // be creatable and must implement IChosenSelectAjaxHelper.
@@ -646,7 +646,7 @@ namespace Lanravia
                 }
                 else if (c.FunMode == Enum.FunMode.Dictionary)
                 {
-                    if (c.FunMode == Enum.FunMode.Auto && !string.IsNullOrWhiteSpace(c.Param))
+                    if (c.FunMode == Enum.FunMode.String && !string.IsNullOrWhiteSpace(c.Param))
                     {
                         c.SetParam(EvalHelper.Eval<Dictionary<string, string>>("", c.Param));
                     }

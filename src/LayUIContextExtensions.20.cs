@@ -1,11 +1,5 @@
-using Lanravia.Component;
 using Lanravia.Enum;
 using Lanravia.ViewUI;
-using DAL;
-using DBModel;
-using DBModel.ModelJsonExtend;
-using DBModel.ModelJsonExtend.Permission;
-using Framework.Core;
 using Quartz.Xml;
 using System;
 using System.Collections.Generic;

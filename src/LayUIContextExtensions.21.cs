@@ -1,6 +1,4 @@
 using Lanravia.Enum;
-using Lanravia.Layui;
-using Lanravia.ViewModel;
 using Lanravia.ViewUI;
 using Microsoft.CodeAnalysis;
 using System;
@@ -59,7 +57,7 @@ namespace Lanravia
                     switch (li.type)
                     {
                         case SkuTableTbodyType.Switch:
-                            sbHtml.Append($"<td>{GetSwicthVue($"{vmodelPre}.{li.field}")}</td>");
+                            sbHtml.Append($"<td>{GetSwicthVue($"{vmodelPre}.{li.field}", "'否'", "'是'", "", "")}</td>");
                             break;
                         case SkuTableTbodyType.Number:
                             // The verify rules are joined with '|' into lay-verify, so [required,

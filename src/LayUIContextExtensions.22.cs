@@ -25,6 +25,14 @@ namespace Lanravia
     {
 
         #region UploaderExcelTextList
+        public static KeyValuePair<MyDictionary<string, ScriptType>, string> ToLayHtml(this UIContextBase.UploaderExcelTextList c)
+        {
+            return ToHtml(c);
+        }
+        public static KeyValuePair<MyDictionary<string, ScriptType>, string> ToHtml(UIContextBase.UploaderExcelTextList c)
+        {
+            return new KeyValuePair<MyDictionary<string, ScriptType>, string>(Get_UploaderExcelTextList_RequiredScriptList(), Get_UploaderExcelTextList_ToHtml(c));
+        }
         /// <summary>
         /// 上传 Api控制器 类名=UploadFile 方法=UploaderExcelTextList
         /// </summary>

@@ -1,5 +1,4 @@
 using Lanravia.Enum;
-using DbEntry.Sub.Sys;
 using System;
 using System.Collections.Generic;
 using System.Text;

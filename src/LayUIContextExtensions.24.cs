@@ -1,5 +1,3 @@
-using Lanravia.Code;
-using Lanravia.Web.Login;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -374,7 +372,7 @@ namespace Lanravia
         {
             if (c != null)
             {
-                IList<UploaderFileTextListModel> v = UIContextBase.UploaderMediaTextList.GetListValue((c.Value ?? "").Trim());
+                IList<UIContextBase.UploaderFileTextListModel> v = UIContextBase.UploaderMediaTextList.GetListValue((c.Value ?? "").Trim());
                 StringBuilder builder = new StringBuilder();
 
                 if (v != null && v.Count > 0)

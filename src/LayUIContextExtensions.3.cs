@@ -94,7 +94,7 @@ namespace Lanravia
                 // In JavaScript mode the Param text is evaluated and the result goes through
                 // SetParam before ChosenDisableList is read below. Moving this after the loop
                 // would render the list as it stood before evaluation.
-                if (c.FunMode == FunMode.JavaScript && !string.IsNullOrWhiteSpace(c.Param))
+                if (c.FunMode == FunMode.String && !string.IsNullOrWhiteSpace(c.Param))
                 {
                     c.SetParam(EvalHelper.Eval<IList<ChosenDisableModel>>("", c.Param));
                 }
@@ -594,9 +594,9 @@ namespace Lanravia
                 // In Dictionary and JavaScript modes each key is the option value and each value
                 // is the display text. JavaScript mode first evaluates Param into such a
                 // dictionary and passes it through SetParam before DictionaryList is read.
-                if (c.FunMode == FunMode.JavaScript || c.FunMode == FunMode.Dictionary)
+                if (c.FunMode == FunMode.String || c.FunMode == FunMode.Dictionary)
                 {
-                    if (c.FunMode == FunMode.JavaScript && !string.IsNullOrWhiteSpace(c.Param))
+                    if (c.FunMode == FunMode.String && !string.IsNullOrWhiteSpace(c.Param))
                     {
                         c.SetParam(EvalHelper.Eval<Dictionary<string, string>>("", c.Param));
                     }

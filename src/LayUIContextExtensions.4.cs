@@ -219,9 +219,9 @@ namespace Lanravia
                     buffer.Append(" class=\"RadioList\"");
                 }
                 buffer.Append(">");
-                if (c.FunMode == FunMode.None || c.FunMode == FunMode.Dictionary)
+                if (c.FunMode == FunMode.String || c.FunMode == FunMode.Dictionary)
                 {
-                    if (c.FunMode == FunMode.None && (!string.IsNullOrWhiteSpace(c.Param)))
+                    if (c.FunMode == FunMode.String && (!string.IsNullOrWhiteSpace(c.Param)))
                     {
 
                         c.SetParam(EvalHelper.Eval<Dictionary<string, string>>("", c.Param));
@@ -355,7 +355,7 @@ namespace Lanravia
                 buffer.Append(">");
                 buffer.Append("<option value=\"\" selected=\"selected\">" + txt + "</option>");
                 var selectOptions = new List<SelectOption>();
-                if (c.FunMode == FunMode.None || c.FunMode == FunMode.Dictionary)
+                if (c.FunMode == FunMode.String || c.FunMode == FunMode.Dictionary)
                 {
                     Dictionary<string, string> dic = new Dictionary<string, string>();
                     if (!string.IsNullOrWhiteSpace(c.Param))

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System;
-using Lanravia.Entity;
 using System.Text;
-using Lanravia.Context.UIContextBase;
 using Lanravia.Enum;
 namespace Lanravia
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Web;
 using System.Web.Mvc;
 using Lanravia.Enum;
-using Lanravia.Enum.Upload;
 using System.Text;
 
 namespace Lanravia

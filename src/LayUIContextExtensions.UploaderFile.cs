@@ -61,7 +61,7 @@ namespace Lanravia
                     after.Append(");" + Environment.NewLine);
                 }
                 var content = new StringBuilder();
-                content.Append(Get_Uploader_UploadHtml(c.ID, c.Name, c.Title, c.Value, IsReturnValue: true, c.MaxLength, c.Param, c.Class, c.Readonly, c.Disable, IsRemote, html.ToString(), IsRepInOnKeyPress: false, c.UploadType, uploadCallback.ToString(), after.ToString(), IsInput: false, null, null));
+                content.Append(Get_Uploader_UploadHtml(c.ID, c.Name, c.Title, c.Value, isShowText: true, c.MaxLength, c.Param, c.Class, c.Readonly, c.Disable, IsRemote, html.ToString(), isMuti: false, c.UploadType, uploadCallback.ToString(), after.ToString(), isListItem: false, null, null));
                 return content.ToString();
             }
             return "";

@@ -162,7 +162,7 @@ namespace Lanravia
                     ByScript.Append(");" + Environment.NewLine);
                 }
                 var content = new StringBuilder();
-                content.Append(Get_Uploader_UploadHtml(c.ID, c.Name, c.Title, c.Value, IsReturnValue: false, c.MaxLength, c.Param, c.Class, c.Readonly, c.Disable, IsRemote, html.ToString(), IsRepInOnKeyPress: true, c.UploadType, Callback.ToString(), ByScript.ToString(), IsInput: false, null, null));
+                content.Append(Get_Uploader_UploadHtml(c.ID, c.Name, c.Title, c.Value, isShowText: false, c.MaxLength, c.Param, c.Class, c.Readonly, c.Disable, IsRemote, html.ToString(), isMuti: true, c.UploadType, Callback.ToString(), ByScript.ToString(), isListItem: false, null, null));
                 return content.ToString();
             }
             return "";

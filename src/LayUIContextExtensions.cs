@@ -326,10 +326,10 @@ namespace Lanravia
                 }
                 str.Append(">");
                 // Both modes read their options from DictionaryList.
-                if (c.FunMode == FunMode.UrlForTree || c.FunMode == FunMode.Dictionary)
+                if (c.FunMode == FunMode.String || c.FunMode == FunMode.Dictionary)
                 {
                     //字典方式读取选项
-                    if (c.FunMode == FunMode.UrlForTree)
+                    if (c.FunMode == FunMode.String)
                     {
                         if (string.IsNullOrWhiteSpace(c.Param) == false)
                         {
@@ -479,7 +479,7 @@ namespace Lanravia
                 // UrlForTree builds nodes from Param, and CheckBoxTable uses CheckTableList. Any
                 // other mode leaves the list null, which renders an empty tree.
                 IList<CheckTableList> strParameterList = null;
-                if (c.FunMode == UIContextBase.CheckBoxTableList.funMode.UrlForTree)
+                if (c.FunMode == UIContextBase.CheckBoxTableList.funMode.String)
                 {
                     if (string.IsNullOrWhiteSpace(c.Param) == false)
                     {

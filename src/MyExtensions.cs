@@ -33,7 +33,7 @@ namespace Lanravia
                 {
                     exp = exp.And(li => li.AdminId == adminId);
                 }
-                else if (organizationControlScope == OrganizationControlScope.可查看的数据)
+                else if (organizationControlScope == OrganizationControlScope.可查看数据)
                 {
                     var selfViewList = PermissionsOrganizationManager.GetPermissionsControlViewAdminIdList(adminId, PermissionsOrganizationList);
                     exp = exp.And(li => selfViewList.Contains(li.AdminId));

@@ -317,12 +317,8 @@ namespace Lanravia
            .HasColumnName("ProductVersion").IsUnicode().IsRequired().HasMaxLength(32).HasDefaultValue("");
 
 
-            // MyHistoryRow shares the history table, adds an auto-increment ID as its key, and
-            // links to HistoryRow through the MigrationId column.
-            modelBuilder.Entity<MyHistoryRow>().ToTable("__migrationhistory__");
-            modelBuilder.Entity<MyHistoryRow>().HasKey(m => m.ID);
-            modelBuilder.Entity<MyHistoryRow>().Property(m => m.ID).IsUnicode(true).IsRequired().HasDatabaseGeneratedOption(System.ComponentModel.DataAnnotations.Schema.DatabaseGeneratedOption.Identity);
-            modelBuilder.Entity<MyHistoryRow>().HasRequired(m => m.HistoryRow).WithOptional().Map(m => { m.MapKey("MigrationId"); });
+            // 主键已改为单列 MigrationId（见上）；MyHistoryRow 不再映射：EF6 不允许派生类型在同一表上另设主键
+            modelBuilder.Ignore<MyHistoryRow>();
 
 
         }

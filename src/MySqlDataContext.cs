@@ -13,6 +13,7 @@ using System.Data.Entity.ModelConfiguration.Conventions;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Reflection;
+using Z.EntityFramework.Extensions;
 #pragma warning disable 414, 3021
 
 namespace Lanravia
@@ -2615,7 +2616,7 @@ namespace Lanravia
 
 
             string ky = "";
-            if (cp.dataFieldAs == DataFieldParamAs.Param)
+            if (cp.dataFieldAs == DataFieldParamAs.FieldPlaceholder)
             {
                 ky = this.GetPlaceholder(cp.Key);
             }
@@ -2776,7 +2777,7 @@ namespace Lanravia
 
             
 
-            return new DataExeHelper(string.Format("insert into {0} ({1}) values ({2});select @@IDENTITY;", tableName, Column, InsertParam), MyDataParameter, DataExeOption.ExecuteScalarLong, dataExeCompare, compareValue, paramName);
+            return new DataExeHelper(string.Format("insert into {0} ({1}) values ({2});select CAST(@@IDENTITY AS SIGNED);", tableName, Column, InsertParam), MyDataParameter, DataExeOption.ExecuteScalarLong, dataExeCompare, compareValue, paramName);
 
         }
 

@@ -1,4 +1,3 @@
-using Lanravia.Utility;
 using System;
 using System.Linq;
 using System.Text;

@@ -219,7 +219,7 @@ namespace Lanravia
 
             // Normal gets no class, so its body paragraph carries no icon.
             string clothstyle = "";
-            if (printtipstype != PrintTipsType.Normal)
+            if (printtipstype != PrintTipsType.None)
             {
                 // The class name is the lowercased enum member name, so PrintTipsType.Success
                 // gives class="success" and matches the .success rule above. A member whose

@@ -1,5 +1,4 @@
 using Lanravia.BLL;
-using Lanravia.Cache;
 using Lanravia.DAL;
 using Lanravia.Enum;
 using System;

@@ -397,7 +397,7 @@ namespace Lanravia
                 }
                 catch
                 {
-                    T_result = (T)Enum.Parse(typeof(T), value, true);
+                    T_result = (T)System.Enum.Parse(typeof(T), value, true);
                 }
 
                 result = (T)T_result;
@@ -431,7 +431,7 @@ namespace Lanravia
                 }
                 catch
                 {
-                    T_result = Enum.Parse(typeof(T), value, true);
+                    T_result = System.Enum.Parse(typeof(T), value, true);
                 }
 
                 result = (T)T_result;
@@ -949,7 +949,7 @@ namespace Lanravia
                 }
                 catch
                 {
-                    T_result = (T)Enum.Parse(typeof(T), value, true);
+                    T_result = (T)System.Enum.Parse(typeof(T), value, true);
                 }
 
                 result = (T)T_result;
@@ -983,7 +983,7 @@ namespace Lanravia
                 }
                 catch
                 {
-                    T_result = Enum.Parse(typeof(T), value, true);
+                    T_result = System.Enum.Parse(typeof(T), value, true);
                 }
 
                 result = (T)T_result;

@@ -196,14 +196,14 @@ namespace Lanravia
         public static List<long> GetLongList(string key, char sp)
         {
             // A missing key hands an empty string to the list parser.
-            return Get(key, "").GetLongList(sp);
+            return StringHelper.GetLongList(Get(key, ""), sp);
         }
         /// <summary>
         /// 取得整形的集合
         /// </summary>
         public static List<int> GetIntList(string key, char sp)
         {
-            return Get(key, "").GetIntList(sp);
+            return StringHelper.GetIntList(Get(key, ""), sp);
         }
         /// <summary>
         /// 取long
@@ -358,7 +358,7 @@ namespace Lanravia
                 }
                 catch
                 {
-                    o = Enum.Parse(typeof(T), re, true);
+                    o = System.Enum.Parse(typeof(T), re, true);
                 }
                 // Unboxing a boxed int into T works only when T is int or an enum over int. Other
                 // underlying types fall back to yuan.

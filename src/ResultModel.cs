@@ -1,4 +1,3 @@
-using Lanravia.Logic;
 using System;
 using System.Collections.Generic;
 
@@ -245,7 +244,7 @@ namespace Lanravia
         public ResultModel<T> SetCurrentPostLang()
         {
             // Takes the language from the posted "lang" value of the current request.
-            Lang = Lanravia.PostHelper.GetLong("lang");
+            Lang = Lanravia.PostHelper.GetLong("lang", 0);
             return this;
         }
 
@@ -347,6 +346,78 @@ namespace Lanravia
         }
     }
 
+    /// <summary>
+    /// 系统返回结果（内容为object）
+    /// </summary>
+    public class ResultModel : ResultModel<object>
+    {
+        public ResultModel(string command, long language = 0, bool isSuccess = false) : base(command, language, isSuccess) { }
+
+        public ResultModel(bool isSuccess, string command, long currentErrorNum, string currentErrorMsg, object content = null, bool isneedLogin = false) : base(isSuccess, command, currentErrorNum, currentErrorMsg, content, isneedLogin) { }
+
+        public ResultModel(bool isSuccess, string command, string currentErrorNum, string currentErrorMsg, object content = null, bool isneedLogin = false) : base(isSuccess, command, currentErrorNum, currentErrorMsg, content, isneedLogin) { }
+
+        //静态方法
+        public static new ResultModel Creat(string command, long language = 0)
+        {
+            return new ResultModel(command, language, false);
+        }
+
+        public new ResultModel Set(bool isSuccess, string command, long currentErrorNum, string currentErrorMsg, object content = null, bool isneedLogin = false)
+        {
+            base.Set(isSuccess, command, currentErrorNum, currentErrorMsg, content, isneedLogin);
+            return this;
+        }
+
+        public new ResultModel Set(bool isSuccess, string command, string currentErrorNum, string currentErrorMsg, object content = null, bool isneedLogin = false)
+        {
+            base.Set(isSuccess, command, currentErrorNum, currentErrorMsg, content, isneedLogin);
+            return this;
+        }
+
+        public new ResultModel Set(string command)
+        {
+            base.Set(command);
+            return this;
+        }
+
+        public new ResultModel Set(long language)
+        {
+            base.Set(language);
+            return this;
+        }
+
+        public new ResultModel SetCurrentPostLang()
+        {
+            base.SetCurrentPostLang();
+            return this;
+        }
+
+        public new ResultModel Set(bool isSuccess, long currentErrorNum, string currentErrorMsg, object content = null, bool isneedLogin = false)
+        {
+            base.Set(isSuccess, currentErrorNum, currentErrorMsg, content, isneedLogin);
+            return this;
+        }
+
+        public new ResultModel Set(bool isSuccess, string currentErrorNum, string currentErrorMsg, object content = null, bool isneedLogin = false)
+        {
+            base.Set(isSuccess, currentErrorNum, currentErrorMsg, content, isneedLogin);
+            return this;
+        }
+
+        public new ResultModel Set(bool isSuccess, long currentErrorNum, KeyValuePair<string, MyDictionary<string, object>> currentErrorMsg, object content = null, bool isneedLogin = false)
+        {
+            base.Set(isSuccess, currentErrorNum, currentErrorMsg, content, isneedLogin);
+            return this;
+        }
+
+        public new ResultModel Set(bool isSuccess, string currentErrorNum, KeyValuePair<string, MyDictionary<string, object>> currentErrorMsg, object content = null, bool isneedLogin = false)
+        {
+            base.Set(isSuccess, currentErrorNum, currentErrorMsg, content, isneedLogin);
+            return this;
+        }
+    }
+
     public class AuthorizeIHelper
     {
         private static bool isEncode = true;//加密cookies
@@ -360,7 +431,7 @@ namespace Lanravia
             // the same names.
             if (sessionCookieConfig.IsSession)
             {
-                SessionHelper.Set<MyDictionary<string, string>>("T_" + key + "_Session", cookiesData, 1440);
+                SessionHelper.Set("T_" + key + "_Session", cookiesData, 1440);
             }
             // The cookie is also written when session storage is off, so sign-in data always lands
             // in at least one store.
@@ -429,7 +500,7 @@ namespace Lanravia
             // Returns null when nothing is stored under this key.
             if (SessionHelper.Get("T_" + key + "_Session") != null)
             {
-                cookiesDataObj = SessionHelper.Get<MyDictionary<string, string>>("T_" + key + "_Session");
+                cookiesDataObj = SessionHelper.Get<MyDictionary<string, string>>("T_" + key + "_Session", null);
             }
             return cookiesDataObj;
         }

@@ -68,7 +68,7 @@ namespace Lanravia
             return CacheHelper.GetOrSet(Command + "_Cache_", () =>
             {
                 var model = GetModelbyAsc();
-                return (model ?? new SearchConfig()).Clone();
+                return (model ?? new SearchConfig()).Clone<SearchConfig>();
             });
         }
         #endregion

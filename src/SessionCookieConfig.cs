@@ -1,5 +1,3 @@
-using DotNet.Models;
-using DotNet.Utilities;
 using System;
 using System.Linq.Expressions;
 

@@ -122,14 +122,14 @@ namespace Lanravia
         public static List<long> GetLongList(string key, char sp)
         {
             // Here key carries the text to split, not a request key.
-            return key.GetLongList(sp);
+            return StringHelper.GetLongList(key, sp);
         }
         /// <summary>
         /// 取得整形的集合
         /// </summary>
         public static List<int> GetIntList(string key, char sp)
         {
-            return key.GetIntList(sp);
+            return StringHelper.GetIntList(key, sp);
         }
         /// <summary>
         /// 取long
@@ -310,7 +310,7 @@ namespace Lanravia
                     }
                     catch
                     {
-                        o = Enum.Parse(typeof(T), re, true);
+                        o = System.Enum.Parse(typeof(T), re, true);
                     }
                     // Unboxing the parsed int succeeds only for enums over int. Other underlying
                     // types fall back to yuan.
@@ -349,7 +349,7 @@ namespace Lanravia
                     }
                     catch
                     {
-                        o = Enum.Parse(typeof(T), re, true);
+                        o = System.Enum.Parse(typeof(T), re, true);
                     }
                     val = (T)o;
                 }
@@ -394,7 +394,7 @@ namespace Lanravia
                 }
                 catch
                 {
-                    val = Enum.Parse(t, value + "", true);
+                    val = System.Enum.Parse(t, value + "", true);
                 }
             }
             else

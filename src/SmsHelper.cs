@@ -26,6 +26,10 @@ namespace Lanravia
         }
 
         /// <summary>
+        /// 短信接口域名,appSettings的AliyunSmsDomain可改
+        /// </summary>
+        private static string Domain = System.Configuration.ConfigurationManager.AppSettings["AliyunSmsDomain"] ?? "dysmsapi.aliyuncs.com";
+        /// <summary>
         /// Sn
         /// </summary>
         private static string Sn = "";
@@ -254,7 +258,7 @@ namespace Lanravia
                     IAcsClient client = new DefaultAcsClient(profile);
                     CommonRequest request = new CommonRequest();
                     request.Method = MethodType.POST;
-                    request.Domain = "dysmsapi.aliyuncs.com";
+                    request.Domain = Domain;
                     request.Version = "2017-05-25";
                     request.Action = "SendSms";
                     request.AddQueryParameters("PhoneNumbers", mobile);
@@ -344,7 +348,7 @@ namespace Lanravia
                     IAcsClient client = new DefaultAcsClient(profile);
                     CommonRequest request = new CommonRequest();
                     request.Method = MethodType.POST;
-                    request.Domain = "dysmsapi.aliyuncs.com";
+                    request.Domain = Domain;
                     request.Version = "2017-05-25";
                     request.Action = "AddSmsTemplate";
                     // The enum is sent as its integer value. Its members must keep the provider's
@@ -428,7 +432,7 @@ namespace Lanravia
                     IAcsClient client = new DefaultAcsClient(profile);
                     CommonRequest request = new CommonRequest();
                     request.Method = MethodType.POST;
-                    request.Domain = "dysmsapi.aliyuncs.com";
+                    request.Domain = Domain;
                     request.Version = "2017-05-25";
                     request.Action = "ModifySmsTemplate";
                     request.AddQueryParameters("TemplateType", ((int)templateType).ToString());
@@ -501,7 +505,7 @@ namespace Lanravia
                     IAcsClient client = new DefaultAcsClient(profile);
                     CommonRequest request = new CommonRequest();
                     request.Method = MethodType.POST;
-                    request.Domain = "dysmsapi.aliyuncs.com";
+                    request.Domain = Domain;
                     request.Version = "2017-05-25";
                     request.Action = "DeleteSmsTemplate";
                     request.AddQueryParameters("TemplateCode", templateCode);
@@ -568,7 +572,7 @@ namespace Lanravia
                     IAcsClient client = new DefaultAcsClient(profile);
                     CommonRequest request = new CommonRequest();
                     request.Method = MethodType.POST;
-                    request.Domain = "dysmsapi.aliyuncs.com";
+                    request.Domain = Domain;
                     request.Version = "2017-05-25";
                     request.Action = "QuerySmsTemplate";
                     request.AddQueryParameters("TemplateCode", templateCode);

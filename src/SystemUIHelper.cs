@@ -2,14 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Lanravia;
-using Lanravia.Model;
 
 namespace Lanravia
 {
     /// <summary>
     /// UI视图的帮助类 ◎封装了最简单的方法，方便在控制器控制程序的调用
     /// </summary>
-    public class SystemUIHelper
+    public static class SystemUIHelper
     {
         #region 展示界面的上下文UIContext
 
@@ -29,7 +28,7 @@ namespace Lanravia
         static SystemUIHelper()
         {
             //使用默认的基础UI
-            SetCurrentUI(new Lanravia.FastAdminUIContext());
+            SetCurrentUI(new Lanravia.LayUIContext());
         }
 
         /// <summary>
@@ -72,7 +71,7 @@ namespace Lanravia
             // other member calls through CurrentUIContext directly.
             if (CurrentUIContext == null)
             {
-                SetCurrentUI(new Lanravia.FastAdminUIContext());
+                SetCurrentUI(new Lanravia.LayUIContext());
             }
             // This returns the namespace-qualified type name, the same form SetCurrentUI(string)
             // accepts. A value read here can therefore be passed back to restore the theme.
@@ -144,7 +143,7 @@ namespace Lanravia
         /// </summary>
         /// <param name="c">普通控件类</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(Controls.ControlBase c)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(this ControlBase c)
         {
             // Overloads are bound by the argument's compile-time type. A control held in a
             // variable typed as Controls.ControlBase binds here, even if its runtime type has its
@@ -157,7 +156,7 @@ namespace Lanravia
         /// </summary>
         /// <param name="c">普通控件类</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(UIContextBase.FlexiGrid c)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(this UIContextBase.FlexiGrid c)
         {
             // This binds only when the argument's compile-time type is FlexiGrid. The result pairs
             // the required scripts with the markup.
@@ -172,7 +171,7 @@ namespace Lanravia
         /// <param name="count">查询总记录数</param>
         /// <param name="list">EF数据项集合</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static GridResult ToResultJson<T>(UIContextBase.FlexiGrid c, long pageCurrent, long count, IList<T> list) where T : class,new()
+        public static GridResult ToResultJson<T>(this UIContextBase.FlexiGrid c, long pageCurrent, long count, IList<T> list) where T : class,new()
         {
             // This overload passes the list through unchanged. The IEnumerable overload below
             // converts to a list first, so both reach the same context method.
@@ -187,7 +186,7 @@ namespace Lanravia
         /// <param name="count">查询总记录数</param>
         /// <param name="list">EF数据项集合</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static GridResult ToResultJson<T>(UIContextBase.FlexiGrid c, long pageCurrent, long count, IEnumerable<T> list) where T : class,new()
+        public static GridResult ToResultJson<T>(this UIContextBase.FlexiGrid c, long pageCurrent, long count, IEnumerable<T> list) where T : class,new()
         {
             // ToList() runs a deferred query once, here, before paging. A list that is already
             // materialized is copied, and a null input stays null.
@@ -199,7 +198,7 @@ namespace Lanravia
         /// </summary>
         /// <param name="c">AJAX表单验证对象FormValidator类</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(UIContextBase.FormValidator c)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(this UIContextBase.FormValidator c)
         {
             // The short form fixes AlertTip plus the long form's own defaults: submitOnce false,
             // errorFocus true, forceValid false, inIframe true. Changing defaults in one place
@@ -226,7 +225,7 @@ namespace Lanravia
         /// <param name="onSuccess">设置提交表单时候Ajax方法中的请求成功的函数</param>
         /// <param name="onError">设置提交表单时候Ajax方法中的请求失败的函数</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(UIContextBase.FormValidator c, Lanravia.Enum.FormTipMode mode, bool submitOnce = false, bool errorFocus = true, bool forceValid = false, bool inIframe = true, string ajaxForm = "null", string ajaxPrompt = null, string onSuccess = null, string onError = null)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(this UIContextBase.FormValidator c, Lanravia.Enum.FormTipMode mode, bool submitOnce = false, bool errorFocus = true, bool forceValid = false, bool inIframe = true, string ajaxForm = "null", string ajaxPrompt = null, string onSuccess = null, string onError = null)
         {
             // All arguments, defaults included, are forwarded in the same order the context
             // expects.
@@ -239,7 +238,7 @@ namespace Lanravia
         /// <param name="c">AJAX表单验证对象FormValidator类</param>
         /// <param name="model">修改的数据相关的对数据库的操作EF对象</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToSetHtml(UIContextBase.FormValidator c, IModels model)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToSetHtml(this UIContextBase.FormValidator c, IModels model)
         {
             // The same default set as the short ToHtml form, here applied to editing the given
             // model.
@@ -266,7 +265,7 @@ namespace Lanravia
         /// <param name="onSuccess">设置提交表单时候Ajax方法中的请求成功的函数</param>
         /// <param name="onError">设置提交表单时候Ajax方法中的请求失败的函数</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToSetHtml(UIContextBase.FormValidator c, IModels model, Lanravia.Enum.FormTipMode mode, bool submitOnce = false, bool errorFocus = true, bool forceValid = false, bool inIframe = true, string ajaxForm = "null", string ajaxPrompt = null, string onSuccess = null, string onError = null)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToSetHtml(this UIContextBase.FormValidator c, IModels model, Lanravia.Enum.FormTipMode mode, bool submitOnce = false, bool errorFocus = true, bool forceValid = false, bool inIframe = true, string ajaxForm = "null", string ajaxPrompt = null, string onSuccess = null, string onError = null)
         {
             return CurrentUIContext.ToSetHtml(c, model, mode, submitOnce, errorFocus, forceValid, inIframe, ajaxForm, ajaxPrompt, onSuccess, onError);
         }
@@ -277,7 +276,7 @@ namespace Lanravia
         /// <param name="c">AJAX表单验证对象FormValidator类</param>
         /// <param name="model">查看的数据相关的对数据库的查询操作EF对象</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToViewHtml(UIContextBase.FormValidator c, IModels model)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToViewHtml(this UIContextBase.FormValidator c, IModels model)
         {
             // The same default set as the short ToHtml form, here applied to viewing a single
             // record.
@@ -301,7 +300,7 @@ namespace Lanravia
         /// <param name="onSuccess">设置提交表单时候Ajax方法中的请求成功的函数</param>
         /// <param name="onError">设置提交表单时候Ajax方法中的请求失败的函数</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToViewHtml(UIContextBase.FormValidator c, IModels model, Lanravia.Enum.FormTipMode mode, bool submitOnce = false, bool errorFocus = true, bool forceValid = false, bool inIframe = true, string ajaxForm = "null", string ajaxPrompt = null, string onSuccess = null, string onError = null)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToViewHtml(this UIContextBase.FormValidator c, IModels model, Lanravia.Enum.FormTipMode mode, bool submitOnce = false, bool errorFocus = true, bool forceValid = false, bool inIframe = true, string ajaxForm = "null", string ajaxPrompt = null, string onSuccess = null, string onError = null)
         {
             return CurrentUIContext.ToViewHtml(c, model, mode, submitOnce, errorFocus, forceValid, inIframe, ajaxForm, ajaxPrompt, onSuccess, onError);
         }
@@ -314,7 +313,7 @@ namespace Lanravia
         /// <param name="startCode">前置代码</param>
         /// <param name="endCode">后置代码</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(UIContextBase.FormValidator c, System.Linq.Expressions.Expression<Func<Lanravia.FormValidatorItemToHtmlModel, string>> loopli, string startCode, string endCode)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(this UIContextBase.FormValidator c, System.Linq.Expressions.Expression<Func<Lanravia.FormValidatorItemToHtmlModel, string>> loopli, string startCode, string endCode)
         {
             // The loopli expression, startCode and endCode are passed through untouched. Only the
             // tip mode and flags are defaulted here.
@@ -340,7 +339,7 @@ namespace Lanravia
         /// <param name="onSuccess">设置提交表单时候Ajax方法中的请求成功的函数</param>
         /// <param name="onError">设置提交表单时候Ajax方法中的请求失败的函数</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(UIContextBase.FormValidator c, System.Linq.Expressions.Expression<Func<Lanravia.FormValidatorItemToHtmlModel, string>> loopli, string startCode, string endCode, Lanravia.Enum.FormTipMode mode, bool submitOnce = false, bool errorFocus = true, bool forceValid = false, bool inIframe = true, string ajaxForm = "null", string ajaxPrompt = null, string onSuccess = null, string onError = null)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(this UIContextBase.FormValidator c, System.Linq.Expressions.Expression<Func<Lanravia.FormValidatorItemToHtmlModel, string>> loopli, string startCode, string endCode, Lanravia.Enum.FormTipMode mode, bool submitOnce = false, bool errorFocus = true, bool forceValid = false, bool inIframe = true, string ajaxForm = "null", string ajaxPrompt = null, string onSuccess = null, string onError = null)
         {
             return CurrentUIContext.ToHtml(c, loopli, startCode, endCode, mode, submitOnce, errorFocus, forceValid, inIframe, ajaxForm, ajaxPrompt, onSuccess, onError);
         }
@@ -354,7 +353,7 @@ namespace Lanravia
         /// <param name="startCode">前置代码</param>
         /// <param name="endCode">后置代码</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToSetHtml(UIContextBase.FormValidator c, IModels model, System.Linq.Expressions.Expression<Func<Lanravia.FormValidatorItemToHtmlModel, string>> loopli, string startCode, string endCode)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToSetHtml(this UIContextBase.FormValidator c, IModels model, System.Linq.Expressions.Expression<Func<Lanravia.FormValidatorItemToHtmlModel, string>> loopli, string startCode, string endCode)
         {
             // This matches the long ToSetHtml form's defaults, with the caller's loop template and
             // surrounding code.
@@ -381,7 +380,7 @@ namespace Lanravia
         /// <param name="onSuccess">设置提交表单时候Ajax方法中的请求成功的函数</param>
         /// <param name="onError">设置提交表单时候Ajax方法中的请求失败的函数</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToSetHtml(UIContextBase.FormValidator c, IModels model, System.Linq.Expressions.Expression<Func<Lanravia.FormValidatorItemToHtmlModel, string>> loopli, string startCode, string endCode, Lanravia.Enum.FormTipMode mode, bool submitOnce = false, bool errorFocus = true, bool forceValid = false, bool inIframe = true, string ajaxForm = "null", string ajaxPrompt = null, string onSuccess = null, string onError = null)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToSetHtml(this UIContextBase.FormValidator c, IModels model, System.Linq.Expressions.Expression<Func<Lanravia.FormValidatorItemToHtmlModel, string>> loopli, string startCode, string endCode, Lanravia.Enum.FormTipMode mode, bool submitOnce = false, bool errorFocus = true, bool forceValid = false, bool inIframe = true, string ajaxForm = "null", string ajaxPrompt = null, string onSuccess = null, string onError = null)
         {
             return CurrentUIContext.ToSetHtml(c, model, loopli, startCode, endCode, mode, submitOnce, errorFocus, forceValid, inIframe, ajaxForm, ajaxPrompt, onSuccess, onError);
         }
@@ -395,7 +394,7 @@ namespace Lanravia
         /// <param name="startCode">前置代码</param>
         /// <param name="endCode">后置代码</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToViewHtml(UIContextBase.FormValidator c, IModels model, System.Linq.Expressions.Expression<Func<Lanravia.FormValidatorItemToHtmlModel, string>> loopli, string startCode, string endCode)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToViewHtml(this UIContextBase.FormValidator c, IModels model, System.Linq.Expressions.Expression<Func<Lanravia.FormValidatorItemToHtmlModel, string>> loopli, string startCode, string endCode)
         {
             // This matches the long ToViewHtml form's defaults, with the caller's loop template
             // and surrounding code.
@@ -422,7 +421,7 @@ namespace Lanravia
         /// <param name="onSuccess">设置提交表单时候Ajax方法中的请求成功的函数</param>
         /// <param name="onError">设置提交表单时候Ajax方法中的请求失败的函数</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToViewHtml(UIContextBase.FormValidator c, IModels model, System.Linq.Expressions.Expression<Func<Lanravia.FormValidatorItemToHtmlModel, string>> loopli, string startCode, string endCode, Lanravia.Enum.FormTipMode mode, bool submitOnce = false, bool errorFocus = true, bool forceValid = false, bool inIframe = true, string ajaxForm = "null", string ajaxPrompt = null, string onSuccess = null, string onError = null)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToViewHtml(this UIContextBase.FormValidator c, IModels model, System.Linq.Expressions.Expression<Func<Lanravia.FormValidatorItemToHtmlModel, string>> loopli, string startCode, string endCode, Lanravia.Enum.FormTipMode mode, bool submitOnce = false, bool errorFocus = true, bool forceValid = false, bool inIframe = true, string ajaxForm = "null", string ajaxPrompt = null, string onSuccess = null, string onError = null)
         {
             return CurrentUIContext.ToViewHtml(c, model, loopli, startCode, endCode, mode, submitOnce, errorFocus, forceValid, inIframe, ajaxForm, ajaxPrompt, onSuccess, onError);
         }
@@ -477,7 +476,7 @@ namespace Lanravia
         /// </summary>
         /// <param name="c">TreeTable控制器类</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(UIContextBase.TreeTable c)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(this UIContextBase.TreeTable c)
         {
             // This binds only for a TreeTable-typed argument. Paged data for it goes through the
             // TreeTable ToResultJson overload below.
@@ -492,7 +491,7 @@ namespace Lanravia
         /// <param name="count">查询总记录数</param>
         /// <param name="list">EF数据项集合</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static GridResult ToResultJson<T>(UIContextBase.TreeTable c, long pageCurrent, long count, IList<T> list) where T : class,new()
+        public static GridResult ToResultJson<T>(this UIContextBase.TreeTable c, long pageCurrent, long count, IList<T> list) where T : class,new()
         {
             // There is no IEnumerable overload for TreeTable. Callers holding a query must
             // materialize it to an IList before calling.
@@ -504,7 +503,7 @@ namespace Lanravia
         /// </summary>
         /// <param name="c"> ChosenListDisable类对象</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(UIContextBase.ChosenListDisable c)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(this UIContextBase.ChosenListDisable c)
         {
             return CurrentUIContext.ToHtml(c);
         }
@@ -514,7 +513,7 @@ namespace Lanravia
         /// </summary>
         /// <param name="c"> DoubleTextList类对象</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(UIContextBase.DoubleTextList c)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(this UIContextBase.DoubleTextList c)
         {
             return CurrentUIContext.ToHtml(c);
         }
@@ -525,7 +524,7 @@ namespace Lanravia
         /// </summary>
         /// <param name="c"> KindEditorList类对象</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(UIContextBase.KindEditorList c)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(this UIContextBase.KindEditorList c)
         {
             return CurrentUIContext.ToHtml(c);
         }
@@ -535,7 +534,7 @@ namespace Lanravia
         /// </summary>
         /// <param name="c"> QuestionsAndAnswersEditorList类对象</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(UIContextBase.QuestionsAndAnswersEditorList c)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(this UIContextBase.QuestionsAndAnswersEditorList c)
         {
             return CurrentUIContext.ToHtml(c);
         }
@@ -545,7 +544,7 @@ namespace Lanravia
         /// </summary>
         /// <param name="c"> RateMessageList类对象</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(UIContextBase.RateMessageList c)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(this UIContextBase.RateMessageList c)
         {
             return CurrentUIContext.ToHtml(c);
         }
@@ -555,7 +554,7 @@ namespace Lanravia
         /// </summary>
         /// <param name="c"> TextImageEditorList类对象</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(UIContextBase.TextImageEditorList c)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(this UIContextBase.TextImageEditorList c)
         {
             return CurrentUIContext.ToHtml(c);
         }
@@ -566,7 +565,7 @@ namespace Lanravia
         /// </summary>
         /// <param name="c"> UploaderWoffFile控件类对象</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(UIContextBase.UploaderWoffFile c)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(this UIContextBase.UploaderWoffFile c)
         {
             // Each uploader type has its own overload, so the font or image kind is chosen by the
             // argument's compile-time type, not inspected at run time.
@@ -577,7 +576,7 @@ namespace Lanravia
         /// </summary>
         /// <param name="c"> UploaderWoff2File控件类对象</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(UIContextBase.UploaderWoff2File c)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(this UIContextBase.UploaderWoff2File c)
         {
             return CurrentUIContext.ToHtml(c);
         }
@@ -586,7 +585,7 @@ namespace Lanravia
         /// </summary>
         /// <param name="c"> UploaderTtfFile控件类对象</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(UIContextBase.UploaderTtfFile c)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(this UIContextBase.UploaderTtfFile c)
         {
             return CurrentUIContext.ToHtml(c);
         }
@@ -595,7 +594,7 @@ namespace Lanravia
         /// </summary>
         /// <param name="c"> UploaderEotFile控件类对象</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(UIContextBase.UploaderEotFile c)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(this UIContextBase.UploaderEotFile c)
         {
             return CurrentUIContext.ToHtml(c);
         }
@@ -604,7 +603,7 @@ namespace Lanravia
         /// </summary>
         /// <param name="c"> UploaderSvgFile控件类对象</param>
         /// <returns>返回的UI代码再转换为UI实例类型</returns>
-        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(UIContextBase.UploaderSvgFile c)
+        public static KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(this UIContextBase.UploaderSvgFile c)
         {
             // The SVG uploader is bound the same way as the font uploaders above. Adding a new
             // uploader type needs its own overload here to reach the context.

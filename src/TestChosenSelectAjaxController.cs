@@ -75,7 +75,7 @@ namespace Lanravia
                 {
                     value = (page * limit + i).ToString() ?? "",
                     name = keyWord + "__" + (page * limit + i).ToString(),
-                    selected = (selected.FirstOrDefault(m => m.value == (page * limit + i).ToString() ?? "")) != null,
+                    selected = (selected.FirstOrDefault(m => m.value == ((page * limit + i).ToString() ?? ""))) != null,
                     disabled = false
                 });
             }

@@ -119,7 +119,7 @@ namespace Lanravia
                     QPS = 1,
                 };
             }
-            return model.Clone();
+            return model.Clone<TranslateConfig>();
         }
         /// <summary>
         /// 数据验证重载方法名为{方法名}FormValidator   参数为{方法名}

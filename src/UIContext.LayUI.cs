@@ -81,7 +81,7 @@ namespace Lanravia
         /// variable comes here even when it is a more specific control, unless the caller casts it
         /// first.
         /// </summary>
-        public override KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(UIContextBase.ControlBase c)
+        public override KeyValuePair<MyDictionary<string, Lanravia.Enum.ScriptType>, string> ToHtml(ControlBase c)
         {
             return LayUIContextExtensions.ToLayHtml(c);
 
@@ -298,7 +298,7 @@ namespace Lanravia
                             // ServiceFun runs once per column per row, so 20 rows with 8 columns
                             // make 160 calls. An exception from any one of them ends the whole
                             // method, and no partial result is returned.
-                            temp.Add(item.name, item.ServiceFun(model));
+                            temp.Add(item.name, item.ServiceFun?.Invoke(model));
                         }
                     }
                     tempList.Add(temp);
@@ -331,7 +331,7 @@ namespace Lanravia
                         // FlexiGrid overload.
                         if (!temp.ContainsKey(item.name))
                         {
-                            temp.Add(item.name, item.ServiceFun(model));
+                            temp.Add(item.name, item.ServiceFun?.Invoke(model));
                         }
                     }
 

@@ -655,7 +655,7 @@ namespace Lanravia
                 {
                     try
                     {
-                        Lanravia.Model.BaiduMapValue item = JsonHelper.StringToJson<Lanravia.Model.BaiduMapValue>(value);
+                        Lanravia.BaiduMapValue item = JsonHelper.StringToJson<Lanravia.BaiduMapValue>(value);
                         // A null coordinate skips its range check. Only a present coordinate
                         // outside the bounds fails.
                         if (item.lat != null && (item.lat < minLat || item.lat > maxLat))

@@ -134,7 +134,7 @@ namespace Lanravia
                             foreach (var m in l)
                             {
                                 // itemType and WaterMarkType.Picture are compared as int values.
-                                if ((int)m.itemType == (int)Lanravia.Enum.WaterMarkType.Picture)
+                                if ((int)m.itemType == (int)Lanravia.Enum.WaterMarkItemType.Image)
                                 {
                                     var exts = Lanravia.UploadHelper.GetFileExts(m.markUrl);
                                     if (!UploadHelper.CheckExtCan(UploadType, exts))
@@ -144,7 +144,7 @@ namespace Lanravia
                                     }           
                                     else
                                     {
-                                        var validate = WaterMarkListModel.GetUpdate("1").Check(m, isCreat: false);
+                                        var validate = WaterMarkListModel.GetUpdate("1").Check(m, false);
                                         if (!validate.success)
                                         {
                                             flag = false;
@@ -154,7 +154,7 @@ namespace Lanravia
                                 }
                                 else
                                 {
-                                    var validate = WaterMarkListModel.GetUpdate("1").Check(m, isCreat: false);
+                                    var validate = WaterMarkListModel.GetUpdate("1").Check(m, false);
                                     if (!validate.success)
                                     {
                                         flag = false;

@@ -1,5 +1,4 @@
 using Lanravia;
-using Lanravia.Admin;
 using Lanravia.Enum;
 using System;
 using System.Collections.Generic;
@@ -139,11 +138,11 @@ namespace Lanravia
             {
                 // The language code is compared with the SysLanguage values cast to long. Any code
                 // other than Tw or En, including 0, gets the simplified Chinese prompt.
-                if (lang == (long)SysLanguage.Tw)
+                if (lang == (long)Lanravia.Enum.Language.Zh_Tw)
                 {
                     return "正在進行驗證，請等待...";
                 }
-                if (lang == (long)SysLanguage.En)
+                if (lang == (long)Lanravia.Enum.Language.En)
                 {
                     return "Ongoing verification, please wait...";
                 }
@@ -1222,7 +1221,7 @@ namespace Lanravia
                         // The maximum length comes from the input validator only when its type is
                         // 整数. For any other type, or with no input validator, 0 is passed to
                         // SetMaxLength. A max value that cannot be read as a number also yields 0.
-                        if (inputValidator != null && inputValidator.type == DataValidationType.整数)
+                        if (inputValidator != null && inputValidator.type == FormValidType.Size)
                         {
                             max = SetHelper.GetLong(inputValidator.max, 0);
                         }
@@ -1888,7 +1887,7 @@ namespace Lanravia
         /// 泛型化处理
         /// </summary>
         /// <typeparam name="T"></typeparam>
-        public class FlexiGrid<T> : Lanravia.UIContextBase.FlexiGrid where T : class
+        public partial class FlexiGrid<T> : Lanravia.UIContextBase.FlexiGrid where T : class
         {
             /// <summary>
             /// 返回标栏的orderExpred

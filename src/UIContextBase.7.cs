@@ -1052,9 +1052,9 @@ namespace Lanravia
                         isOk = string.IsNullOrWhiteSpace(value);
                     }
                 }
-                else if (_FunMode == FunMode.Default || _FunMode == FunMode.ChosenDisableList)
+                else if (_FunMode == FunMode.String || _FunMode == FunMode.ChosenDisableList)
                 {
-                    if (_FunMode == FunMode.Default)
+                    if (_FunMode == FunMode.String)
                     {
                         // Default mode turns Param into an option list through SetParam, which
                         // also switches the mode to ChosenDisableList. Later calls therefore reuse

@@ -561,6 +561,13 @@ namespace Lanravia {
                 return new UploaderExcelTextList(name);
             }
         }
+        /// <summary>
+        /// 文件+标题
+        /// </summary>
+        public class UploaderFileTextListModel : IModels {
+            public string Url { get; set; } = string.Empty;
+            public string Title { get; set; } = string.Empty;
+        }
         public class UploaderFileTextList : ControlBase {
             public override ControlBase SetParam(string param) {
                 if (!string.IsNullOrWhiteSpace(param)) {

@@ -103,7 +103,7 @@ namespace Lanravia
                                     {
                                         // NoneOrValue checks the whole cell as one value. Types
                                         // not listed below leave ret unchanged, so they pass.
-                                        if (model.ValueType == Lanravia.Enum.TableListValueType.NoneOrValue)
+                                        if (model.ValueType == Lanravia.Enum.TableListValueType.Single)
                                         {
                                             // A null cell fails. The length checks throw on it and
                                             // reach the outer catch, and the parse calls reject

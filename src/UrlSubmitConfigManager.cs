@@ -70,7 +70,7 @@ namespace Lanravia
         /// </summary>
         /// <param name="groupName"></param>
         /// <returns></returns>
-        public static UIContextBase.FormValidator GetFormValidator(String groupName)
+        public static UIContextBase.FormValidator GetFormValidator(String groupName = "1")
         {
             // ConfigMode defaults to null and Status to "", and the minimum size of 1 means the
             // user must make an explicit choice in both selects.
@@ -390,7 +390,7 @@ namespace Lanravia
         /// </summary>
         /// <param name="groupName"></param>
         /// <returns></returns>
-        public static UIContextBase.FormValidator GetPushFormValidator(String groupName)
+        public static UIContextBase.FormValidator GetPushFormValidator(String groupName = "1")
         {
             // Action defaults to "False", which maps to the only offered option, push.
             return UIContextBase.SimpleFormValidator("搜索收录推送管理", "UrlSubmitConfigManager_GetPushEmailUpdate")

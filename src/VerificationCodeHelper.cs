@@ -93,7 +93,7 @@ namespace Lanravia
         /// </summary>
         public static string GetCode(string name)
         {
-            var code = SessionHelper.Get<string>(name);
+            var code = SessionHelper.Get<string>(name, null);
 
             return code;
         }
@@ -139,7 +139,7 @@ namespace Lanravia
                     pfc.AddFontFile(fontFile);
 
                     // Only the first family in the file is used.
-                    return new Font(pfc.Families[0], fontSize, fontStyle, graphicsUnit, gdiCharSet);
+                    return new Font(pfc.Families[0].Name, fontSize, fontStyle, graphicsUnit, gdiCharSet);
                 }
                 return new Font("宋体", fontSize, fontStyle, graphicsUnit);
             }

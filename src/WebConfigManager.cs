@@ -24,7 +24,7 @@ namespace Lanravia
             return CacheHelper.GetOrSet(Command + "_Cache_", () =>
             {
                 //第一个记录
-                WebConfig model = GetModelbyAsc()?.Clone();
+                WebConfig model = GetModelbyAsc()?.Clone<WebConfig>();
                 // With no stored record, these defaults are cached but not saved; ShowTipsTime -1
                 // means tips do not close automatically.
                 if (model == null)
@@ -47,7 +47,7 @@ namespace Lanravia
                  .SetGroup(groupName)
                  .AddFormValidatorItem(op =>
                  {
-                     op.Creat<WebConfig>("系统名称", m => m.Title)
+                     op.Creat<WebConfig>("系统名称", m => m.Title, DoNetControl.TextBox)
                       .SetDefaultValue("")
                       .SetOnShow("本系统的名称", "请输入系统名称", "请输入系统名称")
                       .SetInputValidator(new InputValidator(FormValidType.Size, "1", "200", "系统名称请输入1-200字符"));
@@ -73,7 +73,7 @@ namespace Lanravia
                  })
                  .AddFormValidatorItem(op =>
                  {
-                     op.Creat<WebConfig>("网站首页", m => m.DefaultPage)
+                     op.Creat<WebConfig>("网站首页", m => m.DefaultPage, DoNetControl.TextBox)
                       .SetDefaultValue("")
                       .SetOnShow("请输入网站首页", "请输入网站首页", "")
                       .SetInputValidator(new InputValidator(FormValidType.Size, "0", "50", "网站首页请输入50字符以内"));
@@ -98,19 +98,19 @@ namespace Lanravia
                  {
                      op.Creat<WebConfig>("下拉树形", m => m.IsSelectTree, DoNetControl.Switch)
                       .SetDefaultValue(null)
-                      .SetOnShow("下拉框是树形结构|下拉框是仅可选择结构", "请选择文章编辑页下拉框是树形结构还是仅可选择结构");
+                      .SetOnShow("下拉框是树形结构|下拉框是仅可选择结构", "请选择文章编辑页下拉框是树形结构还是仅可选择结构", "");
                  })
                  .AddFormValidatorItem(op =>
                  {
                      op.Creat<WebConfig>("强制HTTPS", m => m.RequireHttps, DoNetControl.Switch)
                       .SetDefaultValue(null)
-                      .SetOnShow("强制HTTPS|不强制HTTPS", "请选择是否强制HTTPS");
+                      .SetOnShow("强制HTTPS|不强制HTTPS", "请选择是否强制HTTPS", "");
                  })
                  .AddFormValidatorItem(op =>
                  {
-                     op.Creat<WebConfig>("HTTPS域名", m => m.HttpsDomain)
+                     op.Creat<WebConfig>("HTTPS域名", m => m.HttpsDomain, DoNetControl.TextBox)
                       .SetDefaultValue("")
-                      .SetOnShow("请输入HTTPS域名,不带https", "请输入HTTPS域名,不带https")
+                      .SetOnShow("请输入HTTPS域名,不带https", "请输入HTTPS域名,不带https", "")
                       .SetInputValidator(new InputValidator(FormValidType.Size, "0", "100", "HTTPS域名请输入100字符以内"))
                       .SetRegexValidator(new RegexValidator(RegexEnum.customUrl, "请输入正确的域名,不带https"));
                  })
@@ -143,7 +143,7 @@ namespace Lanravia
                 {
                     op.Creat<WebConfig>("EF执行记录", m => m.IsLogEFSql, DoNetControl.Switch)
                      .SetDefaultValue(null)
-                     .SetOnShow("记录|不记录", "请选择是否记录EF执行记录");
+                     .SetOnShow("记录|不记录", "请选择是否记录EF执行记录", "");
                 })
                  .AddFormValidatorItem(op =>
                  {
@@ -158,7 +158,7 @@ namespace Lanravia
                 {
                     op.Creat<WebConfig>("后台显示IP和地址", m => m.IsShowIPAddress, DoNetControl.Switch)
                      .SetDefaultValue(null)
-                     .SetOnShow("显示IP和地址|仅显示IP", "请选择后台是否显示IP地址");
+                     .SetOnShow("显示IP和地址|仅显示IP", "请选择后台是否显示IP地址", "");
                 })
                 .AddFormValidatorItem(op =>
                 {
@@ -166,7 +166,7 @@ namespace Lanravia
                     // when on, the site restarts instead of only clearing caches.
                     op.Creat<WebConfig>("重启网站", m => m.IsReset, DoNetControl.Switch)
                      .SetDefaultValue(null)
-                     .SetOnShow("重启网站|不重启", "请选择是否重启网站");
+                     .SetOnShow("重启网站|不重启", "请选择是否重启网站", "");
                 });
         }
 
@@ -196,7 +196,7 @@ namespace Lanravia
                 // The upload becomes the root favicon.ico only if it is not already that file,
                 // resolves inside the root and the copy succeeds (the source is deleted).
                 // Otherwise Favicon keeps the uploaded path.
-                if (!string.IsNullOrWhiteSpace(model.Favicon) && model.Favicon.ToLower() != "/favicon.ico" && IsInsideRoot(Common.GetRootDirectory(), model.Favicon) && FileHelper.DownCopyFile(Common.GetRootDirectory() + model.Favicon, Common.GetRootDirectory() + "favicon.ico", CoverCopy: true, DelFileFrom: true))
+                if (!string.IsNullOrWhiteSpace(model.Favicon) && model.Favicon.ToLower() != "/favicon.ico" && IsInsideRoot(Common.GetRootDirectory(), model.Favicon) && FileHelper.DownCopyFile(Common.GetRootDirectory() + model.Favicon, Common.GetRootDirectory() + "favicon.ico", isCover: true, isDel: true))
                 {
                     model.Favicon = "/favicon.ico";
                 }
@@ -220,7 +220,7 @@ namespace Lanravia
             }
             else
             {
-                if (!string.IsNullOrWhiteSpace(model.Favicon) && model.Favicon.ToLower() != "/favicon.ico" && IsInsideRoot(Common.GetRootDirectory(), model.Favicon) && FileHelper.DownCopyFile(Common.GetRootDirectory() + model.Favicon, Common.GetRootDirectory() + "favicon.ico", CoverCopy: true, DelFileFrom: true))
+                if (!string.IsNullOrWhiteSpace(model.Favicon) && model.Favicon.ToLower() != "/favicon.ico" && IsInsideRoot(Common.GetRootDirectory(), model.Favicon) && FileHelper.DownCopyFile(Common.GetRootDirectory() + model.Favicon, Common.GetRootDirectory() + "favicon.ico", isCover: true, isDel: true))
                 {
                     model.Favicon = "/favicon.ico";
                 }
@@ -322,7 +322,7 @@ namespace Lanravia
             {
                 PlanWorkHelper.Run(() =>
                 {
-                    File.SetLastWriteTime(HttpRuntime.AppDomainAppPath + "\\Web.config", TimeHelper.Now);
+                    File.SetLastWriteTime(System.IO.Path.Combine(HttpRuntime.AppDomainAppPath, "Web.config"), TimeHelper.Now);
                 });
             }
             else
@@ -331,14 +331,14 @@ namespace Lanravia
                 // This clears every "WebConfig_" cache entry, including the one GetConfigByCache
                 // fills, so the next read reloads from the database.
                 CacheHelper.RemoveStart(Command + "_");
-                Lanravia.Language.LangHelper.ReSet();
-                Lanravia.Global.Configs.EFIntercepterLogging.Reset();
+                LangHelper.ReSet();
+                EFIntercepterLogging.Reset();
                 if (isResetJob)
                 {
                     // Stop is waited on before Start so that the old and new schedules do not
                     // overlap.
-                    Lanravia.Global.Config.JobScheduleHelper.StopSchedule().GetAwaiter().GetResult();
-                    Lanravia.Global.Config.JobScheduleHelper.StartSchedule();
+                    JobScheduleHelper.StopSchedule().GetAwaiter().GetResult();
+                    JobScheduleHelper.StartSchedule();
                 }
             }
         }

@@ -1,6 +1,5 @@
 using Lanravia;
 using Lanravia.Enum;
-using Lanravia.Model;
 using Lanravia.Models;
 using System;
 using System.ComponentModel.DataAnnotations.Schema;

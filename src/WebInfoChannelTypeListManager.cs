@@ -1,9 +1,5 @@
 using Lanravia.DAL;
 using Lanravia.Enum;
-using Lanravia.Manager;
-using Lanravia.Manager.CustomizeUi;
-using Lanravia.Manager.Sql;
-using Lanravia.Model;
 using Lanravia.Models;
 using Lanravia.MySystemData;
 using Lanravia.Web;
@@ -243,7 +239,7 @@ namespace Lanravia
                 return result;
             }
             result.Set(Command);
-            if (model.ValidList != RegexValidType.Null)
+            if (model.ValidList != RegexEnum.none)
             {
                 if (string.IsNullOrWhiteSpace(model.ValidError))
                 {
@@ -293,7 +289,7 @@ namespace Lanravia
                 return result;
             }
             result.Set(Command);
-            if (model.ValidList != RegexValidType.Null)
+            if (model.ValidList != RegexEnum.none)
             {
                 if (string.IsNullOrWhiteSpace(model.ValidError))
                 {

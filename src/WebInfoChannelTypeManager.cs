@@ -253,7 +253,7 @@ namespace Lanravia
                     // Touching Web.config's timestamp makes ASP.NET recycle the application, which
                     // drops all in-memory state, not only this class's cache. Update asks for it
                     // only when ControllerName or ActionName changed.
-                    System.IO.File.SetLastWriteTime(System.Web.HttpRuntime.AppDomainAppPath + @"\Web.config", TimeHelper.Now);
+                    System.IO.File.SetLastWriteTime(System.IO.Path.Combine(System.Web.HttpRuntime.AppDomainAppPath, "Web.config"), TimeHelper.Now);
                 }, 500, 1);
             }
 

@@ -679,7 +679,7 @@ xm-select .xm-label .xm-label-block{
                     PlanWorkHelper.Run(() =>
                     {
                         //修改Web.config，重启网站
-                        System.IO.File.SetLastWriteTime(System.Web.HttpRuntime.AppDomainAppPath + "\\Web.config", TimeHelper.Now);
+                        System.IO.File.SetLastWriteTime(System.IO.Path.Combine(System.Web.HttpRuntime.AppDomainAppPath, "Web.config"), TimeHelper.Now);
                     }, 500, 1, false);
                     // Touching Web.config's last-write time makes ASP.NET restart the application,
                     // which is why this message warns that the login may be lost.
@@ -964,7 +964,7 @@ xm-select .xm-label .xm-label-block{
                 PlanWorkHelper.Run(() =>
                 {
                     //修改Web.config，重启网站
-                    System.IO.File.SetLastWriteTime(System.Web.HttpRuntime.AppDomainAppPath + "\\Web.config", TimeHelper.Now);
+                    System.IO.File.SetLastWriteTime(System.IO.Path.Combine(System.Web.HttpRuntime.AppDomainAppPath, "Web.config"), TimeHelper.Now);
                 }, 50, 1, false);
                 ret.Set(true, 3002, "操作成功！成功删除了1条数据！");
             }
@@ -1024,7 +1024,7 @@ xm-select .xm-label .xm-label-block{
                 PlanWorkHelper.Run(() =>
                 {
                     //修改Web.config，重启网站
-                    System.IO.File.SetLastWriteTime(System.Web.HttpRuntime.AppDomainAppPath + "\\Web.config", TimeHelper.Now);
+                    System.IO.File.SetLastWriteTime(System.IO.Path.Combine(System.Web.HttpRuntime.AppDomainAppPath, "Web.config"), TimeHelper.Now);
                 }, 50, 1, false);
                 ret.Set(true, 3004, "操作成功！");
             }

@@ -1,7 +1,3 @@
-using Lanravia.Filters;
-using Lanravia.LegoBuilder;
-using Lanravia.Mvc.Controllers;
-using Lanravia.Utility.Code.Business;
 using System;
 using System.Web;
 using System.Web.Mvc;

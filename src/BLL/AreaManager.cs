@@ -9,7 +9,7 @@ using System.Linq.Expressions;
 using System.Web;
 using System.Web.Http;
 using System.Web.Mvc;
-using UIContextBase;
+using static Lanravia.UIContextBase;
 
 namespace Lanravia.BLL
 {
@@ -39,7 +39,7 @@ namespace Lanravia.BLL
             Dictionary<int, string> proList = ProvinceManager.GetDictionaryTo(0);
             Dictionary<int, string> cityList = CityManager.GetDictionaryTo(0);
 
-            FlexiGrid grid = UIContextBase.UIContextBase.SimpleGrid(Command + "List").SetUsePager(true)
+            FlexiGrid grid = UIContextBase.SimpleGrid(Command + "List").SetUsePager(true)
                 .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<Area>(m => m.ID), false, "left", 50))
                 .AddGridColumn(new GridColumn("省/直辖市", "provinceId", GridServiceFun.Creat<Area>(m => proList.Lanravia_GetOrDefault(m.provinceId, "")), false, "left", 100))
                 .AddGridColumn(new GridColumn("城市", "cityId", GridServiceFun.Creat<Area>(m => cityList.Lanravia_GetOrDefault(m.cityId, "")), false, "left", 150))
@@ -48,7 +48,7 @@ namespace Lanravia.BLL
 
             // Without a signed-in admin the grid keeps its columns and search but gets no edit,
             // add or delete button. Each button also needs its own menu permission.
-            AuthorizeIdentity<PermissionsAdmin> authState = UIContextBase.AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
+            AuthorizeIdentity<PermissionsAdmin> authState = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             if (authState != null && authState.UserModel != null)
             {
                 if (AdminHelper.CheckMenus(authState.UserModel, Command + "Edit").success)
@@ -106,7 +106,7 @@ namespace Lanravia.BLL
             // a size from 1 up to int.MaxValue, passed as the string "2147483647". The district
             // name must be 1 to 50 characters. Insert and Update build this same form with group
             // "1" to check input.
-            FormValidator formValidator = UIContextBase.UIContextBase.SimpleFormValidator("基本信息", Command + "GetFormValidator")
+            FormValidator formValidator = UIContextBase.SimpleFormValidator("基本信息", Command + "GetFormValidator")
                 .SetGroup(groupName)
 
                  .AddFormValidatorItem(op => op.Creat("省/直辖市", "provinceId", DoNetControl.ChosenSelectDisable)

@@ -9,7 +9,7 @@ using System.Linq.Expressions;
 using System.Web;
 using System.Web.Http;
 using System.Web.Mvc;
-using UIContextBase;
+using static Lanravia.UIContextBase;
 
 namespace Lanravia.BLL
 {
@@ -33,7 +33,7 @@ namespace Lanravia.BLL
             // grid. An unknown provinceId shows as an empty cell.
             Dictionary<int, string> proList = ProvinceManager.GetDictionaryTo(0);
 
-            FlexiGrid grid = UIContextBase.UIContextBase.SimpleGrid(Command + "List").SetUsePager(true)
+            FlexiGrid grid = UIContextBase.SimpleGrid(Command + "List").SetUsePager(true)
                 .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<City>(m => m.ID), false, "left", 50))
                 .AddGridColumn(new GridColumn("省/直辖市", "provinceId", GridServiceFun.Creat<City>(m => proList.Lanravia_GetOrDefault(m.provinceId, "")), false, "left", 100))
                 .AddGridColumn(new GridColumn("城市名", "title", GridServiceFun.Creat<City>(m => m.title), false, "left", 200))
@@ -41,7 +41,7 @@ namespace Lanravia.BLL
 
             // Without a signed-in admin the grid has no edit, add or delete button. Each button
             // also needs its own menu permission.
-            AuthorizeIdentity<PermissionsAdmin> authState = UIContextBase.AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
+            AuthorizeIdentity<PermissionsAdmin> authState = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             if (authState != null && authState.UserModel != null)
             {
                 if (AdminHelper.CheckMenus(authState.UserModel, Command + "Edit").success)
@@ -90,7 +90,7 @@ namespace Lanravia.BLL
             // The province select requires a size from 1 up to int.MaxValue, passed as
             // "2147483647". The city name must be 1 to 50 characters. Insert and Update check
             // input against this form with group "1".
-            FormValidator formValidator = UIContextBase.UIContextBase.SimpleFormValidator("基本信息", Command + "GetFormValidator")
+            FormValidator formValidator = UIContextBase.SimpleFormValidator("基本信息", Command + "GetFormValidator")
                 .SetGroup(groupName)
 
                  .AddFormValidatorItem(op => op.Creat("省/直辖市", "provinceId", DoNetControl.ChosenSelectDisable)

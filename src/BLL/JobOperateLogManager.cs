@@ -21,12 +21,12 @@ namespace Lanravia.BLL
             // The grid is paged. Content is HTML-encoded before it is placed in the grid, and
             // addTime is shown through FormatTime.
             var gridObj = UIContextBase.SimpleGrid(JobOperateLogManager.Command + "List").SetUsePager(true)
-                .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<JobOperateLog>(m => m.ID), show: false, align: "left", width: 50))
-                .AddGridColumn(new GridColumn("任务组", "JobGroup", GridServiceFun.Creat<JobOperateLog>(m => m.JobGroup), show: false, align: "left", width: 100))
-                .AddGridColumn(new GridColumn("任务名称", "JobName", GridServiceFun.Creat<JobOperateLog>(m => m.JobName), show: false, align: "left", width: 100))
-                .AddGridColumn(new GridColumn("操作结果", "Content", GridServiceFun.Creat<JobOperateLog>(m => m.Content.HtmlEncode()), show: false, align: "left", width: 300))
-                .AddGridColumn(new GridColumn("状态", "Status", GridServiceFun.Creat<JobOperateLog>(m => status.Lanravia_GetOrDefault(m.Status.ToString(), "")), show: false, align: "center", width: 60))
-                .AddGridColumn(new GridColumn("操作时间", "addTime", GridServiceFun.Creat<JobOperateLog>(m => m.addTime.FormatTime()), show: false, align: "center", width: 120));
+                .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<JobOperateLog>(m => m.ID), false, "left", 50))
+                .AddGridColumn(new GridColumn("任务组", "JobGroup", GridServiceFun.Creat<JobOperateLog>(m => m.JobGroup), false, "left", 100))
+                .AddGridColumn(new GridColumn("任务名称", "JobName", GridServiceFun.Creat<JobOperateLog>(m => m.JobName), false, "left", 100))
+                .AddGridColumn(new GridColumn("操作结果", "Content", GridServiceFun.Creat<JobOperateLog>(m => EncodingHelper.HtmlEncode(m.Content)), false, "left", 300))
+                .AddGridColumn(new GridColumn("状态", "Status", GridServiceFun.Creat<JobOperateLog>(m => status.Lanravia_GetOrDefault(m.Status.ToString(), "")), false, "center", 60))
+                .AddGridColumn(new GridColumn("操作时间", "addTime", GridServiceFun.Creat<JobOperateLog>(m => TimeHelper.FormatTime(m.addTime)), false, "center", 120));
 
             var admin = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             // The Delete button is shown only to a signed-in admin who passes the Delete menu
@@ -37,10 +37,10 @@ namespace Lanravia.BLL
             }
             // The schedule filter uses the same option list as the form, including the "0" global
             // entry.
-            gridObj.AddGridSearch(new GridSearch(DoNetControl.ChosenSelect, false, "JobScheduleId", "定时任务", param: JobOperateLogManager.GetJobScheduleIdList()))
-                .AddGridSearch(new GridSearch(DoNetControl.ChosenSelect, true, "Status", "执行状态", param: JobOperateLogManager.GetStatusList()))
-                .AddGridSearch(new GridSearch(DoNetControl.DateTimeBox, true, "MinTime", "开始时间", widths: 120))
-                .AddGridSearch(new GridSearch(DoNetControl.DateTimeBox, true, "MaxTime", "结束时间", widths: 120));
+            gridObj.AddGridSearch(new GridSearch(DoNetControl.ChosenSelect, false, "JobScheduleId", "定时任务", "", 0, JobOperateLogManager.GetJobScheduleIdList()))
+                .AddGridSearch(new GridSearch(DoNetControl.ChosenSelect, true, "Status", "执行状态", "", 0, JobOperateLogManager.GetStatusList()))
+                .AddGridSearch(new GridSearch(DoNetControl.DateTimeBox, true, "MinTime", "开始时间", "", 0, "", ""))
+                .AddGridSearch(new GridSearch(DoNetControl.DateTimeBox, true, "MaxTime", "结束时间", "", 0, "", ""));
             return gridObj;
         }
 

@@ -6,9 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Web;
-using static UIContextBase;
-using Lanravia.WeiXinModels;
-using Lanravia.WeiXinModels.ModelEnum;
+using static Lanravia.UIContextBase;
 
 namespace Lanravia.BLL
 {
@@ -26,10 +24,10 @@ namespace Lanravia.BLL
             var grid = SimpleGrid(Command + "List")
                .SetUsePager(true)
                .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<LangCommand>(m => m.ID)))
-               .AddGridColumn(new GridColumn("命令", "Command", GridServiceFun.Creat<LangCommand>(m => m.Command), width: 150))
-               .AddGridColumn(new GridColumn("名称", "Title", GridServiceFun.Creat<LangCommand>(m => m.Title), width: 120))
+               .AddGridColumn(new GridColumn("命令", "Command", GridServiceFun.Creat<LangCommand>(m => m.Command), Width: 150))
+               .AddGridColumn(new GridColumn("名称", "Title", GridServiceFun.Creat<LangCommand>(m => m.Title), Width: 120))
                .AddGridColumn(new GridColumn("原始语言", "DefaultLanguage", GridServiceFun.Creat<LangCommand>(m => langlist.GetStringValue(m.DefaultLanguage.ToString(), m.DefaultLanguage.ToString())), false, "center", 80))
-               .AddGridColumn(new GridColumn("添加时间", "addTime", GridServiceFun.Creat<LangCommand>(m => TimeHelper.FormatTime(m.addTime)), width: 120));
+               .AddGridColumn(new GridColumn("添加时间", "addTime", GridServiceFun.Creat<LangCommand>(m => TimeHelper.FormatTime(m.addTime)), Width: 120));
 
             // Buttons are added only for a signed-in admin with the matching menu permission.
             // Without one, the grid still gets its columns and search boxes.

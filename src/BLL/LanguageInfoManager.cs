@@ -27,46 +27,46 @@ namespace Lanravia.BLL
                 .AddGridColumn("ID", "ID", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                 {
                     return m.ID;
-                }), width: 50)
+                }), Width: 50)
                 .AddGridColumn("名称", "Title", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                 {
                     return m.Title;
-                }), width: 150)
+                }), Width: 150)
                 .AddGridColumn("CultureName", "CultureName", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                 {
                     return m.CultureName;
-                }), width: 100)
+                }), Width: 100)
                 .AddGridColumn("百度", "BaiduCultureName", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                 {
                     return m.BaiduCultureName;
-                }), align: "center", width: 100)
+                }), Align: "center", Width: 100)
                 .AddGridColumn("有道", "YoudaoCultureName", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                 {
                     return m.YoudaoCultureName;
-                }), align: "center", width: 100)
+                }), Align: "center", Width: 100)
                 .AddGridColumnSwitch("ApiManager", "状态", "Status", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                   {
                       return m.Status;
                   }),
-                  Url: Command + "Status",
-                  width: 60
+                  url: Command + "Status",
+                  Width: 60
                 )
                 .AddGridColumn("添加时间", "AddTime", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                 {
                     return TimeHelper.FormatTime(m.AddTime);
-                }), width: 120)
+                }), Width: 120)
                 .AddGridColumn("添加IP", "AddIP", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                 {
                     return m.AddIP;
-                }), width: 100)
+                }), Width: 100)
                 .AddGridColumn("更新时间", "LastTime", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                 {
                     return TimeHelper.FormatTime(m.LastTime);
-                }), width: 120)
+                }), Width: 120)
                 .AddGridColumn("更新IP", "LastIP", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                 {
                     return m.LastIP;
-                }), width: 100)
+                }), Width: 100)
                 ;
             // Row and toolbar buttons are added only for a signed-in admin who passes the menu
             // check for LanguageInfoEdit, LanguageInfoAdd or LanguageInfoDelete. Anyone else gets
@@ -76,7 +76,7 @@ namespace Lanravia.BLL
             {
                 if (AdminHelper.CheckMenus(AdminInfo.UserModel, Command + "Edit").success)
                 {
-                    grid.AddGridColumnButton(new GridColumnButton(Lanravia.Enum.GridColumnButtonType.OpenUrl, "修改", "Edit_ID", GridServiceFun.Creat<Models.LanguageInfo>(m => m.ID), "edit", Command + "Edit?id={id}", width: 60));
+                    grid.AddGridColumnButton(new GridColumnButton(Lanravia.Enum.GridColumnButtonType.OpenUrl, "修改", "Edit_ID", GridServiceFun.Creat<Models.LanguageInfo>(m => m.ID), "edit", Command + "Edit?id={id}", Width: 60));
                 }
                 if (AdminHelper.CheckMenus(AdminInfo.UserModel, Command + "Add").success)
                 {
@@ -102,28 +102,28 @@ namespace Lanravia.BLL
 			UIContextBase.FormValidator GetFormValidator = UIContextBase.SimpleFormValidator("基本信息", Command + "GetFormValidator").SetGroup(groupName)
                 .AddFormValidatorItem(op =>
                 {
-                    op.Creat<Models.LanguageInfo>("名称", m => m.Title)
+                    op.Creat<Models.LanguageInfo>("名称", m => m.Title, Lanravia.Enum.DoNetControl.TextBox)
                     .SetDefaultValue("")
                     .SetOnShow("请输入名称", "请输入名称", "名称不能留空")
                     .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "1", "100", "名称请输入1-100字符"));
                 })
                 .AddFormValidatorItem(op =>
                 {
-                    op.Creat<Models.LanguageInfo>("CultureName", m => m.CultureName)
+                    op.Creat<Models.LanguageInfo>("CultureName", m => m.CultureName, Lanravia.Enum.DoNetControl.TextBox)
                     .SetDefaultValue("")
                     .SetOnShow("请输入CultureName", "请输入CultureName", "CultureName不能留空")
                     .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "1", "20", "CultureName请输入1-20字符"));
                 })
                 .AddFormValidatorItem(op =>
                 {
-                    op.Creat<Models.LanguageInfo>("百度使用代码", m => m.BaiduCultureName)
+                    op.Creat<Models.LanguageInfo>("百度使用代码", m => m.BaiduCultureName, Lanravia.Enum.DoNetControl.TextBox)
                     .SetDefaultValue("")
                     .SetOnShow("请输入百度使用代码", "请输入百度使用代码", "百度使用代码不能留空")
                     .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "1", "20", "百度使用代码请输入1-20字符"));
                 })
                 .AddFormValidatorItem(op =>
                 {
-                    op.Creat<Models.LanguageInfo>("有道使用代码", m => m.YoudaoCultureName)
+                    op.Creat<Models.LanguageInfo>("有道使用代码", m => m.YoudaoCultureName, Lanravia.Enum.DoNetControl.TextBox)
                     .SetDefaultValue("")
                     .SetOnShow("请输入有道使用代码", "请输入有道使用代码", "有道使用代码不能留空")
                     .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "1", "20", "有道使用代码请输入1-20字符"));
@@ -132,7 +132,7 @@ namespace Lanravia.BLL
                 {
                     op.Creat<Models.LanguageInfo>("状态", m => m.Status, Lanravia.Enum.DoNetControl.Switch)
                     .SetDefaultValue("")
-                    .SetOnShow("正常|停用", "请选择状态");
+                    .SetOnShow("正常|停用", "请选择状态", "");
                 })
                 ;
 			return GetFormValidator;

@@ -1,4 +1,3 @@
-using Lanravia.BLL.Models;
 using Lanravia.MySystemData;
 using Lanravia.DAL;
 using Lanravia.Enum;
@@ -8,8 +7,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
-using static Lanravia.BLL.Models.UIContextBase;
-using static Lanravia.BLL.Models.GridServiceFun;
+using static Lanravia.UIContextBase;
+using static Lanravia.GridServiceFun;
 namespace Lanravia.BLL
 {
     public class LinkUrl301ToOtherManager

@@ -23,19 +23,19 @@ namespace Lanravia.BLL
             var uploadMode = GetModeDictionary();
 
             UIContextBase.FlexiGrid fg = UIContextBase.SimpleGrid(Command + "List").SetUsePager(true)
-                .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.ID; }), false, "left", 50, isQuote: false))
-                .AddGridColumn(new GridColumn("上传方式", "UploadMode", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return uploadMode.GetStringValue(m.UploadMode); }), false, "left", 100, isQuote: false))
-                .AddGridColumn(new GridColumn("目录", "Prefix", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.Prefix; }), false, "left", 60, isQuote: false))
-                .AddGridColumn(new GridColumn("限制", "Limit", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.Limit; }), false, "left", 60, isQuote: false))
-                .AddGridColumn(new GridColumn("间隔", "IntervalTime", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.IntervalTime; }), false, "left", 60, isQuote: false))
-                .AddGridColumn(new GridColumn("最小值", "MinSize", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.MinSize; }), false, "left", 60, isQuote: false))
-                .AddGridColumn(new GridColumn("最大值", "MaxSize", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.MaxSize; }), false, "left", 60, isQuote: false))
-                .AddGridColumn(new GridColumn("下载", "IsDownload", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.IsDownload ? "下载" : "否"; }), false, "left", 60, isQuote: false))
-                .AddGridColumn(new GridColumn("下载目录", "DownloadDir", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.DownloadDir; }), false, "left", 60, isQuote: false))
-                .AddGridColumn(new GridColumn("更新状态", "RunStatus", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return status.Lanravia_GetOrDefault(m.RunStatus.ToString(), ""); }), false, "left", 60, isQuote: false))
-                .AddGridColumn(new GridColumn("状态", "Status", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.Status ? "启动" : "关闭"; }), false, "left", 60, isQuote: false))
-                .AddGridColumn(new GridColumn("添加时间", "AddTime", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return TimeHelper.FormatTime(m.AddTime); }), false, "left", 120, isQuote: false))
-                .AddGridColumn(new GridColumn("添加IP", "AddIP", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.AddIp; }), false, "left", 100, isQuote: false))
+                .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.ID; }), false, "left", 50))
+                .AddGridColumn(new GridColumn("上传方式", "UploadMode", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return uploadMode.GetStringValue(m.UploadMode); }), false, "left", 100))
+                .AddGridColumn(new GridColumn("目录", "Prefix", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.Prefix; }), false, "left", 60))
+                .AddGridColumn(new GridColumn("限制", "Limit", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.Limit; }), false, "left", 60))
+                .AddGridColumn(new GridColumn("间隔", "IntervalTime", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.IntervalTime; }), false, "left", 60))
+                .AddGridColumn(new GridColumn("最小值", "MinSize", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.MinSize; }), false, "left", 60))
+                .AddGridColumn(new GridColumn("最大值", "MaxSize", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.MaxSize; }), false, "left", 60))
+                .AddGridColumn(new GridColumn("下载", "IsDownload", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.IsDownload ? "下载" : "否"; }), false, "left", 60))
+                .AddGridColumn(new GridColumn("下载目录", "DownloadDir", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.DownloadDir; }), false, "left", 60))
+                .AddGridColumn(new GridColumn("更新状态", "RunStatus", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return status.Lanravia_GetOrDefault(m.RunStatus.ToString(), ""); }), false, "left", 60))
+                .AddGridColumn(new GridColumn("状态", "Status", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.Status ? "启动" : "关闭"; }), false, "left", 60))
+                .AddGridColumn(new GridColumn("添加时间", "AddTime", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return TimeHelper.FormatTime(m.AddTime); }), false, "left", 120))
+                .AddGridColumn(new GridColumn("添加IP", "AddIP", GridServiceFun.Creat<Lanravia.Models.OssStorageMonitor>(delegate (Lanravia.Models.OssStorageMonitor m) { return m.AddIp; }), false, "left", 100))
                 ;
             // Edit, Add and Delete buttons are added only for a signed-in admin who passes the
             // menu check for the matching command name. Without a principal the grid has no action

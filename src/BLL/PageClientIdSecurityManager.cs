@@ -22,14 +22,14 @@ namespace Lanravia.BLL
             var bantypeList = GetBanTypeList();
             var operlist = GetIpOperateList();
             var grid = UIContextBase.SimpleGrid(Command + "List").SetUsePager(true)
-               .AddGridColumn(new UIContextBase.GridColumn("ID", "ID", GridServiceFun.Creat<PageClientIdSecurity>(m => m.ID), false, "left", 50, false, false))
-               .AddGridColumn(new UIContextBase.GridColumn("客户端ID", "clientId", GridServiceFun.Creat<PageClientIdSecurity>(m => m.clientId), false, "left", 120, false, false))
-               .AddGridColumn(new UIContextBase.GridColumn("封禁方式", "banType", GridServiceFun.Creat<PageClientIdSecurity>(m => bantypeList.Lanravia_GetOrDefault(m.banType.ToString(), "")), false, "left", 80, false, false))
-               .AddGridColumn(new UIContextBase.GridColumn("解封时间", "deblockingTime", GridServiceFun.Creat<PageClientIdSecurity>(m => m.banType == BanType.Forever ? "" : m.deblockingTime.FormatTime()), false, "center", 120, false, false))
-               .AddGridColumn(new UIContextBase.GridColumn("IP处理", "childIpOperate", GridServiceFun.Creat<PageClientIdSecurity>(m => operlist.Lanravia_GetOrDefault(m.childIpOperate.ToString(), "")), false, "left", 60, false, false))
-               .AddGridColumn(new UIContextBase.GridColumn("IP封禁时间", "ipMinute", GridServiceFun.Creat<PageClientIdSecurity>(m => m.ipMinute), false, "left", 100, false, false))
-               .AddGridColumn(new UIContextBase.GridColumn("说明", "comment", GridServiceFun.Creat<PageClientIdSecurity>(m => m.comment), false, "left", 150, false, false))
-               .AddGridColumn(new UIContextBase.GridColumn("添加时间", "addTime", GridServiceFun.Creat<PageClientIdSecurity>(m => m.addTime.FormatTime()), false, "left", 120, false, false));
+               .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<PageClientIdSecurity>(m => m.ID), false, "left", 50, false, false))
+               .AddGridColumn(new GridColumn("客户端ID", "clientId", GridServiceFun.Creat<PageClientIdSecurity>(m => m.clientId), false, "left", 120, false, false))
+               .AddGridColumn(new GridColumn("封禁方式", "banType", GridServiceFun.Creat<PageClientIdSecurity>(m => bantypeList.Lanravia_GetOrDefault(m.banType.ToString(), "")), false, "left", 80, false, false))
+               .AddGridColumn(new GridColumn("解封时间", "deblockingTime", GridServiceFun.Creat<PageClientIdSecurity>(m => m.banType == BanType.Forever ? "" : m.deblockingTime.Lanravia_FormatTime()), false, "center", 120, false, false))
+               .AddGridColumn(new GridColumn("IP处理", "childIpOperate", GridServiceFun.Creat<PageClientIdSecurity>(m => operlist.Lanravia_GetOrDefault(m.childIpOperate.ToString(), "")), false, "left", 60, false, false))
+               .AddGridColumn(new GridColumn("IP封禁时间", "ipMinute", GridServiceFun.Creat<PageClientIdSecurity>(m => m.ipMinute), false, "left", 100, false, false))
+               .AddGridColumn(new GridColumn("说明", "comment", GridServiceFun.Creat<PageClientIdSecurity>(m => m.comment), false, "left", 150, false, false))
+               .AddGridColumn(new GridColumn("添加时间", "addTime", GridServiceFun.Creat<PageClientIdSecurity>(m => m.addTime.Lanravia_FormatTime()), false, "left", 120, false, false));
 
 
             // Edit, add and delete buttons appear only for a signed-in admin who has the matching
@@ -39,20 +39,20 @@ namespace Lanravia.BLL
             {
                 if (AdminHelper.CheckMenus(identity.UserModel, Command + "Edit").success)
                 {
-                    grid.AddGridColumnButton(new UIContextBase.GridColumnButton(GridColumnButtonType.OpenUrl, "修改", "Edit_ID", GridServiceFun.Creat<PageClientIdSecurity>(m => m.ID), "edit", Command + "Edit?id={id}", "", false, "center", 60, false, false));
+                    grid.AddGridColumnButton(new GridColumnButton(GridColumnButtonType.OpenUrl, "修改", "Edit_ID", GridServiceFun.Creat<PageClientIdSecurity>(m => m.ID), "edit", Command + "Edit?id={id}", "", false, "center", 60, false, false));
                 }
                 if (AdminHelper.CheckMenus(identity.UserModel, Command + "Add").success)
                 {
-                    grid.AddGridButton(new UIContextBase.GridButton(GridButtonType.OpenUrl, "Add", "添加", Command + "Add", "add", " "));
+                    grid.AddGridButton(new GridButton(GridButtonType.OpenUrl, "Add", "添加", Command + "Add", "add", " "));
                 }
                 if (AdminHelper.CheckMenus(identity.UserModel, Command + "Delete").success)
                 {
-                    grid.AddGridButton(new UIContextBase.GridButton("ApiManager", GridButtonType.Multiple, "Delete", "删除", Command + "Delete", "delete", " "));
+                    grid.AddGridButton(new GridButton("ApiManager", GridButtonType.Multiple, "Delete", "删除", Command + "Delete", "delete", " "));
                 }
             }
-            grid.AddGridSearch(new UIContextBase.GridSearch(DoNetControl.TextBox, false, "clientId", "客户端ID", "", 0, "", ""));
-            grid.AddGridSearch(new UIContextBase.GridSearch(DoNetControl.DateTimeBox, true, "starTime", "开始时间", "", 0, "", ""));
-            grid.AddGridSearch(new UIContextBase.GridSearch(DoNetControl.DateTimeBox, true, "endTime", "结束时间", "", 0, "", ""));
+            grid.AddGridSearch(new GridSearch(DoNetControl.TextBox, false, "clientId", "客户端ID", "", 0, "", ""));
+            grid.AddGridSearch(new GridSearch(DoNetControl.DateTimeBox, true, "starTime", "开始时间", "", 0, "", ""));
+            grid.AddGridSearch(new GridSearch(DoNetControl.DateTimeBox, true, "endTime", "结束时间", "", 0, "", ""));
 
             return grid;
         }

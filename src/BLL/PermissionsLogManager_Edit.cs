@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Web;
-using Lanravia.UIContextBase;
+using static Lanravia.UIContextBase;
 using Lanravia.DAL;
 using Lanravia.Models;
 
@@ -25,7 +25,7 @@ namespace Lanravia.BLL
             // every row maps its stored type code to a label. A code missing from the list shows
             // an empty string.
             MyDictionary<string, string> typeList = GetPermissionsLogTypeDictionary();
-            var grid = UIContextBase.UIContextBase.SimpleGrid(Command + "List")
+            var grid = UIContextBase.SimpleGrid(Command + "List")
                 .SetUsePager(true)
 
  
@@ -176,8 +176,8 @@ namespace Lanravia.BLL
                 Name = name,
                 Description = description,
                 Data = "",
-                AddTime = Lanravia.Comm.TimeHelper.Now,
-                AddIp = Lanravia.Comm.IPUrlHelper.GetIP(),
+                AddTime = TimeHelper.Now,
+                AddIp = IPUrlHelper.GetIP(),
             };
             // The service returns the new row ID. A value of 0 or less counts as a failed insert.
             model.ID = PermissionsLogServices.Insert(model);
@@ -210,8 +210,8 @@ namespace Lanravia.BLL
                 Name = name,
                 Description = description,
                 Data = "",
-                AddTime = Lanravia.Comm.TimeHelper.Now,
-                AddIp = Lanravia.Comm.IPUrlHelper.GetIP(),
+                AddTime = TimeHelper.Now,
+                AddIp = IPUrlHelper.GetIP(),
             };
             model.ID = PermissionsLogServices.Insert(model);
 

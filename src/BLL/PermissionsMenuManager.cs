@@ -194,7 +194,7 @@ namespace Lanravia.BLL
                 .AddGridColumn ( new GridColumn ( "目录" , "WebInfoId" , GridServiceFun.Creat<PermissionsMenu> ( m => webList.GetStringValue ( m.WebInfoId.ToString () ?? "" ) ) , false , "center" , 200 ) )
                 .AddGridColumn ( new GridColumn ( "图标" , "IconCode" , GridServiceFun.Creat<PermissionsMenu> ( m => IconHelper.Builder ( m.IconCode ) .ToString() ) , false , "center" , 50 ) )
                 .AddGridColumn ( new GridColumn ( "标题" , "Title" , GridServiceFun.Creat<PermissionsMenu> ( m => m.Title ) , false , "left" , 200 ) )
-                .AddGridColumn ( new GridColumn ( "ParentId" , "ParentId" , GridServiceFun.Creat<PermissionsMenu> ( m => m.ParentId ) , false , true ) )
+                .AddGridColumn ( new GridColumn ( "ParentId" , "ParentId" , GridServiceFun.Creat<PermissionsMenu> ( m => m.ParentId ) , false , true , false ) )
                 .AddGridColumn ( new GridColumn ( "标识" , "CheckKey" , GridServiceFun.Creat<PermissionsMenu> ( m => m.CheckKey ) , false , "left" , 100 ) )
                 .AddGridColumn ( new GridColumn ( "地址" , "Url" , GridServiceFun.Creat<PermissionsMenu> ( m => m.Url ) , false , "left" , 100 ) )
                 .AddGridColumn ( new GridColumnSwitch ( "ApiManager" , "状态" , "Status" , GridServiceFun.Creat<PermissionsMenu> ( m => m.Status ) , Command + "Status" , "" , false , 60 , false ) )
@@ -432,7 +432,7 @@ namespace Lanravia.BLL
         public static IList<ChosenDisableModel> GetPermissionsMenuList( long webId )
         {
             IList<ChosenDisableModel> datalist = new List<ChosenDisableModel> ();
-            datalist.Add ( new ChosenDisableModel ( "根菜单" , "0" ) );
+            datalist.Add ( new ChosenDisableModel ( "根菜单" , "0" , false ) );
 
             // Parent options are the root plus this web's top-level menus in LeftId order. A
             // parent can therefore only be the root or a top-level menu.
@@ -441,7 +441,7 @@ namespace Lanravia.BLL
             {
                 foreach ( var li in dlist )
                 {
-                    datalist.Add ( new ChosenDisableModel ( li.Title , li.ID.ToString () ) );
+                    datalist.Add ( new ChosenDisableModel ( li.Title , li.ID.ToString () , false ) );
                 }
             }
             return datalist;

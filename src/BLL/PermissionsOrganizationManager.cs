@@ -2,7 +2,7 @@ using Lanravia.Enum;
 using Lanravia.Models;
 using Lanravia.MySystemData;
 using System;
-using System.Collections.Generic;using Lanravia.Operation;using Lanravia.Config;
+using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Web;

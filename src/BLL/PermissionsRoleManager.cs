@@ -24,11 +24,11 @@ namespace Lanravia.BLL
             // There is no pager, so every role is shown at once. The hidden first column carries
             // CheckSystem() for each row under the key flex_check_disabled.
             var gridObj = UIContextBase.SimpleGrid(PermissionsRoleManager.Command + "List").SetUsePager(false)
-                .AddGridColumn(new GridColumn("flex_check_disabled", "flex_check_disabled", GridServiceFun.Creat<PermissionsRole>(m => m.CheckSystem()), show: false, align: "left", width: 50, isHide: true))
-                .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<PermissionsRole>(m => m.ID), show: false, align: "left", width: 50))
-                .AddGridColumn(new GridColumn("名称", "Name", GridServiceFun.Creat<PermissionsRole>(m => m.Name), show: false, align: "left", width: 200))
-                .AddGridColumn(new GridColumn("状态", "Status", GridServiceFun.Creat<PermissionsRole>(m => statusList.Lanravia_GetOrDefault(m.Status.ToString(), "")), show: false, align: "center", width: 60))
-                .AddGridColumn(new GridColumn("说明", "Comment", GridServiceFun.Creat<PermissionsRole>(m => m.Comment), show: false, align: "center", width: 300));
+                .AddGridColumn(new GridColumn("flex_check_disabled", "flex_check_disabled", GridServiceFun.Creat<PermissionsRole>(m => m.CheckSystem()), sorTable: false, Align: "left", Width: 50, Hide: true))
+                .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<PermissionsRole>(m => m.ID), sorTable: false, Align: "left", Width: 50))
+                .AddGridColumn(new GridColumn("名称", "Name", GridServiceFun.Creat<PermissionsRole>(m => m.Name), sorTable: false, Align: "left", Width: 200))
+                .AddGridColumn(new GridColumn("状态", "Status", GridServiceFun.Creat<PermissionsRole>(m => statusList.Lanravia_GetOrDefault(m.Status.ToString(), "")), sorTable: false, Align: "center", Width: 60))
+                .AddGridColumn(new GridColumn("说明", "Comment", GridServiceFun.Creat<PermissionsRole>(m => m.Comment), sorTable: false, Align: "center", Width: 300));
 
             // Each action button is added only for a signed-in admin who passes that menu check;
             // without a principal the grid gets no buttons.

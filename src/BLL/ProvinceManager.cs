@@ -17,9 +17,9 @@ namespace Lanravia.BLL
             var clist = CountryManager.GetDictionaryTo();
             var model = UIContextBase.SimpleGrid(Command + "List").SetUsePager(true)
 
-                             .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<Province>(m => m.ID), false, align: "left", width: 50))
-                             .AddGridColumn(new GridColumn("国家/地区", "countryId", GridServiceFun.Creat<Province>(m => clist.Lanravia_GetOrDefault(m.countryId, "")), false, align: "left", width: 100))
-                             .AddGridColumn(new GridColumn("名称", "title", GridServiceFun.Creat<Province>(m => m.title), false, align: "left", width: 200))
+                             .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<Province>(m => m.ID), false, Align: "left", Width: 50))
+                             .AddGridColumn(new GridColumn("国家/地区", "countryId", GridServiceFun.Creat<Province>(m => clist.Lanravia_GetOrDefault(m.countryId, "")), false, Align: "left", Width: 100))
+                             .AddGridColumn(new GridColumn("名称", "title", GridServiceFun.Creat<Province>(m => m.title), false, Align: "left", Width: 200))
 
                              ;
 

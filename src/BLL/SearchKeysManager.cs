@@ -5,7 +5,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Web;
 using System.Web.UI;
-using static Lanravia.ExtensionsMy;
 using static Lanravia.UIContextBase;
 
 namespace Lanravia.BLL
@@ -133,7 +132,7 @@ namespace Lanravia.BLL
             {
                 // The site choices come from the same list the grid uses to show site names.
                 op.Creat("网站目录", "WebInfoId", Enum.DoNetControl.ChosenSelect).SetDefaultValue("").SetParam(WebInfoManager.GetWebInfoList())
-                .SetOnShow("请选择网站目录", "请选择网站目录").SetInputValidator(new InputValidator(Enum.FormValidType.Size, "0", int.MaxValue.ToString(), "请选择网站目录"));
+                .SetOnShow("请选择网站目录", "请选择网站目录", "").SetInputValidator(new InputValidator(Enum.FormValidType.Size, "0", int.MaxValue.ToString(), "请选择网站目录"));
             }).AddFormValidatorItem(op =>
             {
                 op.Creat("搜索词", "Title", Enum.DoNetControl.TextBox).SetDefaultValue("")
@@ -149,11 +148,11 @@ namespace Lanravia.BLL
             }).AddFormValidatorItem(op =>
             {
                 op.Creat("是否置顶", "IsTop", Enum.DoNetControl.Switch).SetDefaultValue("")
-                    .SetOnShow("置顶|不置顶", "请选择是否置顶");
+                    .SetOnShow("置顶|不置顶", "请选择是否置顶", "");
             }).AddFormValidatorItem(op =>
             {
                 op.Creat("状态", "Status", Enum.DoNetControl.Switch).SetDefaultValue("")
-                    .SetOnShow("正常|禁用", "请选择状态");
+                    .SetOnShow("正常|禁用", "请选择状态", "");
             });
             return validator;
         }
@@ -198,7 +197,7 @@ namespace Lanravia.BLL
                         // Count starts at 1 because this call is itself the first search. Status
                         // comes from the config, so new terms can start hidden. The 50 matches the
                         // validator's upper size for Title.
-                        msgModel = Insert(new SearchKeys() { WebInfoId = webId, Title = title.GetLength2(50), IsTop = false, Status = configUpload.DefaultStatus, Count = 1, SortTime = TimeHelper.Now });
+                        msgModel = Insert(new SearchKeys() { WebInfoId = webId, Title = title.Lanravia_SubStringPading(50), IsTop = false, Status = configUpload.DefaultStatus, Count = 1, SortTime = TimeHelper.Now });
                     }
                 }
             }

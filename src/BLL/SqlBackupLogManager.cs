@@ -363,7 +363,7 @@ namespace Lanravia.BLL
                             PlanWorkHelper.Run(() =>
                             {
                                 //更新web.config的修改时间，以便应用重启池
-                                File.SetLastWriteTime(HttpRuntime.AppDomainAppPath + "\\Web.config", TimeHelper.Now);
+                                File.SetLastWriteTime(Path.Combine(HttpRuntime.AppDomainAppPath, "Web.config"), TimeHelper.Now);
                             }, 50, 1);
                         }
                         else

@@ -6,7 +6,7 @@ namespace Lanravia.BLL
 {
     public class WebInfoUploadFileChange : UploadFileChange
     {
-        public override (long successCount, long failCount) Change()
+        public override (long success, long fail) Change()
         {
             long success = 0, fail = 0;
             string rootUrl = UploadHelper.FileUpload.GetRootUrl();

@@ -153,7 +153,7 @@ namespace Lanravia.Controllers
             // The ID comes from the posted "id" field and is set before the form values are
             // copied. The log message below is built from this ID, so a failed update is still
             // recorded against the requested row.
-            model.ID = PostHelper.GetLong("id");
+            model.ID = PostHelper.GetLong("id", 0);
             String msg = "修改SEO301管理[ID:" + model.ID + "]";
             UI.GetPostValue(model, LinkUrl301ToOtherManager.GetFormValidator("1").formValidatorArray);
             result = LinkUrl301ToOtherManager.Update(model);
@@ -276,7 +276,7 @@ namespace Lanravia.Controllers
             UrlSubmitConfig model = new UrlSubmitConfig();
             // Same order as the other edit actions: the ID is read and the message built first,
             // then the validated form fields are copied onto the model.
-            model.ID = PostHelper.GetLong("id");
+            model.ID = PostHelper.GetLong("id", 0);
             String msg = "修改搜索收录配置[ID:" + model.ID + "]";
             UI.GetPostValue(model, UrlSubmitConfigManager.GetFormValidator("1").formValidatorArray);
             result = UrlSubmitConfigManager.Update(model);
@@ -364,7 +364,7 @@ namespace Lanravia.Controllers
             UrlSubmitPush model = new UrlSubmitPush();
             // The target ID is read before the push form is copied. The log message needs it
             // together with the posted Action and Links.
-            model.ID = PostHelper.GetLong("id");
+            model.ID = PostHelper.GetLong("id", 0);
             UI.GetPostValue(model, UrlSubmitConfigManager.GetPushFormValidator("1").formValidatorArray);
             // Action is logged as its label from GetPushActions, or as an empty string when it has
             // no entry there. Links are written into the audit message exactly as posted.
@@ -442,7 +442,7 @@ namespace Lanravia.Controllers
             ResultModel result = new ResultModel("PageClientIdSecurityEditAPI");
             AuthorizeIdentity<PermissionsAdmin> AuthIdentity = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             Lanravia.Models.PageClientIdSecurity model = new Lanravia.Models.PageClientIdSecurity();
-            model.ID = PostHelper.GetLong("id");
+            model.ID = PostHelper.GetLong("id", 0);
             String msg = "修改IP安全管理[ID:" + model.ID + "]";
             UI.GetPostValue(model, PageClientIdSecurityManager.GetFormValidator("1").formValidatorArray);
             result = PageClientIdSecurityManager.Update(model);
@@ -577,7 +577,7 @@ namespace Lanravia.Controllers
             ResultModel result = new ResultModel("PageIpSecurityEditAPI");
             AuthorizeIdentity<PermissionsAdmin> AuthIdentity = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             Lanravia.Models.PageIpSecurity model = new Lanravia.Models.PageIpSecurity();
-            model.ID = PostHelper.GetLong("id");
+            model.ID = PostHelper.GetLong("id", 0);
             String msg = "修改IP安全管理[ID:" + model.ID + "]";
             UI.GetPostValue(model, PageIpSecurityManager.GetFormValidator("1").formValidatorArray);
             result = PageIpSecurityManager.Update(model);

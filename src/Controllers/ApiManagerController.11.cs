@@ -8,15 +8,10 @@ using System.Net.Http;
 using System.Web.Http;
 using System.Linq.Expressions;
 using Lanravia.BLL;
-using Lanravia.WebSite;
 using Lanravia.Enum;
 using Lanravia.Models;
-using Lanravia.Helper;
 using Lanravia;
-using Lanravia.Helper.OperationResultCategory;
-using AliyunHelper = Lanravia.WebSite.AliyunHelper;
 using Newtonsoft.Json;
-using Lanravia.Helper.GetWebRootPath;
 
 namespace Lanravia.Controllers
 {
@@ -32,7 +27,7 @@ namespace Lanravia.Controllers
             // something to delete.
             var ap = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             // The IDs to delete come from the posted "id" field as a list of longs.
-            List<long> idList = PostHelper.GetLongList("id");
+            List<long> idList = PostHelper.GetLongList("id", ',');
             // A null or empty list is rejected with code 10000; nothing is deleted and no log
             // entry is written.
             if (idList == null || idList.Count == 0)
@@ -195,37 +190,8 @@ namespace Lanravia.Controllers
             public Lanravia.Enum.OssBanType? BanType { get; set; }
             public string Hash { get; set; }
         }
-        public class GetOssStorageModel
-        {
-            public long OssStorageMonitorId { get; set; }
-            public string MimeType { get; set; }
-            public string Key { get; set; }
-            public string Hash { get; set; }
-            /// <summary>
-            /// Nullable size bounds let either end stay open; being int, neither can exceed
-            /// 2,147,483,647.
-            /// </summary>
-            public int? MinSize { get; set; }
-            public int? MaxSize { get; set; }
-            public bool? IsDownload { get; set; }
-            public Lanravia.Enum.HasDownloadStatus? HasDownloadStatus { get; set; }
-        }
-        public class GetOssStorageMonitorModel
-        {
-            public string UploadMode { get; set; }
-        }
         #endregion
         #region =====地区级别=====
-        /// <summary>
-        /// The ids are plain ints, so omitted ones bind as 0.
-        /// </summary>
-        public class GetAreaListModel
-        {
-            public string title { get; set; }
-            public int areaId { get; set; }
-            public int cityId { get; set; }
-            public int provinceId { get; set; }
-        }
         /// <summary>
         /// One option of a select list, shaped as text, value and selected.
         /// </summary>
@@ -333,58 +299,8 @@ namespace Lanravia.Controllers
             public DateTime? MinTime { get; set; }
             public DateTime? MaxTime { get; set; }
         }
-        public class GetEmailTemplateListModel
-        {
-            public string title { get; set; }
-        }
-        public class GetKindTemplateListModel
-        {
-            public string title { get; set; }
-        }
-        public class GetRazorCshtmlListModel
-        {
-            public string title { get; set; }
-        }
-        public class GetSmsTemplateListModel
-        {
-            public string title { get; set; }
-        }
         #endregion
         #region ============= 语言管理 =============
-        /// <summary>
-        /// 获取命令列表（根据网站语言类型）
-        /// </summary>
-        public class GetLangCommandListModel
-        {
-            public string Command { get; set; }
-            public string Title { get; set; }
-        }
-        /// <summary>
-        /// 获取语言包列表（根据网站语言类型）
-        /// </summary>
-        public class GetLangPackCollectListModel
-        {
-            public bool? isNeedTranslate { get; set; }
-            /// <summary>
-            /// TranslateLanguage is a long here, while the conversion filter below uses the
-            /// Language enum.
-            /// </summary>
-            public long? TranslateLanguage { get; set; }
-            public bool? IsHtml { get; set; }
-            public string Code { get; set; }
-            public string Key { get; set; }
-            public long LangCommandId { get; set; }
-        }
-        public class GetLanguageInfoListModel
-        {
-            public string CultureName { get; set; }
-            public string Title { get; set; }
-        }
-        public class GetSimplifiedAndTraditionalConversionListModel
-        {
-            public Language? TranslateLanguage { get; set; }
-            public string Key { get; set; }
-        }
         #endregion
         #region ============= 网站301跳转 =============
         public class GetLinkUrl301ToOtherModel

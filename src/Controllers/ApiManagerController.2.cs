@@ -259,7 +259,7 @@ namespace Lanravia.Controllers
             else
             {
                 string logStr = "删除网站目录信息[ID:" + JsonHelper.ToJsonString(id) + "]资料";
-                result = BLL.WebInfoManager.DeleteList(id);
+                result = WebInfoManager.DeleteList(id);
                 if (result.success)
                 {
                     BLL.PermissionsLogManager.Insert(PermissionsLogType.WebInfoLogType.WebInfo, user.UserModel.ID, user.UserModel.UserName, user.UserModel.Name, "成功" + logStr);

@@ -210,7 +210,7 @@ namespace Lanravia.Controllers
             Lanravia.Models.PermissionsMenu model = new Lanravia.Models.PermissionsMenu();
             // The ID comes from the id field and is set before the log text is built, so the log
             // names the posted ID.
-            model.ID = PostHelper.GetLong("id");
+            model.ID = PostHelper.GetLong("id", 0);
             string log = "修改权限菜单" + "[ID:" + model.ID.ToString() + "]";
             UI.GetPostValue(model, PermissionsMenuManager.GetFormValidator(webId, "1", false).formValidatorArray);
             resultModel = PermissionsMenuManager.Update(model);
@@ -293,12 +293,12 @@ namespace Lanravia.Controllers
         {
             ResultModel resultModel = new ResultModel("PermissionsMenuEditAPI");
             AuthorizeIdentity<PermissionsAdmin> ident = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
-            long id = PostHelper.GetLong("id");
+            long id = PostHelper.GetLong("id", 0);
             // The same text is logged for success and failure, with the manager's showMessage
             // appended on failure.
             string log = "修改信息置顶推荐" + "[ID:" + id.ToString() + "]";
             // Visibility is toggled by id alone, with no webId passed.
-            resultModel = PermissionsMenuManager.Display(id, PostHelper.GetBool("status"));
+            resultModel = PermissionsMenuManager.Display(id, PostHelper.GetBool("status", false));
             if (resultModel.success)
             {
                 PermissionsLogManager.Insert(PermissionsLogType.PermissionsMenuLogType.PermissionsMenuList, ident.UserModel.ID, ident.UserModel.UserName, ident.UserModel.Name, "成功" + log, model);
@@ -319,10 +319,10 @@ namespace Lanravia.Controllers
         {
             ResultModel resultModel = new ResultModel("PermissionsMenuEditAPI");
             AuthorizeIdentity<PermissionsAdmin> ident = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
-            long id = PostHelper.GetLong("id");
+            long id = PostHelper.GetLong("id", 0);
             string log = "修改信息状态" + "[ID:" + id.ToString() + "]";
             // Status is changed by id alone, with the boolean from the status field.
-            resultModel = PermissionsMenuManager.Status(id, PostHelper.GetBool("status"));
+            resultModel = PermissionsMenuManager.Status(id, PostHelper.GetBool("status", false));
             if (resultModel.success)
             {
                 PermissionsLogManager.Insert(PermissionsLogType.PermissionsMenuLogType.PermissionsMenuList, ident.UserModel.ID, ident.UserModel.UserName, ident.UserModel.Name, "成功" + log, model);
@@ -375,7 +375,7 @@ namespace Lanravia.Controllers
             AuthorizeIdentity<PermissionsAdmin> ident = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             Lanravia.Models.PermissionsOrganization model = new Lanravia.Models.PermissionsOrganization();
             // The ID comes from the id field, so the log names the posted ID.
-            model.ID = PostHelper.GetLong("id");
+            model.ID = PostHelper.GetLong("id", 0);
             string log = "修改组织结构" + "[ID:" + model.ID.ToString() + "]";
             UI.GetPostValue(model, PermissionsOrganizationManager.GetFormValidator("1").formValidatorArray);
             resultModel = PermissionsOrganizationManager.Update(model);
@@ -480,7 +480,7 @@ namespace Lanravia.Controllers
             AuthorizeIdentity<PermissionsAdmin> ident = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             Lanravia.Models.PermissionsRole model = new Lanravia.Models.PermissionsRole();
             // The ID comes from the id field, so the log names the posted ID.
-            model.ID = PostHelper.GetLong("id");
+            model.ID = PostHelper.GetLong("id", 0);
             string log = "修改角色信息" + "[ID:" + model.ID.ToString() + "]";
             // Edit and add read the same fields, since both use GetFormValidator with "1" and
             // false.

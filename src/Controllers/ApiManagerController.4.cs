@@ -1,5 +1,4 @@
 using Lanravia.BLL;
-using Lanravia.Dal;
 using Lanravia.Models;
 using System;
 using System.Collections.Generic;
@@ -27,7 +26,7 @@ namespace Lanravia.Controllers
             ResultModel resultModel = new ResultModel("OssBanStorageInfoEditAPI");
             AuthorizeIdentity<PermissionsAdmin> apiAuMod = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             OssBanStorageInfo edbModel = new OssBanStorageInfo();
-            edbModel.ID = Lanravia.PostHelper.GetLong("id");
+            edbModel.ID = Lanravia.PostHelper.GetLong("id", 0);
             // The edit ID is read from the "id" field before the form is bound, so the log message
             // names the ID even if binding or the update fails.
             string logMsg = "修改云存储告警信息" + "[ID:" + edbModel.ID.ToString() + "]";
@@ -106,7 +105,7 @@ namespace Lanravia.Controllers
             AuthorizeIdentity<PermissionsAdmin> apiAuMod = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             // IDs come from the posted "id" form field. A missing or empty list is rejected with
             // code 10000 before any delete or log entry.
-            List<long> IDs = PostHelper.GetLongList("id");
+            List<long> IDs = PostHelper.GetLongList("id", ',');
             if (IDs == null || IDs.Count == 0)
             {
                 resultModel.Set(false, 10000L, "请选择要操作的信息");
@@ -170,7 +169,7 @@ namespace Lanravia.Controllers
             /// <summary>
             /// 下载状态： null为初始化状态，1为等待中，2为下载中，3为下载成功，4为下载失败
             /// </summary>
-            public Int32? HasDownloadStatus { get; set; }
+            public Lanravia.Enum.HasDownloadStatus? HasDownloadStatus { get; set; }
         }
 
         /// <summary>
@@ -284,7 +283,7 @@ namespace Lanravia.Controllers
         {
             ResultModel resultModel = new ResultModel("OssStorageDeleteAPI");
             AuthorizeIdentity<PermissionsAdmin> apiAuMod = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
-            List<long> IDs = PostHelper.GetLongList("id");
+            List<long> IDs = PostHelper.GetLongList("id", ',');
             if (IDs == null || IDs.Count == 0)
             {
                 resultModel.Set(false, 10000L, "请选择要操作的信息");
@@ -326,7 +325,7 @@ namespace Lanravia.Controllers
         {
             ResultModel resultModel = new ResultModel("OssStorageDeleteListAPI");
             AuthorizeIdentity<PermissionsAdmin> apiAuMod = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
-            List<long> IDs = PostHelper.GetLongList("id");
+            List<long> IDs = PostHelper.GetLongList("id", ',');
             if (IDs == null || IDs.Count == 0)
             {
                 resultModel.Set(false, 10000L, "请选择要操作的信息");
@@ -355,6 +354,35 @@ namespace Lanravia.Controllers
         }
 
         /// <summary>
+        /// 编辑云存储文件
+        /// </summary>
+        /// <param name="webId"></param>
+        /// <returns></returns>
+        [HttpPost]
+        [ApiAdminValidate("OssStorageEdit", false)]
+        [Description("编辑云存储文件")]
+        public ResultModel OssStorageEdit(long webId)
+        {
+            ResultModel resultModel = new ResultModel("OssStorageEditAPI");
+            AuthorizeIdentity<PermissionsAdmin> apiAuMod = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
+            OssStorage edbModel = new OssStorage();
+            edbModel.ID = Lanravia.PostHelper.GetLong("id", 0);
+            string logMsg = "修改云存储文件" + "[ID:" + edbModel.ID.ToString() + "]";
+            UI.GetPostValue(edbModel, OssStorageManager.GetFormValidator("1").formValidatorArray);
+            resultModel = OssStorageManager.Update(edbModel);
+            if (resultModel.success == true)
+            {
+                PermissionsLogManager.Insert(PermissionsLogType.OssStorageLogType.OssStorageList, apiAuMod.UserModel.ID, apiAuMod.UserModel.UserName, apiAuMod.UserModel.Name, "成功" + logMsg);
+                resultModel.content = "location";
+            }
+            else
+            {
+                PermissionsLogManager.Insert(PermissionsLogType.OssStorageLogType.OssStorageList, apiAuMod.UserModel.ID, apiAuMod.UserModel.UserName, apiAuMod.UserModel.Name, logMsg + "失败:" + resultModel.showMessage);
+            }
+            return resultModel.SetCurrentPostLang();
+        }
+
+        /// <summary>
         /// 编辑云存储信息是否下载状态
         /// </summary>
         /// <param name="webId"></param>
@@ -368,12 +396,12 @@ namespace Lanravia.Controllers
             AuthorizeIdentity<PermissionsAdmin> apiAuMod = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
 
 
-            long EditId = Lanravia.PostHelper.GetLong("id");
+            long EditId = Lanravia.PostHelper.GetLong("id", 0);
             string logMsg = "修改云存储信息是否下载状态" + "[ID:" + EditId.ToString() + "]";
 
             // The new flag comes from the posted "status" field. The log entry also stores the
             // whole posted body as JSON.
-            resultModel = OssStorageManager.IsDownload(EditId, Lanravia.PostHelper.GetBool("status"));
+            resultModel = OssStorageManager.IsDownload(EditId, Lanravia.PostHelper.GetBool("status", false));
             if (resultModel.success == true)
             {
                 PermissionsLogManager.Insert(Lanravia.PermissionsLogType.OssStorageLogType.OssStorageList, apiAuMod.UserModel.ID, apiAuMod.UserModel.UserName, apiAuMod.UserModel.Name, "成功" + logMsg, Lanravia.PostHelper.GetToJson());
@@ -403,7 +431,7 @@ namespace Lanravia.Controllers
             AuthorizeIdentity<PermissionsAdmin> apiAuMod = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
 
 
-            long EditId = Lanravia.PostHelper.GetLong("id");
+            long EditId = Lanravia.PostHelper.GetLong("id", 0);
             string logMsg = "修改云存储信息下载状态" + "[ID:" + EditId.ToString() + "]";
 
             // Only the ID is passed, and no posted status is read for this change. The posted body
@@ -482,7 +510,7 @@ namespace Lanravia.Controllers
             ResultModel resultModel = new ResultModel("OssStorageMonitorEditAPI");
             AuthorizeIdentity<PermissionsAdmin> apiAuMod = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             OssStorageMonitor edbModel = new OssStorageMonitor();
-            edbModel.ID = Lanravia.PostHelper.GetLong("id");
+            edbModel.ID = Lanravia.PostHelper.GetLong("id", 0);
             string logMsg = "修改云存储监控" + "[ID:" + edbModel.ID.ToString() + "]";
             UI.GetPostValue(edbModel, OssStorageMonitorManager.GetFormValidator("1").formValidatorArray);
             resultModel = OssStorageMonitorManager.Update(edbModel);
@@ -541,7 +569,7 @@ namespace Lanravia.Controllers
         {
             ResultModel resultModel = new ResultModel("OssStorageMonitorDeleteAPI");
             AuthorizeIdentity<PermissionsAdmin> apiAuMod = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
-            List<long> IDs = PostHelper.GetLongList("id");
+            List<long> IDs = PostHelper.GetLongList("id", ',');
             if (IDs == null || IDs.Count == 0)
             {
                 resultModel.Set(false, 10000L, "请选择要操作的信息");
@@ -702,8 +730,8 @@ namespace Lanravia.Controllers
             AuthorizeIdentity<PermissionsAdmin> apiAuMod = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             Lanravia.Models.Area edbModel = new Lanravia.Models.Area();
             // Area IDs are read with GetInt, while the other records use GetLong.
-            edbModel.ID = Lanravia.PostHelper.GetInt("id");
-            int provinceId = PostHelper.GetInt("provinceId");
+            edbModel.ID = Lanravia.PostHelper.GetInt("id", 0);
+            int provinceId = PostHelper.GetInt("provinceId", 0);
             string logMsg = "修改县/区" + "[ID:" + edbModel.ID.ToString() + "]";
             // The form validator is built for the posted provinceId, so the same area form can
             // validate differently per province.
@@ -737,7 +765,7 @@ namespace Lanravia.Controllers
 
             Lanravia.Models.Area edbModel = new Lanravia.Models.Area();
 
-            int provinceId = PostHelper.GetInt("provinceId");
+            int provinceId = PostHelper.GetInt("provinceId", 0);
 
             UI.GetPostValue(edbModel, AreaManager.GetFormValidator("1", provinceId).formValidatorArray);
 
@@ -769,7 +797,7 @@ namespace Lanravia.Controllers
         {
             ResultModel resultModel = new ResultModel("AreaDeleteAPI");
             AuthorizeIdentity<PermissionsAdmin> apiAuMod = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
-            List<long> IDs = PostHelper.GetLongList("id");
+            List<long> IDs = PostHelper.GetLongList("id", ',');
             if (IDs == null || IDs.Count == 0)
             {
                 resultModel.Set(false, 10000L, "请选择要操作的信息");

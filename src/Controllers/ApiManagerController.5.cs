@@ -127,7 +127,7 @@ namespace Lanravia.Controllers
 
             City model = new City();
 
-            model.ID = PostHelper.GetInt("id");
+            model.ID = PostHelper.GetInt("id", 0);
 
             // Built from the posted id before the form values are read. The add actions build
             // theirs after GetPostValue instead, because they need the posted title.
@@ -205,7 +205,7 @@ namespace Lanravia.Controllers
 
             var identity = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
 
-            List<long> idList = PostHelper.GetLongList("id");
+            List<long> idList = PostHelper.GetLongList("id", ',');
 
             // An empty or missing id list fails with code 10000 before the manager is called, and
             // no audit entry is written.
@@ -300,7 +300,7 @@ namespace Lanravia.Controllers
 
             Country model = new Country();
 
-            model.ID = PostHelper.GetInt("id");
+            model.ID = PostHelper.GetInt("id", 0);
 
             string permissionsLogContent = "修改" + "国家/地区[ID:" + model.ID + "]";
             
@@ -368,7 +368,7 @@ namespace Lanravia.Controllers
 
             var identity = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
 
-            List<long> idList = PostHelper.GetLongList("id");
+            List<long> idList = PostHelper.GetLongList("id", ',');
 
             if (idList == null || idList.Count == 0)
             {
@@ -533,7 +533,7 @@ namespace Lanravia.Controllers
 
             Province model = new Province();
 
-            model.ID = PostHelper.GetInt("id");
+            model.ID = PostHelper.GetInt("id", 0);
 
             string permissionsLogContent = "修改" + "省/直辖市[ID:" + model.ID + "]";
 
@@ -601,7 +601,7 @@ namespace Lanravia.Controllers
 
             var identity = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
 
-            List<long> idList = PostHelper.GetLongList("id");
+            List<long> idList = PostHelper.GetLongList("id", ',');
 
             if (idList == null || idList.Count == 0)
             {
@@ -708,7 +708,7 @@ namespace Lanravia.Controllers
 
             var identity = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
 
-            List<long> idList = PostHelper.GetLongList("id");
+            List<long> idList = PostHelper.GetLongList("id", ',');
 
             if (idList == null || idList.Count == 0)
             {

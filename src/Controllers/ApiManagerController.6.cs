@@ -7,7 +7,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Web;
 using System.Web.Http;
-using static Lanravia.PermissionsLogType;
+using Lanravia.PermissionsLogType;
 
 namespace Lanravia.Controllers
 {
@@ -37,13 +37,13 @@ namespace Lanravia.Controllers
             // The ID comes from the "id" post field before the form is read, and the log text uses
             // it. So this log line must stay below this assignment, or the log would always show
             // the default ID.
-            postModel.ID = PostHelper.GetLong("id");
+            postModel.ID = PostHelper.GetLong("id", 0);
 
             //记录日志
             string log = "修改定时任务信息[ID:" + postModel.ID.ToString() + "]";
 
             //读取表单数据
-            UI.GetPostValue(postModel, JobScheduleManager.GetFormValidator().formValidatorArray);
+            UI.GetPostValue(postModel, JobScheduleManager.GetFormValidator("1", false).formValidatorArray);
 
             result = JobScheduleManager.Update(postModel);
             // The audit entry is written after the update on both outcomes, with the admin's ID,
@@ -87,7 +87,7 @@ namespace Lanravia.Controllers
             JobSchedule postModel = new JobSchedule();
 
             //读取表单数据
-            UI.GetPostValue(postModel, JobScheduleManager.GetFormValidator(postType: true).formValidatorArray);
+            UI.GetPostValue(postModel, JobScheduleManager.GetFormValidator("1", true).formValidatorArray);
 
             //记录日志
             string log = "添加定时任务信息[" + postModel.JobName + "]";
@@ -184,7 +184,7 @@ namespace Lanravia.Controllers
             SearchConfig postModel = new SearchConfig();
 
             //读取表单数据
-            UI.GetPostValue(postModel, SearchConfigManager.GetFormValidator().formValidatorArray);
+            UI.GetPostValue(postModel, SearchConfigManager.GetFormValidator("1").formValidatorArray);
 
             result = SearchConfigManager.Update(postModel);
             if (result.success)
@@ -304,13 +304,13 @@ namespace Lanravia.Controllers
             // The ID comes from the "id" post field before the form is read, and the log text uses
             // it. So this log line must stay below this assignment, or the log would always show
             // the default ID.
-            postModel.ID = PostHelper.GetLong("id");
+            postModel.ID = PostHelper.GetLong("id", 0);
 
             //记录日志
             string log = "修改搜索词管理[ID:" + postModel.ID.ToString() + "]";
 
             //读取表单数据
-            UI.GetPostValue(postModel, SearchKeysManager.GetFormValidator().formValidatorArray);
+            UI.GetPostValue(postModel, SearchKeysManager.GetFormValidator("1").formValidatorArray);
 
             result = SearchKeysManager.Update(postModel);
             if (result.success)
@@ -350,7 +350,7 @@ namespace Lanravia.Controllers
             SearchKeys postModel = new SearchKeys();
 
             //读取表单数据
-            UI.GetPostValue(postModel, SearchKeysManager.GetFormValidator().formValidatorArray);
+            UI.GetPostValue(postModel, SearchKeysManager.GetFormValidator("1").formValidatorArray);
 
             //记录日志
             string log = "添加搜索词管理[" + postModel.Title + "]";
@@ -485,7 +485,7 @@ namespace Lanravia.Controllers
             //会员认证信息
             AuthorizeIdentity<PermissionsAdmin> pe = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             // 要交换的ID
-            long id = PostHelper.GetLong("id");
+            long id = PostHelper.GetLong("id", 0);
             // 先排序后移动
             bool moveIsTrue = PostHelper.GetBool("move", true);
 
@@ -551,13 +551,13 @@ namespace Lanravia.Controllers
             //会员认证信息
             AuthorizeIdentity<PermissionsAdmin> pe = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             // ID
-            long id = PostHelper.GetLong("id");
+            long id = PostHelper.GetLong("id", 0);
             //记录日志
             string log = "修改搜索词置顶推荐[ID:" + id.ToString() + "]";
 
             // The new pin state is read straight from the "status" post field. The extra log data
             // is the posted model, and the ID appears only in the log text.
-            result = SearchKeysManager.IsTop(id, PostHelper.GetBool("status"));
+            result = SearchKeysManager.IsTop(id, PostHelper.GetBool("status", false));
             if (result.success)
             {
                 // 记录日志
@@ -587,13 +587,13 @@ namespace Lanravia.Controllers
             //会员认证信息
             AuthorizeIdentity<PermissionsAdmin> pe = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             // ID
-            long id = PostHelper.GetLong("id");
+            long id = PostHelper.GetLong("id", 0);
             //记录日志
             string log = "修改搜索词状态[ID:" + id.ToString() + "]";
 
             // The enable state is read straight from the "status" post field. The extra log data
             // is the posted model, and the ID appears only in the log text.
-            result = SearchKeysManager.Status(id, PostHelper.GetBool("status"));
+            result = SearchKeysManager.Status(id, PostHelper.GetBool("status", false));
             if (result.success)
             {
                 // 记录日志
@@ -697,13 +697,13 @@ namespace Lanravia.Controllers
             // The ID comes from the "id" post field before the form is read, and the log text uses
             // it. So this log line must stay below this assignment, or the log would always show
             // the default ID.
-            postModel.ID = PostHelper.GetLong("id");
+            postModel.ID = PostHelper.GetLong("id", 0);
 
             //记录日志
             string log = "修改栏目设置信息[ID:" + postModel.ID.ToString() + "]";
 
             //读取表单数据
-            UI.GetPostValue(postModel, ChannelConfigManager.GetFormValidator(webId).formValidatorArray);
+            UI.GetPostValue(postModel, ChannelConfigManager.GetFormValidator(webId, "1").formValidatorArray);
 
             // Channel settings are the only section here whose validator, update, insert and
             // delete are all given webId.
@@ -742,7 +742,7 @@ namespace Lanravia.Controllers
             ChannelConfig postModel = new ChannelConfig();
 
             //读取表单数据
-            UI.GetPostValue(postModel, ChannelConfigManager.GetFormValidator(webId).formValidatorArray);
+            UI.GetPostValue(postModel, ChannelConfigManager.GetFormValidator(webId, "1").formValidatorArray);
 
             //记录日志
             string log = "添加栏目设置信息[" + postModel.Name + "]";

@@ -182,7 +182,7 @@ namespace Lanravia.Controllers
             }
             long count = 0;
             // This is the starting predicate that each optional filter below is And-ed onto.
-            Expression<Func<Lanravia.Models.WebInfoChannelType, bool>> where = MyExtensions.True<Lanravia.Models.WebInfoChannelType>();
+            Expression<Func<WebInfoChannelType, bool>> where = MyExtensions.True<WebInfoChannelType>();
             // Types are matched on the id that GetRealChannelTypeWebId returns for webId, not on
             // webId itself.
             long realId = WebInfoManager.GetRealChannelTypeWebId(webId);
@@ -193,7 +193,7 @@ namespace Lanravia.Controllers
             {
                 where = where.And(li => li.Name.Contains(model.Name));
             }
-            IList<Lanravia.Models.WebInfoChannelType> list = WebInfoChannelTypeManager.GetAllList(0, where, m => m.ID, false);
+            IList<WebInfoChannelType> list = WebInfoChannelTypeManager.GetAllList(0, where, m => m.ID, false);
             result.Set(true, 0, "获取数据成功！", SystemUIHelper.ToResultJson(WebInfoChannelTypeManager.GetGrid(), pagenumber, count, list));
             return result.SetCurrentPostLang();
         }
@@ -209,7 +209,7 @@ namespace Lanravia.Controllers
         {
             ResultModel result = new ResultModel("WebInfoChannelTypeEditAPI");
             var admin = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
-            Lanravia.Models.WebInfoChannelType model = new Lanravia.Models.WebInfoChannelType();
+            WebInfoChannelType model = new WebInfoChannelType();
             // The id comes from the "id" post field and is 0 when absent.
             model.ID = PostHelper.GetLong("id", 0);
 
@@ -243,7 +243,7 @@ namespace Lanravia.Controllers
         {
             ResultModel result = new ResultModel("WebInfoChannelTypeAddAPI");
             var admin = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
-            Lanravia.Models.WebInfoChannelType model = new Lanravia.Models.WebInfoChannelType();
+            WebInfoChannelType model = new WebInfoChannelType();
 
             UI.GetPostValue(model, WebInfoChannelTypeManager.GetFormValidator(webId, "1").formValidatorArray);
             // Set after GetPostValue, so any posted TargetWebInfoId is overwritten. The new type
@@ -427,7 +427,7 @@ namespace Lanravia.Controllers
                 rows = 20;
             }
             long count = 0;
-            Expression<Func<Lanravia.Models.WebInfoChannelTypeList, bool>> where = MyExtensions.True<Lanravia.Models.WebInfoChannelTypeList>();
+            Expression<Func<WebInfoChannelTypeList, bool>> where = MyExtensions.True<WebInfoChannelTypeList>();
             long realId = WebInfoManager.GetRealChannelTypeWebId(webId);
             where = where.And(li => li.WebInfoChannelType.TargetWebInfoId == realId);
             // A type id of 0 or below adds no type filter, so parameters of every type for the
@@ -447,7 +447,7 @@ namespace Lanravia.Controllers
             // Results are paged by rows and pagenumber, and count is filled by the manager.
             // Sorting by WebInfoChannelTypeId first, then Pid, keeps the parameters of one type
             // together.
-            IList<Lanravia.Models.WebInfoChannelTypeList> list = WebInfoChannelTypeListManager.GetAllList(rows, pagenumber, out count, new Dictionary<Expression<Func<WebInfoChannelTypeList, object>>, bool>() { { m => m.WebInfoChannelTypeId, false }, { m => m.Pid, false } }, where);
+            IList<WebInfoChannelTypeList> list = WebInfoChannelTypeListManager.GetAllList(rows, pagenumber, out count, new Dictionary<Expression<Func<WebInfoChannelTypeList, object>>, bool>() { { m => m.WebInfoChannelTypeId, false }, { m => m.Pid, false } }, where);
             result.Set(true, 0, "获取数据成功！", SystemUIHelper.ToResultJson(WebInfoChannelTypeListManager.GetGrid(webId), pagenumber, count, list));
             return result.SetCurrentPostLang();
         }
@@ -463,7 +463,7 @@ namespace Lanravia.Controllers
         {
             ResultModel result = new ResultModel("WebInfoChannelTypeListEditAPI");
             var admin = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
-            Lanravia.Models.WebInfoChannelTypeList model = new Lanravia.Models.WebInfoChannelTypeList();
+            WebInfoChannelTypeList model = new WebInfoChannelTypeList();
             model.ID = PostHelper.GetLong("id", 0);
 
             string operateMassage = "修改栏目类型参数信息[ID:" + model.ID + "]";
@@ -492,7 +492,7 @@ namespace Lanravia.Controllers
         {
             ResultModel result = new ResultModel("WebInfoChannelTypeListAddAPI");
             var admin = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
-            Lanravia.Models.WebInfoChannelTypeList model = new Lanravia.Models.WebInfoChannelTypeList();
+            WebInfoChannelTypeList model = new WebInfoChannelTypeList();
 
             UI.GetPostValue(model, WebInfoChannelTypeListManager.GetFormValidator(webId, "1").formValidatorArray);
             string operateMassage = "添加栏目类型参数信息[" + model.Name + "]";
@@ -649,7 +649,7 @@ namespace Lanravia.Controllers
                 rows = 20;
             }
             long count = 0;
-            Expression<Func<Lanravia.Models.EmailLog, bool>> where = MyExtensions.True<Lanravia.Models.EmailLog>();
+            Expression<Func<EmailLog, bool>> where = MyExtensions.True<EmailLog>();
             // A blank ToEmail adds no filter. Otherwise the address is matched as a substring.
             if (!string.IsNullOrWhiteSpace(model.ToEmail))
             {
@@ -672,7 +672,7 @@ namespace Lanravia.Controllers
             {
                 where = where.And(li => li.AddTime < model.MaxTime);
             }
-            IList<Lanravia.Models.EmailLog> list = EmailLogManager.GetAllList(0, where, new Dictionary<Expression<Func<EmailLog, object>>, bool>() { 
+            IList<EmailLog> list = EmailLogManager.GetAllList(0, where, new Dictionary<Expression<Func<EmailLog, object>>, bool>() { 
                 { m => m.ID, true },
                 { m => m.AddTime, true },
             });

@@ -25,7 +25,7 @@ namespace Lanravia.Controllers
         {
             ResultModel rm = new ResultModel("EmailLogEditAPI", 0);
             AuthorizeIdentity<PermissionsAdmin> principal = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
-            long ID = PostHelper.GetLong("id");
+            long ID = PostHelper.GetLong("id", 0);
             // The mail record is chosen by the posted id field. The log text records a resend of
             // that id.
             string logMessage = "重发邮件[ID:" + ID + "]";
@@ -68,7 +68,7 @@ namespace Lanravia.Controllers
             }
             // The ids are recorded in the form ToJsonString gives, so a multi-row delete is one
             // log entry, not one per row.
-            string logMessage = "删除邮件日志[ID:" + idList.ToJsonString() + "]资料";
+            string logMessage = "删除邮件日志[ID:" + idList.Lanravia_ToJsonString() + "]资料";
             // All listed mail records are removed through one call, and one activity log entry
             // records the outcome for the whole list.
             rm = EmailLogManager.DeleteList(idList);
@@ -141,7 +141,7 @@ namespace Lanravia.Controllers
             ResultModel rm = new ResultModel("EmailTemplateEditAPI", 0);
             AuthorizeIdentity<PermissionsAdmin> principal = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             EmailTemplate tmodel = new EmailTemplate();
-            tmodel.ID = PostHelper.GetInt("id");
+            tmodel.ID = PostHelper.GetInt("id", 0);
             // Built before the form is read, from the posted id alone. The log therefore names the
             // id that was requested, even if the update fails.
             string logMessage = "修改邮件模板[ID:" + tmodel.ID + "]";
@@ -199,7 +199,7 @@ namespace Lanravia.Controllers
                 rm.Set(false, 10000L, "请选择要操作的信息");
                 return rm.SetCurrentPostLang();
             }
-            string logMessage = "删除邮件模板[ID:" + idList.ToJsonString() + "]资料";
+            string logMessage = "删除邮件模板[ID:" + idList.Lanravia_ToJsonString() + "]资料";
             // Deletes every id in the list in one manager call. The success and failure log
             // entries cover the whole list, not each row.
             rm = EmailTemplateManager.DeleteList(idList);
@@ -268,7 +268,7 @@ namespace Lanravia.Controllers
             ResultModel rm = new ResultModel("KindTemplateEditAPI", 0);
             AuthorizeIdentity<PermissionsAdmin> principal = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             KindTemplate tmodel = new KindTemplate();
-            tmodel.ID = PostHelper.GetInt("id");
+            tmodel.ID = PostHelper.GetInt("id", 0);
             string logMessage = "修改内容模板[ID:" + tmodel.ID + "]";
             // Only the id is set before the form is read. Unlike KindTemplateAdd, webinfoId is not
             // assigned from the route here.
@@ -328,7 +328,7 @@ namespace Lanravia.Controllers
                 rm.Set(false, 10000L, "请选择要操作的信息");
                 return rm.SetCurrentPostLang();
             }
-            string logMessage = "删除内容模板[ID:" + idList.ToJsonString() + "]资料";
+            string logMessage = "删除内容模板[ID:" + idList.Lanravia_ToJsonString() + "]资料";
             // The route webId goes to the manager with the ids, so deletion is scoped to that
             // site. The email template and email log deletes pass ids only.
             rm = KindTemplateManager.DeleteList(webId, idList);
@@ -394,7 +394,7 @@ namespace Lanravia.Controllers
             ResultModel rm = new ResultModel("RazorCshtmlEditAPI", 0);
             AuthorizeIdentity<PermissionsAdmin> principal = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             RazorCshtml tmodel = new RazorCshtml();
-            tmodel.ID = PostHelper.GetInt("id");
+            tmodel.ID = PostHelper.GetInt("id", 0);
             string logMessage = "修改Razor模板[ID:" + tmodel.ID + "]";
             // The validator flag is false here and true in RazorCshtmlAdd. The add and edit forms
             // are read with different validator settings.
@@ -454,7 +454,7 @@ namespace Lanravia.Controllers
                 rm.Set(false, 10000L, "请选择要操作的信息");
                 return rm.SetCurrentPostLang();
             }
-            string logMessage = "删除Razor模板[ID:" + idList.ToJsonString() + "]资料";
+            string logMessage = "删除Razor模板[ID:" + idList.Lanravia_ToJsonString() + "]资料";
             // As with content templates, the site id is passed with the ids to be removed.
             rm = RazorCshtmlManager.DeleteList(webId, idList);
             if (rm.success)
@@ -550,7 +550,7 @@ namespace Lanravia.Controllers
             ResultModel rm = new ResultModel("SmsTemplateEditAPI", 0);
             AuthorizeIdentity<PermissionsAdmin> principal = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             SmsTemplate tmodel = new SmsTemplate();
-            tmodel.ID = PostHelper.GetInt("id");
+            tmodel.ID = PostHelper.GetInt("id", 0);
             string logMessage = "修改短信模板[ID:" + tmodel.ID + "]";
             UI.GetPostValue(tmodel, SmsTemplateManager.GetFormValidator("1").formValidatorArray);
             // The ID comes from the posted id field before UpdateInsert runs. Any field the
@@ -617,7 +617,7 @@ namespace Lanravia.Controllers
                 rm.Set(false, 10001L, "每次仅可操作一条信息");
                 return rm.SetCurrentPostLang();
             }
-            string logMessage = "删除短信模板[ID:" + idList.ToJsonString() + "]资料";
+            string logMessage = "删除短信模板[ID:" + idList.Lanravia_ToJsonString() + "]资料";
             // Safe to index, because the checks above leave exactly one element.
             rm = SmsTemplateManager.DeletebyId(idList[0]);
             if (rm.success)

@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using Quartz;
 using System.ServiceModel;
 using System.Linq.Expressions;
-using LANRAVIA.Extensions;
 using ICSharpCode.SharpZipLib.Zip;
 using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib;

@@ -16,7 +16,7 @@ namespace Lanravia.Controllers
         public ActionResult Right(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (WebInfoManager.Check404(webInfo) == false)
+            if (WebInfoManager.Check404(webInfo, true) == false)
             {
                 return new HttpNotFoundResult();
             }
@@ -54,7 +54,7 @@ namespace Lanravia.Controllers
                 ViewBag.ServerIp = "127.0.0.1";
             }
             ViewBag.Server_Domain_Name = IPUrlHelper.GetServiceHost();
-            ViewBag.Https = HttpContext.Current.Request.IsSecureConnection ? "HTTPS" : "HTTP";
+            ViewBag.Https = Request.IsSecureConnection ? "HTTPS" : "HTTP";
             ViewBag.ServerNet = System.Environment.Version.Major + "." + System.Environment.Version.Minor + "." + System.Environment.Version.Build + "." + System.Environment.Version.Revision;
             ViewBag.ServerMs = SystemUtils.GetOSVersion().ToString();
             ViewBag.RuntimeFramework = SystemUtils.GetNETFrameworkVersion().ToString();
@@ -67,7 +67,7 @@ namespace Lanravia.Controllers
             #region 赋值客户端相关
             ViewBag.ClientTime = new HtmlString(ScriptHelper.GetScriptTime());
             ViewBag.ClientUrl = IPUrlHelper.GetUrl();
-            var Browser = HttpContext.UserAgent;
+            var Browser = new Lanravia.UserAgent.UserAgent(Request.UserAgent);
             ViewBag.ClientName = Browser.Browser.Name;
             ViewBag.ClientVersion = Browser.Browser.Version;
             ViewBag.ClientMajor = Browser.Browser.Major.ToString();

@@ -2,12 +2,8 @@ using System.ComponentModel;
 using System.Text;
 using System.Web;
 using System.Web.Mvc;
-using Lanravia.Service;
 using Lanravia.BLL;
 using Lanravia.Models;
-using Lanravia.Models.bind;
-using Lanravia.Models.ViewModel;
-using Lanravia.Verify;
 
 namespace Lanravia.Controllers
 {
@@ -89,7 +85,7 @@ namespace Lanravia.Controllers
 
             // When no record matches the "id" value, the else branch renders a blank form with a
             // not-found alert instead of failing.
-            EmailTemplate modelEdit = EmailTemplateManager.GetModelbyId(GetHelper.GetLong("id"));
+            EmailTemplate modelEdit = EmailTemplateManager.GetModelbyId(GetHelper.GetLong("id", 0));
             if (modelEdit != null)
             {
                 // Edit and add both use form set "1". Only the name given to SetPostFormValidator
@@ -131,7 +127,7 @@ namespace Lanravia.Controllers
             AddModel model = new AddModel(webInfo, "添加邮件模板", "", "");
             StringBuilder sbCss = new StringBuilder();
             sbCss.Append(ScriptHelper.GetInIframeScript(model.GetSysUrl(LinkType.main)));
-            int dataListId = GetHelper.GetInt("lid");
+            int dataListId = GetHelper.GetInt("lid", 0);
             EmailTemplate modelAdd = new EmailTemplate();
             // The form is filled from a new EmailTemplate, so it opens with that type's default
             // values.
@@ -184,7 +180,7 @@ namespace Lanravia.Controllers
 
             // A missing record falls through to the else branch, which shows a blank form and the
             // not-found alert.
-            KindTemplate modelEdit = KindTemplateManager.GetModelbyId(GetHelper.GetLong("id"));
+            KindTemplate modelEdit = KindTemplateManager.GetModelbyId(GetHelper.GetLong("id", 0));
             if (modelEdit != null)
             {
                 var dic = KindTemplateManager.GetFormValidator("1").SetPostFormValidator("KindTemplateEdit", "", "", "", false, "", "", true, true).SetLanguage(webInfo.Language, webInfo.AddEditTranslate).ToSetHtml(modelEdit);
@@ -221,7 +217,7 @@ namespace Lanravia.Controllers
             AddModel model = new AddModel(webInfo, "添加内容模板", "", "");
             StringBuilder sbCss = new StringBuilder();
             sbCss.Append(ScriptHelper.GetInIframeScript(model.GetSysUrl(LinkType.main)));
-            int dataListId = GetHelper.GetInt("lid");
+            int dataListId = GetHelper.GetInt("lid", 0);
             KindTemplate modelAdd = new KindTemplate();
             // The form is filled from a new KindTemplate, so it opens with that type's default
             // values.
@@ -274,7 +270,7 @@ namespace Lanravia.Controllers
             
 
             // The record is looked up by "id" alone; the site check happens on the next line.
-            RazorCshtml modelEdit = RazorCshtmlManager.GetModelbyId(GetHelper.GetLong("id"));
+            RazorCshtml modelEdit = RazorCshtmlManager.GetModelbyId(GetHelper.GetLong("id", 0));
             // The record must belong to the site in the URL. A record from another site is handled
             // exactly like a missing one, so its file is never read from this site's view folder.
             if (modelEdit != null && modelEdit.WebInfoId == webId)
@@ -420,7 +416,7 @@ namespace Lanravia.Controllers
 
             // A missing record falls through to the else branch, which shows a blank form and the
             // not-found alert.
-            SmsTemplate modelEdit = SmsTemplateManager.GetModelbyId(GetHelper.GetLong("id"));
+            SmsTemplate modelEdit = SmsTemplateManager.GetModelbyId(GetHelper.GetLong("id", 0));
             if (modelEdit != null)
             {
                 var dic = SmsTemplateManager.GetFormValidator("1").SetPostFormValidator("SmsTemplateEdit", "", "", "", false, "", "", true, true).SetLanguage(webInfo.Language, webInfo.AddEditTranslate).ToSetHtml(modelEdit);
@@ -455,7 +451,7 @@ namespace Lanravia.Controllers
             AddModel model = new AddModel(webInfo, "添加短信模板", "", "");
             StringBuilder sbCss = new StringBuilder();
             sbCss.Append(ScriptHelper.GetInIframeScript(model.GetSysUrl(LinkType.main)));
-            int dataListId = GetHelper.GetInt("lid");
+            int dataListId = GetHelper.GetInt("lid", 0);
             SmsTemplate modelAdd = new SmsTemplate();
             // The form is filled from a new SmsTemplate, so it opens with that type's default
             // values.
@@ -510,7 +506,7 @@ namespace Lanravia.Controllers
 
             // A missing record falls through to the else branch, which shows a blank form and the
             // not-found alert.
-            LangCommand modelEdit = LangCommandManager.GetModelbyId(GetHelper.GetLong("id"));
+            LangCommand modelEdit = LangCommandManager.GetModelbyId(GetHelper.GetLong("id", 0));
             if (modelEdit != null)
             {
                 var dic = LangCommandManager.GetFormValidator("1").SetPostFormValidator("LangCommandEdit", "", "", "", false, "", "", true, true).SetLanguage(webInfo.Language, webInfo.AddEditTranslate).ToSetHtml(modelEdit);

@@ -35,7 +35,7 @@ namespace Lanravia.Controllers
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
             // When Check404 reports false the action returns 404 at once, and no grid, form or
             // script is built.
-            if (!Model.Check404()) return new HttpNotFoundResult();
+            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
             ListModel Result = new ListModel(Model, "语言包信息列表");
             // Key holds the scripts the grid needs and Value holds its HTML. Both come from one
             // ToHtml call, so the script list always matches the markup it was built with.
@@ -69,13 +69,13 @@ namespace Lanravia.Controllers
         public ActionResult LangPackCollectEdit(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!Model.Check404()) return new HttpNotFoundResult();
+            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
             AddModel Result = new AddModel(Model, "编辑语言包信息");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
             // The record id comes from the query string, not from the route. A lookup that returns
             // null takes the else branch below.
-            LangPackCollect LangPackCollectModel = LangPackCollectManager.GetModelbyId(GetHelper.GetLong("id"));
+            LangPackCollect LangPackCollectModel = LangPackCollectManager.GetModelbyId(GetHelper.GetLong("id", 0));
             if (LangPackCollectModel != null)
             {
                 // The post name passed here is the same string as this action's PageAdminValidate
@@ -128,13 +128,13 @@ namespace Lanravia.Controllers
         public ActionResult LangPackCollectAdd(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!Model.Check404()) return new HttpNotFoundResult();
+            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
             AddModel Result = new AddModel(Model, "添加语言包信息");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
             // lid is read with GetInt and widened to long for LangCommandId. Presetting it means
             // the new pack form opens already tied to that command rather than blank.
-            long LangCommandId = GetHelper.GetInt("lid");
+            long LangCommandId = GetHelper.GetInt("lid", 0);
             LangPackCollect LangPackCollectModel =  new LangPackCollect()
             {
                 LangCommandId = LangCommandId,
@@ -162,7 +162,7 @@ namespace Lanravia.Controllers
         public ActionResult LanguageInfoList(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!Model.Check404()) return new HttpNotFoundResult();
+            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
             ListModel Result = new ListModel(Model, "语言列表");
             // Built the same way as the language pack list: the grid's scripts in Key and its
             // markup in Value.
@@ -188,13 +188,13 @@ namespace Lanravia.Controllers
         public ActionResult LanguageInfoEdit(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!Model.Check404()) return new HttpNotFoundResult();
+            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
             AddModel Result = new AddModel(Model, "编辑语言");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
             // Same query-string id lookup as the other edit pages; a null result falls through to
             // the not-found branch.
-            LanguageInfo LanguageInfoModel = LanguageInfoManager.GetModelbyId(GetHelper.GetLong("id"));
+            LanguageInfo LanguageInfoModel = LanguageInfoManager.GetModelbyId(GetHelper.GetLong("id", 0));
             if (LanguageInfoModel != null)
             {
                 KeyValuePair<MyDictionary<string, ScriptType>, string> ValidatorAndScript
@@ -235,7 +235,7 @@ namespace Lanravia.Controllers
         public ActionResult LanguageInfoAdd(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!Model.Check404()) return new HttpNotFoundResult();
+            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
             AddModel Result = new AddModel(Model, "添加语言");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
@@ -265,7 +265,7 @@ namespace Lanravia.Controllers
         public ActionResult SimplifiedAndTraditionalConversionList(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!Model.Check404()) return new HttpNotFoundResult();
+            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
             ListModel Result = new ListModel(Model, "简繁补充翻译信息列表");
             // Built the same way as the other lists, with only the manager and page title
             // changing.
@@ -291,13 +291,13 @@ namespace Lanravia.Controllers
         public ActionResult SimplifiedAndTraditionalConversionEdit(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!Model.Check404()) return new HttpNotFoundResult();
+            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
             AddModel Result = new AddModel(Model, "编辑简繁补充翻译信息");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
             // A null result here means no entry matched the id, and the else branch renders a
             // blank form with an alert.
-            SimplifiedAndTraditionalConversion SimplifiedAndTraditionalConversionModel = SimplifiedAndTraditionalConversionManager.GetModelbyId(GetHelper.GetLong("id"));
+            SimplifiedAndTraditionalConversion SimplifiedAndTraditionalConversionModel = SimplifiedAndTraditionalConversionManager.GetModelbyId(GetHelper.GetLong("id", 0));
             if (SimplifiedAndTraditionalConversionModel != null)
             {
                 KeyValuePair<MyDictionary<string, ScriptType>, string> ValidatorAndScript
@@ -335,7 +335,7 @@ namespace Lanravia.Controllers
         public ActionResult SimplifiedAndTraditionalConversionAdd(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!Model.Check404()) return new HttpNotFoundResult();
+            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
             AddModel Result = new AddModel(Model, "添加简繁补充翻译信息");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
@@ -370,7 +370,7 @@ namespace Lanravia.Controllers
         public ActionResult LinkUrl301ToOtherList(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!Model.Check404()) return new HttpNotFoundResult();
+            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
             ListModel Result = new ListModel(Model, "SEO301管理");
             // List of 301 redirect rules, built the same way as the other grids.
             KeyValuePair<MyDictionary<string, ScriptType>, string> GridHtml = LinkUrl301ToOtherManager.GetGrid()
@@ -395,14 +395,14 @@ namespace Lanravia.Controllers
         public ActionResult LinkUrl301ToOtherEdit(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!Model.Check404()) return new HttpNotFoundResult();
+            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
             // The edit page reuses the list title "SEO301管理" rather than a separate edit title.
             // The add page below does the same.
             AddModel Result = new AddModel(Model, "SEO301管理");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
             // Same query-string id lookup; a null result takes the not-found branch.
-            LinkUrl301ToOther LinkUrl301ToOtherModel = LinkUrl301ToOtherManager.GetModelbyId(GetHelper.GetLong("id"));
+            LinkUrl301ToOther LinkUrl301ToOtherModel = LinkUrl301ToOtherManager.GetModelbyId(GetHelper.GetLong("id", 0));
             if (LinkUrl301ToOtherModel != null)
             {
                 KeyValuePair<MyDictionary<string, ScriptType>, string> ValidatorAndScript
@@ -440,7 +440,7 @@ namespace Lanravia.Controllers
         public ActionResult LinkUrl301ToOtherAdd(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!Model.Check404()) return new HttpNotFoundResult();
+            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
             AddModel Result = new AddModel(Model, "SEO301管理");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
@@ -473,7 +473,7 @@ namespace Lanravia.Controllers
         public ActionResult OssBanStorageInfoList(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!Model.Check404()) return new HttpNotFoundResult();
+            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
             ListModel Result = new ListModel(Model, "云存储告警信息列表");
             // List of cloud-storage alert records, built the same way as the other grids.
             KeyValuePair<MyDictionary<string, ScriptType>, string> GridHtml = OssBanStorageInfoManager.GetGrid()
@@ -498,12 +498,12 @@ namespace Lanravia.Controllers
         public ActionResult OssBanStorageInfoEdit(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!Model.Check404()) return new HttpNotFoundResult();
+            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
             AddModel Result = new AddModel(Model, "编辑云存储告警信息");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
             // A null lookup result sends the page into the not-found branch below.
-            OssBanStorageInfo OssBanStorageInfoModel = OssBanStorageInfoManager.GetModelbyId(GetHelper.GetLong("id"));
+            OssBanStorageInfo OssBanStorageInfoModel = OssBanStorageInfoManager.GetModelbyId(GetHelper.GetLong("id", 0));
             if (OssBanStorageInfoModel != null)
             {
                 KeyValuePair<MyDictionary<string, ScriptType>, string> ValidatorAndScript
@@ -541,11 +541,11 @@ namespace Lanravia.Controllers
         public ActionResult OssBanStorageInfoAdd(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!Model.Check404()) return new HttpNotFoundResult();
+            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
             AddModel Result = new AddModel(Model, "添加云存储告警信息");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
-            long LangCommandId = GetHelper.GetInt("lid");
+            long LangCommandId = GetHelper.GetInt("lid", 0);
             // The new alert record starts with every field at its default. Nothing from the query
             // string is copied into it.
             OssBanStorageInfo OssBanStorageInfoModel =  new OssBanStorageInfo()
@@ -576,7 +576,7 @@ namespace Lanravia.Controllers
         public ActionResult OssStorageList(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!Model.Check404()) return new HttpNotFoundResult();
+            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
             ListModel Result = new ListModel(Model, "云存储文件列表");
             // File list for cloud storage. Only a list page is shown for it here, with no edit or
             // add action in this region.

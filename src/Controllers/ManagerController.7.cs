@@ -1,5 +1,4 @@
 using System;
-using Lanravia.AppCode;
 using System.Web;
 using System.Web.Mvc;
 using Lanravia.BLL;
@@ -27,7 +26,7 @@ namespace Lanravia.Controllers
         public ActionResult OssStorageEdit(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w))
+            if (!WebInfoManager.Check404(w, true))
             {
                 return HttpNotFound();
             }
@@ -63,7 +62,7 @@ namespace Lanravia.Controllers
         public ActionResult OssStorageMonitorList(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w))
+            if (!WebInfoManager.Check404(w, true))
             {
                 return HttpNotFound();
             }
@@ -90,7 +89,7 @@ namespace Lanravia.Controllers
         public ActionResult OssStorageMonitorEdit(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w))
+            if (!WebInfoManager.Check404(w, true))
             {
                 return HttpNotFound();
             }
@@ -127,7 +126,7 @@ namespace Lanravia.Controllers
         public ActionResult OssStorageMonitorAdd(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w))
+            if (!WebInfoManager.Check404(w, true))
             {
                 return HttpNotFound();
             }
@@ -152,7 +151,7 @@ namespace Lanravia.Controllers
         public ActionResult PageClientIdSecurityList(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w))
+            if (!WebInfoManager.Check404(w, true))
             {
                 return HttpNotFound();
             }
@@ -175,7 +174,7 @@ namespace Lanravia.Controllers
         public ActionResult PageClientIdSecurityEdit(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w))
+            if (!WebInfoManager.Check404(w, true))
             {
                 return HttpNotFound();
             }
@@ -217,7 +216,7 @@ namespace Lanravia.Controllers
         public ActionResult PageClientIdSecurityAdd(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w))
+            if (!WebInfoManager.Check404(w, true))
             {
                 return HttpNotFound();
             }
@@ -248,7 +247,7 @@ namespace Lanravia.Controllers
         public ActionResult PageIpSecurityList(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w))
+            if (!WebInfoManager.Check404(w, true))
             {
                 return HttpNotFound();
             }
@@ -271,7 +270,7 @@ namespace Lanravia.Controllers
         public ActionResult PageIpSecurityEdit(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w))
+            if (!WebInfoManager.Check404(w, true))
             {
                 return HttpNotFound();
             }
@@ -312,7 +311,7 @@ namespace Lanravia.Controllers
         public ActionResult PageIpSecurityAdd(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w))
+            if (!WebInfoManager.Check404(w, true))
             {
                 return HttpNotFound();
             }

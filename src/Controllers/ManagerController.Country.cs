@@ -22,7 +22,7 @@ namespace Lanravia.Controllers
         public ActionResult CountryList(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
             var listModel = new ListModel(webInfo, "国家/地区列表");
             // The grid is localized with the site language and its search, button, grid and alert
@@ -46,7 +46,7 @@ namespace Lanravia.Controllers
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
             // Return a 404 first, since every setting used to build the page below is read from
             // webInfo.
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
             var addModel = new AddModel(webInfo, "编辑国家/地区");
             StringBuilder strScriptCss = new StringBuilder();
@@ -60,14 +60,14 @@ namespace Lanravia.Controllers
                 // The validator is tagged with this action's PageAdminValidate key. Key of the
                 // result names the scripts this form needs, which are combined with the base
                 // required list.
-                var origHtml = SystemUIHelper.ToSetHtml(CountryManager.GetFormValidator().SetPostFormValidator("CountryEdit").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
+                var origHtml = SystemUIHelper.ToSetHtml(CountryManager.GetFormValidator("1").SetPostFormValidator("CountryEdit").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
                 addModel.FormItemList = new HtmlString(origHtml.Value);
                 strScriptCss.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(origHtml.Key)));
             }
             else
             {
                 model = new Lanravia.Models.Country();
-                var otherHtml = SystemUIHelper.ToSetHtml(CountryManager.GetFormValidator().SetPostFormValidator("CountryEdit").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
+                var otherHtml = SystemUIHelper.ToSetHtml(CountryManager.GetFormValidator("1").SetPostFormValidator("CountryEdit").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
                 addModel.FormItemList = new HtmlString(otherHtml.Value);
                 strScriptCss.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(otherHtml.Key)));
                 strScriptCss.Append(ScriptHelper.GetJqueryScript("Alert('未找到该信息！',3,'back',false,'error',true);") + Environment.NewLine);
@@ -85,14 +85,14 @@ namespace Lanravia.Controllers
         public ActionResult CountryAdd(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
             var addModel = new AddModel(webInfo, "添加国家/地区");
             StringBuilder strScriptCss = new StringBuilder();
             strScriptCss.Append(ScriptHelper.GetInIframeScript(addModel.GetSysUrl("main")));
             Lanravia.Models.Country model = new Lanravia.Models.Country();
             // A fresh Country gives the add form its initial field values.
-            var origHtml = SystemUIHelper.ToSetHtml(CountryManager.GetFormValidator().SetPostFormValidator("CountryAdd").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
+            var origHtml = SystemUIHelper.ToSetHtml(CountryManager.GetFormValidator("1").SetPostFormValidator("CountryAdd").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
             addModel.FormItemList = new HtmlString(origHtml.Value);
             strScriptCss.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(origHtml.Key)));
             addModel.ScriptCss = new HtmlString(strScriptCss.ToString());

@@ -1,6 +1,5 @@
 using Lanravia.Enum;
 using Lanravia.Models;
-using Lanravia.Models.SEO;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -10,9 +9,6 @@ using System.Web;
 using System.Web.Configuration;
 using System.Web.Mvc;
 using Lanravia.BLL;
-using Lanravia.Models.Common;
-using Lanravia.Models.FileBackup;
-using Lanravia.Models.Language;
 
 namespace Lanravia.Controllers
 {
@@ -42,7 +38,7 @@ namespace Lanravia.Controllers
             // Check404 rejects it, the request ends with a 404 before any model or script is
             // built.
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
 
             ListModel model = new ListModel(webInfo, "管理员管理", "", "");
@@ -73,7 +69,7 @@ namespace Lanravia.Controllers
         public ActionResult PermissionsAdminEdit(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
 
             AddModel model = new AddModel(webInfo, "管理员配置", "", "");
@@ -127,7 +123,7 @@ namespace Lanravia.Controllers
         public ActionResult PermissionsAdminAdd(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
 
             AddModel model = new AddModel(webInfo, "添加管理员", "", "");
@@ -155,7 +151,7 @@ namespace Lanravia.Controllers
         public ActionResult EditPass(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
             AddModel model = new AddModel(webInfo, "修改密码", "", "");
 
@@ -213,7 +209,7 @@ namespace Lanravia.Controllers
         public ActionResult EditMsg(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
             AddModel model = new AddModel(webInfo, "修改资料", "", "");
 
@@ -265,7 +261,7 @@ namespace Lanravia.Controllers
         public ActionResult PermissionsLogList(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
             ListModel model = new ListModel(webInfo, "操作日志管理", "", "");
 
@@ -293,7 +289,7 @@ namespace Lanravia.Controllers
         public ActionResult PermissionsMenuList(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
             ListModel model = new ListModel(webInfo, "权限菜单配置", "", "");
 
@@ -318,7 +314,7 @@ namespace Lanravia.Controllers
         public ActionResult PermissionsMenuEdit(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
 
             AddModel model = new AddModel(webInfo, "权限菜单配置", "", "");
@@ -365,7 +361,7 @@ namespace Lanravia.Controllers
         public ActionResult PermissionsMenuAdd(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
 
             AddModel model = new AddModel(webInfo, "权限菜单配置", "", "");
@@ -399,7 +395,7 @@ namespace Lanravia.Controllers
         public ActionResult PermissionsOrganizationList(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
             ListModel model = new ListModel(webInfo, "查看组织结构", "", "");
 
@@ -424,7 +420,7 @@ namespace Lanravia.Controllers
         public ActionResult PermissionsOrganizationEdit(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
             AddModel model = new AddModel(webInfo, "修改组织结构", "", "");
 
@@ -463,7 +459,7 @@ namespace Lanravia.Controllers
         public ActionResult PermissionsOrganizationAdd(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
             AddModel model = new AddModel(webInfo, "添加组织结构", "", "");
 
@@ -497,7 +493,7 @@ namespace Lanravia.Controllers
         public ActionResult PermissionsRoleList(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
 
             ListModel model = new ListModel(webInfo, "角色管理", "", "");
@@ -522,7 +518,7 @@ namespace Lanravia.Controllers
         public ActionResult PermissionsRoleEdit(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
 
             AddModel model = new AddModel(webInfo, "角色配置", "", "");
@@ -562,7 +558,7 @@ namespace Lanravia.Controllers
         public ActionResult PermissionsRoleAdd(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
 
             AddModel model = new AddModel(webInfo, "添加角色", "", "");

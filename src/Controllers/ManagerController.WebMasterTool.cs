@@ -1,11 +1,6 @@
 using Lanravia.BLL;
 using Lanravia.Enum;
 using Lanravia.Models;
-using Lanravia.Models.Common;
-using Lanravia.Models.Job.TaskCondition;
-using Lanravia.Models.Job.TaskJob;
-using Lanravia.Models.Language;
-using Lanravia.Models.SEO;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Text;
@@ -32,7 +27,7 @@ namespace Lanravia.Controllers
         {
             // Same site lookup and 404 guard as the permission pages.
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo))
+            if (!WebInfoManager.Check404(webInfo, true))
                 return new HttpNotFoundResult();
             var title = "搜索收录配置列表";
             ListModel model = new ListModel(webInfo, title, "", "");

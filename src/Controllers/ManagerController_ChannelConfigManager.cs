@@ -3,14 +3,11 @@ using System.ComponentModel;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using Lanravia.Enums;
 using Lanravia.Models;
-using Lanravia.LanraviaConcat;
 using System.Collections.Generic;
 using Lanravia.BLL;
 using Lanravia.Enum;
 using System.Text;
-using Lanravia.BLL.SystemManager;
 
 namespace Lanravia.Controllers
 {
@@ -61,7 +58,7 @@ namespace Lanravia.Controllers
 
             strScript.Append(ScriptHelper.GetInIframeScript(model.GetSysUrl("main")));
 
-            var rowId = GetHelper.GetLong("id");
+            var rowId = GetHelper.GetLong("id", 0);
             var viewmodel = ChannelConfigManager.GetModelbyId(rowId);
 
             if (viewmodel != null)
@@ -199,7 +196,7 @@ namespace Lanravia.Controllers
 
             strScript.Append(ScriptHelper.GetInIframeScript(model.GetSysUrl("main")));
 
-            var rowId = GetHelper.GetLong("id");
+            var rowId = GetHelper.GetLong("id", 0);
             var viewmodel = WebInfoChannelTypeManager.GetModelbyId(rowId);
 
             // A row from another site falls through to the not-found branch, exactly like a
@@ -344,7 +341,7 @@ namespace Lanravia.Controllers
 
             strScript.Append(ScriptHelper.GetInIframeScript(model.GetSysUrl("main")));
 
-            var rowId = GetHelper.GetLong("id");
+            var rowId = GetHelper.GetLong("id", 0);
             // The mapped site is passed along with the id, so the result depends on both. A null
             // result, whether the id is missing or belongs elsewhere, shows the not-found alert.
             var viewmodel = WebInfoChannelTypeListManager.GetModelbyId(rowId, WebInfoManager.GetRealChannelTypeWebId(webId));
@@ -418,7 +415,7 @@ namespace Lanravia.Controllers
             var viewmodel = new WebInfoChannelTypeList();
             // The "lid" query value pre-fills the parent channel type id. The form is built the
             // same way whether or not lid was given.
-            viewmodel.WebInfoChannelTypeId = GetHelper.GetLong("lid");
+            viewmodel.WebInfoChannelTypeId = GetHelper.GetLong("lid", 0);
 
             //表单验证绑定
             var notfoundFormValidator = WebInfoChannelTypeListManager.GetFormValidator(webId, "1");

@@ -3,14 +3,11 @@ using System.ComponentModel;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using Lanravia.Enums;
 using Lanravia.Models;
-using Lanravia.LanraviaConcat;
 using System.Collections.Generic;
 using Lanravia.BLL;
 using Lanravia.Enum;
 using System.Text;
-using Lanravia.BLL.SystemManager;
 
 namespace Lanravia.Controllers
 {
@@ -70,7 +67,7 @@ namespace Lanravia.Controllers
 
             strScript.Append(ScriptHelper.GetInIframeScript(model.GetSysUrl("main")));
 
-            var rowId = GetHelper.GetLong("id");
+            var rowId = GetHelper.GetLong("id", 0);
             var viewmodel = JobScheduleManager.GetModelbyId(rowId);
 
             if (viewmodel != null)

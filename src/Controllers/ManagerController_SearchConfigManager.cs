@@ -2,13 +2,10 @@ using System.ComponentModel;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using Lanravia.Enums;
 using Lanravia.Models;
-using Lanravia.LanraviaConcat;
 using Lanravia.BLL;
 using Lanravia.Enum;
 using System.Text;
-using Lanravia.BLL.SystemManager;
 
 namespace Lanravia.Controllers
 {

@@ -3,14 +3,11 @@ using System.ComponentModel;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using Lanravia.Enums;
 using Lanravia.Models;
-using Lanravia.LanraviaConcat;
 using System.Collections.Generic;
 using Lanravia.BLL;
 using Lanravia.Enum;
 using System.Text;
-using Lanravia.BLL.SystemManager;
 
 namespace Lanravia.Controllers
 {
@@ -61,7 +58,7 @@ namespace Lanravia.Controllers
 
             strScript.Append(ScriptHelper.GetInIframeScript(model.GetSysUrl("main")));
 
-            var rowId = GetHelper.GetLong("id");
+            var rowId = GetHelper.GetLong("id", 0);
             var viewmodel = SearchKeysManager.GetModelbyId(rowId);
 
             if (viewmodel != null)
@@ -132,7 +129,7 @@ namespace Lanravia.Controllers
             // The "lid" value sends the new keyword to another site. Any value not above zero
             // leaves it on webId. For example, lid=12 with webId 3 gives WebInfoId 12, and lid=0
             // gives 3.
-            var affWebId = GetHelper.GetLong("lid");
+            var affWebId = GetHelper.GetLong("lid", 0);
 
             var viewmodel = new SearchKeys();
             viewmodel.WebInfoId = webId;

@@ -1,4 +1,3 @@
-using Lanravia.AppCode;
 using System.Web;
 using System.Web.Mvc;
 using System.Drawing;
@@ -43,7 +42,7 @@ namespace Lanravia.Controllers
                 height = 24;
             string der = FileHelper.MapPath("~/Content/fonts/SOURCEHANSANSCN-REGULAR.TTF");
             string code = "";
-            var ve = VerificationCodeHelper.BuilderGif(Color.FromArgb(240, 240, 240), out code, VerificationCodeChar.NumberLetter, codelen, width, height, der, direction: 0);
+            var ve = VerificationCodeHelper.BuilderGif(Color.FromArgb(240, 240, 240), out code, VerificationCodeChar.NumberLetter, codelen, width, height, der);
             SessionHelper.Set(name + "code", code, 5);
             return ve;
         }

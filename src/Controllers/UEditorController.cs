@@ -6,7 +6,6 @@ using Lanravia.Models;
 using Newtonsoft.Json;
 using Lanravia.BLL;
 using System.Web.Http;
-using Lanravia.Helper.OperationResultCategory;
 using Lanravia.Enum;
 using System.IO;
 using Newtonsoft.Json.Serialization;
@@ -80,7 +79,7 @@ namespace Lanravia.Controllers
         {
             ResultModel result = new ResultModel("UEditor");
             // lang is read once and goes both to token requests and to the final result.
-            long lang = PostHelper.GetLong("lang");
+            long lang = PostHelper.GetLong("lang", 0);
             string files = PostHelper.Get("files");
             IList<UploadHelper.TokenFromUploadFile> fileModel = null;
             // A non-empty "files" value puts every upload action into token mode. The server then

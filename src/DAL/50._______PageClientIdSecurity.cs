@@ -1,6 +1,5 @@
 using Lanravia.Enum;
 using Lanravia.MySystemData;
-using Lanravia.Pages.Security;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 
-using Lanravia.EfCore;
-using Lanravia.DAL.Model;
 using static Lanravia.MySystemData.MySystemDataServiceInit;
 using MySystemDataBase = Lanravia.MySystemData.MySystemDataServiceBase;
 namespace Lanravia.DAL

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Linq.Expressions;
 using Lanravia.MySystemData;
 using System.Data.Entity;
-using ExtensionMethods; 
 
 namespace Lanravia.DAL
 {

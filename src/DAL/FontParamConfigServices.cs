@@ -1,10 +1,8 @@
-using Lanravia.MySystemData.MyData;
 using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Data.Entity;
 using Lanravia.MySystemData;
-using Lanravia.MySystemData.MyData.DbBase;
 namespace Lanravia.DAL
 {
     /// <summary>

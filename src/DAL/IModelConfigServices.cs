@@ -1,6 +1,6 @@
 using Lanravia.Enum;
 using Lanravia.MySystemData;
-using inco.api.data_dao;
+using Lanravia.Models;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;

@@ -5,7 +5,6 @@ using Lanravia.MySystemData;
 using System;
 using System.Collections.Generic;
 using System.Data.Entity;
-using System.Data.SQLite;
 using System.Linq;
 using System.Linq.Expressions;
 
@@ -134,20 +133,20 @@ namespace Lanravia.DAL
                     // receives translateValue.
                     dataExeHelperOther = WriteContext.GetUpdate<LangPackCollect>(
                         tableName: TableName(),
-                        model: new LangPackCollect
+                        Item: new LangPackCollect
                         {
                             TranslateLanguage = translateLanguage,
                             DefaultValue = defaultValue,
                             TranslateValue = translateValue,
                             isNeedTranslate = false
                         },
-                        updateListParam: new List<DataExeUpdateParam>
+                        updateParam: new List<DataExeUpdateParam>
                         {
                             //字段,参数形式,参数
                             new DataExeUpdateParam(nameof(LangPackCollect.TranslateValue), DataFieldParamAs.FieldPlaceholder, WriteContext.GetPlaceholder(nameof(LangPackCollect.TranslateValue))),
                             new DataExeUpdateParam(nameof(LangPackCollect.isNeedTranslate), DataFieldParamAs.FieldPlaceholder, WriteContext.GetPlaceholder(nameof(LangPackCollect.isNeedTranslate)))
                         },
-                        whereListParam: new List<DataExeWhereParam>
+                        IDColumn: new List<DataExeWhereParam>
                         {
                             //搜索条件,参数形式,参数
                             new DataExeWhereParam(nameof(LangPackCollect.TranslateLanguage), DataFieldParamAs.FieldPlaceholder, translateLanguage),
@@ -163,20 +162,20 @@ namespace Lanravia.DAL
                     // language survive.
                     dataExeHelperOther = WriteContext.GetUpdate<LangPackCollect>(
                         tableName: TableName(),
-                        model: new LangPackCollect
+                        Item: new LangPackCollect
                         {
                             TranslateLanguage = translateLanguage,
                             DefaultValue = defaultValue,
                             TranslateValue = translateValue,
                             isNeedTranslate = false
                         },
-                        updateListParam: new List<DataExeUpdateParam>
+                        updateParam: new List<DataExeUpdateParam>
                         {
                             //字段,参数形式,参数
                             new DataExeUpdateParam(nameof(LangPackCollect.TranslateValue), DataFieldParamAs.FieldPlaceholder, WriteContext.GetPlaceholder(nameof(LangPackCollect.TranslateValue))),
                             new DataExeUpdateParam(nameof(LangPackCollect.isNeedTranslate), DataFieldParamAs.FieldPlaceholder, WriteContext.GetPlaceholder(nameof(LangPackCollect.isNeedTranslate)))
                         },
-                        whereListParam: new List<DataExeWhereParam>
+                        IDColumn: new List<DataExeWhereParam>
                         {
                             //搜索条件,参数形式,参数
                             new DataExeWhereParam(nameof(LangPackCollect.TranslateLanguage), DataFieldParamAs.FieldPlaceholder, translateLanguage),

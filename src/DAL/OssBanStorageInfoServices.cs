@@ -8,10 +8,8 @@ using System.Data.Entity;
 using System.Data.Entity.ModelConfiguration;
 using Lanravia.MySystemData;
 using MySql.Data.MySqlClient;
-using EntityFramework.Extensions;
 
 using Lanravia.Models;
-using Lanravia.DBA;
 
 
 namespace Lanravia.DAL
@@ -52,9 +50,9 @@ namespace Lanravia.DAL
             // DateTime.Now is read once, when the model is built, so the default is a fixed
             // moment. For a model built at noon, the default is noon on that day one year earlier,
             // whenever the insert happens.
-            builder.Entity<Models.OssBanStorageInfo>().Property(m => m.AddTime).IsUnicode(MyDataHelperAbstract.IsUnicode).IsRequired().HasDefaultValue(DateTime.Now.AddYears(-1)).HasColumnType(ColumnType_DateTime);
+            builder.Entity<Models.OssBanStorageInfo>().Property(m => m.AddTime).IsUnicode(MyDataHelperAbstract.IsUnicode).IsRequired().HasDefaultValue(DateTime.Now.AddYears(-1)).HasColumnType("datetime");
             builder.Entity<Models.OssBanStorageInfo>().Property(m => m.AddIP).IsUnicode(MyDataHelperAbstract.IsUnicode).IsRequired().HasMaxLength(50).HasColumnType(ColumnType_LimitText);
-            builder.Entity<Models.OssBanStorageInfo>().Property(m => m.LastTime).IsUnicode(MyDataHelperAbstract.IsUnicode).IsRequired().HasDefaultValue(DateTime.Now.AddYears(-1)).HasColumnType(ColumnType_DateTime);
+            builder.Entity<Models.OssBanStorageInfo>().Property(m => m.LastTime).IsUnicode(MyDataHelperAbstract.IsUnicode).IsRequired().HasDefaultValue(DateTime.Now.AddYears(-1)).HasColumnType("datetime");
             builder.Entity<Models.OssBanStorageInfo>().Property(m => m.LastIP).IsUnicode(MyDataHelperAbstract.IsUnicode).IsRequired().HasMaxLength(50).HasColumnType(ColumnType_LimitText);
 
              // This unique index is on the pair (BanType, Hash). The same hash may be banned under

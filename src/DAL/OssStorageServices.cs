@@ -1,4 +1,5 @@
 using Z.EntityFramework.Extensions;
+using Lanravia.MySystemData;
 using Lanravia.Data;
 using Lanravia.Enum;
 using Lanravia.Models;

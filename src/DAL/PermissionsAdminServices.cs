@@ -100,7 +100,7 @@ namespace Lanravia.DAL
             List<DataExeHelper> dataExeHelpers = new List<DataExeHelper>();
             // The insert is tagged with the "AdminId" placeholder, and the generated key comes
             // back under that name in the result; the tag and the lookup must stay paired.
-            var paramInsert = MySystemDataServiceBase.WriteContext.GetInsert(TableName(), model, GetDataColumn(), MySystemDataServiceBase.WriteContext.GetPlaceholder("AdminId"));
+            var paramInsert = MySystemDataServiceBase.WriteContext.GetInsert<PermissionsAdmin>(TableName(), model, GetDataColumn(), MySystemDataServiceBase.WriteContext.GetPlaceholder("AdminId"));
             dataExeHelpers.Add(paramInsert);
 
             var keyvalue = MySystemDataServiceBase.WriteContext.ExecuteNonQuery(dataExeHelpers);
@@ -138,7 +138,7 @@ namespace Lanravia.DAL
             // This overload builds its update from the GetDataColumn list instead of going through
             // entity tracking like the parameterless Update, so that list decides which columns
             // are written.
-            dataExeHelpers.Add(MySystemDataServiceBase.WriteContext.GetUpdate(TableName(), model, GetDataColumn()));
+            dataExeHelpers.Add(MySystemDataServiceBase.WriteContext.GetUpdate<PermissionsAdmin>(TableName(), model, GetDataColumn()));
 
             var keyvalue = MySystemDataServiceBase.WriteContext.ExecuteNonQuery(dataExeHelpers);
             return keyvalue.Key;

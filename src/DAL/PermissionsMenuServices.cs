@@ -5,6 +5,7 @@ using System.Data.Entity;
 using System.Data.Entity.ModelConfiguration.Configuration;
 using System;
 using Lanravia.MySystemData;
+using Z.EntityFramework.Extensions;
 
 namespace Lanravia.DAL
 {

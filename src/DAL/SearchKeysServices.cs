@@ -8,6 +8,7 @@ using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
 using MySql.Data.MySqlClient;
+using Z.EntityFramework.Extensions;
 
 namespace Lanravia.DAL
 {

@@ -46,13 +46,13 @@ namespace Lanravia.DAL
                     HasMaxLength(50).HasColumnType(ColumnType_LimitText);
 
             builder.Entity<SimplifiedAndTraditionalConversion>().Property(m => m.SortTime).IsUnicode(MyDataHelperAbstract.IsUnicode).IsRequired().
-                    HasDefaultValue (DateTime.Now).HasColumnType (ColumnType_DateTime);
+                    HasDefaultValue (DateTime.Now).HasColumnType ("datetime");
             builder.Entity<SimplifiedAndTraditionalConversion>().Property(m => m.AddTime).IsUnicode(MyDataHelperAbstract.IsUnicode).IsRequired().
-                    HasDefaultValue (DateTime.Now).HasColumnType (ColumnType_DateTime);
+                    HasDefaultValue (DateTime.Now).HasColumnType ("datetime");
             builder.Entity<SimplifiedAndTraditionalConversion>().Property(m => m.AddIP).IsUnicode(MyDataHelperAbstract.IsUnicode).IsRequired().
                     HasMaxLength(128).HasColumnType(ColumnType_LimitText);
             builder.Entity<SimplifiedAndTraditionalConversion>().Property(m => m.LastTime).IsUnicode(MyDataHelperAbstract.IsUnicode).IsRequired().
-                    HasDefaultValue (DateTime.Now).HasColumnType (ColumnType_DateTime);
+                    HasDefaultValue (DateTime.Now).HasColumnType ("datetime");
             builder.Entity<SimplifiedAndTraditionalConversion>().Property(m => m.LastIP).IsUnicode(MyDataHelperAbstract.IsUnicode).IsRequired().
                     HasMaxLength(128).HasColumnType(ColumnType_LimitText);
 

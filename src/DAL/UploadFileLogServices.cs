@@ -8,10 +8,8 @@ using System.Data.Entity;
 using System.Data.Entity.ModelConfiguration;
 using Lanravia.MySystemData;
 using MySql.Data.MySqlClient;
-using EntityFramework.Extensions;
 
 using Lanravia.Models;
-using Lanravia.DBA;
 
 
 

@@ -136,7 +136,7 @@ namespace Lanravia.DAL
         {
             // No ordering is passed. ID is the key, so at most one row can match and the order
             // cannot change the result.
-            IList<UrlSubmitConfig> getlist = UrlSubmitConfigServices.GetAllList(top: 1, predicate: model => model.ID == Id);
+            IList<UrlSubmitConfig> getlist = UrlSubmitConfigServices.GetAllList(count: 1, linqWhere: model => model.ID == Id);
             // Null means no row has this ID, or no list was returned.
             if (getlist != null && getlist.Count > 0)
             {

@@ -1,7 +1,5 @@
 using Lanravia.Enum;
-using Lanravia.IDAL;
 using Lanravia.MySystemData;
-using Lanravia.Redis;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using Lanravia.Enum;
 using Lanravia.MySystemData;
-using Lanravia.Redis;
 using System;
 using System.Collections;
 using System.Collections.Generic;

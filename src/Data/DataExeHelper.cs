@@ -106,6 +106,23 @@ namespace Lanravia.Data
         /// 构造函数
         /// </summary>
         /// <param name="sqlstring">Sql语句</param>
+        public DataExeHelper(string sqlstring) : this(sqlstring, null)
+        {
+        }
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="sqlstring">Sql语句</param>
+        /// <param name="ParameterList">参数列表</param>
+        /// <param name="ExeSqlType">执行类型</param>
+        public DataExeHelper(string sqlstring, MyDataParameter ParameterList, DataExeOption ExeSqlType) : this(sqlstring, ParameterList)
+        {
+            DataExeOption = ExeSqlType;
+        }
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="sqlstring">Sql语句</param>
         /// <param name="ParameterList">参数列表</param>
         public DataExeHelper(string sqlstring, MyDataParameter ParameterList)
         {

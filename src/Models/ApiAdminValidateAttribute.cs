@@ -1,4 +1,3 @@
-using Lanravia.Common;
 using System;
 using System.Net.Http;
 using System.Web.Http.Filters;
@@ -23,6 +22,10 @@ namespace Lanravia.Models
             this.checkKey = checkKey;
             this.isCheckChannelType = isCheckChannelType;
         }
+        /// <summary>
+        /// 权限是否按栏目区分（同构造参数 isCheckChannelType）；权限键始终校验
+        /// </summary>
+        public bool IsHasPermissions { get { return isCheckChannelType; } set { isCheckChannelType = value; } }
 
         /// <summary>
         /// 在调用操作方法之前发生。
@@ -59,7 +62,7 @@ namespace Lanravia.Models
             }
             else
             {
-                filterContext.Response = filterContext.Request.CreateResponse(System.Net.HttpStatusCode.OK, new ResultModel(false, checkLoginResult.command, checkLoginResult.errorNum, checkLoginResult.showMessage, CommonMvc.GetItemSysWebUrl("Manager", "login"), true));
+                filterContext.Response = filterContext.Request.CreateResponse(System.Net.HttpStatusCode.OK, new ResultModel(false, "base", 1004500, "登录失效，请重新登录！", CommonMvc.GetItemSysWebUrl("Manager", "login"), true));
                 return;
             }
 

@@ -1,4 +1,3 @@
-using Lanravia.Common;
 using System;
 using System.Net.Http;
 using System.Web.Http.Filters;
@@ -18,7 +17,7 @@ namespace Lanravia.Models
         public override void OnException(System.Web.Http.Filters.HttpActionExecutedContext actionExecutedContext)
         {
             string msg = actionExecutedContext.Exception.Message;
-            Lanravia.Common.LogHelper.DeBug(actionExecutedContext.Exception.Message + Environment.NewLine + actionExecutedContext.Exception.StackTrace);
+            LogHelper.DeBug(actionExecutedContext.Exception.Message + Environment.NewLine + actionExecutedContext.Exception.StackTrace);
             // Every unhandled exception becomes an HTTP 200 reply with success false, error number
             // 0 and the exception message. The stack trace only goes to the log.
             actionExecutedContext.Response = actionExecutedContext.Request.CreateResponse(System.Net.HttpStatusCode.OK, new ResultModel(false, "base", 0L, msg, null, false));

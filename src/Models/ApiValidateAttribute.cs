@@ -1,4 +1,3 @@
-using Lanravia.Common;
 using System;
 using System.Collections.Generic;
 using System.Web;
@@ -41,8 +40,8 @@ namespace Lanravia.Models
                 actionName = filterContext.ActionDescriptor.ActionName;
                 // These values are looked up by these names among the action arguments, so they
                 // only matter for actions with parameters named this way.
-                webId = filterContext.ActionArguments.GetLongValue("webId");
-                webInfoChannelTypeId = filterContext.ActionArguments.GetLongValue("webInfoChannelTypeId");
+                webId = filterContext.ActionArguments.GetLongValue("webId", 0);
+                webInfoChannelTypeId = filterContext.ActionArguments.GetLongValue("webInfoChannelTypeId", 0);
             }
             /// <summary>
             /// 栏目Id

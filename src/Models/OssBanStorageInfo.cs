@@ -1,4 +1,3 @@
-using Lanravia.Common;
 using System;
 
 namespace Lanravia.Models

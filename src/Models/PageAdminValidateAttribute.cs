@@ -1,4 +1,3 @@
-using Lanravia.Common;
 using Lanravia.Controllers;
 using Quartz.Logging;
 using System;
@@ -32,6 +31,18 @@ namespace Lanravia.Models
             this.IsCheckIFrame = isCheckIFrame;
             this.isCheckChannelType = isCheckChannelType;
         }
+        /// <summary>
+        /// 权限键（同构造参数 checkKey）
+        /// </summary>
+        public string RoleActionAlias { get { return checkKey; } set { checkKey = value; } }
+        /// <summary>
+        /// 是否检测Iframe（同构造参数 isCheckIFrame）
+        /// </summary>
+        public bool ShowLog { get { return IsCheckIFrame; } set { IsCheckIFrame = value; } }
+        /// <summary>
+        /// 权限是否按栏目区分（同构造参数 isCheckChannelType）；登录与权限键始终校验
+        /// </summary>
+        public bool HasValidate { get { return isCheckChannelType; } set { isCheckChannelType = value; } }
         /// <summary>
         /// 在调用操作方法之前发生。
         /// </summary>

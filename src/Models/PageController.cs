@@ -1,4 +1,3 @@
-using Lanravia.Common;
 using System.Web.Mvc;
 using System.Web.SessionState;
 

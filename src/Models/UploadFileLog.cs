@@ -1,4 +1,3 @@
-using Lanravia.Common;
 using Lanravia.Enum;
 using System;
 

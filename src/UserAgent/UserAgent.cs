@@ -1,4 +1,3 @@
-using Lanravia.Common;
 
 namespace Lanravia.UserAgent
 {

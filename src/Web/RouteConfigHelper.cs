@@ -1,8 +1,6 @@
 using Lanravia.BLL;
 using Lanravia.Enum;
-using Lanravia.IBLL;
 using Lanravia.Models;
-using Lanravia.Utility;
 using System;
 using System.Collections.Generic;
 using System.Data.Odbc;
@@ -43,7 +41,7 @@ namespace Lanravia.Web
                         // Only 引用内容 reads data from the source site's ID; every other type keeps
                         // its own. Routes are still named after web.ID.
                         long realId = web.ID;
-                        if (web.CopyWebType == CopyWebType.不使用)
+                        if (web.CopyWebType == CopyWebType.仅菜单)
                             realId = web.ID;
                         else if (web.CopyWebType == CopyWebType.引用内容)
                             realId = web.CopyWebInfoId;
@@ -81,7 +79,7 @@ namespace Lanravia.Web
                     if (web.status == true)
                     {
                         long realId = web.ID;
-                        if (web.CopyWebType == CopyWebType.不使用)
+                        if (web.CopyWebType == CopyWebType.仅菜单)
                             realId = web.ID;
                         else if (web.CopyWebType == CopyWebType.引用内容)
                             realId = web.CopyWebInfoId;

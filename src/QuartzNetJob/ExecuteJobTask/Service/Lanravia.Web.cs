@@ -145,7 +145,7 @@ public class MyRequireHttpsAttribute : RequireHttpsAttribute
       return;
     // The request counts as insecure only when both the connection check and the scheme check
     // fail.
-    if (!filterContext.HttpContext.Request.IsSecureConnection && Lanravia.HttpContext.Current.Request.Url.Scheme.ToLower() != "https")
+    if (!filterContext.HttpContext.Request.IsSecureConnection && HttpContext.Current.Request.Url.Scheme.ToLower() != "https")
     {
       // A redirect would be followed as a GET and lose the request body, so other methods over
       // plain HTTP throw instead.

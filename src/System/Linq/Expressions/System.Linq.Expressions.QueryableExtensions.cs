@@ -66,7 +66,7 @@ namespace System.Linq.Expressions
                 // For x => x.Name the body text "x.Name" becomes "Name", and the trims strip a
                 // wrapper such as the ")" of "Convert(x.Age)". The body must contain a '.', since
                 // IndexOf returning -1 makes Substring throw.
-                var propertyName = name.Substring(name.IndexOf('.')).Trim('.').Trim('}').Trim(')');
+                var propertyName = name.Substring(name.IndexOf('.')).Split(',')[0].Trim('.').Trim('}').Trim(')');
                 return GetLambdaExpression(propertyName);
             }
 

@@ -1,0 +1,1 @@
+<%@ Application Inherits="Lanravia.GlobalHelper" Language="C#" %>

@@ -1,0 +1,66 @@
+using System;
+using System.Web;
+using System.Web.Http;
+using System.Web.Http.WebHost;
+using System.Web.Mvc;
+using System.Web.Routing;
+using System.Web.SessionState;
+
+namespace Lanravia
+{
+    /// <summary>
+    /// 路由注册：每个站点的后台页面 /{SysPath}Manager/{action} 与接口 /api/{SysPath}ApiManager/{action}
+    /// </summary>
+    public class RouteGlobalRegister : IGlobalRegister
+    {
+        public void Application_End(object sender, EventArgs e)
+        {
+        }
+
+        public void Application_Start(object sender, EventArgs e)
+        {
+            var sites = WebInfoManager.GetWebInfoSysPathList();
+            GlobalConfiguration.Configure(config =>
+            {
+                config.MapHttpAttributeRoutes();
+                foreach (var site in sites)
+                {
+                    config.Routes.MapHttpRoute("ApiManager_" + site.Key, "api/" + site.Value + "ApiManager/{action}", new { controller = "ApiManager", webId = site.Key });
+                }
+            });
+            RouteCollection routes = RouteTable.Routes;
+            routes.MapMvcAttributeRoutes();
+            routes.MapRoute("ValidateCode", "Handler/{action}", new { controller = "Public" });
+            foreach (var site in sites)
+            {
+                routes.MapRoute("Manager_" + site.Key, site.Value + "Manager/{action}", new { controller = "Manager", action = "Main", webId = site.Key });
+            }
+            // 接口需要读写会话（验证码、登录）
+            foreach (var route in routes)
+            {
+                if (route is Route r && r.RouteHandler is HttpControllerRouteHandler)
+                {
+                    r.RouteHandler = new SessionRouteHandler();
+                }
+            }
+        }
+
+        /// <summary>
+        /// 带会话的接口路由处理
+        /// </summary>
+        public class SessionRouteHandler : HttpControllerRouteHandler
+        {
+            protected override IHttpHandler GetHttpHandler(RequestContext requestContext)
+            {
+                return new SessionControllerHandler(requestContext.RouteData);
+            }
+        }
+
+        public class SessionControllerHandler : HttpControllerHandler, IRequiresSessionState
+        {
+            public SessionControllerHandler(RouteData routeData) : base(routeData)
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,108 @@
+using Lanravia.BLL;
+using System.Collections.Generic;
+using System.Text;
+
+namespace Lanravia
+{
+    /// <summary>
+    /// 字符串帮助类
+    /// </summary>
+    public static partial class StringHelper
+    {
+        /// <summary>
+        /// 按分隔符取长整形集合，无法转换的项跳过
+        /// </summary>
+        public static List<long> GetLongList(string value, char sp)
+        {
+            var list = new List<long>();
+            if (!string.IsNullOrWhiteSpace(value))
+            {
+                foreach (string item in value.Split(sp))
+                {
+                    long num;
+                    if (long.TryParse(item.Trim(), out num))
+                    {
+                        list.Add(num);
+                    }
+                }
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// 按分隔符取整形集合，无法转换的项跳过
+        /// </summary>
+        public static List<int> GetIntList(string value, char sp)
+        {
+            var list = new List<int>();
+            if (!string.IsNullOrWhiteSpace(value))
+            {
+                foreach (string item in value.Split(sp))
+                {
+                    int num;
+                    if (int.TryParse(item.Trim(), out num))
+                    {
+                        list.Add(num);
+                    }
+                }
+            }
+            return list;
+        }
+
+        private static Dictionary<char, char> toTraditional;
+        private static Dictionary<char, char> toSimplified;
+
+        private static Dictionary<char, char> BuildMap(string from, string to)
+        {
+            var map = new Dictionary<char, char>(from.Length);
+            for (int i = 0; i < from.Length; i++)
+            {
+                map[from[i]] = to[i];
+            }
+            return map;
+        }
+
+        private static string ConvertChars(string value, Dictionary<char, char> map)
+        {
+            var sb = new StringBuilder(value.Length);
+            foreach (char c in value)
+            {
+                char r;
+                sb.Append(map.TryGetValue(c, out r) ? r : c);
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// 简体转繁体(逐字转换后再用简繁补充表修正)
+        /// </summary>
+        public static string ConvertToTraditional(string value)
+        {
+            if (string.IsNullOrEmpty(value))
+            {
+                return value;
+            }
+            if (toTraditional == null)
+            {
+                toTraditional = BuildMap(SimplifiedChars, TraditionalOfSimplified);
+            }
+            return SimplifiedAndTraditionalConversionManager.ConvertAppend(ConvertChars(value, toTraditional), Lanravia.Enum.Language.Zh_Tw);
+        }
+
+        /// <summary>
+        /// 繁体转简体(逐字转换后再用简繁补充表修正)
+        /// </summary>
+        public static string ConvertToSimplified(string value)
+        {
+            if (string.IsNullOrEmpty(value))
+            {
+                return value;
+            }
+            if (toSimplified == null)
+            {
+                toSimplified = BuildMap(TraditionalChars, SimplifiedOfTraditional);
+            }
+            return SimplifiedAndTraditionalConversionManager.ConvertAppend(ConvertChars(value, toSimplified), Lanravia.Enum.Language.Zh_Cn);
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+namespace Lanravia.Tests
+{
+    public class CountryTests
+    {
+        [Fact]
+        public void AddListEditDelete()
+        {
+            Site.Login();
+            var add = Site.Post("CountryAdd", new Dictionary<string, string> { { "title", "测试国" }, { "titleEn", "Testland" }, { "CountryCode", "TL" }, { "PhoneCode", "999" } });
+            Assert.True((bool)add["success"], (string)add["showMessage"]);
+            var list = Site.Post("CountryList", new Dictionary<string, string> { { "page", "1" }, { "rp", "10" }, { "title", "Testland" } });
+            Assert.True((bool)list["success"], (string)list["showMessage"]);
+            var text = list["content"].ToString();
+            Assert.Contains("测试国", text);
+            var id = Site.Db("select ID from country where titleEn='Testland'");
+            var edit = Site.Post("CountryEdit", new Dictionary<string, string> { { "id", id }, { "title", "测试国2" }, { "titleEn", "Testland" }, { "CountryCode", "TL" }, { "PhoneCode", "998" } });
+            Assert.True((bool)edit["success"], (string)edit["showMessage"]);
+            Assert.Equal("998", Site.Db("select PhoneCode from country where ID=" + id));
+            var delete = Site.Post("CountryDelete", new Dictionary<string, string> { { "id", id } });
+            Assert.True((bool)delete["success"], (string)delete["showMessage"]);
+            Assert.Equal("0", Site.Db("select count(*) from country where ID=" + id));
+            Assert.NotEqual("0", Site.Db("select count(*) from permissionslog"));
+        }
+
+        [Fact]
+        public void NoLoginAndNoRightAreRefused()
+        {
+            var anonymous = new System.Net.Http.HttpClient { BaseAddress = new System.Uri(Site.Url) };
+            var answer = anonymous.PostAsync("/api/admin/ApiManager/CountryList", new System.Net.Http.FormUrlEncodedContent(new Dictionary<string, string> { { "page", "1" } })).Result.Content.ReadAsStringAsync().Result;
+            Assert.Contains("1004500", answer);
+            var page = anonymous.GetAsync("/admin/Manager/CountryList").Result;
+            Assert.Contains("login?backUrl=", page.RequestMessage.RequestUri.ToString() + page.Headers.Location);
+        }
+    }
+}

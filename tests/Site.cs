@@ -1,0 +1,58 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using Newtonsoft.Json.Linq;
+
+namespace Lanravia.Tests
+{
+    /// <summary>
+    /// The started site (scripts/start.sh, SITE_URL) and an in-process request context for the project's own login code.
+    /// </summary>
+    public static class Site
+    {
+        public static readonly string Url = Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8081";
+        public static readonly CookieContainer Cookies = new CookieContainer();
+        public static readonly HttpClient Client = new HttpClient(new HttpClientHandler { CookieContainer = Cookies, AllowAutoRedirect = false }) { BaseAddress = new Uri(Url) };
+        private static bool loggedIn;
+
+        /// <summary>登录：验证码与登录接口在站点的应用程序域里运行，登录 Cookie 交给站点客户端</summary>
+        public static void Login()
+        {
+            if (loggedIn) return;
+            var answer = SiteDomain.Instance.Login("admin", "Admin@123", true);
+            if (answer[0] != "True") throw new Exception("login failed: " + answer[1]);
+            Cookies.Add(new Uri(Url), new Cookie("T_AdminLogin_Cookies", answer[3], "/"));
+            loggedIn = true;
+        }
+
+        /// <summary>退出后重新登录</summary>
+        public static void Relogin()
+        {
+            loggedIn = false;
+            Login();
+        }
+
+        /// <summary>读数据库的一个值</summary>
+        public static string Db(string sql)
+        {
+            using (var connection = new MySql.Data.MySqlClient.MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["DefaultConnection"].ConnectionString))
+            {
+                connection.Open();
+                return System.Convert.ToString(new MySql.Data.MySqlClient.MySqlCommand(sql, connection).ExecuteScalar());
+            }
+        }
+
+        public static JObject Post(string action, IDictionary<string, string> form = null)
+        {
+            var answer = Client.PostAsync("/api/admin/ApiManager/" + action, new FormUrlEncodedContent(form ?? new Dictionary<string, string>())).Result;
+            return JObject.Parse(answer.Content.ReadAsStringAsync().Result);
+        }
+
+        public static HttpResponseMessage Get(string path)
+        {
+            return Client.GetAsync(path).Result;
+        }
+    }
+}
