@@ -5,6 +5,8 @@ set -e
 SITE=$(cd "$(dirname "$0")/.." && pwd)
 RUN=${RUN:-/tmp/lanravia}
 PORT=${PORT:-8080}
+DB_PORT=${DB_PORT:-3306}
+FCGI_PORT=${FCGI_PORT:-9000}
 DB=$RUN/db
 mkdir -p $RUN/tmp $RUN/nginx $DB/run $DB/log
 if [ ! -d $DB/data/mysql ]; then
@@ -13,7 +15,7 @@ if [ ! -d $DB/data/mysql ]; then
 fi
 chown -R mysql:mysql $DB
 /usr/sbin/mariadbd --no-defaults --user=mysql --datadir=$DB/data --socket=$DB/run/mysqld.sock \
-  --pid-file=$DB/run/mysqld.pid --port=3306 --bind-address=127.0.0.1 --log-error=$DB/log/error.log \
+  --pid-file=$DB/run/mysqld.pid --port=$DB_PORT --bind-address=127.0.0.1 --log-error=$DB/log/error.log \
   --character-set-server=utf8mb4 --collation-server=utf8mb4_general_ci --lower-case-table-names=1 </dev/null >$DB/log/mariadbd.out 2>&1 &
 until mariadb-admin --socket=$DB/run/mysqld.sock -uroot ping >/dev/null 2>&1; do sleep 0.2; done
 mariadb --socket=$DB/run/mysqld.sock -uroot <<SQL
@@ -22,10 +24,10 @@ CREATE USER IF NOT EXISTS 'lanravia'@'localhost' IDENTIFIED BY 'lanravia';
 GRANT ALL PRIVILEGES ON *.* TO 'lanravia'@'127.0.0.1';
 GRANT ALL PRIVILEGES ON *.* TO 'lanravia'@'localhost';
 SQL
-sed -e "s|@SITE@|$SITE|g" -e "s|@RUN@|$RUN|g" -e "s|@PORT@|$PORT|g" $SITE/nginx.conf > $RUN/nginx/nginx.conf
+sed -e "s|@SITE@|$SITE|g" -e "s|@RUN@|$RUN|g" -e "s|@PORT@|$PORT|g" -e "s|@FCGI_PORT@|$FCGI_PORT|g" $SITE/nginx.conf > $RUN/nginx/nginx.conf
 export MONO_IOMAP=all TMPDIR=$RUN/tmp
 mkdir -p $SITE/Content/fonts && ln -sf /usr/share/fonts/truetype/droid/DroidSansFallbackFull.ttf $SITE/Content/fonts/SOURCEHANSANSCN-REGULAR.TTF
-(cd $SITE && fastcgi-mono-server4 /applications=/:$SITE/ /socket=tcp:127.0.0.1:9000 </dev/null >$RUN/fastcgi.log 2>&1 & echo $! >$RUN/fastcgi.pid)
+(cd $SITE && fastcgi-mono-server4 /applications=/:$SITE/ /socket=tcp:127.0.0.1:$FCGI_PORT </dev/null >$RUN/fastcgi.log 2>&1 & echo $! >$RUN/fastcgi.pid)
 nginx -c $RUN/nginx/nginx.conf -p $RUN/nginx </dev/null >/dev/null 2>&1
 # 首次启动建库、导入 App_Data/Default.sql 后站点会重启一次：等到登录页可用
 for i in $(seq 1 300); do
