@@ -1342,6 +1342,8 @@ namespace Lanravia
             catch (Exception ex)
             {
                 status = false;
+                // 保存失败的实体不留在本线程的上下文里，免得之后的保存再次失败
+                foreach (var entry in ChangeTracker.Entries().ToList()) entry.State = EntityState.Detached;
 
                 if (IsDebug)
                 {
@@ -1389,6 +1391,7 @@ namespace Lanravia
             catch (Exception ex)
             {
                 status = false;
+                foreach (var entry in ChangeTracker.Entries().ToList()) entry.State = EntityState.Detached;
 
                 if (IsDebug)
                 {
@@ -1423,6 +1426,7 @@ namespace Lanravia
             catch (Exception ex)
             {
                 status = false;
+                foreach (var entry in ChangeTracker.Entries().ToList()) entry.State = EntityState.Detached;
 
                 if (IsDebug)
                 {
@@ -1465,6 +1469,7 @@ namespace Lanravia
             catch (Exception ex)
             {
                 status = false;
+                foreach (var entry in ChangeTracker.Entries().ToList()) entry.State = EntityState.Detached;
 
                 if (IsDebug)
                 {
@@ -1516,6 +1521,7 @@ namespace Lanravia
             catch (Exception ex)
             {
                 status = false;
+                foreach (var entry in ChangeTracker.Entries().ToList()) entry.State = EntityState.Detached;
                 if (IsDebug)
                 {
                     MySqlDataContext.DeBug(ex);
