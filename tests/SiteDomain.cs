@@ -44,6 +44,14 @@ namespace Lanravia.Tests
             return context;
         }
 
+        /// <summary>同一线程上一次保存失败（缺必填字段）后再保存一个完整的计划任务：返回新 ID</summary>
+        public long SaveAfterFailedSave(string jobName)
+        {
+            try { DAL.JobScheduleServices.Insert(new Models.JobSchedule { JobName = jobName }); } catch { }
+            var job = new Models.JobSchedule { JobName = jobName, JobGroup = "测试", Cron = "", ClassNameOrUrl = "Lanravia.ClearMemoryJobTask", ParamData = "", Remark = "", addIp = "", lastIp = "" };
+            try { return DAL.JobScheduleServices.Insert(job); } catch { return -1; }
+        }
+
         /// <summary>验证码图片 + 登录接口：返回 (成功, 跳转地址或消息, 登录 Cookie)</summary>
         public string[] Login(string userName, string userPass, bool rightCode)
         {

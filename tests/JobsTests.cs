@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using Xunit;
+
+namespace Lanravia.Tests
+{
+    public class JobsTests
+    {
+        private static readonly string Stamp = DateTime.Now.ToString("HHmmss");
+
+        /// <summary>计划任务表单：立即开始，Simple 触发器</summary>
+        private static Dictionary<string, string> Job(string name, string type, string classNameOrUrl, string paramData = "")
+        {
+            return new Dictionary<string, string> { { "JobType", type }, { "JobGroup", "测试" }, { "JobName", name + Stamp }, { "JobStatus", "Start" }, { "ClassNameOrUrl", classNameOrUrl }, { "JobHttpType", "Get" }, { "ParamData", paramData }, { "RunTimes", "0" }, { "Remark", "" }, { "BeginTime", DateTime.Now.AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss") }, { "EndTime", "" }, { "TriggerType", "Simple" }, { "Cron", "" }, { "IntervalSecond", "600" }, { "IsRecordLog", "true" } };
+        }
+
+        private static string Add(Dictionary<string, string> form)
+        {
+            var answer = Site.Post("JobScheduleAdd", form);
+            Assert.True((bool)answer["success"], (string)answer["showMessage"]);
+            return Site.Db("select ID from jobschedule where JobName='" + form["JobName"] + "'");
+        }
+
+        /// <summary>等到查询有结果（计划任务在后台执行）</summary>
+        private static string Wait(string sql)
+        {
+            for (int i = 0; i < 60 && string.IsNullOrEmpty(Site.Db(sql)); i++) Thread.Sleep(500);
+            return Site.Db(sql);
+        }
+
+        private static string Log(string id) => Wait("select concat(Status, ':', Content) from joboperatelog where JobScheduleId=" + id + " order by ID limit 1");
+
+        [Fact]
+        public void SavedScheduleIsAddedToQuartzStoppedAndDeleted()
+        {
+            Site.Login();
+            var form = Job("js", "Function", "Lanravia.ClearMemoryJobTask");
+            var id = Add(form);
+            Assert.Equal("SIMPLE", Site.Db("select TRIGGER_TYPE from qrtz_triggers where JOB_NAME='" + form["JobName"] + "'"));
+            Assert.Contains(form["JobName"], Site.Post("JobScheduleList", new Dictionary<string, string> { { "page", "1" } })["content"].ToString());
+            foreach (var page in new[] { "JobScheduleList", "JobScheduleAdd", "JobScheduleEdit?id=" + id })
+                Assert.Equal(200, (int)Site.Get("/admin/Manager/" + page).StatusCode);
+            form["id"] = id; form["TriggerType"] = "Cron"; form["Cron"] = "0 0 3 * * ?";
+            Assert.True((bool)Site.Post("JobScheduleEdit", form)["success"]);
+            Assert.Equal("0 0 3 * * ?", Site.Db("select CRON_EXPRESSION from qrtz_cron_triggers where TRIGGER_NAME='" + form["JobName"] + "'"));
+            form["JobStatus"] = "Stop";
+            Assert.True((bool)Site.Post("JobScheduleEdit", form)["success"]);
+            Assert.Equal("0", Site.Db("select count(*) from qrtz_job_details where JOB_NAME='" + form["JobName"] + "'"));
+            form["JobStatus"] = "Start";
+            Assert.True((bool)Site.Post("JobScheduleEdit", form)["success"]);
+            Assert.Equal("1", Site.Db("select count(*) from qrtz_job_details where JOB_NAME='" + form["JobName"] + "'"));
+            Assert.True((bool)Site.Post("JobScheduleDelete", new Dictionary<string, string> { { "id", id } })["success"]);
+            Assert.Equal("0", Site.Db("select count(*) from jobschedule where ID=" + id));
+            Assert.Equal("0", Site.Db("select count(*) from qrtz_triggers where JOB_NAME='" + form["JobName"] + "'"));
+        }
+
+        [Fact]
+        public void AFailedSaveLeavesTheNextSaveWorking()
+        {
+            var id = SiteDomain.Instance.SaveAfterFailedSave("fs" + Stamp);
+            Assert.True(id > 0);
+            Site.Db("delete from jobschedule where ID=" + id);
+        }
+
+        [Fact]
+        public void FunctionJobFiresAndClearJobLogTaskKeepsLogsWithinItsLimit()
+        {
+            Site.Login();
+            Site.Db("insert into joboperatelog (JobScheduleId, JobName, JobGroup, Content, Status, addTime) values (0, 'old" + Stamp + "', '测试', '', 0, now() - interval 61 minute), (0, 'new" + Stamp + "', '测试', '', 0, now() - interval 59 minute)");
+            var form = Job("cj", "Function", "Lanravia.ClearJobLogTask", "{\"exeTime\": -60}");
+            var id = Add(form);
+            Assert.StartsWith("0:", Log(id));
+            Assert.Equal("0", Site.Db("select count(*) from joboperatelog where JobName='old" + Stamp + "'"));
+            Assert.Equal("1", Site.Db("select count(*) from joboperatelog where JobName='new" + Stamp + "'"));
+            Assert.Contains(form["JobName"], Site.Post("JobOperateLogList", new Dictionary<string, string> { { "page", "1" } })["content"].ToString());
+            Assert.Equal(200, (int)Site.Get("/admin/Manager/JobOperateLogList").StatusCode);
+            var logs = Site.Db("select group_concat(ID) from joboperatelog where JobScheduleId=" + id);
+            Assert.True((bool)Site.Post("JobOperateLogDelete", new Dictionary<string, string> { { "id", logs } })["success"]);
+            Assert.Equal("0", Site.Db("select count(*) from joboperatelog where JobScheduleId=" + id));
+            Site.Post("JobScheduleDelete", new Dictionary<string, string> { { "id", id } });
+        }
+
+        [Fact]
+        public void UrlJobsCallTheSiteAndLogItsAnswer()
+        {
+            Site.Login();
+            var page = Add(Job("hc", "HttpClientUrl", Site.Url + "/admin/Manager/Login"));
+            var missing = Add(Job("hw", "HttpWebRequestUrl", Site.Url + "/admin/Manager/NoSuchPage"));
+            Assert.Contains("<html", Log(page));
+            Assert.StartsWith("1:404", Log(missing));
+            Site.Post("JobScheduleDelete", new Dictionary<string, string> { { "id", page + "," + missing } });
+        }
+
+        [Fact]
+        public void AutoSetJobTaskStopsOnlyJobsThatReachedRunTimes()
+        {
+            Site.Login();
+            foreach (var (name, runTimes) in new[] { ("done", 2), ("left", 3) })
+            {
+                Site.Db("insert into jobschedule (JobName, JobGroup, JobStatus, Cron, JobType, ClassNameOrUrl, JobHttpType, ParamData, Remark, RunTimes, BeginTime, EndTime, TriggerType, IntervalSecond, IsRecordLog) values ('" + name + Stamp + "', '测试', 1, '', 0, 'Lanravia.ClearMemoryJobTask', 0, '', '', " + runTimes + ", now() - interval 1 hour, null, 0, 600, 1)");
+                Site.Db("insert into joboperatelog (JobScheduleId, JobName, JobGroup, Content, Status, addTime) select ID, JobName, JobGroup, '', 0, now() from jobschedule, (select 1 union select 2) two where JobName='" + name + Stamp + "'");
+            }
+            var id = Add(Job("as", "Function", "Lanravia.AutoSetJobTask"));
+            Assert.Equal("0:成功更新1任务的状态！", Log(id));
+            Assert.Equal("0", Site.Db("select JobStatus from jobschedule where JobName='done" + Stamp + "'"));
+            Assert.Equal("1", Site.Db("select JobStatus from jobschedule where JobName='left" + Stamp + "'"));
+            var done = Job("done", "Function", "Lanravia.ClearMemoryJobTask");
+            done["id"] = Site.Db("select ID from jobschedule where JobName='done" + Stamp + "'");
+            done["RunTimes"] = "2";
+            done["BeginTime"] = Site.Db("select date_format(BeginTime, '%Y-%m-%d %H:%i:%s') from jobschedule where ID=" + done["id"]);
+            Assert.Equal(2005, (int)Site.Post("JobScheduleEdit", done)["errorNum"]);
+            Site.Post("JobScheduleDelete", new Dictionary<string, string> { { "id", id + "," + done["id"] + "," + Site.Db("select ID from jobschedule where JobName='left" + Stamp + "'") } });
+        }
+    }
+}
