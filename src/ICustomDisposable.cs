@@ -5,11 +5,13 @@ namespace Lanravia
 {
     /// <summary>
     /// 回收资源接口
+    /// Disposed and OnDisposed let holders check for or react to disposal.
     /// </summary>
     public interface ICustomDisposable : IDisposable
     {
         /// <summary>
         /// 判断是否已经被回收
+        /// Excluded from XML and data-contract serialization, so it never round-trips.
         /// </summary>
         [XmlIgnore()]
         [IgnoreDataMember()]
