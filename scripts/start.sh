@@ -24,6 +24,12 @@ CREATE USER IF NOT EXISTS 'lanravia'@'localhost' IDENTIFIED BY 'lanravia';
 GRANT ALL PRIVILEGES ON *.* TO 'lanravia'@'127.0.0.1';
 GRANT ALL PRIVILEGES ON *.* TO 'lanravia'@'localhost';
 SQL
+# 外部服务替身：SMTP/短信/翻译/URL推送(2525, 18080) 与七牛(9090)，需要时先构建；数据在 $RUN/standins、$RUN/qiniu
+SI=$SITE/stubs/StandIns/bin; QN=$SITE/stubs/QiNiuStandIn/bin; mkdir -p $QN
+[ $SI/StandIns.exe -nt $SITE/stubs/StandIns/StandInServer.cs ] && [ $SI/StandIns.exe -nt $SITE/stubs/StandIns/Program.cs ] || dotnet build -nologo -v:q $SITE/stubs/StandIns/StandIns.csproj -o $SI
+[ $QN/qiniu-standin.exe -nt $SITE/stubs/QiNiuStandIn/QiNiuStandInServer.cs ] || mcs -out:$QN/qiniu-standin.exe $SITE/stubs/QiNiuStandIn/QiNiuStandInServer.cs
+(mono $SI/StandIns.exe --dir $RUN/standins --secret standin </dev/null >$RUN/standins.log 2>&1 & echo $! >$RUN/standins.pid)
+(mono $QN/qiniu-standin.exe 9090 $RUN/qiniu standin standin </dev/null >$RUN/qiniu.log 2>&1 & echo $! >$RUN/qiniu.pid)
 sed -e "s|@SITE@|$SITE|g" -e "s|@RUN@|$RUN|g" -e "s|@PORT@|$PORT|g" -e "s|@FCGI_PORT@|$FCGI_PORT|g" $SITE/nginx.conf > $RUN/nginx/nginx.conf
 export MONO_IOMAP=all TMPDIR=$RUN/tmp
 mkdir -p $SITE/Content/fonts && ln -sf /usr/share/fonts/truetype/droid/DroidSansFallbackFull.ttf $SITE/Content/fonts/SOURCEHANSANSCN-REGULAR.TTF

@@ -286,7 +286,7 @@ namespace Lanravia
                                 smtpClient.Port = option.SmtpPort;
                             }
 
-                            smtpClient.UseDefaultCredentials = option.DefaultCredentials;
+                            smtpClient.UseDefaultCredentials = option.DefaultCredentials && Type.GetType("Mono.Runtime") == null; // Mono设为true即抛出,其后的Credentials本就覆盖它
                             smtpClient.EnableSsl = option.EnableSsl; //启用SSL加密连接 
                             if (option.EnableSsl)
                             {
