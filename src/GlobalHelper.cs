@@ -227,6 +227,12 @@ namespace Lanravia
             }
         }
 
+        public static void Application_PostMapRequestHandler(object sender, EventArgs e)
+        {
+            // 特性路由的接口（UEditor、activate 等）不经过 SessionRouteHandler，同样要读写会话
+            if (HttpContext.Current?.Handler is System.Web.Http.WebHost.HttpControllerHandler && !(HttpContext.Current.Handler is System.Web.SessionState.IRequiresSessionState)) { HttpContext.Current.Handler = new RouteGlobalRegister.SessionControllerHandler(HttpContext.Current.Request.RequestContext.RouteData); }
+        }
+
         public static class BeginRequestHelper
         {
             public static void PostData(object sender, EventArgs e)
