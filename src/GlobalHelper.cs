@@ -227,6 +227,12 @@ namespace Lanravia
             }
         }
 
+        public static void Application_PostResolveRequestCache(object sender, EventArgs e)
+        {
+            // 特性路由的接口（编辑器配置、模板）不经 SessionRouteHandler：同样要读写会话
+            if (HttpContext.Current.Handler != null && HttpContext.Current.Handler.GetType() == typeof(System.Web.Http.WebHost.HttpControllerHandler)) HttpContext.Current.RemapHandler(new RouteGlobalRegister.SessionControllerHandler(HttpContext.Current.Request.RequestContext.RouteData));
+        }
+
         public static class BeginRequestHelper
         {
             public static void PostData(object sender, EventArgs e)
