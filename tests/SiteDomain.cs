@@ -19,6 +19,8 @@ namespace Lanravia.Tests
         {
             get
             {
+                // 各测试类并行取用：只建一次站点副本
+                lock (typeof(SiteDomain))
                 if (instance == null)
                 {
                     // 站点副本：Web.config 与 bin/（含本测试程序集），由 ASP.NET 的 ApplicationHost 承载
