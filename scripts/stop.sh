@@ -1,8 +1,7 @@
 #!/bin/bash
-# Stops what scripts/start.sh started.
+# Stops what scripts/start.sh started (a process that ignores TERM for 5 s is killed).
 RUN=${RUN:-/tmp/lanravia}
-[ -f $RUN/nginx/nginx.pid ] && kill $(cat $RUN/nginx/nginx.pid) 2>/dev/null
-[ -f $RUN/fastcgi.pid ] && kill $(cat $RUN/fastcgi.pid) 2>/dev/null
-for p in standins qiniu; do [ -f $RUN/$p.pid ] && kill $(cat $RUN/$p.pid) 2>/dev/null; done
+stop() { [ -n "$1" ] || return; kill $1 2>/dev/null; for i in $(seq 1 25); do kill -0 $1 2>/dev/null || return; sleep 0.2; done; kill -9 $1 2>/dev/null; }
+for f in nginx/nginx.pid fastcgi.pid standins.pid qiniu.pid; do [ -f $RUN/$f ] && stop $(cat $RUN/$f); done
 mariadb-admin --socket=$RUN/db/run/mysqld.sock -uroot shutdown 2>/dev/null
 true

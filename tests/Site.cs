@@ -5,6 +5,9 @@ using System.Net;
 using System.Net.Http;
 using Newtonsoft.Json.Linq;
 
+// 测试共用一个站点与一个登录，依次运行
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Lanravia.Tests
 {
     /// <summary>

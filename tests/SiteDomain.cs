@@ -30,6 +30,9 @@ namespace Lanravia.Tests
                     File.Copy(Path.Combine(site, "Web.config"), Path.Combine(copy, "Web.config"), true);
                     foreach (var file in Directory.GetFiles(Path.Combine(site, "bin"), "*.dll"))
                         File.Copy(file, Path.Combine(copy, "bin", Path.GetFileName(file)), true);
+                    Directory.CreateDirectory(Path.Combine(copy, "Content", "fonts"));
+                    foreach (var file in Directory.GetFiles(Path.Combine(site, "Content", "fonts"), "*.TTF"))
+                        File.Copy(file, Path.Combine(copy, "Content", "fonts", Path.GetFileName(file)), true);
                     File.Copy(typeof(SiteDomain).Assembly.Location, Path.Combine(copy, "bin", Path.GetFileName(typeof(SiteDomain).Assembly.Location)), true);
                     instance = (SiteDomain)ApplicationHost.CreateApplicationHost(typeof(SiteDomain), "/", copy);
                 }
