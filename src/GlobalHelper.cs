@@ -200,6 +200,8 @@ namespace Lanravia
 
         public static void Application_BeginRequest(object sender, EventArgs e)
         {
+            // Mono 的线程池不清除线程上的 CallContext：丢弃上一个请求留下的数据上下文（及其缓存的实体）
+            System.Runtime.Remoting.Messaging.CallContext.FreeNamedDataSlot("MySystemDataServiceBase_MyDataWriteContext");
             if (HttpContext.Current != null)
             {
                 // 检查IP地址

@@ -17,6 +17,7 @@ namespace Lanravia.Tests
 
         public static SiteDomain Instance
         {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             get
             {
                 if (instance == null)

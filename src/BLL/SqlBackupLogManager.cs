@@ -295,6 +295,8 @@ namespace Lanravia.BLL
                                             throw new InvalidOperationException("备份文件地址无效！");
                                         }
                                         mb.ImportFromFile(FileHelper.MapPath(filepath));
+                                        // MySqlBackup 2.7 记下出错语句后停止导入而不抛出
+                                        if (mb.LastError != null) throw mb.LastError;
                                     }
                                     else
                                     {
