@@ -17,6 +17,7 @@ namespace Lanravia.Tests
 
         public static SiteDomain Instance
         {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             get
             {
                 // 各测试类并行取用：只建一次站点副本
