@@ -17,16 +17,15 @@ namespace Lanravia.Tests
 
         public static SiteDomain Instance
         {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
             get
             {
-                // 各测试类并行取用：只建一次站点副本
+                // 只建一次站点副本
                 lock (typeof(SiteDomain))
                 if (instance == null)
                 {
                     // 站点副本：Web.config 与 bin/（含本测试程序集），由 ASP.NET 的 ApplicationHost 承载
                     string site = Environment.GetEnvironmentVariable("SITE_DIR") ?? Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
-                    string copy = Path.Combine(Path.GetTempPath(), "lanravia-tests-site");
+                    string copy = Path.Combine(Path.GetTempPath(), "lanravia-tests-" + Path.GetFileName(site.TrimEnd('/')));
                     Directory.CreateDirectory(Path.Combine(copy, "bin"));
                     File.Copy(Path.Combine(site, "Web.config"), Path.Combine(copy, "Web.config"), true);
                     foreach (var file in Directory.GetFiles(Path.Combine(site, "bin"), "*.dll"))
