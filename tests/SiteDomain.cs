@@ -19,15 +19,20 @@ namespace Lanravia.Tests
         {
             get
             {
+                // 只建一次站点副本
+                lock (typeof(SiteDomain))
                 if (instance == null)
                 {
                     // 站点副本：Web.config 与 bin/（含本测试程序集），由 ASP.NET 的 ApplicationHost 承载
                     string site = Environment.GetEnvironmentVariable("SITE_DIR") ?? Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
-                    string copy = Path.Combine(Path.GetTempPath(), "lanravia-tests-site");
+                    string copy = Path.Combine(Path.GetTempPath(), "lanravia-tests-" + Path.GetFileName(site.TrimEnd('/')));
                     Directory.CreateDirectory(Path.Combine(copy, "bin"));
                     File.Copy(Path.Combine(site, "Web.config"), Path.Combine(copy, "Web.config"), true);
                     foreach (var file in Directory.GetFiles(Path.Combine(site, "bin"), "*.dll"))
                         File.Copy(file, Path.Combine(copy, "bin", Path.GetFileName(file)), true);
+                    Directory.CreateDirectory(Path.Combine(copy, "Content", "fonts"));
+                    foreach (var file in Directory.GetFiles(Path.Combine(site, "Content", "fonts"), "*.TTF"))
+                        File.Copy(file, Path.Combine(copy, "Content", "fonts", Path.GetFileName(file)), true);
                     File.Copy(typeof(SiteDomain).Assembly.Location, Path.Combine(copy, "bin", Path.GetFileName(typeof(SiteDomain).Assembly.Location)), true);
                     instance = (SiteDomain)ApplicationHost.CreateApplicationHost(typeof(SiteDomain), "/", copy);
                 }
@@ -61,6 +66,25 @@ namespace Lanravia.Tests
             var result = new ApiManagerController().Login(1, new ApiManagerController.LoginModel { userName = userName, userPass = userPass, adminlogin_checkCode = rightCode ? code : "#" + code });
             var cookie = context.Response.Cookies["T_AdminLogin_Cookies"];
             return new[] { result.success.ToString(), result.errorNum.ToString(), Convert.ToString(result.content?.GetType().GetProperty("location")?.GetValue(result.content)), cookie?.Value };
+        }
+
+        /// <summary>模板邮件发送与 TranslateTask：站点里没有页面直接调用它们，返回 (成功, 消息)</summary>
+        public string[] SendTemplateEmail(long id, string tomail, string key, string value)
+        {
+            NewContext();
+            var result = EmailHelper.Send(id, tomail, new System.Collections.Generic.Dictionary<string, string> { { key, value } });
+            return new[] { result.Key.ToString(), result.Value };
+        }
+
+        public string[] RunTranslateTask()
+        {
+            NewContext();
+            // 站点保存配置只清站点自己的缓存：这里照样清掉本域的翻译配置缓存
+            CacheHelper.RemoveStart("Translate");
+            System.Runtime.Remoting.Messaging.CallContext.FreeNamedDataSlot("MySystemDataServiceBase_MyDataWriteContext");
+            TranslateHelper.ReSet();
+            var result = new TranslateTask().Execute();
+            return new[] { result.Key.ToString(), result.Value };
         }
     }
 }
