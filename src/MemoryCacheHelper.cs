@@ -48,22 +48,21 @@ namespace Lanravia
 
         public void RemoveAll()
         {
-            var enu = _cache.GetEnumerator();
-            while (enu.MoveNext())
+            // Mono 里别的线程删除的缓存项键为空，边枚举边删会出错：先取出全部键
+            foreach (string key in GetAllKeys())
             {
-                _cache.Remove(enu.Key.ToString());
+                _cache.Remove(key);
             }
             Dispose();
         }
 
         public void RemoveStart(string strStart)
         {
-            var enu = _cache.GetEnumerator();
-            while (enu.MoveNext())
+            foreach (string key in GetAllKeys())
             {
-                if (enu.Key.ToString().StartsWith(strStart))
+                if (key.StartsWith(strStart))
                 {
-                    _cache.Remove(enu.Key.ToString());
+                    _cache.Remove(key);
                 }
             }
         }
@@ -74,7 +73,8 @@ namespace Lanravia
             List<string> KeyList = new List<string>();
             while (enu.MoveNext())
             {
-                KeyList.Add(enu.Key.ToString());
+                // 别的线程刚删除的项键为空
+                KeyList.Add(Convert.ToString(enu.Key));
             }
             return KeyList;
         }

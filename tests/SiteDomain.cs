@@ -19,6 +19,8 @@ namespace Lanravia.Tests
         {
             get
             {
+                // 并行的测试类同时取第一次时只建一个站点副本
+                lock (typeof(SiteDomain))
                 if (instance == null)
                 {
                     // 站点副本：Web.config 与 bin/（含本测试程序集），由 ASP.NET 的 ApplicationHost 承载
@@ -42,6 +44,14 @@ namespace Lanravia.Tests
             SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("test", new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
             HttpContext.Current = context;
             return context;
+        }
+
+        /// <summary>在站点的应用程序域里运行一段站点代码（静态 lambda，结果须可序列化），每次用新的数据上下文</summary>
+        public object Run(Func<string, object> code, string arg = null)
+        {
+            NewContext();
+            System.Runtime.Remoting.Messaging.CallContext.FreeNamedDataSlot("MySystemDataServiceBase_MyDataWriteContext");
+            return code(arg);
         }
 
         /// <summary>验证码图片 + 登录接口：返回 (成功, 跳转地址或消息, 登录 Cookie)</summary>
