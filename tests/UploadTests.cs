@@ -79,11 +79,12 @@ namespace Lanravia.Tests
         public void UploadConfigSwitchesTheStorageModeAtOnce()
         {
             Assert.Equal(200, (int)Site.Get("/admin/Manager/UploadConfig").StatusCode);
+            for (int i = 0; i < 10; i++) Assert.StartsWith("/UpLoadFiles/image/", UploadImage());
             try
             {
                 Assert.True((bool)Config(QiNiu)["success"]);
                 // 每个工作线程都读到新设置（不能是线程里旧数据上下文缓存的实体）
-                for (int i = 0; i < 3; i++) Assert.StartsWith(Store, UploadImage());
+                for (int i = 0; i < 10; i++) Assert.StartsWith(Store, UploadImage());
                 Assert.Equal(QiNiu, Site.Db("select UploadMode from uploadfilelog order by ID desc limit 1"));
             }
             finally { Config(Local); }
