@@ -57,6 +57,14 @@ namespace Lanravia.Tests
             try { return DAL.JobScheduleServices.Insert(job); } catch { return -1; }
         }
 
+        /// <summary>在站点的应用程序域里运行一段站点代码（静态 lambda，结果须可序列化），每次用新的数据上下文</summary>
+        public object Run(Func<string, object> code, string arg = null)
+        {
+            NewContext();
+            System.Runtime.Remoting.Messaging.CallContext.FreeNamedDataSlot("MySystemDataServiceBase_MyDataWriteContext");
+            return code(arg);
+        }
+
         /// <summary>验证码图片 + 登录接口：返回 (成功, 跳转地址或消息, 登录 Cookie)</summary>
         public string[] Login(string userName, string userPass, bool rightCode)
         {
