@@ -7,9 +7,6 @@ using System.Text;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
-// 测试共用一个站点、一个登录和一份上传设置（本类会临时切到七牛）：测试类依次运行
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Lanravia.Tests
 {
     /// <summary>
