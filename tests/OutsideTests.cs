@@ -37,13 +37,20 @@ namespace Lanravia.Tests
                 .Select(m => Encoding.UTF8.GetString(Convert.FromBase64String(m.Substring(m.IndexOf("\r\n\r\n") + 4).Replace("\r\n", "")))).ToList();
         }
 
+        /// <summary>TranslateTask 由站点的任务计划每秒执行，直到 doneSql 数到那一行</summary>
         private static void TranslateUntil(string doneSql)
         {
-            // 只取 LastTime 已过的行：刚改过的行要等到下一秒
-            for (int i = 0; i < 30 && Site.Db(doneSql) == "0"; i++)
+            var job = "tr" + DateTime.Now.Ticks.ToString().Substring(8);
+            Ok("JobScheduleAdd", Form("JobType", "Function", "JobGroup", "outside", "JobName", job, "JobStatus", "Start", "ClassNameOrUrl", "Lanravia.TranslateTask",
+                "JobHttpType", "Get", "ParamData", "{}", "RunTimes", "0", "Remark", "", "BeginTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                "EndTime", "2099-01-01 00:00:00", "TriggerType", "Simple", "Cron", "", "IntervalSecond", "1", "IsRecordLog", "False"));
+            try
             {
-                SiteDomain.Instance.RunTranslateTask();
-                System.Threading.Thread.Sleep(200);
+                for (int i = 0; i < 60 && Site.Db(doneSql) == "0"; i++) System.Threading.Thread.Sleep(500);
+            }
+            finally
+            {
+                Ok("JobScheduleDelete", Form("id", Site.Db("select ID from jobschedule where JobName='" + job + "'")));
             }
         }
 

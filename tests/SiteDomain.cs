@@ -57,22 +57,11 @@ namespace Lanravia.Tests
             return new[] { result.success.ToString(), result.errorNum.ToString(), Convert.ToString(result.content?.GetType().GetProperty("location")?.GetValue(result.content)), cookie?.Value };
         }
 
-        /// <summary>模板邮件发送与 TranslateTask：站点里没有页面直接调用它们，返回 (成功, 消息)</summary>
+        /// <summary>模板邮件发送：站点里没有页面直接调用它，返回 (成功, 消息)</summary>
         public string[] SendTemplateEmail(long id, string tomail, string key, string value)
         {
             NewContext();
             var result = EmailHelper.Send(id, tomail, new System.Collections.Generic.Dictionary<string, string> { { key, value } });
-            return new[] { result.Key.ToString(), result.Value };
-        }
-
-        public string[] RunTranslateTask()
-        {
-            NewContext();
-            // 站点保存配置只清站点自己的缓存：这里照样清掉本域的翻译配置缓存
-            CacheHelper.RemoveStart("Translate");
-            System.Runtime.Remoting.Messaging.CallContext.FreeNamedDataSlot("MySystemDataServiceBase_MyDataWriteContext");
-            TranslateHelper.ReSet();
-            var result = new TranslateTask().Execute();
             return new[] { result.Key.ToString(), result.Value };
         }
     }
