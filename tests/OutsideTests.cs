@@ -51,6 +51,8 @@ namespace Lanravia.Tests
             finally
             {
                 Ok("JobScheduleDelete", Form("id", Site.Db("select ID from jobschedule where JobName='" + job + "'")));
+                // 等正在执行的那次结束，免得它的批量更新与之后的修改、删除互锁
+                for (int i = 0; i < 20 && Site.Db("select count(*) from qrtz_fired_triggers where JOB_NAME='" + job + "'") != "0"; i++) System.Threading.Thread.Sleep(250);
             }
         }
 
@@ -89,8 +91,9 @@ namespace Lanravia.Tests
             Ok("EmailTemplateAdd", Form("TemplateName", "欢迎" + Tag, "TemplateContent", "<p>Hi {name}</p>"));
             var template = long.Parse(Site.Db("select ID from emailtemplate where TemplateName='欢迎" + Tag + "'"));
             var to = "u" + Tag + "@example.com";
-            var sent = SiteDomain.Instance.SendTemplateEmail(template, to, "{name}", "Ann");
-            Assert.True(sent[0] == "True", sent[1]);
+            // 站点里没有页面直接发模板邮件：在站点的应用程序域里调用 EmailHelper.Send
+            var sent = (KeyValuePair<bool, string>)SiteDomain.Instance.Run(a => EmailHelper.Send(long.Parse(a.Split(' ')[0]), a.Split(' ')[1], new Dictionary<string, string> { { "{name}", "Ann" } }), template + " " + to);
+            Assert.True(sent.Key, sent.Value);
             Assert.Equal(new[] { "<p>Hi Ann</p>" }, Mails(to));
             var log = Site.Db("select ID from emaillog where ToEmail='" + to + "' and Status=1");
             Assert.Contains(to, Ok("EmailLogList", Form("page", "1", "ToEmail", to))["content"].ToString());

@@ -46,6 +46,14 @@ namespace Lanravia.Tests
             return context;
         }
 
+        /// <summary>在站点的应用程序域里运行一段站点代码（静态 lambda，结果须可序列化），每次用新的数据上下文</summary>
+        public object Run(Func<string, object> code, string arg = null)
+        {
+            NewContext();
+            System.Runtime.Remoting.Messaging.CallContext.FreeNamedDataSlot("MySystemDataServiceBase_MyDataWriteContext");
+            return code(arg);
+        }
+
         /// <summary>验证码图片 + 登录接口：返回 (成功, 跳转地址或消息, 登录 Cookie)</summary>
         public string[] Login(string userName, string userPass, bool rightCode)
         {
@@ -55,14 +63,6 @@ namespace Lanravia.Tests
             var result = new ApiManagerController().Login(1, new ApiManagerController.LoginModel { userName = userName, userPass = userPass, adminlogin_checkCode = rightCode ? code : "#" + code });
             var cookie = context.Response.Cookies["T_AdminLogin_Cookies"];
             return new[] { result.success.ToString(), result.errorNum.ToString(), Convert.ToString(result.content?.GetType().GetProperty("location")?.GetValue(result.content)), cookie?.Value };
-        }
-
-        /// <summary>模板邮件发送：站点里没有页面直接调用它，返回 (成功, 消息)</summary>
-        public string[] SendTemplateEmail(long id, string tomail, string key, string value)
-        {
-            NewContext();
-            var result = EmailHelper.Send(id, tomail, new System.Collections.Generic.Dictionary<string, string> { { key, value } });
-            return new[] { result.Key.ToString(), result.Value };
         }
     }
 }
