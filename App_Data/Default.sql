@@ -168,8 +168,8 @@ INSERT INTO `fileuploadconfig` (`ID`,`UploadMode`,`RootUrl`) VALUES (1,'Lanravia
 INSERT INTO `fileuploadconfig` (`ID`,`UploadMode`,`BucketName`,`RootUrl`,`PointZone`,`AccessKey`,`SecretKey`) VALUES (2,'Lanravia.QiNiuUpload','b1','http://127.0.0.1:9090/b1/','http://127.0.0.1:9090','standin','standin');
 INSERT INTO `fontparamconfig` (`ID`,`FontName`,`BodyFontFamily`) VALUES (1,'','');
 INSERT INTO `searchconfig` (`ID`,`IsRecord`,`DefaultStatus`,`MinCount`) VALUES (1,1,1,1);
-INSERT INTO `emailparamconfig` (`ID`,`SuperEmail`,`SmtpPost`,`SmtpPort`,`SmtpName`,`SmtpEmail`,`SmtpPass`,`Comment`,`status`) VALUES (1,'admin@localhost','127.0.0.1',2525,'Lanravia','noreply@localhost','standin','',1);
-INSERT INTO `smsparamconfig` (`ID`,`Mode`,`Status`,`Sn`,`Password`,`SignZh_cn`,`Comment`) VALUES (1,'Aliyun',1,'standin','standin','Lanravia','');
+INSERT INTO `emailparamconfig` (`ID`,`SuperEmail`,`SmtpPost`,`SmtpPort`,`SmtpName`,`SmtpEmail`,`SmtpPass`,`Comment`,`status`,`EmailMode`) VALUES (1,'admin@example.com','127.0.0.1',2525,'Lanravia','noreply@example.com','standin','',1,'Lanravia.SystemNetMailService');
+INSERT INTO `smsparamconfig` (`ID`,`Mode`,`Status`,`Sn`,`Password`,`SignZh_cn`,`regTemplateCode`,`forgetTemplateCode`,`baoMingTemplateCode`,`Comment`) VALUES (1,'Aliyun',1,'standin','standin','Lanravia','-','-','-','');
 INSERT INTO `translateconfig` (`ID`,`Status`,`Mode`,`QPS`) VALUES (1,1,'Baidu',1);
 INSERT INTO `translateparamconfig` (`ID`,`Mode`,`AppId`,`Secret`,`Comment`) VALUES (1,'Baidu','standin','standin','');
 INSERT INTO `languageinfo` (`ID`,`Title`,`CultureName`,`BaiduCultureName`,`Status`) VALUES (1,'简体中文','zh-CN','zh',1);

@@ -37,13 +37,22 @@ namespace Lanravia.Tests
                 .Select(m => Encoding.UTF8.GetString(Convert.FromBase64String(m.Substring(m.IndexOf("\r\n\r\n") + 4).Replace("\r\n", "")))).ToList();
         }
 
+        /// <summary>TranslateTask 由站点的任务计划每秒执行，直到 doneSql 数到那一行</summary>
         private static void TranslateUntil(string doneSql)
         {
-            // 只取 LastTime 已过的行：刚改过的行要等到下一秒
-            for (int i = 0; i < 30 && Site.Db(doneSql) == "0"; i++)
+            var job = "tr" + DateTime.Now.Ticks.ToString().Substring(8);
+            Ok("JobScheduleAdd", Form("JobType", "Function", "JobGroup", "outside", "JobName", job, "JobStatus", "Start", "ClassNameOrUrl", "Lanravia.TranslateTask",
+                "JobHttpType", "Get", "ParamData", "{}", "RunTimes", "0", "Remark", "", "BeginTime", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                "EndTime", "2099-01-01 00:00:00", "TriggerType", "Simple", "Cron", "", "IntervalSecond", "1", "IsRecordLog", "False"));
+            try
             {
-                SiteDomain.Instance.RunTranslateTask();
-                System.Threading.Thread.Sleep(200);
+                for (int i = 0; i < 60 && Site.Db(doneSql) == "0"; i++) System.Threading.Thread.Sleep(500);
+            }
+            finally
+            {
+                Ok("JobScheduleDelete", Form("id", Site.Db("select ID from jobschedule where JobName='" + job + "'")));
+                // 等正在执行的那次结束，免得它的批量更新与之后的修改、删除互锁
+                for (int i = 0; i < 20 && Site.Db("select count(*) from qrtz_fired_triggers where JOB_NAME='" + job + "'") != "0"; i++) System.Threading.Thread.Sleep(250);
             }
         }
 
@@ -82,8 +91,9 @@ namespace Lanravia.Tests
             Ok("EmailTemplateAdd", Form("TemplateName", "欢迎" + Tag, "TemplateContent", "<p>Hi {name}</p>"));
             var template = long.Parse(Site.Db("select ID from emailtemplate where TemplateName='欢迎" + Tag + "'"));
             var to = "u" + Tag + "@example.com";
-            var sent = SiteDomain.Instance.SendTemplateEmail(template, to, "{name}", "Ann");
-            Assert.True(sent[0] == "True", sent[1]);
+            // 站点里没有页面直接发模板邮件：在站点的应用程序域里调用 EmailHelper.Send
+            var sent = (KeyValuePair<bool, string>)SiteDomain.Instance.Run(a => EmailHelper.Send(long.Parse(a.Split(' ')[0]), a.Split(' ')[1], new Dictionary<string, string> { { "{name}", "Ann" } }), template + " " + to);
+            Assert.True(sent.Key, sent.Value);
             Assert.Equal(new[] { "<p>Hi Ann</p>" }, Mails(to));
             var log = Site.Db("select ID from emaillog where ToEmail='" + to + "' and Status=1");
             Assert.Contains(to, Ok("EmailLogList", Form("page", "1", "ToEmail", to))["content"].ToString());
