@@ -50,7 +50,8 @@ namespace Lanravia.Tests
         public string[] Login(string userName, string userPass, bool rightCode)
         {
             var context = NewContext();
-            new PublicController().ValidateCode("adminlogin_checkCode");
+            // 验证码绘图经 fontconfig，并发会使测试进程崩溃
+            lock (typeof(SiteDomain)) new PublicController().ValidateCode("adminlogin_checkCode");
             var code = VerificationCodeHelper.GetCode("adminlogin_checkCodecode");
             var result = new ApiManagerController().Login(1, new ApiManagerController.LoginModel { userName = userName, userPass = userPass, adminlogin_checkCode = rightCode ? code : "#" + code });
             var cookie = context.Response.Cookies["T_AdminLogin_Cookies"];
