@@ -27,7 +27,7 @@ SQL
 sed -e "s|@SITE@|$SITE|g" -e "s|@RUN@|$RUN|g" -e "s|@PORT@|$PORT|g" -e "s|@FCGI_PORT@|$FCGI_PORT|g" $SITE/nginx.conf > $RUN/nginx/nginx.conf
 export MONO_IOMAP=all TMPDIR=$RUN/tmp
 mkdir -p $SITE/Content/fonts && ln -sf /usr/share/fonts/truetype/droid/DroidSansFallbackFull.ttf $SITE/Content/fonts/SOURCEHANSANSCN-REGULAR.TTF
-(cd $SITE && fastcgi-mono-server4 /applications=/:$SITE/ /socket=tcp:127.0.0.1:$FCGI_PORT </dev/null >$RUN/fastcgi.log 2>&1 & echo $! >$RUN/fastcgi.pid)
+(cd $SITE && exec fastcgi-mono-server4 /applications=/:$SITE/ /socket=tcp:127.0.0.1:$FCGI_PORT </dev/null >$RUN/fastcgi.log 2>&1 & echo $! >$RUN/fastcgi.pid)
 nginx -c $RUN/nginx/nginx.conf -p $RUN/nginx </dev/null >/dev/null 2>&1
 # 首次启动建库、导入 App_Data/Default.sql 后站点会重启一次：等到登录页可用
 for i in $(seq 1 300); do
