@@ -200,6 +200,8 @@ namespace Lanravia
 
         public static void Application_BeginRequest(object sender, EventArgs e)
         {
+            // Mono 的工作线程不清空 CallContext：每个请求用新的数据上下文，免得读到旧线程里缓存的实体
+            System.Runtime.Remoting.Messaging.CallContext.FreeNamedDataSlot("MySystemDataServiceBase_MyDataWriteContext");
             if (HttpContext.Current != null)
             {
                 // 检查IP地址
@@ -223,6 +225,12 @@ namespace Lanravia
                     HttpContext.Current.Response.Redirect(data.Item2, data.Item1);
                 }
             }
+        }
+
+        public static void Application_PostMapRequestHandler(object sender, EventArgs e)
+        {
+            // 特性路由的接口（UEditor、activate 等）不经过 SessionRouteHandler，同样要读写会话
+            if (HttpContext.Current?.Handler is System.Web.Http.WebHost.HttpControllerHandler && !(HttpContext.Current.Handler is System.Web.SessionState.IRequiresSessionState)) { HttpContext.Current.Handler = new RouteGlobalRegister.SessionControllerHandler(HttpContext.Current.Request.RequestContext.RouteData); }
         }
 
         public static class BeginRequestHelper
