@@ -37,6 +37,16 @@ namespace Lanravia.Tests
             Login();
         }
 
+        /// <summary>以另一个管理员登录：带其登录 Cookie 的新客户端</summary>
+        public static HttpClient ClientOf(string userName, string userPass)
+        {
+            var answer = SiteDomain.Instance.Login(userName, userPass, true);
+            if (answer[0] != "True") throw new Exception("login failed: " + answer[1]);
+            var cookies = new CookieContainer();
+            cookies.Add(new Uri(Url), new Cookie("T_AdminLogin_Cookies", answer[3], "/"));
+            return new HttpClient(new HttpClientHandler { CookieContainer = cookies, AllowAutoRedirect = false }) { BaseAddress = new Uri(Url) };
+        }
+
         /// <summary>读数据库的一个值</summary>
         public static string Db(string sql)
         {
