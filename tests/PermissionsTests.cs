@@ -113,6 +113,23 @@ namespace Lanravia.Tests
         }
 
         [Fact]
+        public void MenuBundleAddsOneRowPerKeyAndKeysStayUnique()
+        {
+            Site.Login();
+            var form = F("ParentId", "1", "Title", "复合", "IconCode", "", "CheckKey", "Bundle" + Run, "Url", "Manager/Bundle", "IsOpenNew", "False", "PId", "1", "Status", "True", "IsDisplay", "True", "IsVerify", "True", "PermissionsList", "list,add");
+            Ok(Site.Post("PermissionsMenuAdd", form));
+            Assert.Equal("复合列表,Manager/Bundlelist,1;添加复合,Manager/Bundleadd,0", Site.Db("select group_concat(concat(Title,',',Url,',',IsDisplay) order by ID separator ';') from permissionsmenu where CheckKey like 'bundle" + Run + "%'"));
+            Assert.Equal(1004, (int)Site.Post("PermissionsMenuAdd", form)["errorNum"]);
+            form["PermissionsList"] = "";
+            form["CheckKey"] = "Bundle" + Run + "list";
+            Assert.Equal(1001, (int)Site.Post("PermissionsMenuAdd", form)["errorNum"]);
+            form["CheckKey"] = "Bundle" + Run + "x";
+            form["Url"] = "";
+            Assert.Equal(10010, (int)Site.Post("PermissionsMenuAdd", form)["errorNum"]);
+            Ok(Site.Post("PermissionsMenuDelete", F("id", Site.Db("select group_concat(ID) from permissionsmenu where CheckKey like 'bundle" + Run + "%'"))));
+        }
+
+        [Fact]
         public void OrganizationAddListEditDelete()
         {
             Site.Login();
