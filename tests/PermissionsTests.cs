@@ -167,6 +167,14 @@ namespace Lanravia.Tests
         }
 
         [Fact]
+        public void SeededAdminSeesTheOperationLog()
+        {
+            Site.Login();
+            // 种子管理员须有"查看权限"为全部数据的职位，否则按职位筛选的列表（操作日志、上传日志）总是空的
+            Assert.True((long)Ok(Site.Post("PermissionsLogList", F("page", "1", "rp", "5")))["content"]["total"] > 0);
+        }
+
+        [Fact]
         public void RoleWithoutTheKeyGetsNoRightAndALockedRoleNoLogin()
         {
             Site.Login();
