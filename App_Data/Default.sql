@@ -165,8 +165,8 @@ INSERT INTO `permissionsmenu` (`ID`,`ParentId`,`LeftId`,`RightId`,`Title`,`IconC
 (157,156,311,312,'JobOperateLog删除','','','JobOperateLogDelete',0,3,157,0,1,0,1,'2026-01-01 00:00:00','127.0.0.1','2026-01-01 00:00:00','127.0.0.1',1);
 INSERT INTO `webconfig` (`ID`,`Title`,`DefaultPage`,`ShowTipsTime`) VALUES (1,'后台管理系统','index.html',3);
 INSERT INTO `sessioncookieconfig` (`ID`,`IsSession`,`HttpOnly`,`SessionInfoExpires`,`IsCookies`,`CookieInfoExpires`) VALUES (1,1,1,20,1,1440);
-INSERT INTO `uploadconfig` (`ID`,`UploadMode`,`StaticUploadMode`,`ImgSize`,`IconSize`,`RarSize`,`FlashSize`,`MediaSize`,`FileSize`,`SqlSize`,`ApkSize`,`JarSize`,`OtherSize`,`FontFileSize`,`ExcelSize`,`WordSize`) VALUES (1,'Lanravia.UploadHelper+LocalUpload','Lanravia.UploadHelper+LocalUpload',2048,512,10240,10240,51200,10240,51200,51200,51200,10240,10240,10240,10240);
-INSERT INTO `fileuploadconfig` (`ID`,`UploadMode`,`RootUrl`) VALUES (1,'Lanravia.UploadHelper+LocalUpload','/');
+INSERT INTO `uploadconfig` (`ID`,`UploadMode`,`StaticUploadMode`,`ImgSize`,`IconSize`,`RarSize`,`FlashSize`,`MediaSize`,`FileSize`,`SqlSize`,`ApkSize`,`JarSize`,`OtherSize`,`FontFileSize`,`ExcelSize`,`WordSize`,`IsUseServerUpload`) VALUES (1,'Lanravia.UploadHelper+LocalUpload','Lanravia.UploadHelper+LocalUpload',2048,512,10240,10240,51200,10240,51200,51200,51200,10240,10240,10240,10240,1);
+INSERT INTO `fileuploadconfig` (`ID`,`UploadMode`,`BucketName`,`RootUrl`) VALUES (1,'Lanravia.UploadHelper+LocalUpload','local','/');
 INSERT INTO `fileuploadconfig` (`ID`,`UploadMode`,`BucketName`,`RootUrl`,`PointZone`,`AccessKey`,`SecretKey`) VALUES (2,'Lanravia.QiNiuUpload','b1','http://127.0.0.1:9090/b1/','http://127.0.0.1:9090','standin','standin');
 INSERT INTO `fontparamconfig` (`ID`,`FontName`,`BodyFontFamily`) VALUES (1,'','');
 INSERT INTO `searchconfig` (`ID`,`IsRecord`,`DefaultStatus`,`MinCount`) VALUES (1,1,1,1);
