@@ -133,7 +133,7 @@ namespace Lanravia.Controllers
             // The success script only follows backUrl when it is local. Control characters and
             // spaces are stripped first. A same-origin absolute URL is accepted, while any other
             // "scheme:" prefix or a leading "//" or "\\" is rejected. A rejected or empty backUrl
-            // falls back to msg.content.Url at top level, or to history.back() inside a tab
+            // falls back to msg.content.location at top level, or to history.back() inside a tab
             // iframe. In any other frame the parent's tip box is closed instead.
             formValidator.SetPostFormValidator("login", "", @"var isLocalUrl = function (u) {
    var s = String(u).replace(/[\u0000-\u0020\u007f]/g, '');
@@ -147,11 +147,11 @@ namespace Lanravia.Controllers
 if (window.top == window.self){
    var url = getQueryString('backUrl');
    if (url == undefined||url==null || url == '') {
-      url = msg.content.Url;
+      url = msg.content.location;
    } else {
       url = decodeURIComponent(url);
       if (!isLocalUrl(url)) {
-         url = msg.content.Url;
+         url = msg.content.location;
       }
    }
    Alert(msg.showMessage, 3, url, true, 'succeed');

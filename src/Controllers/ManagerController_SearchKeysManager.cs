@@ -67,7 +67,7 @@ namespace Lanravia.Controllers
                 var editFormValidator = SearchKeysManager.GetFormValidator("1");
 
                 //post默认值验证，或者分支方法绑定
-                editFormValidator.SetPostFormValidator("ApiManager", "SearchKeysEdit");
+                editFormValidator.SetPostFormValidator("SearchKeysEdit");
 
                 //绑定多语言
                 editFormValidator.SetLanguage(webinfo.Language, webinfo.AddEditTranslate);
@@ -88,7 +88,7 @@ namespace Lanravia.Controllers
                 var notfoundFormValidator = SearchKeysManager.GetFormValidator("1");
 
                 //post默认值验证，或者分支方法绑定
-                notfoundFormValidator.SetPostFormValidator("ApiManager", "SearchKeysEdit");
+                notfoundFormValidator.SetPostFormValidator("SearchKeysEdit");
 
                 //绑定多语言
                 notfoundFormValidator.SetLanguage(webinfo.Language, webinfo.AddEditTranslate);
@@ -145,7 +145,7 @@ namespace Lanravia.Controllers
             var notfoundFormValidator = SearchKeysManager.GetFormValidator("1");
 
             //post默认值验证，或者分支方法绑定
-            notfoundFormValidator.SetPostFormValidator("ApiManager", "SearchKeysAdd");
+            notfoundFormValidator.SetPostFormValidator("SearchKeysAdd");
 
             //绑定多语言
             notfoundFormValidator.SetLanguage(webinfo.Language, webinfo.AddEditTranslate);

@@ -182,3 +182,16 @@ function DrawImage(img, width, height) {
         img.height = Math.round(h * r);
     }
 }
+
+/* 数字输入框：只收数字，失焦时按scale位小数取值并限制在min～max之间 */
+$.fn.numeral = function (scale, min, max) {
+    return this.on("keyup", function () {
+        var s = $(this).val(), t = s.replace(scale > 0 ? /[^\d.\-]/g : /[^\d\-]/g, "");
+        if (s != t) $(this).val(t);
+    }).on("blur", function () {
+        var v = parseFloat($(this).val());
+        if (isNaN(v)) return;
+        v = Math.min(Math.max(v, min), max);
+        $(this).val(scale > 0 ? parseFloat(v.toFixed(Math.min(scale, 20))) : Math.round(v));
+    });
+};
