@@ -91,6 +91,8 @@ namespace Lanravia
             _bclass = bgClass;
             _separator = Separator;
             _GridButtonType = GridButtonType;
+            // 提交类按钮（多选、单选、操作）提交到接口控制器，打开页面的按钮用 Manager
+            if (GridButtonType == Lanravia.Enum.GridButtonType.Multiple || GridButtonType == Lanravia.Enum.GridButtonType.Single || GridButtonType == Lanravia.Enum.GridButtonType.Operate) Controller = "ApiManager";
         }
     }
 }
