@@ -107,7 +107,7 @@ namespace Lanravia.Controllers
             {
                 return View(string.Format(pagePath, SystemUIHelper.GetUIFolder()), model);
             }
-            return View(model);
+            return View("Right", model);
         }
 
     }
