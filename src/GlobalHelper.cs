@@ -200,8 +200,6 @@ namespace Lanravia
 
         public static void Application_BeginRequest(object sender, EventArgs e)
         {
-            // Mono 的工作线程不清空 CallContext：每个请求用新的数据上下文，免得读到旧线程里缓存的实体
-            System.Runtime.Remoting.Messaging.CallContext.FreeNamedDataSlot("MySystemDataServiceBase_MyDataWriteContext");
             if (HttpContext.Current != null)
             {
                 // 检查IP地址

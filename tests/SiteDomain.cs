@@ -61,7 +61,6 @@ namespace Lanravia.Tests
         public object Run(Func<string, object> code, string arg = null)
         {
             NewContext();
-            System.Runtime.Remoting.Messaging.CallContext.FreeNamedDataSlot("MySystemDataServiceBase_MyDataWriteContext");
             return code(arg);
         }
 
