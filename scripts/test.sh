@@ -10,4 +10,4 @@ rm -rf $RUN
 bash scripts/start.sh
 trap "bash $ROOT/scripts/stop.sh" EXIT
 export SITE_URL=http://127.0.0.1:$PORT SITE_DIR=$ROOT DB_SOCKET=$RUN/db/run/mysqld.sock
-dotnet test --no-build -nologo tests/Lanravia.Tests.csproj
+dotnet test --no-build -nologo tests/Lanravia.Tests.csproj --logger "console;verbosity=normal"

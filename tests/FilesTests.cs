@@ -216,7 +216,8 @@ namespace Lanravia.Tests
             Assert.True(FilesTests.WaitStatus("select max(Status) from sqlbackuplog where Title='" + restore + "'") == "2", Site.Db("select Message from sqlbackuplog where Title='" + restore + "'"));
             Assert.Equal("0", Site.Db("select count(*) from dataimportlog where Title='备份后'"));
             // 还原成功后站点改 Web.config 重启：等旧应用程序域退出
-            Thread.Sleep(2000);
+            Thread.Sleep(3000);
+            ShellTests.WaitFor("/admin/Manager/Login", 200);
             Assert.Equal(200, (int)Site.Get("/admin/Manager/Login").StatusCode);
             var delete = Site.Post("SqlBackupLogDelete", new Dictionary<string, string> { { "id", id } });
             Assert.True((bool)delete["success"], delete.ToString());

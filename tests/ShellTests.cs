@@ -6,8 +6,18 @@ using Xunit;
 
 namespace Lanravia.Tests
 {
-    public class ShellTests
+    public class ShellTests : IClassFixture<ShellTests.Restarted>
     {
+        /// <summary>保存站点与配置会改写 Web.config，站点随后重启：本类的测试结束后等它回来</summary>
+        public class Restarted : IDisposable
+        {
+            public void Dispose()
+            {
+                Thread.Sleep(3000);
+                WaitFor("/admin/Manager/Login", 200);
+            }
+        }
+
         internal static readonly string SiteDir = Environment.GetEnvironmentVariable("SITE_DIR") ?? Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
 
         /// <summary>表单：键值交替</summary>

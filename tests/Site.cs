@@ -1,12 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using Newtonsoft.Json.Linq;
 
-// 测试共用一个站点与一个登录，依次运行
+// 测试共用一个站点与一个登录，依次运行；会让站点重启的测试类最后运行
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+[assembly: Xunit.TestCollectionOrderer("Lanravia.Tests.RestartsLast", "Lanravia.Tests")]
 
 namespace Lanravia.Tests
 {
@@ -66,6 +68,15 @@ namespace Lanravia.Tests
         public static HttpResponseMessage Get(string path)
         {
             return Client.GetAsync(path).Result;
+        }
+    }
+
+    /// <summary>改写 Web.config（站点增删、数据库还原）的测试类排在最后</summary>
+    public class RestartsLast : Xunit.ITestCollectionOrderer
+    {
+        public IEnumerable<Xunit.Abstractions.ITestCollection> OrderTestCollections(IEnumerable<Xunit.Abstractions.ITestCollection> testCollections)
+        {
+            return testCollections.OrderBy(c => c.DisplayName.Contains("ShellTests") || c.DisplayName.Contains("SiteRestart"));
         }
     }
 }

@@ -33,6 +33,9 @@ namespace Lanravia.Tests
                     Directory.CreateDirectory(Path.Combine(copy, "Content", "fonts"));
                     foreach (var file in Directory.GetFiles(Path.Combine(site, "Content", "fonts"), "*.TTF"))
                         File.Copy(file, Path.Combine(copy, "Content", "fonts", Path.GetFileName(file)), true);
+                    // 站点按 Lanravia*.dll 扫描类型，本测试程序集也在其中：连同它引用的 xunit 一起复制
+                    foreach (var file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "xunit*.dll"))
+                        File.Copy(file, Path.Combine(copy, "bin", Path.GetFileName(file)), true);
                     File.Copy(typeof(SiteDomain).Assembly.Location, Path.Combine(copy, "bin", Path.GetFileName(typeof(SiteDomain).Assembly.Location)), true);
                     instance = (SiteDomain)ApplicationHost.CreateApplicationHost(typeof(SiteDomain), "/", copy);
                 }
