@@ -227,7 +227,7 @@ namespace Lanravia
 
         public static void Application_PostMapRequestHandler(object sender, EventArgs e)
         {
-            // 特性路由的接口（UEditor、activate 等）不经过 SessionRouteHandler，同样要读写会话
+            // Web API 的处理程序不带会话：换成带会话的（验证码、登录、UEditor 等读写会话）
             if (HttpContext.Current?.Handler is System.Web.Http.WebHost.HttpControllerHandler && !(HttpContext.Current.Handler is System.Web.SessionState.IRequiresSessionState)) { HttpContext.Current.Handler = new RouteGlobalRegister.SessionControllerHandler(HttpContext.Current.Request.RequestContext.RouteData); }
         }
 

@@ -35,27 +35,11 @@ namespace Lanravia
             {
                 routes.MapRoute("Manager_" + site.Key, site.Value + "Manager/{action}", new { controller = "Manager", action = "Main", webId = site.Key });
             }
-            // 接口需要读写会话（验证码、登录）
-            foreach (var route in routes)
-            {
-                if (route is Route r && r.RouteHandler is HttpControllerRouteHandler)
-                {
-                    r.RouteHandler = new SessionRouteHandler();
-                }
-            }
         }
 
         /// <summary>
-        /// 带会话的接口路由处理
+        /// 带会话的接口处理（GlobalHelper.Application_PostMapRequestHandler 换上它：验证码、登录读写会话）
         /// </summary>
-        public class SessionRouteHandler : HttpControllerRouteHandler
-        {
-            protected override IHttpHandler GetHttpHandler(RequestContext requestContext)
-            {
-                return new SessionControllerHandler(requestContext.RouteData);
-            }
-        }
-
         public class SessionControllerHandler : HttpControllerHandler, IRequiresSessionState
         {
             public SessionControllerHandler(RouteData routeData) : base(routeData)

@@ -44,21 +44,7 @@ namespace Lanravia.UserAgent
         {
             Name = "Unknown";
             Version = "";
-            if (!string.IsNullOrWhiteSpace(userAgent))
-            {
-                foreach (var exp in Matchs)
-                {
-                    foreach (var regex in exp.Regexes)
-                    {
-                        Match m = regex.Match(userAgent);
-                        if (m.Success)
-                        {
-                            exp.Action(m, this);
-                            return;
-                        }
-                    }
-                }
-            }
+            MatchExpression.Apply(Matchs, userAgent, this);
         }
 
         /// <summary>

@@ -17,5 +17,26 @@ namespace Lanravia.UserAgent
         /// Action
         /// </summary>
         public Action<Match, object> Action { get; set; }
+
+        /// <summary>
+        /// 按顺序匹配 userAgent，第一个命中的表达式把结果写入 target
+        /// </summary>
+        public static void Apply(IList<MatchExpression> matchs, string userAgent, object target)
+        {
+            if (string.IsNullOrWhiteSpace(userAgent))
+                return;
+            foreach (var exp in matchs)
+            {
+                foreach (var regex in exp.Regexes)
+                {
+                    Match m = regex.Match(userAgent);
+                    if (m.Success)
+                    {
+                        exp.Action(m, target);
+                        return;
+                    }
+                }
+            }
+        }
     }
 }
