@@ -39,8 +39,7 @@ namespace Lanravia
                     try { chinaStandardTime = TimeZoneInfo.FindSystemTimeZoneById("China Standard Time"); }
                     catch
                     {
-                        try { chinaStandardTime = TimeZoneInfo.FindSystemTimeZoneById("Asia/Shanghai"); }
-                        catch { chinaStandardTime = TimeZoneInfo.CreateCustomTimeZone("China Standard Time", TimeSpan.FromHours(8), "(UTC+08:00) 北京，重庆，香港特别行政区，乌鲁木齐", "中国标准时间"); }
+                        chinaStandardTime = TimeZoneInfo.FindSystemTimeZoneById("Asia/Shanghai");
                     }
                 }
                 return chinaStandardTime;

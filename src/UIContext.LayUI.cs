@@ -298,7 +298,7 @@ namespace Lanravia
                             // ServiceFun runs once per column per row, so 20 rows with 8 columns
                             // make 160 calls. An exception from any one of them ends the whole
                             // method, and no partial result is returned.
-                            temp.Add(item.name, item.ServiceFun?.Invoke(model));
+                            temp.Add(item.name, item.ServiceFun.Invoke(model));
                         }
                     }
                     tempList.Add(temp);
@@ -331,7 +331,7 @@ namespace Lanravia
                         // FlexiGrid overload.
                         if (!temp.ContainsKey(item.name))
                         {
-                            temp.Add(item.name, item.ServiceFun?.Invoke(model));
+                            temp.Add(item.name, item.ServiceFun.Invoke(model));
                         }
                     }
 
