@@ -28,7 +28,7 @@ namespace Lanravia
         /// <returns></returns>
         public static FlexiGrid GetGrid()
         {
-            FlexiGrid grid = UIContextBase.SimpleGrid(Command + "List")
+            FlexiGrid grid = Lanravia.UI.SimpleGrid(Command + "List")
                 .SetUsePager(true)
                 .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<EmailLog>(m => m.ID), Width: 50))
                 .AddGridColumn(new GridColumn("目标邮箱", "ToEmail", GridServiceFun.Creat<EmailLog>(m => EncodingHelper.HtmlEncode(m.ToEmail))))
@@ -83,7 +83,7 @@ namespace Lanravia
         {
             // Insert checks group "1" of this validator, so the limits below apply to every logged
             // mail, not only to form input.
-            return UIContextBase.SimpleFormValidator("邮箱日志", "EmailLogManager_GetEmailUpdate")
+            return Lanravia.UI.SimpleFormValidator("邮箱日志", "EmailLogManager_GetEmailUpdate")
                 .SetGroup(groupName)
                 .AddFormValidatorItem(op =>
                 {

@@ -28,7 +28,7 @@ namespace Lanravia
         /// <returns></returns>
         public static FlexiGrid GetGrid()
         {
-            FlexiGrid grid = UIContextBase.SimpleGrid(Command + "List")
+            FlexiGrid grid = Lanravia.UI.SimpleGrid(Command + "List")
                 .SetUsePager(true)
                 .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<EmailTemplate>(m => m.ID), Width: 50))
                 .AddGridColumn(new GridColumn("模板名称", "TemplateName", GridServiceFun.Creat<EmailTemplate>(m => m.TemplateName)))
@@ -63,7 +63,7 @@ namespace Lanravia
         /// <returns></returns>
         public static FormValidator GetFormValidator(string groupName)
         {
-            return UIContextBase.SimpleFormValidator("邮箱设置", "EmailTemplateManager_GetEmailUpdate")
+            return Lanravia.UI.SimpleFormValidator("邮箱设置", "EmailTemplateManager_GetEmailUpdate")
                 .SetGroup(groupName)
                 .AddFormValidatorItem(op =>
                 {
