@@ -196,14 +196,14 @@ namespace Lanravia
         public static List<long> GetLongList(string key, char sp)
         {
             // A missing key hands an empty string to the list parser.
-            return StringHelper.GetLongList(Get(key, ""), sp);
+            return Get(key, "").GetLongList(sp);
         }
         /// <summary>
         /// 取得整形的集合
         /// </summary>
         public static List<int> GetIntList(string key, char sp)
         {
-            return StringHelper.GetIntList(Get(key, ""), sp);
+            return Get(key, "").GetIntList(sp);
         }
         /// <summary>
         /// 取long

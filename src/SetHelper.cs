@@ -122,14 +122,14 @@ namespace Lanravia
         public static List<long> GetLongList(string key, char sp)
         {
             // Here key carries the text to split, not a request key.
-            return StringHelper.GetLongList(key, sp);
+            return key.GetLongList(sp);
         }
         /// <summary>
         /// 取得整形的集合
         /// </summary>
         public static List<int> GetIntList(string key, char sp)
         {
-            return StringHelper.GetIntList(key, sp);
+            return key.GetIntList(sp);
         }
         /// <summary>
         /// 取long

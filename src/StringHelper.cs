@@ -12,7 +12,7 @@ namespace Lanravia
         /// <summary>
         /// 按分隔符取长整形集合，无法转换的项跳过
         /// </summary>
-        public static List<long> GetLongList(string value, char sp)
+        public static List<long> GetLongList(this string value, char sp)
         {
             var list = new List<long>();
             if (!string.IsNullOrWhiteSpace(value))
@@ -32,7 +32,7 @@ namespace Lanravia
         /// <summary>
         /// 按分隔符取整形集合，无法转换的项跳过
         /// </summary>
-        public static List<int> GetIntList(string value, char sp)
+        public static List<int> GetIntList(this string value, char sp)
         {
             var list = new List<int>();
             if (!string.IsNullOrWhiteSpace(value))
