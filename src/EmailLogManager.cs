@@ -34,7 +34,7 @@ namespace Lanravia
                 .AddGridColumn(new GridColumn("目标邮箱", "ToEmail", GridServiceFun.Creat<EmailLog>(m => EncodingHelper.HtmlEncode(m.ToEmail))))
                 .AddGridColumn(new GridColumn("标题", "Title", GridServiceFun.Creat<EmailLog>(m => EncodingHelper.HtmlEncode(m.Title))))
                 .AddGridColumn(new GridColumn("Html", "IsHtml", GridServiceFun.Creat<EmailLog>(m => m.IsHtml.ToString()), Width: 50))
-                .AddGridColumn(new GridColumn("添加时间", "AddTime", GridServiceFun.Creat<EmailLog>(m => m.AddTime.Lanravia_FormatTime()), Width: 120))
+                .AddGridColumn(new GridColumn("添加时间", "AddTime", GridServiceFun.Creat<EmailLog>(m => m.AddTime.FormatTime()), Width: 120))
                 .AddGridColumn(new GridColumn("状态", "Status", GridServiceFun.Creat<EmailLog>(m => m.Status ? "成功" : "失败"), Width: 50))
                 .AddGridColumn(new GridColumn("提示", "Msg", GridServiceFun.Creat<EmailLog>(m => EncodingHelper.HtmlEncode(m.Msg))));
 
@@ -158,9 +158,9 @@ namespace Lanravia
             {
                 ToEmail = tomail ?? "",
                 CC = new Dictionary<string, string>() { { tomail ?? "", tomail ?? "" } }.Lanravia_ToJsonString(),
-                Title = (subject ?? "").Lanravia_SubStringPading(1000),
+                Title = (subject ?? "").GetLength2(1000),
                 Body = body ?? "",
-                Charset = charset.Lanravia_SubStringPading(50),
+                Charset = charset.GetLength2(50),
                 IsHtml = ishtml,
                 ImgList = imgList?.Lanravia_ToJsonString() ?? "",
                 FileList = fileList?.Lanravia_ToJsonString() ?? "",
@@ -181,9 +181,9 @@ namespace Lanravia
             {
                 ToEmail = tomail?.Count > 0 ? tomail.FirstOrDefault().Key ?? "" : "",
                 CC = (tomail ?? new Dictionary<string, string>()).Lanravia_ToJsonString(),
-                Title = (subject ?? "").Lanravia_SubStringPading(1000),
+                Title = (subject ?? "").GetLength2(1000),
                 Body = body ?? "",
-                Charset = charset.Lanravia_SubStringPading(50),
+                Charset = charset.GetLength2(50),
                 IsHtml = ishtml,
                 ImgList = imgList?.Lanravia_ToJsonString() ?? "",
                 FileList = fileList?.Lanravia_ToJsonString() ?? "",

@@ -32,7 +32,7 @@ namespace Lanravia
                 .SetUsePager(true)
                 .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<EmailTemplate>(m => m.ID), Width: 50))
                 .AddGridColumn(new GridColumn("模板名称", "TemplateName", GridServiceFun.Creat<EmailTemplate>(m => m.TemplateName)))
-                .AddGridColumn(new GridColumn("添加时间", "addTime", GridServiceFun.Creat<EmailTemplate>(m => m.addTime.Lanravia_FormatTime()), Width: 120));
+                .AddGridColumn(new GridColumn("添加时间", "addTime", GridServiceFun.Creat<EmailTemplate>(m => m.addTime.FormatTime()), Width: 120));
             var user = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             if (user != null && user.UserModel != null)
             {

@@ -158,6 +158,13 @@ namespace Lanravia
             this.maxLength = maxLength;
         }
         /// <summary>
+        /// 表格搜索初始化   普通参数，widths 作最大长度
+        /// </summary>
+        public GridSearch(Lanravia.Enum.DoNetControl donetControl, bool Separator, string Name,
+            string displayName, long widths) : this(donetControl, Separator, Name, displayName, "", widths)
+        {
+        }
+        /// <summary>
         /// 表格搜索初始化  指定特定时候使用的设置，和普通格式不同  收入查询页面使用
         /// </summary>
         public GridSearch(Lanravia.Enum.DoNetControl donetControl, bool Separator, string Name,

@@ -135,7 +135,7 @@ namespace Lanravia
                                     item.HasDownloadStatus = Enum.HasDownloadStatus.Failed;
                                     // The message is capped at 2000 characters. A longer one made
                                     // the batch update fail, which left the record at None.
-                                    item.DownloadMsg = (ex.Message ?? "").Lanravia_SubChineseStringPading(2000);//过长导致更新失败，就无法再下载了
+                                    item.DownloadMsg = (ex.Message ?? "").GetLength2(2000);//过长导致更新失败，就无法再下载了
                                 }
                                 continue;
                             }

@@ -49,6 +49,14 @@ namespace Lanravia
             return list;
         }
 
+        /// <summary>
+        /// 截取字符串，最多 maxlength 个字符
+        /// </summary>
+        public static string GetLength2(this string value, int maxlength)
+        {
+            return value.Lanravia_SubStringPading(maxlength);
+        }
+
         private static Dictionary<char, char> toTraditional;
         private static Dictionary<char, char> toSimplified;
 

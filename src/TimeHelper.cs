@@ -56,6 +56,14 @@ namespace Lanravia
         }
 
         /// <summary>
+        /// 格式化日期时间
+        /// </summary>
+        public static string FormatTime(this DateTime datetime)
+        {
+            return datetime.Lanravia_FormatTime();
+        }
+
+        /// <summary>
         /// 格式化日期，空值返回空字符串
         /// </summary>
         public static string FormatDate(object datetime)

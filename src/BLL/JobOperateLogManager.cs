@@ -26,7 +26,7 @@ namespace Lanravia.BLL
                 .AddGridColumn(new GridColumn("任务名称", "JobName", GridServiceFun.Creat<JobOperateLog>(m => m.JobName), false, "left", 100))
                 .AddGridColumn(new GridColumn("操作结果", "Content", GridServiceFun.Creat<JobOperateLog>(m => EncodingHelper.HtmlEncode(m.Content)), false, "left", 300))
                 .AddGridColumn(new GridColumn("状态", "Status", GridServiceFun.Creat<JobOperateLog>(m => status.Lanravia_GetOrDefault(m.Status.ToString(), "")), false, "center", 60))
-                .AddGridColumn(new GridColumn("操作时间", "addTime", GridServiceFun.Creat<JobOperateLog>(m => TimeHelper.FormatTime(m.addTime)), false, "center", 120));
+                .AddGridColumn(new GridColumn("操作时间", "addTime", GridServiceFun.Creat<JobOperateLog>(m => m.addTime.FormatTime()), false, "center", 120));
 
             var admin = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             // The Delete button is shown only to a signed-in admin who passes the Delete menu
@@ -39,8 +39,8 @@ namespace Lanravia.BLL
             // entry.
             gridObj.AddGridSearch(new GridSearch(DoNetControl.ChosenSelect, false, "JobScheduleId", "定时任务", "", 0, JobOperateLogManager.GetJobScheduleIdList()))
                 .AddGridSearch(new GridSearch(DoNetControl.ChosenSelect, true, "Status", "执行状态", "", 0, JobOperateLogManager.GetStatusList()))
-                .AddGridSearch(new GridSearch(DoNetControl.DateTimeBox, true, "MinTime", "开始时间", "", 0, "", ""))
-                .AddGridSearch(new GridSearch(DoNetControl.DateTimeBox, true, "MaxTime", "结束时间", "", 0, "", ""));
+                .AddGridSearch(new GridSearch(DoNetControl.DateTimeBox, true, "MinTime", "开始时间", widths: 120))
+                .AddGridSearch(new GridSearch(DoNetControl.DateTimeBox, true, "MaxTime", "结束时间", widths: 120));
             return gridObj;
         }
 

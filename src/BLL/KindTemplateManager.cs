@@ -45,9 +45,9 @@ namespace Lanravia.BLL
                 .AddGridColumn(
                     new GridColumn("显示", "Status", GridServiceFun.Creat((KindTemplate m) => m.Status ? "显示" : "不显示"), false, "center", 60, false, false, ""))
                 .AddGridColumn(
-                    new GridColumn("排序时间", "sortTime", GridServiceFun.Creat((KindTemplate m) => m.sortTime.Lanravia_FormatTime()), false, "left", 120, false, false, ""))
+                    new GridColumn("排序时间", "sortTime", GridServiceFun.Creat((KindTemplate m) => m.sortTime.FormatTime()), false, "left", 120, false, false, ""))
                 .AddGridColumn(
-                    new GridColumn("添加时间", "addTime", GridServiceFun.Creat((KindTemplate m) => m.addTime.Lanravia_FormatTime()), false, "left", 120, false, false, ""))
+                    new GridColumn("添加时间", "addTime", GridServiceFun.Creat((KindTemplate m) => m.addTime.FormatTime()), false, "left", 120, false, false, ""))
                 .AddGridColumn(
                     new GridColumn("添加IP", "addIP", GridServiceFun.Creat((KindTemplate m) => m.addIP), false, "left", 80, false, false, ""))
                 ;

@@ -25,11 +25,11 @@ namespace Lanravia.BLL
                .AddGridColumn(new GridColumn("ID", "ID", GridServiceFun.Creat<PageClientIdSecurity>(m => m.ID), false, "left", 50, false, false))
                .AddGridColumn(new GridColumn("客户端ID", "clientId", GridServiceFun.Creat<PageClientIdSecurity>(m => m.clientId), false, "left", 120, false, false))
                .AddGridColumn(new GridColumn("封禁方式", "banType", GridServiceFun.Creat<PageClientIdSecurity>(m => bantypeList.Lanravia_GetOrDefault(m.banType.ToString(), "")), false, "left", 80, false, false))
-               .AddGridColumn(new GridColumn("解封时间", "deblockingTime", GridServiceFun.Creat<PageClientIdSecurity>(m => m.banType == BanType.Forever ? "" : m.deblockingTime.Lanravia_FormatTime()), false, "center", 120, false, false))
+               .AddGridColumn(new GridColumn("解封时间", "deblockingTime", GridServiceFun.Creat<PageClientIdSecurity>(m => m.banType == BanType.Forever ? "" : m.deblockingTime.FormatTime()), false, "center", 120, false, false))
                .AddGridColumn(new GridColumn("IP处理", "childIpOperate", GridServiceFun.Creat<PageClientIdSecurity>(m => operlist.Lanravia_GetOrDefault(m.childIpOperate.ToString(), "")), false, "left", 60, false, false))
                .AddGridColumn(new GridColumn("IP封禁时间", "ipMinute", GridServiceFun.Creat<PageClientIdSecurity>(m => m.ipMinute), false, "left", 100, false, false))
                .AddGridColumn(new GridColumn("说明", "comment", GridServiceFun.Creat<PageClientIdSecurity>(m => m.comment), false, "left", 150, false, false))
-               .AddGridColumn(new GridColumn("添加时间", "addTime", GridServiceFun.Creat<PageClientIdSecurity>(m => m.addTime.Lanravia_FormatTime()), false, "left", 120, false, false));
+               .AddGridColumn(new GridColumn("添加时间", "addTime", GridServiceFun.Creat<PageClientIdSecurity>(m => m.addTime.FormatTime()), false, "left", 120, false, false));
 
 
             // Edit, add and delete buttons appear only for a signed-in admin who has the matching

@@ -197,7 +197,7 @@ namespace Lanravia.BLL
                         // Count starts at 1 because this call is itself the first search. Status
                         // comes from the config, so new terms can start hidden. The 50 matches the
                         // validator's upper size for Title.
-                        msgModel = Insert(new SearchKeys() { WebInfoId = webId, Title = title.Lanravia_SubStringPading(50), IsTop = false, Status = configUpload.DefaultStatus, Count = 1, SortTime = TimeHelper.Now });
+                        msgModel = Insert(new SearchKeys() { WebInfoId = webId, Title = title.GetLength2(50), IsTop = false, Status = configUpload.DefaultStatus, Count = 1, SortTime = TimeHelper.Now });
                     }
                 }
             }

@@ -36,7 +36,7 @@ namespace Lanravia.Controllers
             {
                 // The validator is tagged with the same key as this action's PageAdminValidate
                 // attribute.
-                var origHtml = SystemUIHelper.ToSetHtml(UrlSubmitConfigManager.GetFormValidator("1").SetPostFormValidator("UrlSubmitConfigEdit").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
+                var origHtml = SystemUIHelper.ToSetHtml(UrlSubmitConfigManager.GetFormValidator().SetPostFormValidator("UrlSubmitConfigEdit").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
                 addModel.FormItemList = new HtmlString(origHtml.Value);
                 // Key holds the scripts the generated form needs. They are merged into the base
                 // required list before the script tags are written.
@@ -45,7 +45,7 @@ namespace Lanravia.Controllers
             else
             {
                 model = new UrlSubmitConfig();
-                var otherHtml = SystemUIHelper.ToSetHtml(UrlSubmitConfigManager.GetFormValidator("1").SetPostFormValidator("UrlSubmitConfigEdit").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
+                var otherHtml = SystemUIHelper.ToSetHtml(UrlSubmitConfigManager.GetFormValidator().SetPostFormValidator("UrlSubmitConfigEdit").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
                 addModel.FormItemList = new HtmlString(otherHtml.Value);
                 strScriptCss.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(otherHtml.Key)));
                 strScriptCss.Append(ScriptHelper.GetJqueryScript("Alert('未找到该信息！',3,'back',false,'error',true);") + Environment.NewLine);
@@ -71,7 +71,7 @@ namespace Lanravia.Controllers
             strScriptCss.Append(ScriptHelper.GetInIframeScript(addModel.GetSysUrl("main")));
             int lid = GetHelper.GetInt("lid", 0);
             UrlSubmitConfig model = new UrlSubmitConfig();
-            var origHtml = SystemUIHelper.ToSetHtml(UrlSubmitConfigManager.GetFormValidator("1").SetPostFormValidator("UrlSubmitConfigAdd").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
+            var origHtml = SystemUIHelper.ToSetHtml(UrlSubmitConfigManager.GetFormValidator().SetPostFormValidator("UrlSubmitConfigAdd").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
             addModel.FormItemList = new HtmlString(origHtml.Value);
             strScriptCss.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(origHtml.Key)));
             addModel.ScriptCss = new HtmlString(strScriptCss.ToString());
