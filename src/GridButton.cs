@@ -38,7 +38,8 @@ namespace Lanravia
 
 
         /// <summary>
-        /// Stays "Manager" when the constructor without a controller argument is used.
+        /// Stays "Manager" when the constructor without a controller argument is used, except for
+        /// the posting buttons (Multiple, Single, Operate), which that constructor sets to "ApiManager".
         /// </summary>
         public string Controller { get; set; } = "Manager";
 
@@ -92,7 +93,10 @@ namespace Lanravia
             _separator = Separator;
             _GridButtonType = GridButtonType;
             // 提交类按钮（多选、单选、操作）提交到接口控制器，打开页面的按钮用 Manager
-            if (GridButtonType == Lanravia.Enum.GridButtonType.Multiple || GridButtonType == Lanravia.Enum.GridButtonType.Single || GridButtonType == Lanravia.Enum.GridButtonType.Operate) Controller = "ApiManager";
+            if (GridButtonType == Lanravia.Enum.GridButtonType.Multiple || GridButtonType == Lanravia.Enum.GridButtonType.Single || GridButtonType == Lanravia.Enum.GridButtonType.Operate)
+            {
+                Controller = "ApiManager";
+            }
         }
     }
 }

@@ -286,7 +286,11 @@ namespace Lanravia
                                 smtpClient.Port = option.SmtpPort;
                             }
 
-                            smtpClient.UseDefaultCredentials = option.DefaultCredentials && Type.GetType("Mono.Runtime") == null; // Mono设为true即抛出,其后的Credentials本就覆盖它
+                            // Mono设为true即抛出,其后的Credentials本就覆盖它
+                            if (Type.GetType("Mono.Runtime") == null)
+                            {
+                                smtpClient.UseDefaultCredentials = option.DefaultCredentials;
+                            }
                             smtpClient.EnableSsl = option.EnableSsl; //启用SSL加密连接 
                             if (option.EnableSsl)
                             {

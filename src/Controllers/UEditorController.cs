@@ -217,7 +217,9 @@ namespace Lanravia.Controllers
             var inputStream = assembly.GetType("System.Web.HttpInputStream");
             // Mono 的 System.Web 没有这两个类型，它的 HttpPostedFile 构造为 (name, contentType, stream, offset, length)
             if (httpRawUploadedContent == null)
+            {
                 return (HttpPostedFile)typeof(HttpPostedFile).GetConstructor(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance, null, new Type[] { typeof(string), typeof(string), typeof(Stream), typeof(long), typeof(long) }, null).Invoke(new Object[] { filename, contentType, new MemoryStream(data), 0L, (long)data.Length });
+            }
 
             var rawUploadedContentConstructor = httpRawUploadedContent.GetConstructor(
                System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance,

@@ -63,17 +63,28 @@ namespace Lanravia.MySystemData
         private static MySqlDataContext GetWriteContext()
         {
             // The key must match the one passed to SetData below. Data stored with
-            // CallContext.SetData is not copied to new threads, so each thread builds its own
-            // context.
+            // CallContext.SetData is not copied to new threads, so outside a request each thread
+            // builds its own context.
             // Mono 的线程池线程跨请求保留 CallContext：请求内的上下文放在 HttpContext.Items，每个请求一个
             var items = System.Web.HttpContext.Current?.Items;
-            MyDataWriteContext mydatawrite = (MyDataWriteContext)(items != null ? items["MySystemDataServiceBase_MyDataWriteContext"] : CallContext.GetData("MySystemDataServiceBase_MyDataWriteContext"));
+            MyDataWriteContext mydatawrite = (MyDataWriteContext)CallContext.GetData("MySystemDataServiceBase_MyDataWriteContext");
+            if (items != null)
+            {
+                mydatawrite = (MyDataWriteContext)items["MySystemDataServiceBase_MyDataWriteContext"];
+            }
             if (mydatawrite == null)
             {
                 mydatawrite = new MyDataWriteContext();
                 // Reading Mappings runs MySystemDataServiceInit's static constructor on first use.
                 mydatawrite.Context = new MySqlDataContext(DataHelper.ConnectionString, MySystemDataServiceInit.Mappings);
-                if (items != null) items["MySystemDataServiceBase_MyDataWriteContext"] = mydatawrite; else CallContext.SetData("MySystemDataServiceBase_MyDataWriteContext", mydatawrite);
+                if (items != null)
+                {
+                    items["MySystemDataServiceBase_MyDataWriteContext"] = mydatawrite;
+                }
+                else
+                {
+                    CallContext.SetData("MySystemDataServiceBase_MyDataWriteContext", mydatawrite);
+                }
             }
             return mydatawrite.Context;
         }
