@@ -254,7 +254,7 @@ namespace Lanravia
                 {
                     try
                     {
-                        // For Str, min and max bound the length given by the helper, not the text
+                        // For Size, min and max bound the length given by the helper, not the text
                         // itself. A blank bound is skipped, and only onerror is used.
                         long? minno = null;
                         if (!string.IsNullOrWhiteSpace(min))

@@ -264,7 +264,7 @@ namespace Lanravia
             sbJS.Append((".inputValidator({"));
             sbJS.AppendFormat((("\"type\":\"{0}\"")), inputValidator.type.ToString().ToLower());
             sbJS.AppendFormat(((",\"isDouble\":{0}")), inputValidator.isDouble.ToString().ToLower());
-            // For Length, an empty max becomes -1, and this is written back to inputValidator.max.
+            // For Size, an empty max becomes -1, and this is written back to inputValidator.max.
             if (inputValidator.type == FormValidType.Size)
             {
                 sbJS.AppendFormat(((",\"min\":{0}")), inputValidator.min);
@@ -564,7 +564,7 @@ namespace Lanravia
 
                     dysc.Lanravia_AddRangeOrCover(htmlData.Key);
 
-                    // Controls of type Unknown are still emitted, only hidden, so their values
+                    // Controls of type Default are still emitted, only hidden, so their values
                     // still go into getWhere.
                     sbSerach.AppendFormat("<div class=\"layui-col-xs6 layui-col-sm4 layui-col-md3 layui-col-lg1 {0}\">", glItem.doNetControl == DoNetControl.Default ? "layui-hide" : "");
                     sbSerach.Append("<div class=\"layui-input-block\" style=\"margin-left:0px;\">");

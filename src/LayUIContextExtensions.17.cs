@@ -197,7 +197,7 @@ namespace Lanravia
                 }
                 else if (c.FunMode == FunMode.ChosenDisableList || c.FunMode == FunMode.String)
                 {
-                    // In Default mode a non-empty Param is evaluated into the disable list and
+                    // In String mode a non-empty Param is evaluated into the disable list and
                     // stored on the control before the list is read below. This mutates the
                     // control, and the list check that follows depends on this order.
                     if (c.FunMode == FunMode.String && !string.IsNullOrWhiteSpace(c.Param))

@@ -69,7 +69,7 @@ namespace Lanravia
                 {
                     if (c.FunMode == Enum.FunMode.String && !string.IsNullOrWhiteSpace(c.Param))
                     {
-                        // In Auto mode, Param is evaluated into a string dictionary and passed to
+                        // In String mode, Param is evaluated into a string dictionary and passed to
                         // SetParam before DictionaryList is read below.
                         c.SetParam(EvalHelper.Eval<Dictionary<string, string>>("", c.Param));
                     }
@@ -192,7 +192,7 @@ namespace Lanravia
         }
 
         /// <summary>
-        /// Multi-select whose options can be searched page by page on the server. In Auto mode, the
+        /// Multi-select whose options can be searched page by page on the server. In String mode, the
         /// type named in Param supplies both the URL and the labels for the current values.
         /// </summary>
         private static string Get_ChosenListAjax_ToHtml(ChosenListAjax c)

@@ -91,7 +91,7 @@ namespace Lanravia
                 // placeholder option is left out because the picker shows the placeholder through
                 // tips instead.
                 List<SelectOption> options = new List<SelectOption>();
-                // In JavaScript mode the Param text is evaluated and the result goes through
+                // In String mode the Param text is evaluated and the result goes through
                 // SetParam before ChosenDisableList is read below. Moving this after the loop
                 // would render the list as it stood before evaluation.
                 if (c.FunMode == FunMode.String && !string.IsNullOrWhiteSpace(c.Param))
@@ -591,8 +591,8 @@ namespace Lanravia
                 {
                     sb.Append(@"<option value="""">" + placeholder + "</option>");
                 }
-                // In Dictionary and JavaScript modes each key is the option value and each value
-                // is the display text. JavaScript mode first evaluates Param into such a
+                // In Dictionary and String modes each key is the option value and each value
+                // is the display text. String mode first evaluates Param into such a
                 // dictionary and passes it through SetParam before DictionaryList is read.
                 if (c.FunMode == FunMode.String || c.FunMode == FunMode.Dictionary)
                 {

@@ -476,7 +476,7 @@ namespace Lanravia
                 // The tree container id must equal the id used by the script below.
                 str.AppendFormat("<ul id=\"{0}Tree\" class=\"ztree\" title=\"{1}\"></ul>", c.Name, c.Title);
 
-                // UrlForTree builds nodes from Param, and CheckBoxTable uses CheckTableList. Any
+                // String mode builds nodes from Param, and CheckBoxTable uses CheckTableList. Any
                 // other mode leaves the list null, which renders an empty tree.
                 IList<CheckTableList> strParameterList = null;
                 if (c.FunMode == UIContextBase.CheckBoxTableList.funMode.String)

@@ -299,7 +299,7 @@ namespace Lanravia
         protected override void OnModelCreating(DbModelBuilder modelBuilder)
         {
             base.OnModelCreating(modelBuilder);
-            // Both history row types map to this one table.
+            // HistoryRow maps to this one table; MyHistoryRow is not mapped (see below).
             modelBuilder.Entity<HistoryRow>().ToTable("__migrationhistory__");
             modelBuilder.Entity<HistoryRow>()
                 .HasKey(h => new { MigrationId = h.MigrationId });
@@ -317,7 +317,7 @@ namespace Lanravia
            .HasColumnName("ProductVersion").IsUnicode().IsRequired().HasMaxLength(32).HasDefaultValue("");
 
 
-            // 主键已改为单列 MigrationId（见上）；MyHistoryRow 不再映射：EF6 不允许派生类型在同一表上另设主键
+            // MyHistoryRow 不映射：它派生自 HistoryRow，EF6 不允许派生类型在同一表上另设主键
             modelBuilder.Ignore<MyHistoryRow>();
 
 

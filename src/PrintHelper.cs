@@ -217,7 +217,7 @@ namespace Lanravia
             str.Append("\t               </div>");
             str.Append("               </div>");
 
-            // Normal gets no class, so its body paragraph carries no icon.
+            // None gets no class, so its body paragraph carries no icon.
             string clothstyle = "";
             if (printtipstype != PrintTipsType.None)
             {

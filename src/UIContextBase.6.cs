@@ -136,8 +136,8 @@ namespace Lanravia
             /// <returns></returns>
             public virtual string getAjaxPrompt(long lang)
             {
-                // The language code is compared with the SysLanguage values cast to long. Any code
-                // other than Tw or En, including 0, gets the simplified Chinese prompt.
+                // The language code is compared with the Language values cast to long. Any code
+                // other than Zh_Tw or En, including 0, gets the simplified Chinese prompt.
                 if (lang == (long)Lanravia.Enum.Language.Zh_Tw)
                 {
                     return "正在進行驗證，請等待...";
@@ -1219,7 +1219,7 @@ namespace Lanravia
                     {
                         long max = 0;
                         // The maximum length comes from the input validator only when its type is
-                        // 整数. For any other type, or with no input validator, 0 is passed to
+                        // Size. For any other type, or with no input validator, 0 is passed to
                         // SetMaxLength. A max value that cannot be read as a number also yields 0.
                         if (inputValidator != null && inputValidator.type == FormValidType.Size)
                         {

@@ -1056,7 +1056,7 @@ namespace Lanravia
                 {
                     if (_FunMode == FunMode.String)
                     {
-                        // Default mode turns Param into an option list through SetParam, which
+                        // String mode turns Param into an option list through SetParam, which
                         // also switches the mode to ChosenDisableList. Later calls therefore reuse
                         // that list and do not evaluate Param again.
                         if (!string.IsNullOrWhiteSpace(Param))
