@@ -195,3 +195,12 @@ $.fn.numeral = function (scale, min, max) {
         $(this).val(scale > 0 ? parseFloat(v.toFixed(Math.min(scale, 20))) : Math.round(v));
     });
 };
+
+/* KindEditor：编辑器的上传（Kindeditor_UploadJSON）与文件空间（Kindeditor_FileManager）回答 ResultModel，编辑器读其 content */
+$(function () {
+    if (window.KindEditor) {
+        var json = KindEditor.json, ajax = KindEditor.ajax;
+        KindEditor.json = function (text) { var d = json(text); return d && d.content ? d.content : d; };
+        KindEditor.ajax = function (url, fn, method, param) { ajax(url, function (text) { fn(KindEditor.json(text)); }, method, param, "text"); };
+    }
+});
