@@ -169,6 +169,10 @@ function bindselect(el, url, data, callback) {
                 s.append($("<option></option>").val(item.value).text(item.text).prop("selected", !!item.selected));
             });
         }
+        // 页面上显示的是 xmSelect 控件：按新选项重建
+        $.each(xmlSelectList, function (i, m) {
+            if (m.ID == s.attr("id")) m.xmSelect.update({ data: s.find("option[value!='']").map(function () { return { name: $(this).text(), value: this.value, selected: this.selected }; }).get() });
+        });
         if (callback) callback(msg);
     }, true, false);
 }
