@@ -407,7 +407,9 @@ namespace Lanravia
             // layui form draws the visible switch as a separate element next to the hidden
             // checkbox. status is the negation of the value at render time, so the server gets the
             // requested new state; the row redraws from server data on reload.
-            s.Append("+'$(\"#" + (switchId) + "'+encJs(id)+'\").parent().on(\"click\",\".layui-form-switch\",function(){postdata(\"" + url + "\",$.extend({},{},{\"id\":\"'+encJs(id)+'\",\"status\":'+(!value)+'}), function(msg){if (msg.success){table.reload(\"" + tableId + "\",getOption" + tableId + "());}else if(msg.isNeedLogin){ OpenHtml(msg.content,\"100%\",\"100%\");}else{ Alert(msg.showMessage, " + (showtipstimestr) + ", msg.content, false, \"error\");}},true,true);return false;});'");
+            // off() first: layui's tip for a cut-off cell copies the cell with this script, whose
+            // second run finds the same parent by id and would bind a second post.
+            s.Append("+'$(\"#" + (switchId) + "'+encJs(id)+'\").parent().off(\"click\",\".layui-form-switch\").on(\"click\",\".layui-form-switch\",function(){postdata(\"" + url + "\",$.extend({},{},{\"id\":\"'+encJs(id)+'\",\"status\":'+(!value)+'}), function(msg){if (msg.success){table.reload(\"" + tableId + "\",getOption" + tableId + "());}else if(msg.isNeedLogin){ OpenHtml(msg.content,\"100%\",\"100%\");}else{ Alert(msg.showMessage, " + (showtipstimestr) + ", msg.content, false, \"error\");}},true,true);return false;});'");
             s.Append("+'});'");
             s.Append("+'});'");
             s.Append("+'</'+'script>';");

@@ -68,7 +68,9 @@ namespace Lanravia
             // opposite of the value captured when the row was drawn. The switch only shows the new
             // state after table.reload, which calls a page-level function named getOption followed
             // by the table ID; that function must exist on the page.
-            builder.Append("+'$(\"#" + id + "'+id+'\").parent().on(\"click\",\".layui-form-switch\",function(){postdata(\"" + url + "\",$.extend({},{},{\"id\":\"'+id+'\",\"status\":'+(!value)+'}), function(msg){if (msg.success){table.reload(\"" + tableId + "\",getOption" + tableId + "());}else if(msg.isNeedLogin){ OpenHtml(msg.content,\"100%\",\"100%\");}else{ Alert(msg.showMessage, 3, msg.content, false, \"error\");}},true,true);return false;});'");
+            // off() first: layui's tip for a cut-off cell copies the cell with this script, whose
+            // second run finds the same parent by id and would bind a second post.
+            builder.Append("+'$(\"#" + id + "'+id+'\").parent().off(\"click\",\".layui-form-switch\").on(\"click\",\".layui-form-switch\",function(){postdata(\"" + url + "\",$.extend({},{},{\"id\":\"'+id+'\",\"status\":'+(!value)+'}), function(msg){if (msg.success){table.reload(\"" + tableId + "\",getOption" + tableId + "());}else if(msg.isNeedLogin){ OpenHtml(msg.content,\"100%\",\"100%\");}else{ Alert(msg.showMessage, 3, msg.content, false, \"error\");}},true,true);return false;});'");
 
             builder.Append("+'});'");
 
