@@ -1,4 +1,4 @@
-/* 表单验证正则（与 RegexHelper.GetRegex 的服务端规则一致），regexValidator 的 dataType 为 enum 时按名称取用 */
+/* 表单验证正则（与 RegexHelper.GetRegexString 的服务端规则一致），regexValidator 的 dataType 为 enum 时按名称取用 */
 var regexEnum = {
     username: "^[a-zA-Z][a-zA-Z0-9_]{3,19}$",
     userpass: "^[\\x21-\\x7e]{6,20}$",
