@@ -71,11 +71,6 @@ namespace Lanravia
             }
         }
 
-        public static IFileUpload GetInstance(UploadMode mode)
-        {
-            return GetInstance(modeTypes[mode].FullName);
-        }
-
         /// <summary>
         /// 设置修改后重新读取
         /// </summary>

@@ -14,13 +14,6 @@ namespace Lanravia.Tests
     /// </summary>
     public class UploadTests
     {
-        /// <summary>七牛替代存储：端口空闲时在本进程启动，测试进程结束时停止（已由启动脚本启动时用那一个）</summary>
-        static UploadTests()
-        {
-            var server = new QiNiuStandIn.QiNiuStandInServer(9090, Path.Combine(Path.GetTempPath(), "qiniu-standin-tests"), "standin", "standin");
-            try { server.Start(); AppDomain.CurrentDomain.ProcessExit += (s, e) => server.Stop(); } catch (Exception) { }
-        }
-
         private const string Local = "Lanravia.UploadHelper+LocalUpload", QiNiu = "Lanravia.QiNiuUpload", Store = "http://127.0.0.1:9090/b1/";
         private static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC");
         private static readonly HttpClient Plain = new HttpClient();
@@ -58,7 +51,7 @@ namespace Lanravia.Tests
         /// <summary>在站点代码里把文件直接存入七牛替代存储：arg = key|内容</summary>
         private static void PutToStore(string key, string text)
         {
-            SiteDomain.Instance.Run(a => UploadHelper.GetInstance(Enum.UploadMode.QiNiu).KindeditorUpload(Enum.UploadType.file, a.Split('|')[0], new MemoryStream(Encoding.UTF8.GetBytes(a.Split('|')[1]))).success, key + "|" + text);
+            SiteDomain.Instance.Run(a => UploadHelper.GetInstance(QiNiu).KindeditorUpload(Enum.UploadType.file, a.Split('|')[0], new MemoryStream(Encoding.UTF8.GetBytes(a.Split('|')[1]))).success, key + "|" + text);
         }
 
         /// <summary>添加云存储任务并用 OssStorage_JobTask 同步到列表结束，返回任务ID</summary>
