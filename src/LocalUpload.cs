@@ -41,7 +41,7 @@ namespace Lanravia
             /// <summary>
             /// 文件地址或存储路径转为UpLoadFiles/下的物理路径，不在UpLoadFiles/下时返回null
             /// </summary>
-            private string GetPhysicalPath(string filePath)
+            internal string GetPhysicalPath(string filePath)
             {
                 filePath = (filePath ?? "").Split('?', '#')[0];
                 if (filePath.StartsWith(rootUrl))

@@ -270,7 +270,13 @@ namespace Lanravia
                 }
                 else if (url.StartsWith("/") && !url.StartsWith("//"))
                 {
-                    data = File.ReadAllBytes(FileHelper.MapPath(url.Split('?', '#')[0]));
+                    // 本站地址只读取上传的文件（UpLoadFiles/下）
+                    string path = new LocalUpload().GetPhysicalPath(url);
+                    if (path == null)
+                    {
+                        return r.Set(false, 1001, "远程文件获取失败：文件路径不正确！");
+                    }
+                    data = File.ReadAllBytes(path);
                 }
                 else
                 {

@@ -98,8 +98,10 @@ namespace Lanravia.Tests
             string url = UploadImage();
             Assert.Equal(Png, File.ReadAllBytes(Path.Combine(SiteDir, url.TrimStart('/'))));
             Assert.Equal("69", Site.Db("select Size from uploadfilelog where FilePath='" + url + "'"));
-            // MyHttpHandles 送出上传目录里的文件
-            Assert.Equal(Png, Site.Client.GetByteArrayAsync(url).Result);
+            // MyHttpHandles 送出上传目录里的文件，带文件的类型
+            var served = Site.Get(url);
+            Assert.Equal("image/png", served.Content.Headers.ContentType.MediaType);
+            Assert.Equal(Png, served.Content.ReadAsByteArrayAsync().Result);
             var uploadify = Send("JqueryUploadify?webId=1", Form("Filedata", "b.png", Png, "uploadtype", "image"));
             Assert.True((bool)uploadify["success"], (string)uploadify["showMessage"]);
         }
@@ -170,6 +172,11 @@ namespace Lanravia.Tests
             string url = UploadImage();
             const string token = "{\"uploadtype\":\"image\",\"files\":[{\"UUID\":\"u1\",\"name\":\"t.png\",\"size\":69}]}";
             Assert.Equal(1003, (int)Send("GetUploadToken?webId=1", new StringContent(token, Encoding.UTF8, "application/json"))["errorNum"]);
+            // 本站地址：只读取上传目录里的文件
+            var own = Site.Post("JqueryUploaderRemote", new Dictionary<string, string> { { "uploadtype", "image" }, { "remotefile", url } });
+            Assert.Equal(Png, File.ReadAllBytes(Path.Combine(SiteDir, ((string)own["content"]["filename"]).TrimStart('/'))));
+            foreach (var path in new[] { "/App_Data/Default.sql", "/UpLoadFiles/../App_Data/Default.sql" })
+                Assert.Equal(1001, (int)Site.Post("JqueryUploaderRemote", new Dictionary<string, string> { { "uploadtype", "sql" }, { "remotefile", path } })["errorNum"]);
             try
             {
                 Config(QiNiu);
@@ -203,7 +210,10 @@ namespace Lanravia.Tests
             {
                 Config(QiNiu);
                 Assert.True((bool)Site.Post("UploadFileLogChange", new Dictionary<string, string>())["success"]);
-                Assert.Equal(Png, Plain.GetByteArrayAsync(Site.Db("select Logo from webinfo where ID=1")).Result);
+                string logo = Site.Db("select Logo from webinfo where ID=1");
+                Assert.Equal(Png, Plain.GetByteArrayAsync(logo).Result);
+                // 编辑页显示新的 Logo（站点信息缓存已清除）
+                Assert.Contains(logo, Site.Get("/admin/Manager/WebInfoEdit").Content.ReadAsStringAsync().Result);
             }
             finally { Config(Local); Site.Db("update webinfo set Logo='' where ID=1"); }
         }

@@ -62,6 +62,7 @@ namespace Lanravia.BLL
                 }
                 //3.将转换之后的数据保存到数据库
                 WebInfoServices.UpdateList(list);
+                WebInfoManager.RemoveCache();
             }
 
             return (success, fail);

@@ -50,6 +50,7 @@ public class MyHttpHandles : IHttpHandler, IRequiresSessionState
         // every file is throttled once a limit exists.
         if (startLimit > 0L && fileStream.Length < startLimit || downLoadLimit <= 0L)
         {
+          response.ContentType = MimeMapping.GetMimeMapping(name);
           context.Response.WriteFile(_fullPath);
         }
         else
