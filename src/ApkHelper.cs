@@ -62,7 +62,7 @@ namespace Lanravia
                             //解包文件地址
                             string strDirPath = FileHelper.MapPath(path);
                             //复制压缩包文件到路径
-                            FileHelper.EnsureParentDirectory(FileHelper.GetDirectoryName(strDirPath));
+                            FileHelper.EnsureParentDirectory(strDirPath);
 
                             using (Stream zipStream = zipFile.GetInputStream(fileEntry))
                             {
@@ -106,6 +106,8 @@ namespace Lanravia
             using (ZipInputStream s = new ZipInputStream(APKFile))
             {
                 ZipFile zipFile = new ZipFile(APKFile);
+                //ZipFile读目录后流停在末尾，ZipInputStream从头读
+                APKFile.Position = 0;
                 ZipEntry fileEntry;
                 while ((fileEntry = s.GetNextEntry()) != null)
                 {
@@ -114,7 +116,7 @@ namespace Lanravia
                         //解包文件地址
                         string strDirPath = FileHelper.MapPath(path);
                         //复制压缩包文件到路径
-                        FileHelper.EnsureParentDirectory(FileHelper.GetDirectoryName(strDirPath));
+                        FileHelper.EnsureParentDirectory(strDirPath);
 
                         using (Stream zipStream = zipFile.GetInputStream(fileEntry))
                         {
@@ -132,6 +134,8 @@ namespace Lanravia
 
                             }
                         }
+                        //zipFile与s共用一个流，zipFile读过之后s不能再往下读
+                        break;
                     }
                 }
             }
@@ -149,13 +153,19 @@ namespace Lanravia
             System.IO.Stream FileStream = null;
             using (ZipInputStream s = new ZipInputStream(APKFile))
             {
+                //返回的文件流还要读APKFile，不随s关闭
+                s.IsStreamOwner = false;
                 ZipFile zipFile = new ZipFile(APKFile);
+                //ZipFile读目录后流停在末尾，ZipInputStream从头读
+                APKFile.Position = 0;
                 ZipEntry fileEntry;
                 while ((fileEntry = s.GetNextEntry()) != null)
                 {
                     if (fileEntry.Name.ToLower() == fileResourceLocation)
                     {
                         FileStream = zipFile.GetInputStream(fileEntry);
+                        //zipFile与s共用一个流，zipFile读过之后s不能再往下读
+                        break;
                     }
                 }
             }

@@ -219,6 +219,31 @@ namespace Lanravia.Tests
         }
 
         [Fact]
+        public void ApkHelperExtractsAnEntryFromAFileOrAStream()
+        {
+            // 用 aapt 打一个 apk：清单和一个比读缓冲大的 raw 资源
+            string dir = Path.Combine(Path.GetTempPath(), "apk-" + Guid.NewGuid().ToString("N")), apk = Path.Combine(dir, "t.apk");
+            var data = new byte[10000];
+            new Random().NextBytes(data);
+            Directory.CreateDirectory(Path.Combine(dir, "res", "raw"));
+            File.WriteAllText(Path.Combine(dir, "AndroidManifest.xml"), "<manifest package=\"com.example.t\"><application/></manifest>");
+            File.WriteAllBytes(Path.Combine(dir, "res", "raw", "t.bin"), data);
+            System.Diagnostics.Process.Start("aapt", $"package -M {dir}/AndroidManifest.xml -S {dir}/res -F {apk}").WaitForExit();
+            // 从文件、从流存到新的目录；取文件流
+            var got = (byte[][])SiteDomain.Instance.Run(a =>
+            {
+                string folder = "~/UpLoadFiles/apk/" + Guid.NewGuid().ToString("N") + "/", fromStream;
+                var copy = new MemoryStream();
+                string fromPath = ApkHelper.ExtportFileAndSave(a, "res/raw/t.bin", folder + "p");
+                using (var fs = File.OpenRead(a)) fromStream = ApkHelper.ExtportFileAndSave(fs, "res/raw/t.bin", folder + "s");
+                using (var fs = File.OpenRead(a)) ApkHelper.ExtportFileStream(fs, "res/raw/t.bin").CopyTo(copy);
+                return new[] { File.ReadAllBytes(FileHelper.MapPath(folder + "p" + fromPath)), File.ReadAllBytes(FileHelper.MapPath(folder + "s" + fromStream)), copy.ToArray() };
+            }, apk);
+            Assert.All(got, bytes => Assert.Equal(data, bytes));
+            Directory.Delete(dir, true);
+        }
+
+        [Fact]
         public void CacheRemoveStartSurvivesOtherThreadsRemoving()
         {
             // 每次保存都按前缀清缓存（云存储任务、上传设置…）；别的线程同时删除缓存项时不能出错
