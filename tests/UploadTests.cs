@@ -14,13 +14,6 @@ namespace Lanravia.Tests
     /// </summary>
     public class UploadTests
     {
-        /// <summary>七牛替代存储：端口空闲时在本进程启动，测试进程结束时停止（已由启动脚本启动时用那一个）</summary>
-        static UploadTests()
-        {
-            var server = new QiNiuStandIn.QiNiuStandInServer(9090, Path.Combine(Path.GetTempPath(), "qiniu-standin-tests"), "standin", "standin");
-            try { server.Start(); AppDomain.CurrentDomain.ProcessExit += (s, e) => server.Stop(); } catch (Exception) { }
-        }
-
         private const string Local = "Lanravia.UploadHelper+LocalUpload", QiNiu = "Lanravia.QiNiuUpload", Store = "http://127.0.0.1:9090/b1/";
         private static readonly byte[] Png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAIAAACQd1PeAAAADElEQVR4nGP4z8AAAAMBAQDJ/pLvAAAAAElFTkSuQmCC");
         private static readonly HttpClient Plain = new HttpClient();
@@ -58,7 +51,7 @@ namespace Lanravia.Tests
         /// <summary>在站点代码里把文件直接存入七牛替代存储：arg = key|内容</summary>
         private static void PutToStore(string key, string text)
         {
-            SiteDomain.Instance.Run(a => UploadHelper.GetInstance(Enum.UploadMode.QiNiu).KindeditorUpload(Enum.UploadType.file, a.Split('|')[0], new MemoryStream(Encoding.UTF8.GetBytes(a.Split('|')[1]))).success, key + "|" + text);
+            SiteDomain.Instance.Run(a => UploadHelper.GetInstance(QiNiu).KindeditorUpload(Enum.UploadType.file, a.Split('|')[0], new MemoryStream(Encoding.UTF8.GetBytes(a.Split('|')[1]))).success, key + "|" + text);
         }
 
         /// <summary>添加云存储任务并用 OssStorage_JobTask 同步到列表结束，返回任务ID</summary>
@@ -105,8 +98,10 @@ namespace Lanravia.Tests
             string url = UploadImage();
             Assert.Equal(Png, File.ReadAllBytes(Path.Combine(SiteDir, url.TrimStart('/'))));
             Assert.Equal("69", Site.Db("select Size from uploadfilelog where FilePath='" + url + "'"));
-            // MyHttpHandles 送出上传目录里的文件
-            Assert.Equal(Png, Site.Client.GetByteArrayAsync(url).Result);
+            // MyHttpHandles 送出上传目录里的文件，带文件的类型
+            var served = Site.Get(url);
+            Assert.Equal("image/png", served.Content.Headers.ContentType.MediaType);
+            Assert.Equal(Png, served.Content.ReadAsByteArrayAsync().Result);
             var uploadify = Send("JqueryUploadify?webId=1", Form("Filedata", "b.png", Png, "uploadtype", "image"));
             Assert.True((bool)uploadify["success"], (string)uploadify["showMessage"]);
         }
@@ -177,6 +172,11 @@ namespace Lanravia.Tests
             string url = UploadImage();
             const string token = "{\"uploadtype\":\"image\",\"files\":[{\"UUID\":\"u1\",\"name\":\"t.png\",\"size\":69}]}";
             Assert.Equal(1003, (int)Send("GetUploadToken?webId=1", new StringContent(token, Encoding.UTF8, "application/json"))["errorNum"]);
+            // 本站地址：只读取上传目录里的文件
+            var own = Site.Post("JqueryUploaderRemote", new Dictionary<string, string> { { "uploadtype", "image" }, { "remotefile", url } });
+            Assert.Equal(Png, File.ReadAllBytes(Path.Combine(SiteDir, ((string)own["content"]["filename"]).TrimStart('/'))));
+            foreach (var path in new[] { "/App_Data/Default.sql", "/UpLoadFiles/../App_Data/Default.sql" })
+                Assert.Equal(1001, (int)Site.Post("JqueryUploaderRemote", new Dictionary<string, string> { { "uploadtype", "sql" }, { "remotefile", path } })["errorNum"]);
             try
             {
                 Config(QiNiu);
@@ -210,9 +210,37 @@ namespace Lanravia.Tests
             {
                 Config(QiNiu);
                 Assert.True((bool)Site.Post("UploadFileLogChange", new Dictionary<string, string>())["success"]);
-                Assert.Equal(Png, Plain.GetByteArrayAsync(Site.Db("select Logo from webinfo where ID=1")).Result);
+                string logo = Site.Db("select Logo from webinfo where ID=1");
+                Assert.Equal(Png, Plain.GetByteArrayAsync(logo).Result);
+                // 编辑页显示新的 Logo（站点信息缓存已清除）
+                Assert.Contains(logo, Site.Get("/admin/Manager/WebInfoEdit").Content.ReadAsStringAsync().Result);
             }
             finally { Config(Local); Site.Db("update webinfo set Logo='' where ID=1"); }
+        }
+
+        [Fact]
+        public void ApkHelperExtractsAnEntryFromAFileOrAStream()
+        {
+            // 用 aapt 打一个 apk：清单和一个比读缓冲大的 raw 资源
+            string dir = Path.Combine(Path.GetTempPath(), "apk-" + Guid.NewGuid().ToString("N")), apk = Path.Combine(dir, "t.apk");
+            var data = new byte[10000];
+            new Random().NextBytes(data);
+            Directory.CreateDirectory(Path.Combine(dir, "res", "raw"));
+            File.WriteAllText(Path.Combine(dir, "AndroidManifest.xml"), "<manifest package=\"com.example.t\"><application/></manifest>");
+            File.WriteAllBytes(Path.Combine(dir, "res", "raw", "t.bin"), data);
+            System.Diagnostics.Process.Start("aapt", $"package -M {dir}/AndroidManifest.xml -S {dir}/res -F {apk}").WaitForExit();
+            // 从文件、从流存到新的目录；取文件流
+            var got = (byte[][])SiteDomain.Instance.Run(a =>
+            {
+                string folder = "~/UpLoadFiles/apk/" + Guid.NewGuid().ToString("N") + "/", fromStream;
+                var copy = new MemoryStream();
+                string fromPath = ApkHelper.ExtportFileAndSave(a, "res/raw/t.bin", folder + "p");
+                using (var fs = File.OpenRead(a)) fromStream = ApkHelper.ExtportFileAndSave(fs, "res/raw/t.bin", folder + "s");
+                using (var fs = File.OpenRead(a)) ApkHelper.ExtportFileStream(fs, "res/raw/t.bin").CopyTo(copy);
+                return new[] { File.ReadAllBytes(FileHelper.MapPath(folder + "p" + fromPath)), File.ReadAllBytes(FileHelper.MapPath(folder + "s" + fromStream)), copy.ToArray() };
+            }, apk);
+            Assert.All(got, bytes => Assert.Equal(data, bytes));
+            Directory.Delete(dir, true);
         }
 
         [Fact]
