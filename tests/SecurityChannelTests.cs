@@ -202,7 +202,7 @@ namespace Lanravia.Tests
             var one = two.Split(',')[0];
             // 转移目标取自列表的搜索条件
             Assert.Equal(8003, Code("WebInfoChannelTypeListChange", "id", one));
-            Ok("WebInfoChannelTypeListChange", "id", one, "curtomerGrid_WebInfoChannelTypeId", to);
+            Ok("WebInfoChannelTypeListChange", "id", one, "WebInfoChannelTypeId", to);
             Assert.Equal(to, Site.Db("select WebInfoChannelTypeId from webinfochanneltypelist where ID=" + one));
             Ok("WebInfoChannelTypeListDelete", "id", one);
             Assert.Equal("0", Site.Db("select count(*) from webinfochanneltypelist where ID=" + one));

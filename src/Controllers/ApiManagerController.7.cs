@@ -602,11 +602,9 @@ namespace Lanravia.Controllers
             }
             else
             {
-                // The target type id is read from a post field named after the grid's tableId plus
-                // "_WebInfoChannelTypeId". A grid whose tableId is "abc" must post
-                // "abc_WebInfoChannelTypeId", so renaming the grid's tableId changes which field
-                // this reads. A missing field gives 0.
-                long webinfochanneltypeId = PostHelper.GetLong(WebInfoChannelTypeListManager.GetGrid(webId).tableId + "_WebInfoChannelTypeId", 0);
+                // The target type id is the list's search field WebInfoChannelTypeId, which the
+                // grid posts without its tableId prefix. A missing field gives 0.
+                long webinfochanneltypeId = PostHelper.GetLong("WebInfoChannelTypeId", 0);
                 string operateMassage = "修改栏目类型分类[ID:" + JsonHelper.ToJsonString(idList) + "]资料";
                 result = WebInfoChannelTypeListManager.ChangeChannel(webinfochanneltypeId, idList);
                 if (result.success)
