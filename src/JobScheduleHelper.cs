@@ -134,6 +134,14 @@ namespace Lanravia
                 trigger = trigger.EndAt(model.EndTime.Value);
             if (model.TriggerType == TriggerType.Cron)
                 trigger = trigger.WithCronSchedule(model.Cron);
+            else if (model.RunTimes > 0)
+            {
+                // 执行次数: 开始时间之后的任务日志数计入已执行次数(同JobScheduleManager.Update), 重启后只补剩余次数
+                int left = model.RunTimes - (int)JobOperateLogManager.GetCount(o => o.JobScheduleId == model.ID && o.addTime >= model.BeginTime);
+                if (left <= 0)
+                    return;
+                trigger = trigger.WithSimpleSchedule(x => x.WithIntervalInSeconds(model.IntervalSecond).WithRepeatCount(left - 1));
+            }
             else
                 trigger = trigger.WithSimpleSchedule(x => x.WithIntervalInSeconds(model.IntervalSecond).RepeatForever());
             await sched.ScheduleJob(job, trigger.Build()).ConfigureAwait(false);

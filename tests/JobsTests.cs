@@ -56,6 +56,20 @@ namespace Lanravia.Tests
         }
 
         [Fact]
+        public void SimpleScheduleFiresOnlyItsRunTimes()
+        {
+            Site.Login();
+            var form = Job("rt", "Function", "Lanravia.ClearMemoryJobTask");
+            form["RunTimes"] = "2";
+            form["IntervalSecond"] = "1";
+            var id = Add(form);
+            Log(id);
+            Thread.Sleep(4000);
+            Assert.Equal(2, (int)Site.Post("JobOperateLogList", new Dictionary<string, string> { { "page", "1" }, { "JobScheduleId", id } })["content"]["total"]);
+            Site.Post("JobScheduleDelete", new Dictionary<string, string> { { "id", id } });
+        }
+
+        [Fact]
         public void AFailedSaveLeavesTheNextSaveWorking()
         {
             var id = SiteDomain.Instance.SaveAfterFailedSave("fs" + Stamp);
