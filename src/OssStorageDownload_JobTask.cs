@@ -96,6 +96,11 @@ namespace Lanravia
                                 {
                                     fileUrl = "http:" + fileUrl;
                                 }
+                                // 根地址为站内路径(本地上传的"/")时文件就在本站目录下，按物理路径读取
+                                else if (fileUrl.StartsWith("/"))
+                                {
+                                    fileUrl = FileHelper.WwwrootMapPath("~" + fileUrl);
+                                }
                                 try
                                 {
                                     // This check only matches files whose times were set to

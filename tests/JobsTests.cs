@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using Xunit;
 
@@ -67,6 +68,42 @@ namespace Lanravia.Tests
             Thread.Sleep(4000);
             Assert.Equal(2, (int)Site.Post("JobOperateLogList", new Dictionary<string, string> { { "page", "1" }, { "JobScheduleId", id } })["content"]["total"]);
             Site.Post("JobScheduleDelete", new Dictionary<string, string> { { "id", id } });
+        }
+
+        private static readonly string SiteDir = Environment.GetEnvironmentVariable("SITE_DIR") ?? "../../../..";
+        private const string LocalRows = "select group_concat(concat(HasDownloadStatus, ':', DownloadMsg)) from ossstorage where OssStorageMonitorId in (select ID from ossstoragemonitor where Title='zzLocalOss')";
+
+        /// <summary>本地上传方式的云存储任务（表单不提供本地方式，直接写入），监视 /UpLoadFiles/zzlocaloss/、下载到 /OssDown/zzlocaloss/：OssStorage_JobTask 同步其文件列表</summary>
+        private static void LocalMonitor(string fileName)
+        {
+            DropLocalMonitor();
+            Directory.CreateDirectory(Path.Combine(SiteDir, "UpLoadFiles", "zzlocaloss"));
+            File.WriteAllText(Path.Combine(SiteDir, "UpLoadFiles", "zzlocaloss", fileName), "local");
+            Site.Db("insert into ossstoragemonitor (`Limit`, UploadMode, Title, Prefix, IsDownload, DownloadDir, RunStatus, Status, NextTime, IntervalTime) values (10, 'Lanravia.UploadHelper+LocalUpload', 'zzLocalOss', '/UpLoadFiles/zzlocaloss/', 1, '/OssDown/zzlocaloss/', 1, 1, now(), 10)");
+            Site.Post("ClearCache");
+            var list = Add(Job("ol", "Function", "Lanravia.OssStorage_JobTask"));
+            Assert.Equal("0:", Wait(LocalRows));
+            Site.Post("JobScheduleDelete", new Dictionary<string, string> { { "id", list } });
+        }
+
+        private static void DropLocalMonitor()
+        {
+            Site.Db("delete from ossstorage where OssStorageMonitorId in (select ID from ossstoragemonitor where Title='zzLocalOss')");
+            Site.Db("delete from ossstoragemonitor where Title='zzLocalOss'");
+            foreach (var dir in new[] { "UpLoadFiles/zzlocaloss", "OssDown/zzlocaloss", "OssDownLonger" })
+                if (Directory.Exists(Path.Combine(SiteDir, dir))) Directory.Delete(Path.Combine(SiteDir, dir), true);
+        }
+
+        [Fact]
+        public void DownloadJobCopiesTheFilesOfALocalMonitor()
+        {
+            Site.Login();
+            LocalMonitor("a.txt");
+            var id = Add(Job("od", "Function", "Lanravia.OssStorageDownload_JobTask"));
+            Assert.Equal("1:", Wait(LocalRows + " having min(HasDownloadStatus) > 0"));
+            Assert.Equal("local", File.ReadAllText(Path.Combine(SiteDir, "OssDown", "zzlocaloss", "a.txt")));
+            Site.Post("JobScheduleDelete", new Dictionary<string, string> { { "id", id } });
+            DropLocalMonitor();
         }
 
         [Fact]
