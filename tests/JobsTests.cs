@@ -107,11 +107,17 @@ namespace Lanravia.Tests
         }
 
         [Fact]
-        public void AFailedSaveLeavesTheNextSaveWorking()
+        public void DownloadJobWhoseSaveFailsStillLogsIt()
         {
-            var id = SiteDomain.Instance.SaveAfterFailedSave("fs" + Stamp);
-            Assert.True(id > 0);
-            Site.Db("delete from jobschedule where ID=" + id);
+            Site.Login();
+            // 下载目录改长后重建的下载路径超过200字符，批量保存失败；失败的实体留在上下文里时，随后的任务日志也存不进去
+            LocalMonitor(new string('n', 176) + ".txt");
+            Site.Db("update ossstoragemonitor set DownloadDir='/OssDownLonger/zzlocaloss/' where Title='zzLocalOss'");
+            Site.Post("ClearCache");
+            var id = Add(Job("of", "Function", "Lanravia.OssStorageDownload_JobTask"));
+            Assert.StartsWith("1:Validation failed", Log(id));
+            Site.Post("JobScheduleDelete", new Dictionary<string, string> { { "id", id } });
+            DropLocalMonitor();
         }
 
         [Fact]

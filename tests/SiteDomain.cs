@@ -52,14 +52,6 @@ namespace Lanravia.Tests
             return context;
         }
 
-        /// <summary>同一线程上一次保存失败（缺必填字段）后再保存一个完整的计划任务：返回新 ID</summary>
-        public long SaveAfterFailedSave(string jobName)
-        {
-            try { DAL.JobScheduleServices.Insert(new Models.JobSchedule { JobName = jobName }); } catch { }
-            var job = new Models.JobSchedule { JobName = jobName, JobGroup = "测试", Cron = "", ClassNameOrUrl = "Lanravia.ClearMemoryJobTask", ParamData = "", Remark = "", addIp = "", lastIp = "" };
-            try { return DAL.JobScheduleServices.Insert(job); } catch { return -1; }
-        }
-
         /// <summary>在站点的应用程序域里运行一段站点代码（静态 lambda，结果须可序列化），每次用新的数据上下文</summary>
         public object Run(Func<string, object> code, string arg = null)
         {
