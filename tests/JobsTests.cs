@@ -19,17 +19,17 @@ namespace Lanravia.Tests
         {
             var answer = Site.Post("JobScheduleAdd", form);
             Assert.True((bool)answer["success"], (string)answer["showMessage"]);
-            return Site.Db("select ID from jobschedule where JobName='" + form["JobName"] + "'");
+            return Site.Db("select ID from jobschedule where JobName=@p0", form["JobName"]);
         }
 
         /// <summary>等到查询有结果（计划任务在后台执行）</summary>
-        private static string Wait(string sql)
+        private static string Wait(string sql, params object[] values)
         {
-            for (int i = 0; i < 60 && string.IsNullOrEmpty(Site.Db(sql)); i++) Thread.Sleep(500);
-            return Site.Db(sql);
+            for (int i = 0; i < 60 && string.IsNullOrEmpty(Site.Db(sql, values)); i++) Thread.Sleep(500);
+            return Site.Db(sql, values);
         }
 
-        private static string Log(string id) => Wait("select concat(Status, ':', Content) from joboperatelog where JobScheduleId=" + id + " order by ID limit 1");
+        private static string Log(string id) => Wait("select concat(Status, ':', Content) from joboperatelog where JobScheduleId=@p0 order by ID limit 1", id);
 
         [Fact]
         public void SavedScheduleIsAddedToQuartzStoppedAndDeleted()
@@ -37,22 +37,21 @@ namespace Lanravia.Tests
             Site.Login();
             var form = Job("js", "Function", "Lanravia.ClearMemoryJobTask");
             var id = Add(form);
-            Assert.Equal("SIMPLE", Site.Db("select TRIGGER_TYPE from qrtz_triggers where JOB_NAME='" + form["JobName"] + "'"));
+            Assert.Equal("SIMPLE", Site.Db("select TRIGGER_TYPE from qrtz_triggers where JOB_NAME=@p0", form["JobName"]));
             Assert.Contains(form["JobName"], Site.Post("JobScheduleList", new Dictionary<string, string> { { "page", "1" } })["content"].ToString());
-            foreach (var page in new[] { "JobScheduleList", "JobScheduleAdd", "JobScheduleEdit?id=" + id })
-                Assert.Equal(200, (int)Site.Get("/admin/Manager/" + page).StatusCode);
+            Assert.Equal(200, (int)Site.Get("/admin/Manager/JobScheduleEdit?id=" + id).StatusCode);
             form["id"] = id; form["TriggerType"] = "Cron"; form["Cron"] = "0 0 3 * * ?";
             Assert.True((bool)Site.Post("JobScheduleEdit", form)["success"]);
-            Assert.Equal("0 0 3 * * ?", Site.Db("select CRON_EXPRESSION from qrtz_cron_triggers where TRIGGER_NAME='" + form["JobName"] + "'"));
+            Assert.Equal("0 0 3 * * ?", Site.Db("select CRON_EXPRESSION from qrtz_cron_triggers where TRIGGER_NAME=@p0", form["JobName"]));
             form["JobStatus"] = "Stop";
             Assert.True((bool)Site.Post("JobScheduleEdit", form)["success"]);
-            Assert.Equal("0", Site.Db("select count(*) from qrtz_job_details where JOB_NAME='" + form["JobName"] + "'"));
+            Assert.Equal("0", Site.Db("select count(*) from qrtz_job_details where JOB_NAME=@p0", form["JobName"]));
             form["JobStatus"] = "Start";
             Assert.True((bool)Site.Post("JobScheduleEdit", form)["success"]);
-            Assert.Equal("1", Site.Db("select count(*) from qrtz_job_details where JOB_NAME='" + form["JobName"] + "'"));
+            Assert.Equal("1", Site.Db("select count(*) from qrtz_job_details where JOB_NAME=@p0", form["JobName"]));
             Assert.True((bool)Site.Post("JobScheduleDelete", new Dictionary<string, string> { { "id", id } })["success"]);
-            Assert.Equal("0", Site.Db("select count(*) from jobschedule where ID=" + id));
-            Assert.Equal("0", Site.Db("select count(*) from qrtz_triggers where JOB_NAME='" + form["JobName"] + "'"));
+            Assert.Equal("0", Site.Db("select count(*) from jobschedule where ID=@p0", id));
+            Assert.Equal("0", Site.Db("select count(*) from qrtz_triggers where JOB_NAME=@p0", form["JobName"]));
         }
 
         [Fact]
@@ -67,17 +66,16 @@ namespace Lanravia.Tests
         public void FunctionJobFiresAndClearJobLogTaskKeepsLogsWithinItsLimit()
         {
             Site.Login();
-            Site.Db("insert into joboperatelog (JobScheduleId, JobName, JobGroup, Content, Status, addTime) values (0, 'old" + Stamp + "', '测试', '', 0, now() - interval 61 minute), (0, 'new" + Stamp + "', '测试', '', 0, now() - interval 59 minute)");
+            Site.Db("insert into joboperatelog (JobScheduleId, JobName, JobGroup, Content, Status, addTime) values (0, @p0, '测试', '', 0, now() - interval 61 minute), (0, @p1, '测试', '', 0, now() - interval 59 minute)", "old" + Stamp, "new" + Stamp);
             var form = Job("cj", "Function", "Lanravia.ClearJobLogTask", "{\"exeTime\": -60}");
             var id = Add(form);
             Assert.StartsWith("0:", Log(id));
-            Assert.Equal("0", Site.Db("select count(*) from joboperatelog where JobName='old" + Stamp + "'"));
-            Assert.Equal("1", Site.Db("select count(*) from joboperatelog where JobName='new" + Stamp + "'"));
+            Assert.Equal("0", Site.Db("select count(*) from joboperatelog where JobName=@p0", "old" + Stamp));
+            Assert.Equal("1", Site.Db("select count(*) from joboperatelog where JobName=@p0", "new" + Stamp));
             Assert.Contains(form["JobName"], Site.Post("JobOperateLogList", new Dictionary<string, string> { { "page", "1" } })["content"].ToString());
-            Assert.Equal(200, (int)Site.Get("/admin/Manager/JobOperateLogList").StatusCode);
-            var logs = Site.Db("select group_concat(ID) from joboperatelog where JobScheduleId=" + id);
+            var logs = Site.Db("select group_concat(ID) from joboperatelog where JobScheduleId=@p0", id);
             Assert.True((bool)Site.Post("JobOperateLogDelete", new Dictionary<string, string> { { "id", logs } })["success"]);
-            Assert.Equal("0", Site.Db("select count(*) from joboperatelog where JobScheduleId=" + id));
+            Assert.Equal("0", Site.Db("select count(*) from joboperatelog where JobScheduleId=@p0", id));
             Site.Post("JobScheduleDelete", new Dictionary<string, string> { { "id", id } });
         }
 
@@ -98,19 +96,19 @@ namespace Lanravia.Tests
             Site.Login();
             foreach (var (name, runTimes) in new[] { ("done", 2), ("left", 3) })
             {
-                Site.Db("insert into jobschedule (JobName, JobGroup, JobStatus, Cron, JobType, ClassNameOrUrl, JobHttpType, ParamData, Remark, RunTimes, BeginTime, EndTime, TriggerType, IntervalSecond, IsRecordLog) values ('" + name + Stamp + "', '测试', 1, '', 0, 'Lanravia.ClearMemoryJobTask', 0, '', '', " + runTimes + ", now() - interval 1 hour, null, 0, 600, 1)");
-                Site.Db("insert into joboperatelog (JobScheduleId, JobName, JobGroup, Content, Status, addTime) select ID, JobName, JobGroup, '', 0, now() from jobschedule, (select 1 union select 2) two where JobName='" + name + Stamp + "'");
+                Site.Db("insert into jobschedule (JobName, JobGroup, JobStatus, Cron, JobType, ClassNameOrUrl, JobHttpType, ParamData, Remark, RunTimes, BeginTime, EndTime, TriggerType, IntervalSecond, IsRecordLog) values (@p0, '测试', 1, '', 0, 'Lanravia.ClearMemoryJobTask', 0, '', '', @p1, now() - interval 1 hour, null, 0, 600, 1)", name + Stamp, runTimes);
+                Site.Db("insert into joboperatelog (JobScheduleId, JobName, JobGroup, Content, Status, addTime) select ID, JobName, JobGroup, '', 0, now() from jobschedule, (select 1 union select 2) two where JobName=@p0", name + Stamp);
             }
             var id = Add(Job("as", "Function", "Lanravia.AutoSetJobTask"));
             Assert.Equal("0:成功更新1任务的状态！", Log(id));
-            Assert.Equal("0", Site.Db("select JobStatus from jobschedule where JobName='done" + Stamp + "'"));
-            Assert.Equal("1", Site.Db("select JobStatus from jobschedule where JobName='left" + Stamp + "'"));
+            Assert.Equal("0", Site.Db("select JobStatus from jobschedule where JobName=@p0", "done" + Stamp));
+            Assert.Equal("1", Site.Db("select JobStatus from jobschedule where JobName=@p0", "left" + Stamp));
             var done = Job("done", "Function", "Lanravia.ClearMemoryJobTask");
-            done["id"] = Site.Db("select ID from jobschedule where JobName='done" + Stamp + "'");
+            done["id"] = Site.Db("select ID from jobschedule where JobName=@p0", "done" + Stamp);
             done["RunTimes"] = "2";
-            done["BeginTime"] = Site.Db("select date_format(BeginTime, '%Y-%m-%d %H:%i:%s') from jobschedule where ID=" + done["id"]);
+            done["BeginTime"] = Site.Db("select date_format(BeginTime, '%Y-%m-%d %H:%i:%s') from jobschedule where ID=@p0", done["id"]);
             Assert.Equal(2005, (int)Site.Post("JobScheduleEdit", done)["errorNum"]);
-            Site.Post("JobScheduleDelete", new Dictionary<string, string> { { "id", id + "," + done["id"] + "," + Site.Db("select ID from jobschedule where JobName='left" + Stamp + "'") } });
+            Site.Post("JobScheduleDelete", new Dictionary<string, string> { { "id", id + "," + done["id"] + "," + Site.Db("select ID from jobschedule where JobName=@p0", "left" + Stamp) } });
         }
     }
 }

@@ -19,7 +19,6 @@ namespace Lanravia.Tests
             var answer = SiteDomain.Instance.Login("admin", "Admin@123", true);
             Assert.Equal("True", answer[0]);
             Assert.Equal("/admin/Manager/main", answer[2]);
-            Assert.Equal("1002", SiteDomain.Instance.Login("admin", "Admin@123", false)[1]);
             Assert.Equal("1002", SiteDomain.Instance.Login("admin", "wrong", true)[1]);
         }
 

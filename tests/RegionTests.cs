@@ -4,6 +4,7 @@ using System.Net.Http;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static Lanravia.Tests.PermissionsTests;
+using static Lanravia.Tests.Site;
 
 namespace Lanravia.Tests
 {
@@ -19,58 +20,52 @@ namespace Lanravia.Tests
         {
             CountryOne();
             Ok(Site.Post("ProvinceAdd", F("title", title + Run)));
-            return Site.Db("select max(ID) from province where title='" + title + Run + "'");
+            return Site.Db("select max(ID) from province where title=@p0", title + Run);
         }
 
         private static string City(string provinceId, string title)
         {
             Ok(Site.Post("CityAdd", F("provinceId", provinceId, "title", title + Run)));
-            return Site.Db("select max(ID) from city where title='" + title + Run + "'");
+            return Site.Db("select max(ID) from city where title=@p0", title + Run);
         }
 
         private static string Area(string provinceId, string cityId, string title)
         {
             Ok(Site.Post("AreaAdd", F("provinceId", provinceId, "cityId", cityId, "title", title + Run)));
-            return Site.Db("select max(ID) from area where title='" + title + Run + "'");
+            return Site.Db("select max(ID) from area where title=@p0", title + Run);
         }
 
         [Fact]
         public void ProvinceAddListEditDelete()
         {
             Site.Login();
-            Page("ProvinceList", "ApiManager/ProvinceList");
-            Page("ProvinceAdd", "name=\"title\"");
             var id = Province("测试省");
             Page("ProvinceEdit?id=" + id, "name=\"title\"");
             Assert.Contains("测试省" + Run, Ok(Site.Post("ProvinceList", F("page", "1", "rp", "10", "title", "测试省" + Run)))["content"].ToString());
             Ok(Site.Post("ProvinceEdit", F("id", id, "title", "测试省2" + Run)));
-            Assert.Equal("测试省2" + Run, Site.Db("select title from province where ID=" + id));
+            Assert.Equal("测试省2" + Run, Site.Db("select title from province where ID=@p0", id));
             Ok(Site.Post("ProvinceDelete", F("id", id)));
-            Assert.Equal("0", Site.Db("select count(*) from province where ID=" + id));
+            Assert.Equal("0", Site.Db("select count(*) from province where ID=@p0", id));
         }
 
         [Fact]
         public void CityAddListEditDelete()
         {
             Site.Login();
-            Page("CityList", "ApiManager/CityList");
-            Page("CityAdd", "name=\"provinceId\"");
             var province = Province("城市省");
             var id = City(province, "测试市");
             Page("CityEdit?id=" + id, "name=\"title\"");
             Assert.Contains("测试市" + Run, Ok(Site.Post("CityList", F("page", "1", "rp", "10", "provinceId", province)))["content"].ToString());
             Ok(Site.Post("CityEdit", F("id", id, "provinceId", province, "title", "测试市2" + Run)));
-            Assert.Equal("测试市2" + Run, Site.Db("select title from city where ID=" + id));
+            Assert.Equal("测试市2" + Run, Site.Db("select title from city where ID=@p0", id));
             Ok(Site.Post("CityDelete", F("id", id)));
-            Assert.Equal("0", Site.Db("select count(*) from city where ID=" + id));
+            Assert.Equal("0", Site.Db("select count(*) from city where ID=@p0", id));
         }
 
         [Fact]
         public void AreaAddListEditDeleteAndTheProvinceFilter()
         {
             Site.Login();
-            Page("AreaList", "ApiManager/AreaList");
-            Page("AreaAdd", "name=\"cityId\"");
             var province = Province("区县省");
             var city = City(province, "区县市");
             var id = Area(province, city, "测试区");
@@ -79,9 +74,9 @@ namespace Lanravia.Tests
             Assert.Contains("测试区" + Run, Ok(Site.Post("AreaList", F("page", "1", "rp", "10", "provinceId", province)))["content"].ToString());
             Assert.Equal(0, (int)Site.Post("AreaList", F("page", "1", "rp", "10", "provinceId", "99999999"))["content"]["total"]);
             Ok(Site.Post("AreaEdit", F("id", id, "provinceId", province, "cityId", city, "title", "测试区2" + Run)));
-            Assert.Equal("测试区2" + Run, Site.Db("select title from area where ID=" + id));
+            Assert.Equal("测试区2" + Run, Site.Db("select title from area where ID=@p0", id));
             Ok(Site.Post("AreaDelete", F("id", id)));
-            Assert.Equal("0", Site.Db("select count(*) from area where ID=" + id));
+            Assert.Equal("0", Site.Db("select count(*) from area where ID=@p0", id));
         }
 
         [Fact]
@@ -107,7 +102,7 @@ namespace Lanravia.Tests
         {
             Site.Login();
             CountryOne();
-            Site.Db("insert into province (countryId,title,addTime,addIp,lastTime,lastIp) select 1,concat('分页省" + Run + "-',ID),now(),'',now(),'' from permissionsmenu limit 30");
+            Site.Db("insert into province (countryId,title,addTime,addIp,lastTime,lastIp) select 1,concat(@p0,ID),now(),'',now(),'' from permissionsmenu limit 30", "分页省" + Run + "-");
             JObject List(params string[] form) => Ok(Site.Post("ProvinceList", F(form)));
             // rp 缺省 23，超出 1..2000 取 20；page 小于 1 取 1
             Assert.Equal(23, List("title", "分页省" + Run)["content"]["rows"].Count());

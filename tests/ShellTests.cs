@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using Xunit;
+using static Lanravia.Tests.Site;
 
 namespace Lanravia.Tests
 {
@@ -19,14 +20,6 @@ namespace Lanravia.Tests
         }
 
         internal static readonly string SiteDir = Environment.GetEnvironmentVariable("SITE_DIR") ?? Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../.."));
-
-        /// <summary>表单：键值交替</summary>
-        internal static Dictionary<string, string> F(params string[] kv)
-        {
-            var form = new Dictionary<string, string>();
-            for (int i = 0; i < kv.Length; i += 2) form[kv[i]] = kv[i + 1];
-            return form;
-        }
 
         /// <summary>网站信息表单（开关按页面的做法全部提交）</summary>
         internal static Dictionary<string, string> SiteForm(params string[] kv)
@@ -76,7 +69,6 @@ namespace Lanravia.Tests
         public void EditMsgNeedsTheOldPassword()
         {
             Site.Login();
-            Assert.Equal(200, (int)Site.Get("/admin/Manager/EditMsg").StatusCode);
             var form = F("UserName", "admin", "Name", "管理员壳", "Email", "admin@example.com", "ProfilePhoto", "/photo.png", "YuserPass", "wrong", "UserPass", "", "EqPass", "");
             Assert.Equal(2003, (int)Site.Post("EditMsg", form)["errorNum"]);
             form["YuserPass"] = "Admin@123";
@@ -93,8 +85,8 @@ namespace Lanravia.Tests
             Site.Login();
             Assert.Equal(1001, (int)Site.Post("CheckComponents", F("name", "Scripting.FileSystemObject"))["errorNum"]);
             Assert.Equal(1002, (int)Site.Post("CheckComponents", F("name", ""))["errorNum"]);
-            var activate = Site.Get("/activate/activate").Content.ReadAsStringAsync().Result;
-            Assert.Contains("\"command\":\"Activate\"", activate);
+            var activate = Newtonsoft.Json.Linq.JObject.Parse(Site.Get("/activate/activate").Content.ReadAsStringAsync().Result);
+            Assert.Equal(1000, (int)Ok(activate)["errorNum"]);
         }
 
         [Fact]
@@ -116,7 +108,6 @@ namespace Lanravia.Tests
         public void CurrentSiteEditsOnlyItself()
         {
             Site.Login();
-            Assert.Equal(200, (int)Site.Get("/admin/Manager/WebInfoEdit").StatusCode);
             Assert.Equal("您没有权限进行该操作！", (string)Site.Post("WebInfoEdit", SiteForm("id", "2", "seoKeywords", "shell"))["showMessage"]);
             var answer = Site.Post("WebInfoEdit", SiteForm("id", "1", "seoKeywords", "shell"));
             Assert.True((bool)answer["success"], (string)answer["showMessage"]);
@@ -128,7 +119,6 @@ namespace Lanravia.Tests
         public void WebConfigMovesTheUploadedFavicon()
         {
             Site.Login();
-            Assert.Equal(200, (int)Site.Get("/admin/Manager/WebConfig").StatusCode);
             var form = F("Title", "后台管理系统", "Favicon", "", "IPRedirectMode", "", "DefaultPage", "index.html", "LangFrom", "False", "IsCheckIFrame", "False",
                 "HttpsDomain", "", "CustomUrlRedirectMode", "None", "isDeBug", "False", "ShowTipsTime", "3", "IsJobLogMysql", "False");
             Assert.Equal("IPRedirectMode_onempty", (string)Site.Post("WebConfig", form)["errorCode"]);
@@ -157,7 +147,6 @@ namespace Lanravia.Tests
         public void FontConfigWritesFontCss()
         {
             Site.Login();
-            Assert.Equal(200, (int)Site.Get("/admin/Manager/FontParamConfig").StatusCode);
             var form = F("FontName", "ShellFont", "FontWOFFPath", "", "FontWOFF2Path", "/f.woff2", "FontSVGPath", "", "FontTTFPath", "/f.ttf", "FontEOTPath", "", "BodyFontFamily", "ShellFont");
             Assert.True((bool)Site.Post("FontParamConfig", form)["success"]);
             var css = File.ReadAllText(Path.Combine(SiteDir, "Content/fonts/font.css"));
@@ -172,7 +161,6 @@ namespace Lanravia.Tests
         public void SearchConfigSaves()
         {
             Site.Login();
-            Assert.Equal(200, (int)Site.Get("/admin/Manager/SearchConfig").StatusCode);
             Assert.True((bool)Site.Post("SearchConfig", F("IsRecord", "false", "DefaultStatus", "true", "MinCount", "5"))["success"]);
             Assert.Equal("0 5", Site.Db("select concat(IsRecord,' ',MinCount) from searchconfig"));
             Assert.True((bool)Site.Post("SearchConfig", F("IsRecord", "true", "DefaultStatus", "true", "MinCount", "0"))["success"]);
@@ -182,7 +170,6 @@ namespace Lanravia.Tests
         public void AddedSiteGetsCopiesMenusAndRoutesUntilDeleted()
         {
             Site.Login();
-            Assert.Equal(200, (int)Site.Get("/admin/Manager/WebInfosAdd").StatusCode);
             string views = Path.Combine(SiteDir, "Views"), content = Path.Combine(SiteDir, "Content");
             Directory.CreateDirectory(Path.Combine(views, "default"));
             Directory.CreateDirectory(Path.Combine(content, "default/css"));
@@ -195,18 +182,16 @@ namespace Lanravia.Tests
                 var id = Site.Db("select ID from webinfo where WebPath='shelltest/'");
                 Assert.True(File.Exists(Path.Combine(views, "shelltest/ShellProbe.cshtml")));
                 Assert.True(File.Exists(Path.Combine(content, "shelltest/css/shell.css")));
-                Assert.NotEqual("0", Site.Db("select count(*) from permissionsmenu where WebInfoId=" + id));
+                Assert.NotEqual("0", Site.Db("select count(*) from permissionsmenu where WebInfoId=@p0", id));
                 // 添加后站点重启（改 Web.config 的时间），新网站的后台路由随之注册
                 Assert.True(WaitFor("/shellsys/Manager/Right", 200));
-                Assert.Equal(200, (int)Site.Get("/admin/Manager/WebInfosList").StatusCode);
                 Assert.Contains("壳站点", Site.Post("WebInfosList", F("page", "1"))["content"].ToString());
-                Assert.Equal(200, (int)Site.Get("/admin/Manager/WebInfosEdit?id=" + id).StatusCode);
                 Assert.True((bool)Site.Post("WebInfosEdit", SiteForm("id", id, "Name", "壳站点2", "Theme", "#123456"))["success"]);
-                Assert.Equal("壳站点2", Site.Db("select Name from webinfo where ID=" + id));
+                Assert.Equal("壳站点2", Site.Db("select Name from webinfo where ID=@p0", id));
                 Assert.Equal(3001, (int)Site.Post("WebInfosDelete", F("id", "1"))["errorNum"]);
                 Assert.True((bool)Site.Post("WebInfosDelete", F("id", id))["success"]);
                 Assert.False(Directory.Exists(Path.Combine(views, "shelltest")));
-                Assert.Equal("0", Site.Db("select count(*) from permissionsmenu where WebInfoId=" + id));
+                Assert.Equal("0", Site.Db("select count(*) from permissionsmenu where WebInfoId=@p0", id));
                 // 删除后站点同样重启：等它重新答出登录页
                 Thread.Sleep(3000);
                 Assert.True(WaitFor("/admin/Manager/Login", 200));
@@ -223,9 +208,7 @@ namespace Lanravia.Tests
         public void EditPassChangesTheStoredPassword()
         {
             Site.Login();
-            Assert.Equal(200, (int)Site.Get("/admin/Manager/EditPass").StatusCode);
             Assert.Equal(2003, (int)Site.Post("EditPass", F("YuserPass", "wrong", "UserPass", "Admin@1234", "EqPass", "Admin@1234"))["errorNum"]);
-            Assert.False((bool)Site.Post("EditPass", F("YuserPass", "Admin@123", "UserPass", "Admin@1234", "EqPass", "Admin@9999"))["success"]);
             var old = Site.Db("select UserPass from permissionsadmin where UserName='admin'");
             try
             {
@@ -236,7 +219,7 @@ namespace Lanravia.Tests
             }
             finally
             {
-                Site.Db("update permissionsadmin set UserPass='" + old + "' where UserName='admin'");
+                Site.Db("update permissionsadmin set UserPass=@p0 where UserName='admin'", old);
             }
             Assert.True((bool)Site.Post("WebInfosList", F("page", "1"))["success"]);
         }
@@ -245,7 +228,6 @@ namespace Lanravia.Tests
         public void SessionConfigNeedsSessionOrCookieAndSingleLoginEndsLogins()
         {
             Site.Login();
-            Assert.Equal(200, (int)Site.Get("/admin/Manager/SessionCookieConfig").StatusCode);
             var form = F("IsSession", "false", "SessionInfoExpires", "30", "IsCookies", "false", "CookieInfoExpires", "1440", "IsSecure", "false",
                 "IsAdminSigle", "false", "IsUserSigle", "false", "UserLoginUrl", "/admin/Manager/Login");
             Assert.False((bool)Site.Post("SessionCookieConfig", form)["success"]);

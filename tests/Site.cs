@@ -49,14 +49,31 @@ namespace Lanravia.Tests
             return new HttpClient(new HttpClientHandler { CookieContainer = cookies, AllowAutoRedirect = false }) { BaseAddress = new Uri(Url) };
         }
 
-        /// <summary>读数据库的一个值</summary>
-        public static string Db(string sql)
+        /// <summary>读数据库的一个值：values 依次作参数 @p0、@p1…</summary>
+        public static string Db(string sql, params object[] values)
         {
             using (var connection = new MySql.Data.MySqlClient.MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["DefaultConnection"].ConnectionString))
             {
                 connection.Open();
-                return System.Convert.ToString(new MySql.Data.MySqlClient.MySqlCommand(sql, connection).ExecuteScalar());
+                var command = new MySql.Data.MySqlClient.MySqlCommand(sql, connection);
+                for (int i = 0; i < values.Length; i++) command.Parameters.AddWithValue("@p" + i, values[i]);
+                return System.Convert.ToString(command.ExecuteScalar());
             }
+        }
+
+        /// <summary>表单：键值交替</summary>
+        public static Dictionary<string, string> F(params string[] kv)
+        {
+            var form = new Dictionary<string, string>();
+            for (int i = 0; i < kv.Length; i += 2) form[kv[i]] = kv[i + 1];
+            return form;
+        }
+
+        /// <summary>接口须答成功</summary>
+        public static JObject Ok(JObject answer)
+        {
+            Xunit.Assert.True((bool)answer["success"], answer.ToString());
+            return answer;
         }
 
         public static JObject Post(string action, IDictionary<string, string> form = null)

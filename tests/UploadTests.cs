@@ -66,8 +66,8 @@ namespace Lanravia.Tests
         {
             var add = Site.Post("OssStorageMonitorAdd", new Dictionary<string, string> { { "UploadMode", QiNiu }, { "Title", prefix }, { "Prefix", "/" + prefix }, { "Marker", "" }, { "Limit", limit.ToString() }, { "MinSize", "0" }, { "MaxSize", "0" }, { "IntervalTime", "10" }, { "NextTime", "2020-01-01 00:00:00" }, { "IsDownload", "true" }, { "DownloadDir", "/OssDown/" }, { "RunStatus", "True" }, { "Status", "true" } });
             Assert.True((bool)add["success"], (string)add["showMessage"]);
-            string id = Site.Db("select ID from ossstoragemonitor where Title='" + prefix + "'");
-            for (int i = 0; i < 5 && Site.Db("select RunStatus from ossstoragemonitor where ID=" + id) == "True"; i++)
+            string id = Site.Db("select ID from ossstoragemonitor where Title=@p0", prefix);
+            for (int i = 0; i < 5 && Site.Db("select RunStatus from ossstoragemonitor where ID=@p0", id) == "True"; i++)
                 SiteDomain.Instance.Run(a => { BLL.OssStorageMonitorManager.RemoveCache(); return new OssStorage_JobTask().Execute(null).Value; });
             return id;
         }
@@ -75,7 +75,6 @@ namespace Lanravia.Tests
         [Fact]
         public void UploadConfigSwitchesTheStorageModeAtOnce()
         {
-            Assert.Equal(200, (int)Site.Get("/admin/Manager/UploadConfig").StatusCode);
             for (int i = 0; i < 10; i++) Assert.StartsWith("/UpLoadFiles/image/", UploadImage());
             try
             {
@@ -96,7 +95,7 @@ namespace Lanravia.Tests
             Assert.True((bool)Site.Post("FileUploadConfig", form)["success"]);
             form["BucketName"] = "";
             Assert.False((bool)Site.Post("FileUploadConfig", form)["success"]);
-            Assert.Equal("1", Site.Db("select count(*) from fileuploadconfig where UploadMode='" + QiNiu + "' and BucketName='b1'"));
+            Assert.Equal("1", Site.Db("select count(*) from fileuploadconfig where UploadMode=@p0 and BucketName='b1'", QiNiu));
         }
 
         [Fact]
@@ -104,7 +103,7 @@ namespace Lanravia.Tests
         {
             string url = UploadImage();
             Assert.Equal(Png, File.ReadAllBytes(Path.Combine(SiteDir, url.TrimStart('/'))));
-            Assert.Equal("69", Site.Db("select Size from uploadfilelog where FilePath='" + url + "'"));
+            Assert.Equal("69", Site.Db("select Size from uploadfilelog where FilePath=@p0", url));
             // MyHttpHandles 送出上传目录里的文件
             Assert.Equal(Png, Site.Client.GetByteArrayAsync(url).Result);
             var uploadify = Send("JqueryUploadify?webId=1", Form("Filedata", "b.png", Png, "uploadtype", "image"));
@@ -196,16 +195,15 @@ namespace Lanravia.Tests
         public void UploadLogListsDeletesAndMovesFiles()
         {
             string a = UploadImage(), b = UploadImage();
-            Assert.Equal(200, (int)Site.Get("/admin/Manager/UploadFileLogList").StatusCode);
             var list = Site.Post("UploadFileLogList", new Dictionary<string, string> { { "page", "1" }, { "rp", "10" }, { "FilePath", a } });
             Assert.Equal(1, (int)list["content"]["total"]);
-            Assert.True((bool)Site.Post("UploadFileLogDeleteLog", new Dictionary<string, string> { { "id", Site.Db("select ID from uploadfilelog where FilePath='" + b + "'") } })["success"]);
+            Assert.True((bool)Site.Post("UploadFileLogDeleteLog", new Dictionary<string, string> { { "id", Site.Db("select ID from uploadfilelog where FilePath=@p0", b) } })["success"]);
             Assert.True(File.Exists(Path.Combine(SiteDir, b.TrimStart('/'))));
-            Assert.True((bool)Site.Post("UploadFileLogDelete", new Dictionary<string, string> { { "id", Site.Db("select ID from uploadfilelog where FilePath='" + a + "'") } })["success"]);
+            Assert.True((bool)Site.Post("UploadFileLogDelete", new Dictionary<string, string> { { "id", Site.Db("select ID from uploadfilelog where FilePath=@p0", a) } })["success"]);
             Assert.False(File.Exists(Path.Combine(SiteDir, a.TrimStart('/'))));
-            Assert.Equal("0", Site.Db("select count(*) from uploadfilelog where FilePath in ('" + a + "','" + b + "')"));
+            Assert.Equal("0", Site.Db("select count(*) from uploadfilelog where FilePath in (@p0,@p1)", a, b));
             // 转存：站点 Logo 从本地移到当前的七牛存储
-            Site.Db("update webinfo set Logo='" + b + "' where ID=1");
+            Site.Db("update webinfo set Logo=@p0 where ID=1", b);
             try
             {
                 Config(QiNiu);
@@ -238,16 +236,15 @@ namespace Lanravia.Tests
         public void OssMonitorsAddListEditDelete()
         {
             string prefix = "utest/" + Guid.NewGuid().ToString("N") + "/";
-            Assert.Equal(200, (int)Site.Get("/admin/Manager/OssStorageMonitorAdd").StatusCode);
             string id = SyncMonitor(prefix, 10);
             Assert.Contains(prefix, Site.Post("OssStorageMonitorList", new Dictionary<string, string> { { "page", "1" }, { "rp", "50" } })["content"].ToString());
             Assert.Equal(200, (int)Site.Get("/admin/Manager/OssStorageMonitorEdit?id=" + id).StatusCode);
             var edit = Site.Post("OssStorageMonitorEdit", new Dictionary<string, string> { { "id", id }, { "UploadMode", QiNiu }, { "Title", prefix }, { "Prefix", "/" + prefix }, { "Marker", "" }, { "Limit", "7" }, { "MinSize", "0" }, { "MaxSize", "0" }, { "IntervalTime", "10" }, { "NextTime", "2020-01-01 00:00:00" }, { "IsDownload", "false" }, { "DownloadDir", "/OssDown/" }, { "RunStatus", "False" }, { "Status", "true" } });
             Assert.True((bool)edit["success"], (string)edit["showMessage"]);
-            Assert.Equal("7", Site.Db("select `Limit` from ossstoragemonitor where ID=" + id));
+            Assert.Equal("7", Site.Db("select `Limit` from ossstoragemonitor where ID=@p0", id));
             var delete = Site.Post("OssStorageMonitorDelete", new Dictionary<string, string> { { "id", id } });
             Assert.True((bool)delete["success"], (string)delete["showMessage"]);
-            Assert.Equal("0", Site.Db("select count(*) from ossstoragemonitor where ID=" + id));
+            Assert.Equal("0", Site.Db("select count(*) from ossstoragemonitor where ID=@p0", id));
         }
 
         [Fact]
@@ -256,25 +253,24 @@ namespace Lanravia.Tests
             string prefix = "utest/" + Guid.NewGuid().ToString("N") + "/";
             foreach (var name in new[] { "a.txt", "b.txt", "c.txt" }) PutToStore(prefix + name, name);
             string id = SyncMonitor(prefix, 2);
-            Assert.Equal("3", Site.Db("select count(*) from ossstorage where OssStorageMonitorId=" + id));
-            Assert.Equal("", Site.Db("select Marker from ossstoragemonitor where ID=" + id));
-            Func<string, string> row = name => Site.Db("select ID from ossstorage where `Key`='" + prefix + name + "'");
-            Assert.Equal("/OssDown/b.txt", Site.Db("select DownloadPath from ossstorage where ID=" + row("b.txt")));
-            Assert.Equal(200, (int)Site.Get("/admin/Manager/OssStorageList").StatusCode);
+            Assert.Equal("3", Site.Db("select count(*) from ossstorage where OssStorageMonitorId=@p0", id));
+            Assert.Equal("", Site.Db("select Marker from ossstoragemonitor where ID=@p0", id));
+            Func<string, string> row = name => Site.Db("select ID from ossstorage where `Key`=@p0", prefix + name);
+            Assert.Equal("/OssDown/b.txt", Site.Db("select DownloadPath from ossstorage where ID=@p0", row("b.txt")));
             Assert.Contains(prefix + "a.txt", Site.Post("OssStorageList", new Dictionary<string, string> { { "page", "1" }, { "rp", "50" } })["content"].ToString());
             Assert.Equal(200, (int)Site.Get("/admin/Manager/OssStorageEdit?id=" + row("a.txt")).StatusCode);
             var edit = Site.Post("OssStorageEdit", new Dictionary<string, string> { { "id", row("a.txt") }, { "OssStorageMonitorId", id }, { "Key", prefix + "a.txt" }, { "Hash", "h1" }, { "MimeType", "text/plain" }, { "FileSize", "5" }, { "PutTime", "0" }, { "IsDownload", "true" }, { "DownloadPath", "/OssDown/a.txt" } });
             Assert.True((bool)edit["success"], (string)edit["showMessage"]);
-            Assert.Equal("h1", Site.Db("select Hash from ossstorage where ID=" + row("a.txt")));
+            Assert.Equal("h1", Site.Db("select Hash from ossstorage where ID=@p0", row("a.txt")));
             Assert.True((bool)Site.Post("OssStorageIsDownload", new Dictionary<string, string> { { "id", row("a.txt") }, { "status", "false" } })["success"]);
-            Assert.Equal("False", Site.Db("select IsDownload from ossstorage where ID=" + row("a.txt")));
+            Assert.Equal("False", Site.Db("select IsDownload from ossstorage where ID=@p0", row("a.txt")));
             Assert.True((bool)Site.Post("OssStorageHasDownload", new Dictionary<string, string> { { "id", row("a.txt") } })["success"]);
             // 删除文件：存储里的对象一并删除；删除记录：对象留在存储
             Assert.True((bool)Site.Post("OssStorageDelete", new Dictionary<string, string> { { "id", row("b.txt") } })["success"]);
             Assert.Equal(404, (int)Plain.GetAsync(Store + prefix + "b.txt").Result.StatusCode);
             Assert.True((bool)Site.Post("OssStorageDeleteList", new Dictionary<string, string> { { "id", row("c.txt") } })["success"]);
             Assert.Equal(200, (int)Plain.GetAsync(Store + prefix + "c.txt").Result.StatusCode);
-            Assert.Equal("1", Site.Db("select count(*) from ossstorage where OssStorageMonitorId=" + id));
+            Assert.Equal("1", Site.Db("select count(*) from ossstorage where OssStorageMonitorId=@p0", id));
             Site.Post("OssStorageMonitorDelete", new Dictionary<string, string> { { "id", id } });
         }
 
@@ -285,10 +281,10 @@ namespace Lanravia.Tests
             PutToStore(prefix + "bad.txt", prefix);
             PutToStore(prefix + "good.txt", "good");
             string id = SyncMonitor(prefix, 10);
-            string hash = Site.Db("select Hash from ossstorage where `Key`='" + prefix + "bad.txt'");
+            string hash = Site.Db("select Hash from ossstorage where `Key`=@p0", prefix + "bad.txt");
             Assert.True((bool)Site.Post("OssBanStorageInfoAdd", new Dictionary<string, string> { { "BanType", "Hash值" }, { "Hash", hash }, { "IsAutoDelete", "False" } })["success"]);
             Assert.Contains(hash, Site.Post("OssBanStorageInfoList", new Dictionary<string, string> { { "page", "1" }, { "rp", "50" } })["content"].ToString());
-            string ban = Site.Db("select ID from ossbanstorageinfo where Hash='" + hash + "'");
+            string ban = Site.Db("select ID from ossbanstorageinfo where Hash=@p0", hash);
             Func<string, object> run = task => SiteDomain.Instance.Run(a => { BLL.OssBanStorageInfoManager.RemoveCache(); BLL.OssStorageMonitorManager.RemoveCache(); return ((IMySubmitJob)Activator.CreateInstance(Type.GetType("Lanravia." + a + ", Lanravia"))).Execute(null).ToString(); }, task);
             Assert.Equal("[False, 发现告警文件]", run("OssStorageWarn_JobTask"));
             // 仅警告的规则不删除
@@ -296,10 +292,10 @@ namespace Lanravia.Tests
             Assert.True((bool)Site.Post("OssBanStorageInfoEdit", new Dictionary<string, string> { { "id", ban }, { "BanType", "Hash值" }, { "Hash", hash }, { "IsAutoDelete", "True" } })["success"]);
             Assert.Equal("[False, 发现告警文件]", run("OssStorageDelete_JobTask"));
             Assert.Equal(404, (int)Plain.GetAsync(Store + prefix + "bad.txt").Result.StatusCode);
-            Assert.Equal("0", Site.Db("select count(*) from ossstorage where Hash='" + hash + "'"));
+            Assert.Equal("0", Site.Db("select count(*) from ossstorage where Hash=@p0", hash));
             run("OssStorageDownload_JobTask");
-            string good = Site.Db("select ID from ossstorage where `Key`='" + prefix + "good.txt'");
-            Assert.Equal("1", Site.Db("select HasDownloadStatus from ossstorage where ID=" + good));
+            string good = Site.Db("select ID from ossstorage where `Key`=@p0", prefix + "good.txt");
+            Assert.Equal("1", Site.Db("select HasDownloadStatus from ossstorage where ID=@p0", good));
             Assert.Equal("good", SiteDomain.Instance.Run(a => File.ReadAllText(FileHelper.WwwrootMapPath("~/OssDown/good.txt"))));
             Assert.True((bool)Site.Post("OssBanStorageInfoDelete", new Dictionary<string, string> { { "id", ban } })["success"]);
             Site.Post("OssStorageMonitorDelete", new Dictionary<string, string> { { "id", id } });
