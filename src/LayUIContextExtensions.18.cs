@@ -280,7 +280,7 @@ namespace Lanravia
 
                     HtmlStringBuilder.Append("<script language=\"javascript\" type=\"text/javascript\">" + Environment.NewLine);
                     HtmlStringBuilder.Append("$(document).ready(function(){" + Environment.NewLine);
-                    HtmlStringBuilder.AppendFormat("$(\"#{0}\").val(Base64.decode(\"{1}\"));", currentID, EncodingHelper.EncodeBase64(ss ?? "")).AppendLine();//Base64编码
+                    HtmlStringBuilder.AppendFormat("$(\"#{0}\").val(Base64.decode(\"{1}\"));", currentID, (ss ?? "").EncodeBase64()).AppendLine();//Base64编码
                     HtmlStringBuilder.Append("\t});" + Environment.NewLine);
                     HtmlStringBuilder.Append("\t</script>" + Environment.NewLine);
                 }

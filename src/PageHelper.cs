@@ -33,5 +33,13 @@ namespace Lanravia
             }
             return meta;
         }
+
+        /// <summary>
+        /// 检测网站是否可访问（后台系统请求）
+        /// </summary>
+        public static bool Check404(this WebInfo webInfo)
+        {
+            return WebInfoManager.Check404(webInfo);
+        }
     }
 }

@@ -102,6 +102,14 @@ namespace Lanravia
             });
             return fv;
         }
+
+        /// <summary>
+        /// 获取表单验证（分组"1"）
+        /// </summary>
+        public static UIContextBase.FormValidator GetFormValidator()
+        {
+            return GetFormValidator("1");
+        }
         #endregion
 
         #region   添加修改   public static ResultModel Update(SearchConfig model)

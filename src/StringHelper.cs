@@ -112,5 +112,21 @@ namespace Lanravia
             }
             return SimplifiedAndTraditionalConversionManager.ConvertAppend(ConvertChars(value, toSimplified), Lanravia.Enum.Language.Zh_Cn);
         }
+
+        /// <summary>
+        /// 转为可在js字符串中使用的值
+        /// </summary>
+        public static string GetJsUseValue(this string str)
+        {
+            return EncodingHelper.GetJsUseValue(str);
+        }
+
+        /// <summary>
+        /// Base64编码
+        /// </summary>
+        public static string EncodeBase64(this string SourceString)
+        {
+            return EncodingHelper.EncodeBase64(SourceString);
+        }
     }
 }

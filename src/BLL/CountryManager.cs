@@ -71,8 +71,8 @@ namespace Lanravia.BLL
             // empty (0–10 and 0–8 characters). Both names are required (1–50 and 1–100
             // characters).
             return UIContextBase.SimpleFormValidator("基本信息", Command + "GetFormValidator").SetGroup(groupName)
-                .AddFormValidatorItem(op => { op.Creat("国际代码", "CountryCode", DoNetControl.TextBox).SetDefaultValue("").SetOnShow("请输入国际代码", "请输入国际代码", "").SetInputValidator(new InputValidator(FormValidType.Size, "0", "10", "国际代码请输入10字符以内")); })
-                .AddFormValidatorItem(op => { op.Creat("电话区号", "PhoneCode", DoNetControl.TextBox).SetDefaultValue("").SetOnShow("请输入电话区号", "请输入电话区号", "").SetInputValidator(new InputValidator(FormValidType.Size, "0", "8", "电话区号请输入8字符以内")); })
+                .AddFormValidatorItem(op => { op.Creat("国际代码", "CountryCode", DoNetControl.TextBox).SetDefaultValue("").SetOnShow("请输入国际代码", "请输入国际代码").SetInputValidator(new InputValidator(FormValidType.Size, "0", "10", "国际代码请输入10字符以内")); })
+                .AddFormValidatorItem(op => { op.Creat("电话区号", "PhoneCode", DoNetControl.TextBox).SetDefaultValue("").SetOnShow("请输入电话区号", "请输入电话区号").SetInputValidator(new InputValidator(FormValidType.Size, "0", "8", "电话区号请输入8字符以内")); })
                 .AddFormValidatorItem(op => { op.Creat("名称", "title", DoNetControl.TextBox).SetDefaultValue("").SetOnShow("请输入名称", "请输入名称", "请输入名称").SetInputValidator(new InputValidator(FormValidType.Size, "1", "50", "名称请输入50字符以内")); })
                 .AddFormValidatorItem(op => { op.Creat("英文名称", "titleEn", DoNetControl.TextBox).SetDefaultValue("").SetOnShow("请输入英文名称", "请输入英文名称", "请输入英文名称").SetInputValidator(new InputValidator(FormValidType.Size, "1", "100", "英文名称请输入100字符以内")); })
                 ;

@@ -132,7 +132,7 @@ namespace Lanravia.BLL
             {
                 // The site choices come from the same list the grid uses to show site names.
                 op.Creat("网站目录", "WebInfoId", Enum.DoNetControl.ChosenSelect).SetDefaultValue("").SetParam(WebInfoManager.GetWebInfoList())
-                .SetOnShow("请选择网站目录", "请选择网站目录", "").SetInputValidator(new InputValidator(Enum.FormValidType.Size, "0", int.MaxValue.ToString(), "请选择网站目录"));
+                .SetOnShow("请选择网站目录", "请选择网站目录").SetInputValidator(new InputValidator(Enum.FormValidType.Size, "0", int.MaxValue.ToString(), "请选择网站目录"));
             }).AddFormValidatorItem(op =>
             {
                 op.Creat("搜索词", "Title", Enum.DoNetControl.TextBox).SetDefaultValue("")
@@ -148,13 +148,22 @@ namespace Lanravia.BLL
             }).AddFormValidatorItem(op =>
             {
                 op.Creat("是否置顶", "IsTop", Enum.DoNetControl.Switch).SetDefaultValue("")
-                    .SetOnShow("置顶|不置顶", "请选择是否置顶", "");
+                    .SetOnShow("置顶|不置顶", "请选择是否置顶");
             }).AddFormValidatorItem(op =>
             {
                 op.Creat("状态", "Status", Enum.DoNetControl.Switch).SetDefaultValue("")
-                    .SetOnShow("正常|禁用", "请选择状态", "");
+                    .SetOnShow("正常|禁用", "请选择状态");
             });
             return validator;
+        }
+
+        /// <summary>
+        /// 获取表单验证（分组"1"）
+        /// </summary>
+        /// <returns>FormValidator.</returns>
+        public static FormValidator GetFormValidator()
+        {
+            return GetFormValidator("1");
         }
 
         /// <summary>

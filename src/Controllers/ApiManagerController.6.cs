@@ -184,7 +184,7 @@ namespace Lanravia.Controllers
             SearchConfig postModel = new SearchConfig();
 
             //读取表单数据
-            UI.GetPostValue(postModel, SearchConfigManager.GetFormValidator("1").formValidatorArray);
+            UI.GetPostValue(postModel, SearchConfigManager.GetFormValidator().formValidatorArray);
 
             result = SearchConfigManager.Update(postModel);
             if (result.success)
@@ -310,7 +310,7 @@ namespace Lanravia.Controllers
             string log = "修改搜索词管理[ID:" + postModel.ID.ToString() + "]";
 
             //读取表单数据
-            UI.GetPostValue(postModel, SearchKeysManager.GetFormValidator("1").formValidatorArray);
+            UI.GetPostValue(postModel, SearchKeysManager.GetFormValidator().formValidatorArray);
 
             result = SearchKeysManager.Update(postModel);
             if (result.success)
@@ -350,7 +350,7 @@ namespace Lanravia.Controllers
             SearchKeys postModel = new SearchKeys();
 
             //读取表单数据
-            UI.GetPostValue(postModel, SearchKeysManager.GetFormValidator("1").formValidatorArray);
+            UI.GetPostValue(postModel, SearchKeysManager.GetFormValidator().formValidatorArray);
 
             //记录日志
             string log = "添加搜索词管理[" + postModel.Title + "]";

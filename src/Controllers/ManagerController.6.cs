@@ -35,7 +35,7 @@ namespace Lanravia.Controllers
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
             // When Check404 reports false the action returns 404 at once, and no grid, form or
             // script is built.
-            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
+            if (!Model.Check404()) return new HttpNotFoundResult();
             ListModel Result = new ListModel(Model, "语言包信息列表");
             // Key holds the scripts the grid needs and Value holds its HTML. Both come from one
             // ToHtml call, so the script list always matches the markup it was built with.
@@ -69,7 +69,7 @@ namespace Lanravia.Controllers
         public ActionResult LangPackCollectEdit(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
+            if (!Model.Check404()) return new HttpNotFoundResult();
             AddModel Result = new AddModel(Model, "编辑语言包信息");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
@@ -128,7 +128,7 @@ namespace Lanravia.Controllers
         public ActionResult LangPackCollectAdd(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
+            if (!Model.Check404()) return new HttpNotFoundResult();
             AddModel Result = new AddModel(Model, "添加语言包信息");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
@@ -162,7 +162,7 @@ namespace Lanravia.Controllers
         public ActionResult LanguageInfoList(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
+            if (!Model.Check404()) return new HttpNotFoundResult();
             ListModel Result = new ListModel(Model, "语言列表");
             // Built the same way as the language pack list: the grid's scripts in Key and its
             // markup in Value.
@@ -188,7 +188,7 @@ namespace Lanravia.Controllers
         public ActionResult LanguageInfoEdit(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
+            if (!Model.Check404()) return new HttpNotFoundResult();
             AddModel Result = new AddModel(Model, "编辑语言");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
@@ -235,7 +235,7 @@ namespace Lanravia.Controllers
         public ActionResult LanguageInfoAdd(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
+            if (!Model.Check404()) return new HttpNotFoundResult();
             AddModel Result = new AddModel(Model, "添加语言");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
@@ -265,7 +265,7 @@ namespace Lanravia.Controllers
         public ActionResult SimplifiedAndTraditionalConversionList(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
+            if (!Model.Check404()) return new HttpNotFoundResult();
             ListModel Result = new ListModel(Model, "简繁补充翻译信息列表");
             // Built the same way as the other lists, with only the manager and page title
             // changing.
@@ -291,7 +291,7 @@ namespace Lanravia.Controllers
         public ActionResult SimplifiedAndTraditionalConversionEdit(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
+            if (!Model.Check404()) return new HttpNotFoundResult();
             AddModel Result = new AddModel(Model, "编辑简繁补充翻译信息");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
@@ -335,7 +335,7 @@ namespace Lanravia.Controllers
         public ActionResult SimplifiedAndTraditionalConversionAdd(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
+            if (!Model.Check404()) return new HttpNotFoundResult();
             AddModel Result = new AddModel(Model, "添加简繁补充翻译信息");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
@@ -370,7 +370,7 @@ namespace Lanravia.Controllers
         public ActionResult LinkUrl301ToOtherList(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
+            if (!Model.Check404()) return new HttpNotFoundResult();
             ListModel Result = new ListModel(Model, "SEO301管理");
             // List of 301 redirect rules, built the same way as the other grids.
             KeyValuePair<MyDictionary<string, ScriptType>, string> GridHtml = LinkUrl301ToOtherManager.GetGrid()
@@ -395,7 +395,7 @@ namespace Lanravia.Controllers
         public ActionResult LinkUrl301ToOtherEdit(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
+            if (!Model.Check404()) return new HttpNotFoundResult();
             // The edit page reuses the list title "SEO301管理" rather than a separate edit title.
             // The add page below does the same.
             AddModel Result = new AddModel(Model, "SEO301管理");
@@ -440,7 +440,7 @@ namespace Lanravia.Controllers
         public ActionResult LinkUrl301ToOtherAdd(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
+            if (!Model.Check404()) return new HttpNotFoundResult();
             AddModel Result = new AddModel(Model, "SEO301管理");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
@@ -473,7 +473,7 @@ namespace Lanravia.Controllers
         public ActionResult OssBanStorageInfoList(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
+            if (!Model.Check404()) return new HttpNotFoundResult();
             ListModel Result = new ListModel(Model, "云存储告警信息列表");
             // List of cloud-storage alert records, built the same way as the other grids.
             KeyValuePair<MyDictionary<string, ScriptType>, string> GridHtml = OssBanStorageInfoManager.GetGrid()
@@ -498,7 +498,7 @@ namespace Lanravia.Controllers
         public ActionResult OssBanStorageInfoEdit(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
+            if (!Model.Check404()) return new HttpNotFoundResult();
             AddModel Result = new AddModel(Model, "编辑云存储告警信息");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
@@ -541,7 +541,7 @@ namespace Lanravia.Controllers
         public ActionResult OssBanStorageInfoAdd(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
+            if (!Model.Check404()) return new HttpNotFoundResult();
             AddModel Result = new AddModel(Model, "添加云存储告警信息");
             StringBuilder JavascriptString = new StringBuilder();
             JavascriptString.Append(ScriptHelper.GetInIframeScript(Result.GetSysUrl()));
@@ -576,7 +576,7 @@ namespace Lanravia.Controllers
         public ActionResult OssStorageList(long webId)
         {
             WebInfo Model = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(Model, true)) return new HttpNotFoundResult();
+            if (!Model.Check404()) return new HttpNotFoundResult();
             ListModel Result = new ListModel(Model, "云存储文件列表");
             // File list for cloud storage. Only a list page is shown for it here, with no edit or
             // add action in this region.

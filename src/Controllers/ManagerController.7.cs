@@ -26,7 +26,7 @@ namespace Lanravia.Controllers
         public ActionResult OssStorageEdit(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w, true))
+            if (!WebInfoManager.Check404(w))
             {
                 return HttpNotFound();
             }
@@ -62,7 +62,7 @@ namespace Lanravia.Controllers
         public ActionResult OssStorageMonitorList(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w, true))
+            if (!WebInfoManager.Check404(w))
             {
                 return HttpNotFound();
             }
@@ -89,7 +89,7 @@ namespace Lanravia.Controllers
         public ActionResult OssStorageMonitorEdit(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w, true))
+            if (!WebInfoManager.Check404(w))
             {
                 return HttpNotFound();
             }
@@ -126,7 +126,7 @@ namespace Lanravia.Controllers
         public ActionResult OssStorageMonitorAdd(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w, true))
+            if (!WebInfoManager.Check404(w))
             {
                 return HttpNotFound();
             }
@@ -151,7 +151,7 @@ namespace Lanravia.Controllers
         public ActionResult PageClientIdSecurityList(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w, true))
+            if (!WebInfoManager.Check404(w))
             {
                 return HttpNotFound();
             }
@@ -174,7 +174,7 @@ namespace Lanravia.Controllers
         public ActionResult PageClientIdSecurityEdit(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w, true))
+            if (!WebInfoManager.Check404(w))
             {
                 return HttpNotFound();
             }
@@ -216,7 +216,7 @@ namespace Lanravia.Controllers
         public ActionResult PageClientIdSecurityAdd(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w, true))
+            if (!WebInfoManager.Check404(w))
             {
                 return HttpNotFound();
             }
@@ -247,7 +247,7 @@ namespace Lanravia.Controllers
         public ActionResult PageIpSecurityList(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w, true))
+            if (!WebInfoManager.Check404(w))
             {
                 return HttpNotFound();
             }
@@ -270,7 +270,7 @@ namespace Lanravia.Controllers
         public ActionResult PageIpSecurityEdit(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w, true))
+            if (!WebInfoManager.Check404(w))
             {
                 return HttpNotFound();
             }
@@ -311,7 +311,7 @@ namespace Lanravia.Controllers
         public ActionResult PageIpSecurityAdd(long webId)
         {
             WebInfo w = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(w, true))
+            if (!WebInfoManager.Check404(w))
             {
                 return HttpNotFound();
             }

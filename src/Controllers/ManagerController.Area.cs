@@ -22,7 +22,7 @@ namespace Lanravia.Controllers
         public ActionResult AreaList(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
                 return new HttpNotFoundResult();
             var listModel = new ListModel(webInfo, "县/区列表");
             // The grid text comes from the site's language plus its search, button, grid and alert
@@ -44,7 +44,7 @@ namespace Lanravia.Controllers
         public ActionResult AreaEdit(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
                 return new HttpNotFoundResult();
             var addModel = new AddModel(webInfo, "编辑县/区");
             StringBuilder strScriptCss = new StringBuilder();
@@ -87,7 +87,7 @@ namespace Lanravia.Controllers
         public ActionResult AreaAdd(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
                 return new HttpNotFoundResult();
             var addModel = new AddModel(webInfo, "添加县/区");
             StringBuilder strScriptCss = new StringBuilder();

@@ -22,7 +22,7 @@ namespace Lanravia.Controllers
         public ActionResult CityList(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
                 return new HttpNotFoundResult();
             var listModel = new ListModel(webInfo, "城市列表");
             // The grid is localized with the site language and its search, button, grid and alert
@@ -46,7 +46,7 @@ namespace Lanravia.Controllers
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
             // Return a 404 before anything is built, since the language and translation settings
             // below are read from webInfo.
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
                 return new HttpNotFoundResult();
             var addModel = new AddModel(webInfo, "编辑城市");
             StringBuilder strScriptCss = new StringBuilder();
@@ -85,7 +85,7 @@ namespace Lanravia.Controllers
         public ActionResult CityAdd(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
                 return new HttpNotFoundResult();
             var addModel = new AddModel(webInfo, "添加城市");
             StringBuilder strScriptCss = new StringBuilder();

@@ -27,7 +27,7 @@ namespace Lanravia.Controllers
         {
             // Same site lookup and 404 guard as the permission pages.
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
                 return new HttpNotFoundResult();
             var title = "搜索收录配置列表";
             ListModel model = new ListModel(webInfo, title, "", "");

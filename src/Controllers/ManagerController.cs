@@ -30,7 +30,7 @@ namespace Lanravia.Controllers
             // Site lookup is by cached id. Check404 failing, for example when no site was found,
             // ends the request with a 404 before any page work.
             var webinfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webinfo, true))
+            if (!WebInfoManager.Check404(webinfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -60,7 +60,7 @@ namespace Lanravia.Controllers
         public ActionResult DataImportLogAdd(long webId)
         {
             var webinfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webinfo, true))
+            if (!WebInfoManager.Check404(webinfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -92,7 +92,7 @@ namespace Lanravia.Controllers
         public ActionResult DataImportLogView(long webId)
         {
             var webinfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webinfo, true))
+            if (!WebInfoManager.Check404(webinfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -141,7 +141,7 @@ namespace Lanravia.Controllers
         public ActionResult EmailConfig(long webId)
         {
             var webinfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webinfo, true))
+            if (!WebInfoManager.Check404(webinfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -173,7 +173,7 @@ namespace Lanravia.Controllers
         public ActionResult FileUploadConfig(long webId)
         {
             var webinfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webinfo, true))
+            if (!WebInfoManager.Check404(webinfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -219,7 +219,7 @@ namespace Lanravia.Controllers
         public ActionResult FontParamConfig(long webId)
         {
             var webinfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webinfo, true))
+            if (!WebInfoManager.Check404(webinfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -250,7 +250,7 @@ namespace Lanravia.Controllers
         public ActionResult SessionCookieConfig(long webId)
         {
             var webinfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webinfo, true))
+            if (!WebInfoManager.Check404(webinfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -282,7 +282,7 @@ namespace Lanravia.Controllers
         public ActionResult SqlBackupLogList(long webId)
         {
             var webinfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webinfo, true))
+            if (!WebInfoManager.Check404(webinfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -307,7 +307,7 @@ namespace Lanravia.Controllers
         public ActionResult SqlBackupLogEdit(long webId)
         {
             var webinfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webinfo, true))
+            if (!WebInfoManager.Check404(webinfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -338,7 +338,7 @@ namespace Lanravia.Controllers
         public ActionResult SqlBackupLogView(long webId)
         {
             var webinfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webinfo, true))
+            if (!WebInfoManager.Check404(webinfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -390,7 +390,7 @@ namespace Lanravia.Controllers
         public ActionResult SqlBackupLogAdd(long webId)
         {
             var webinfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webinfo, true))
+            if (!WebInfoManager.Check404(webinfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -422,7 +422,7 @@ namespace Lanravia.Controllers
         public ActionResult TranslateConfig(long webId)
         {
             var webinfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webinfo, true))
+            if (!WebInfoManager.Check404(webinfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -454,7 +454,7 @@ namespace Lanravia.Controllers
         public ActionResult TranslateParamConfig(long webId)
         {
             var webinfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webinfo, true))
+            if (!WebInfoManager.Check404(webinfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -504,7 +504,7 @@ namespace Lanravia.Controllers
         public ActionResult UploadConfig(long webId)
         {
             var webinfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webinfo, true))
+            if (!WebInfoManager.Check404(webinfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -535,7 +535,7 @@ namespace Lanravia.Controllers
         public ActionResult UploadFileLogList(long webId)
         {
             var webinfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webinfo, true))
+            if (!WebInfoManager.Check404(webinfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -560,7 +560,7 @@ namespace Lanravia.Controllers
         public ActionResult WebConfig(long webId)
         {
             var webinfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webinfo, true))
+            if (!WebInfoManager.Check404(webinfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -591,7 +591,7 @@ namespace Lanravia.Controllers
         public ActionResult WebInfosList(long webId)
         {
             var webinfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webinfo, true))
+            if (!WebInfoManager.Check404(webinfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -616,7 +616,7 @@ namespace Lanravia.Controllers
         public ActionResult WebInfosEdit(long webId)
         {
             var webinfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webinfo, true))
+            if (!WebInfoManager.Check404(webinfo))
             {
                 return new HttpNotFoundResult();
             }
