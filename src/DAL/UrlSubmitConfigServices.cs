@@ -136,13 +136,24 @@ namespace Lanravia.DAL
         {
             // No ordering is passed. ID is the key, so at most one row can match and the order
             // cannot change the result.
-            IList<UrlSubmitConfig> getlist = UrlSubmitConfigServices.GetAllList(count: 1, linqWhere: model => model.ID == Id);
+            IList<UrlSubmitConfig> getlist = UrlSubmitConfigServices.GetAllList(top: 1, predicate: model => model.ID == Id);
             // Null means no row has this ID, or no list was returned.
             if (getlist != null && getlist.Count > 0)
             {
                 return getlist[0];
             }
             return null;
+        }
+
+        /// <summary>
+        /// 根据条件获取前top条数据
+        /// </summary>
+        /// <param name="top">返回记录数量</param>
+        /// <param name="predicate">条件</param>
+        /// <returns></returns>
+        public static IList<UrlSubmitConfig> GetAllList(int top, Expression<Func<UrlSubmitConfig, bool>> predicate)
+        {
+            return GetAllList(top, predicate, null, false);
         }
     }
 }
