@@ -365,6 +365,13 @@ namespace Lanravia
                 .Append("</label>")
                 .ToString();
         }
+        /// <summary>
+        /// 开关显示"是/否"，无change事件、无v-for
+        /// </summary>
+        private static string GetSwicthVue(string vueVModelValue)
+        {
+            return GetSwicthVue(vueVModelValue, "'否'", "'是'", "", "");
+        }
 
         /// <summary>
         /// Pairs the required asset list with the rendered markup so the caller can include both.

@@ -57,7 +57,7 @@ namespace Lanravia
                     switch (li.type)
                     {
                         case SkuTableTbodyType.Switch:
-                            sbHtml.Append($"<td>{GetSwicthVue($"{vmodelPre}.{li.field}", "'否'", "'是'", "", "")}</td>");
+                            sbHtml.Append($"<td>{GetSwicthVue($"{vmodelPre}.{li.field}")}</td>");
                             break;
                         case SkuTableTbodyType.Number:
                             // The verify rules are joined with '|' into lay-verify, so [required,

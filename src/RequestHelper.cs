@@ -173,6 +173,15 @@ namespace Lanravia
 
             return StringHelper.GetLongList(value, sp);
         }
+        /// <summary>
+        /// 获取Post参数（逗号分隔）
+        /// </summary>
+        /// <param name="key"></param>
+        /// <returns></returns>
+        public static List<long> GetLongList(string key)
+        {
+            return GetLongList(key, ',');
+        }
 
         /// <summary>
         /// 获取Post参数

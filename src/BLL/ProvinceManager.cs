@@ -56,6 +56,13 @@ namespace Lanravia.BLL
                         ;
             return model;
         }
+        /// <summary>
+        /// 页面表单（分组"1"）
+        /// </summary>
+        public static UIContextBase.FormValidator GetFormValidator()
+        {
+            return GetFormValidator("1");
+        }
         public static void RemoveCache()
         {
             CacheHelper.Remove(Command + "_ls_");

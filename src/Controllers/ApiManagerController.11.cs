@@ -27,7 +27,7 @@ namespace Lanravia.Controllers
             // something to delete.
             var ap = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             // The IDs to delete come from the posted "id" field as a list of longs.
-            List<long> idList = PostHelper.GetLongList("id", ',');
+            List<long> idList = PostHelper.GetLongList("id");
             // A null or empty list is rejected with code 10000; nothing is deleted and no log
             // entry is written.
             if (idList == null || idList.Count == 0)
