@@ -168,5 +168,13 @@ namespace Lanravia
         {
             return UI.SetChangeValue(oldModel, newModel, items, exceptNames, ignoreDisable);
         }
+
+        /// <summary>
+        /// 构建初始化属性（文本框）
+        /// </summary>
+        public static UIContextBase.FormValidatorItem Creat<T>(this UIContextBase.FormValidatorItem op, string title, System.Linq.Expressions.Expression<Func<T, object>> serviceFun) where T : IModels
+        {
+            return op.Creat<T>(title, serviceFun, DoNetControl.TextBox);
+        }
     }
 }

@@ -47,7 +47,7 @@ namespace Lanravia
                  .SetGroup(groupName)
                  .AddFormValidatorItem(op =>
                  {
-                     op.Creat<WebConfig>("系统名称", m => m.Title, DoNetControl.TextBox)
+                     op.Creat<WebConfig>("系统名称", m => m.Title)
                       .SetDefaultValue("")
                       .SetOnShow("本系统的名称", "请输入系统名称", "请输入系统名称")
                       .SetInputValidator(new InputValidator(FormValidType.Size, "1", "200", "系统名称请输入1-200字符"));
@@ -73,7 +73,7 @@ namespace Lanravia
                  })
                  .AddFormValidatorItem(op =>
                  {
-                     op.Creat<WebConfig>("网站首页", m => m.DefaultPage, DoNetControl.TextBox)
+                     op.Creat<WebConfig>("网站首页", m => m.DefaultPage)
                       .SetDefaultValue("")
                       .SetOnShow("请输入网站首页", "请输入网站首页", "")
                       .SetInputValidator(new InputValidator(FormValidType.Size, "0", "50", "网站首页请输入50字符以内"));
@@ -108,7 +108,7 @@ namespace Lanravia
                  })
                  .AddFormValidatorItem(op =>
                  {
-                     op.Creat<WebConfig>("HTTPS域名", m => m.HttpsDomain, DoNetControl.TextBox)
+                     op.Creat<WebConfig>("HTTPS域名", m => m.HttpsDomain)
                       .SetDefaultValue("")
                       .SetOnShow("请输入HTTPS域名,不带https", "请输入HTTPS域名,不带https", "")
                       .SetInputValidator(new InputValidator(FormValidType.Size, "0", "100", "HTTPS域名请输入100字符以内"))
