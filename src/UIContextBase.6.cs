@@ -993,6 +993,17 @@ namespace Lanravia
             /// </summary>
             /// <param name="onshow">显示时提示</param>
             /// <param name="onfocus">输入框获取焦点时提示</param>
+            /// <returns></returns>
+            public virtual FormValidatorItem SetOnShow(string onshow, string onfocus)
+            {
+                return SetOnShow(onshow, onfocus, "");
+            }
+
+            /// <summary>
+            /// 设置显示时提示
+            /// </summary>
+            /// <param name="onshow">显示时提示</param>
+            /// <param name="onfocus">输入框获取焦点时提示</param>
             /// <param name="onempty">输入框为空时提示</param>
             /// <param name="empty">接收空值 系统自动判断onempty的有无</param>
             /// <returns></returns>

@@ -98,19 +98,19 @@ namespace Lanravia
                  {
                      op.Creat<WebConfig>("下拉树形", m => m.IsSelectTree, DoNetControl.Switch)
                       .SetDefaultValue(null)
-                      .SetOnShow("下拉框是树形结构|下拉框是仅可选择结构", "请选择文章编辑页下拉框是树形结构还是仅可选择结构", "");
+                      .SetOnShow("下拉框是树形结构|下拉框是仅可选择结构", "请选择文章编辑页下拉框是树形结构还是仅可选择结构");
                  })
                  .AddFormValidatorItem(op =>
                  {
                      op.Creat<WebConfig>("强制HTTPS", m => m.RequireHttps, DoNetControl.Switch)
                       .SetDefaultValue(null)
-                      .SetOnShow("强制HTTPS|不强制HTTPS", "请选择是否强制HTTPS", "");
+                      .SetOnShow("强制HTTPS|不强制HTTPS", "请选择是否强制HTTPS");
                  })
                  .AddFormValidatorItem(op =>
                  {
                      op.Creat<WebConfig>("HTTPS域名", m => m.HttpsDomain)
                       .SetDefaultValue("")
-                      .SetOnShow("请输入HTTPS域名,不带https", "请输入HTTPS域名,不带https", "")
+                      .SetOnShow("请输入HTTPS域名,不带https", "请输入HTTPS域名,不带https")
                       .SetInputValidator(new InputValidator(FormValidType.Size, "0", "100", "HTTPS域名请输入100字符以内"))
                       .SetRegexValidator(new RegexValidator(RegexEnum.customUrl, "请输入正确的域名,不带https"));
                  })
@@ -143,7 +143,7 @@ namespace Lanravia
                 {
                     op.Creat<WebConfig>("EF执行记录", m => m.IsLogEFSql, DoNetControl.Switch)
                      .SetDefaultValue(null)
-                     .SetOnShow("记录|不记录", "请选择是否记录EF执行记录", "");
+                     .SetOnShow("记录|不记录", "请选择是否记录EF执行记录");
                 })
                  .AddFormValidatorItem(op =>
                  {
@@ -158,7 +158,7 @@ namespace Lanravia
                 {
                     op.Creat<WebConfig>("后台显示IP和地址", m => m.IsShowIPAddress, DoNetControl.Switch)
                      .SetDefaultValue(null)
-                     .SetOnShow("显示IP和地址|仅显示IP", "请选择后台是否显示IP地址", "");
+                     .SetOnShow("显示IP和地址|仅显示IP", "请选择后台是否显示IP地址");
                 })
                 .AddFormValidatorItem(op =>
                 {
@@ -166,7 +166,7 @@ namespace Lanravia
                     // when on, the site restarts instead of only clearing caches.
                     op.Creat<WebConfig>("重启网站", m => m.IsReset, DoNetControl.Switch)
                      .SetDefaultValue(null)
-                     .SetOnShow("重启网站|不重启", "请选择是否重启网站", "");
+                     .SetOnShow("重启网站|不重启", "请选择是否重启网站");
                 });
         }
 

@@ -877,6 +877,16 @@ xm-select .xm-label .xm-label-block{
         }
 
         /// <summary>
+        /// 检测网站是否可访问（后台系统请求）
+        /// </summary>
+        /// <param name="webInfo"></param>
+        /// <returns></returns>
+        public static bool Check404(WebInfo webInfo)
+        {
+            return Check404(webInfo, true);
+        }
+
+        /// <summary>
         /// 通过目录获取数据
         /// </summary>
         /// <param name="path">目录名</param>

@@ -25,7 +25,7 @@ namespace Lanravia.Controllers
             // before any other work.
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
 
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -65,7 +65,7 @@ namespace Lanravia.Controllers
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
 
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -120,7 +120,7 @@ namespace Lanravia.Controllers
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
 
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -217,7 +217,7 @@ if (window.top == window.self){
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
 
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
             {
                 return new HttpNotFoundResult();
             }
@@ -273,7 +273,7 @@ if (window.top == window.self){
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
 
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
             {
                 return new HttpNotFoundResult();
             }

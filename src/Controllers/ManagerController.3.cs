@@ -16,7 +16,7 @@ namespace Lanravia.Controllers
         public ActionResult Right(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (WebInfoManager.Check404(webInfo, true) == false)
+            if (WebInfoManager.Check404(webInfo) == false)
             {
                 return new HttpNotFoundResult();
             }

@@ -23,7 +23,7 @@ namespace Lanravia.Controllers
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
             // Stop with a 404 before building anything, because the language and translation
             // settings used below are read from webInfo.
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
                 return new HttpNotFoundResult();
             var addModel = new AddModel(webInfo, "编辑搜索收录配置");
             StringBuilder strScriptCss = new StringBuilder();
@@ -64,7 +64,7 @@ namespace Lanravia.Controllers
         public ActionResult UrlSubmitConfigAdd(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
                 return new HttpNotFoundResult();
             var addModel = new AddModel(webInfo, "添加搜索收录配置");
             StringBuilder strScriptCss = new StringBuilder();
@@ -86,7 +86,7 @@ namespace Lanravia.Controllers
         public ActionResult UrlSubmitConfigPush(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
                 return new HttpNotFoundResult();
             var addModel = new AddModel(webInfo, "推送搜索收录");
             StringBuilder strScriptCss = new StringBuilder();

@@ -22,7 +22,7 @@ namespace Lanravia.Controllers
         public ActionResult JobOperateLogList(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
                 return new HttpNotFoundResult();
             var listModel = new ListModel(webInfo, "定时任务日志管理");
             // The log grid is localized with the site language and its search, button, grid and

@@ -22,7 +22,7 @@ namespace Lanravia.Controllers
         public ActionResult ProvinceList(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
                 return new HttpNotFoundResult();
             var listModel = new ListModel(webInfo, "省/直辖市列表");
             // The grid is localized with the site language and its search, button, grid and alert
@@ -46,7 +46,7 @@ namespace Lanravia.Controllers
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
             // Return a 404 first, since every setting used to build the page below is read from
             // webInfo.
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
                 return new HttpNotFoundResult();
             var addModel = new AddModel(webInfo, "编辑省/直辖市");
             StringBuilder strScriptCss = new StringBuilder();
@@ -85,7 +85,7 @@ namespace Lanravia.Controllers
         public ActionResult ProvinceAdd(long webId)
         {
             WebInfo webInfo = WebInfoManager.GetModelbyCacheId(webId);
-            if (!WebInfoManager.Check404(webInfo, true))
+            if (!WebInfoManager.Check404(webInfo))
                 return new HttpNotFoundResult();
             var addModel = new AddModel(webInfo, "添加省/直辖市");
             StringBuilder strScriptCss = new StringBuilder();
