@@ -104,8 +104,8 @@ namespace Lanravia
                             list.Add(new ElementPlusFormRuleRange()
                             {
                                 type = "number",
-                                min = SetHelper.GetLong(it.inputValidator.min, 0),
-                                max = SetHelper.GetLong(it.inputValidator.max, long.MaxValue),
+                                min = it.inputValidator.min.GetLong(0),
+                                max = it.inputValidator.max.GetLong(long.MaxValue),
                                 message = LangHelper.GetLang(lang, formValidator.Command, it.name + "_input_emptyerror", it.inputValidator.onerror, true),
                             });
                         }
@@ -114,8 +114,8 @@ namespace Lanravia
                             list.Add(new ElementPlusFormRuleRange()
                             {
                                 type = "string",
-                                min = SetHelper.GetLong(it.inputValidator.min, 0),
-                                max = SetHelper.GetLong(it.inputValidator.max, long.MaxValue),
+                                min = it.inputValidator.min.GetLong(0),
+                                max = it.inputValidator.max.GetLong(long.MaxValue),
                                 message = LangHelper.GetLang(lang, formValidator.Command, it.name + "_input_emptyerror", it.inputValidator.onerror, true),
                             });
                         }

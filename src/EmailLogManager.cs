@@ -260,7 +260,7 @@ namespace Lanravia
                 // Resending never reads ToEmail. Recipients come only from the CC JSON dictionary,
                 // and ImgList and FileList are parsed back from the JSON that Log wrote. The
                 // stored record is not changed by a resend.
-                var send = Lanravia.EmailHelper.Send(JsonHelper.StringToJson<Dictionary<string, string>>(model.CC), model.Title, model.Body, model.Charset, model.IsHtml, JsonHelper.StringToJson<Dictionary<string, string>>(model.ImgList), JsonHelper.StringToJson<Dictionary<string, string>>(model.FileList));
+                var send = Lanravia.EmailHelper.Send(model.CC.StringToJson<Dictionary<string, string>>(), model.Title, model.Body, model.Charset, model.IsHtml, model.ImgList.StringToJson<Dictionary<string, string>>(), model.FileList.StringToJson<Dictionary<string, string>>());
                 result.Set(send.Key, 0, send.Value, null, false);
             }
             return result;

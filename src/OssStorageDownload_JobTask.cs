@@ -115,7 +115,7 @@ namespace Lanravia
                                         continue;
                                     }
                                     //创建目录
-                                    FileHelper.CreateFolder(FileHelper.GetDirectoryName(path));
+                                    FileHelper.CreateFolder(path.GetDirectoryName());
                                     using (WebClient mywebclient = new WebClient())
                                     {
                                         // The whole file is held in memory before it is written.

@@ -254,7 +254,7 @@ namespace Lanravia
                     // back as the error message.
                     if (kv.Key)
                     {
-                        SmsHelper.AliyunResult tempresult = JsonHelper.StringToJson<SmsHelper.AliyunResult>(kv.Value);
+                        SmsHelper.AliyunResult tempresult = kv.Value.StringToJson<SmsHelper.AliyunResult>();
                         oldModel.TemplateCode = tempresult.TemplateCode;
                         oldModel.RequestId = tempresult.RequestId;
                         oldModel.Code = tempresult.Code;
@@ -298,7 +298,7 @@ namespace Lanravia
                     KeyValuePair<bool, string> kv = SmsHelper.AddSmsTemplate(model.TemplateType, model.TemplateName, model.TemplateContent, model.Remark);
                     if (kv.Key)
                     {
-                        SmsHelper.AliyunResult tempresult = JsonHelper.StringToJson<SmsHelper.AliyunResult>(kv.Value);
+                        SmsHelper.AliyunResult tempresult = kv.Value.StringToJson<SmsHelper.AliyunResult>();
                         model.TemplateCode = tempresult.TemplateCode;
                         model.RequestId = tempresult.RequestId;
                         model.Code = tempresult.Code;
@@ -405,7 +405,7 @@ namespace Lanravia
                     // the exception message.
                     try
                     {
-                        SmsHelper.AliyunResult aliyunResult = JsonHelper.StringToJson<SmsHelper.AliyunResult>(ret.Value);
+                        SmsHelper.AliyunResult aliyunResult = ret.Value.StringToJson<SmsHelper.AliyunResult>();
                         oldModel.Code = aliyunResult.Code;
                         // Provider status mapping: 0 becomes 审核中, 1 becomes 审核通过, and any other
                         // value, for example 2, becomes 审核失败.

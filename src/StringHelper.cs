@@ -112,5 +112,37 @@ namespace Lanravia
             }
             return SimplifiedAndTraditionalConversionManager.ConvertAppend(ConvertChars(value, toSimplified), Lanravia.Enum.Language.Zh_Cn);
         }
+
+        /// <summary>
+        /// 转换成json字符串
+        /// </summary>
+        public static string ToJsonString(this object model)
+        {
+            return model.Lanravia_ToJsonString();
+        }
+
+        /// <summary>
+        /// Json转对象
+        /// </summary>
+        public static T StringToJson<T>(this string data)
+        {
+            return JsonHelper.StringToJson<T>(data);
+        }
+
+        /// <summary>
+        /// 短路取参，无法转换时返回 yuan
+        /// </summary>
+        public static long GetLong(this string value, long yuan)
+        {
+            return SetHelper.GetLong(value, yuan);
+        }
+
+        /// <summary>
+        /// 取文件所在目录
+        /// </summary>
+        public static string GetDirectoryName(this string path)
+        {
+            return FileHelper.GetDirectoryName(path);
+        }
     }
 }

@@ -68,7 +68,7 @@ namespace Lanravia.Controllers
             }
             // The ids are recorded in the form ToJsonString gives, so a multi-row delete is one
             // log entry, not one per row.
-            string logMessage = "删除邮件日志[ID:" + idList.Lanravia_ToJsonString() + "]资料";
+            string logMessage = "删除邮件日志[ID:" + idList.ToJsonString() + "]资料";
             // All listed mail records are removed through one call, and one activity log entry
             // records the outcome for the whole list.
             rm = EmailLogManager.DeleteList(idList);
@@ -199,7 +199,7 @@ namespace Lanravia.Controllers
                 rm.Set(false, 10000L, "请选择要操作的信息");
                 return rm.SetCurrentPostLang();
             }
-            string logMessage = "删除邮件模板[ID:" + idList.Lanravia_ToJsonString() + "]资料";
+            string logMessage = "删除邮件模板[ID:" + idList.ToJsonString() + "]资料";
             // Deletes every id in the list in one manager call. The success and failure log
             // entries cover the whole list, not each row.
             rm = EmailTemplateManager.DeleteList(idList);
@@ -328,7 +328,7 @@ namespace Lanravia.Controllers
                 rm.Set(false, 10000L, "请选择要操作的信息");
                 return rm.SetCurrentPostLang();
             }
-            string logMessage = "删除内容模板[ID:" + idList.Lanravia_ToJsonString() + "]资料";
+            string logMessage = "删除内容模板[ID:" + idList.ToJsonString() + "]资料";
             // The route webId goes to the manager with the ids, so deletion is scoped to that
             // site. The email template and email log deletes pass ids only.
             rm = KindTemplateManager.DeleteList(webId, idList);
@@ -454,7 +454,7 @@ namespace Lanravia.Controllers
                 rm.Set(false, 10000L, "请选择要操作的信息");
                 return rm.SetCurrentPostLang();
             }
-            string logMessage = "删除Razor模板[ID:" + idList.Lanravia_ToJsonString() + "]资料";
+            string logMessage = "删除Razor模板[ID:" + idList.ToJsonString() + "]资料";
             // As with content templates, the site id is passed with the ids to be removed.
             rm = RazorCshtmlManager.DeleteList(webId, idList);
             if (rm.success)
@@ -617,7 +617,7 @@ namespace Lanravia.Controllers
                 rm.Set(false, 10001L, "每次仅可操作一条信息");
                 return rm.SetCurrentPostLang();
             }
-            string logMessage = "删除短信模板[ID:" + idList.Lanravia_ToJsonString() + "]资料";
+            string logMessage = "删除短信模板[ID:" + idList.ToJsonString() + "]资料";
             // Safe to index, because the checks above leave exactly one element.
             rm = SmsTemplateManager.DeletebyId(idList[0]);
             if (rm.success)
