@@ -1,4 +1,5 @@
 using log4net;
+using Z.EntityFramework.Extensions;
 using LumenWorks.Framework.IO.Csv;
 using Lanravia;
 using ICSharpCode.SharpZipLib.Zip;

@@ -6,6 +6,7 @@ using System.Web.Security;
 using Lanravia.DAL;
 using System.Linq.Expressions;
 using HtmlAgilityPack;
+using Z.EntityFramework.Extensions;
 using Lanravia.MySystemData;
 
 namespace Lanravia

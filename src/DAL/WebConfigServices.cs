@@ -6,6 +6,7 @@ using System.Data.Entity;
 using System.Data.Entity.ModelConfiguration;
 
 using System.Data.SqlClient;
+using Z.EntityFramework.Extensions;
 using Lanravia.MySystemData;
 
 namespace Lanravia.DAL
