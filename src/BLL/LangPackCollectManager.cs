@@ -112,6 +112,14 @@ namespace Lanravia.BLL
             };
         }
 
+        /// <summary>
+        /// 表单验证，分组为"1"
+        /// </summary>
+        public static UIContextBase.FormValidator GetFormValidator()
+        {
+            return GetFormValidator("1");
+        }
+
         public static UIContextBase.FormValidator GetFormValidator(string groupName)
         {
             return UIContextBase.SimpleFormValidator("基本信息", Command + "GetFormValidator")

@@ -95,6 +95,14 @@ namespace Lanravia.BLL
 		}
 
         /// <summary>
+        /// 表单验证，分组为"1"
+        /// </summary>
+        public static UIContextBase.FormValidator GetFormValidator()
+        {
+            return GetFormValidator("1");
+        }
+
+        /// <summary>
         /// 表单验证
         /// </summary>
 		public static UIContextBase.FormValidator GetFormValidator(string groupName)

@@ -81,7 +81,7 @@ namespace Lanravia.Controllers
             // post field.
             postModel.ID = PostHelper.GetInt("id", 0);
             var TypeDescription = "修改语言包信息[ID:" + postModel.ID.ToString() + "]";
-            UI.GetPostValue(postModel, LangPackCollectManager.GetFormValidator("1").formValidatorArray);
+            UI.GetPostValue(postModel, LangPackCollectManager.GetFormValidator().formValidatorArray);
             // The manager's result replaces the one created above, including its code and message.
             result = LangPackCollectManager.Update(postModel);
             if (result.success)
@@ -108,7 +108,7 @@ namespace Lanravia.Controllers
             var result = new ResultModel("LangPackCollectAddAPI");
             var adminIdentity = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             LangPackCollect postModel = new LangPackCollect();
-            UI.GetPostValue(postModel, LangPackCollectManager.GetFormValidator("1").formValidatorArray);
+            UI.GetPostValue(postModel, LangPackCollectManager.GetFormValidator().formValidatorArray);
             // Built after GetPostValue because Code is only set by the form binding.
             var TypeDescription = "添加语言包信息[" + postModel.Code + "]";
             result = LangPackCollectManager.Insert(postModel);

@@ -64,7 +64,7 @@ namespace Lanravia.Controllers
             // field.
             postModel.ID = PostHelper.GetInt("id", 0);
             var TypeDescription = "修改语言[ID:" + postModel.ID.ToString() + "]";
-            UI.GetPostValue(postModel, LanguageInfoManager.GetFormValidator("1").formValidatorArray);
+            UI.GetPostValue(postModel, LanguageInfoManager.GetFormValidator().formValidatorArray);
             // Update's result replaces the one created above, so its code and message reach the
             // client.
             result = LanguageInfoManager.Update(postModel);
@@ -92,7 +92,7 @@ namespace Lanravia.Controllers
             var result = new ResultModel("LanguageInfoAddAPI");
             var adminIdentity = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             LanguageInfo postModel = new LanguageInfo();
-            UI.GetPostValue(postModel, LanguageInfoManager.GetFormValidator("1").formValidatorArray);
+            UI.GetPostValue(postModel, LanguageInfoManager.GetFormValidator().formValidatorArray);
             // Built after GetPostValue because Title is only filled by the form binding.
             var TypeDescription = "添加语言[" + postModel.Title + "]";
             result = LanguageInfoManager.Insert(postModel);
