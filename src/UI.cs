@@ -168,5 +168,29 @@ namespace Lanravia
         {
             return UI.SetChangeValue(oldModel, newModel, items, exceptNames, ignoreDisable);
         }
+
+        /// <summary>
+        /// 增加表格列（align 对齐方式，width 宽度）
+        /// </summary>
+        public static UIContextBase.FlexiGrid<T> AddGridColumn<T>(this UIContextBase.FlexiGrid<T> grid, string displayName, string Name, GridServiceFun.ServiceExeFun<T> serviceFun, string align = "left", int width = 50) where T : class
+        {
+            return grid.AddGridColumn(displayName, Name, serviceFun, Align: align, Width: width);
+        }
+
+        /// <summary>
+        /// 增加开关列（Url 提交地址，width 宽度）
+        /// </summary>
+        public static UIContextBase.FlexiGrid<T> AddGridColumnSwitch<T>(this UIContextBase.FlexiGrid<T> grid, string controller, string displayName, string Name, GridServiceFun.ServiceExeFun<T> serviceFun, string Url, int width = 60) where T : class
+        {
+            return grid.AddGridColumnSwitch(controller, displayName, Name, serviceFun, Url, Width: width);
+        }
+
+        /// <summary>
+        /// 设置显示时提示（placeholder 获取焦点时提示，default0 为空时提示）
+        /// </summary>
+        public static UIContextBase.FormValidatorItem SetOnShow(this UIContextBase.FormValidatorItem item, string onshow, string placeholder, string default0 = "")
+        {
+            return item.SetOnShow(onshow, placeholder, default0);
+        }
     }
 }

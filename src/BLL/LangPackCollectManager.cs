@@ -130,7 +130,7 @@ namespace Lanravia.BLL
                   .SetDefaultValue("")
                   .SetParam(GetLangCommandIdList())
                    .SetOnShow(onshow: "请选择语言包ID"
-                     , onfocus: "请选择语言包ID", onempty: "请选择语言包ID")
+                     , placeholder: "请选择语言包ID", default0: "请选择语言包ID")
                  .SetInputValidator(new InputValidator(FormValidType.Size, "1", "", "请选择语言包ID"
                     , true));
             })
@@ -139,7 +139,7 @@ namespace Lanravia.BLL
                op.Creat<LangPackCollect>("代码", m => m.Code, DoNetControl.TextBox)
                  .SetDefaultValue("")
                   .SetOnShow(onshow: "请输入代码"
-                     , onfocus: "请输入代码", onempty: "代码不能留空")
+                     , placeholder: "请输入代码", default0: "代码不能留空")
                 .SetInputValidator(new InputValidator(FormValidType.Size, "1", "64", "代码请输入1-64字符"
                    , true));
            })
@@ -148,7 +148,7 @@ namespace Lanravia.BLL
                op.Creat<LangPackCollect>("原始信息", m => m.DefaultValue, DoNetControl.TextAreaCodeMirror)
                  .SetDefaultValue("")
                  .SetOnShow(onshow: "请输入原始信息"
-                     , onfocus: "请输入原始信息", onempty: "原始信息不能留空")
+                     , placeholder: "请输入原始信息", default0: "原始信息不能留空")
                 .SetInputValidator(new InputValidator(FormValidType.Size, "1", int.MaxValue.ToString() ?? "", "原始信息请输入1-" + int.MaxValue.ToString() + "字符以内"
                    , true));
            })
@@ -158,7 +158,7 @@ namespace Lanravia.BLL
                   .SetDefaultValue("")
                   .SetParam(LanguageInfoManager.GetDictionaryTitle())
                    .SetOnShow(onshow: "请选择目标语言"
-                     , onfocus: "请选择目标语言", onempty: "请选择目标语言")
+                     , placeholder: "请选择目标语言", default0: "请选择目标语言")
                  .SetInputValidator(new InputValidator(FormValidType.Size, "1", int.MaxValue.ToString() ?? "", "请选择目标语言"
                     , true));
             })
@@ -167,7 +167,7 @@ namespace Lanravia.BLL
                op.Creat<LangPackCollect>("翻译信息", m => m.TranslateValue, DoNetControl.TextAreaCodeMirror)
                  .SetDefaultValue("")
                  .SetOnShow(onshow: "请输入翻译信息"
-                     , onfocus: "请输入翻译信息", onempty: "翻译信息不能留空")
+                     , placeholder: "请输入翻译信息", default0: "翻译信息不能留空")
                 .SetInputValidator(new InputValidator(FormValidType.Size, "1", int.MaxValue.ToString() ?? "", "英文信息请输入1-" + int.MaxValue.ToString() + "字符以内"
                    , true));
            })
@@ -177,21 +177,21 @@ namespace Lanravia.BLL
                op.Creat<LangPackCollect>("需要机翻", m => m.isNeedTranslate, DoNetControl.Switch)
                  .SetDefaultValue("")
                   .SetOnShow(onshow: "需要|不需要"
-                     , onfocus: "请选择是否需要机翻", onempty: "");
+                     , placeholder: "请选择是否需要机翻");
            })
             .AddFormValidatorItem(op =>
             {
                 op.Creat<LangPackCollect>("是否Html", m => m.IsHtml, DoNetControl.Switch)
                   .SetDefaultValue("")
                    .SetOnShow(onshow: "Html代码|文本"
-                      , onfocus: "请选择是否是Html代码", onempty: "");
+                      , placeholder: "请选择是否是Html代码");
             })
             .AddFormValidatorItem(op =>
             {
                 op.Creat<LangPackCollect>("修改全部", m => m.IsEditAll, DoNetControl.Switch)
                   .SetDefaultValue("")
                    .SetOnShow(onshow: "修改全部|仅修改等待翻译的"
-                      , onfocus: "请选择是否修改全部，如不需要机翻且选择是则相同中文内容的翻译会被修改为相同值", onempty: "");
+                      , placeholder: "请选择是否修改全部，如不需要机翻且选择是则相同中文内容的翻译会被修改为相同值");
             }
             )
            ;

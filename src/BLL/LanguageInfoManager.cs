@@ -27,46 +27,46 @@ namespace Lanravia.BLL
                 .AddGridColumn("ID", "ID", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                 {
                     return m.ID;
-                }), Width: 50)
+                }), width: 50)
                 .AddGridColumn("名称", "Title", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                 {
                     return m.Title;
-                }), Width: 150)
+                }), width: 150)
                 .AddGridColumn("CultureName", "CultureName", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                 {
                     return m.CultureName;
-                }), Width: 100)
+                }), width: 100)
                 .AddGridColumn("百度", "BaiduCultureName", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                 {
                     return m.BaiduCultureName;
-                }), Align: "center", Width: 100)
+                }), align: "center", width: 100)
                 .AddGridColumn("有道", "YoudaoCultureName", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                 {
                     return m.YoudaoCultureName;
-                }), Align: "center", Width: 100)
+                }), align: "center", width: 100)
                 .AddGridColumnSwitch("ApiManager", "状态", "Status", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                   {
                       return m.Status;
                   }),
-                  url: Command + "Status",
-                  Width: 60
+                  Url: Command + "Status",
+                  width: 60
                 )
                 .AddGridColumn("添加时间", "AddTime", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                 {
                     return TimeHelper.FormatTime(m.AddTime);
-                }), Width: 120)
+                }), width: 120)
                 .AddGridColumn("添加IP", "AddIP", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                 {
                     return m.AddIP;
-                }), Width: 100)
+                }), width: 100)
                 .AddGridColumn("更新时间", "LastTime", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                 {
                     return TimeHelper.FormatTime(m.LastTime);
-                }), Width: 120)
+                }), width: 120)
                 .AddGridColumn("更新IP", "LastIP", new GridServiceFun.ServiceExeFun<Models.LanguageInfo>(m =>
                 {
                     return m.LastIP;
-                }), Width: 100)
+                }), width: 100)
                 ;
             // Row and toolbar buttons are added only for a signed-in admin who passes the menu
             // check for LanguageInfoEdit, LanguageInfoAdd or LanguageInfoDelete. Anyone else gets
@@ -140,7 +140,7 @@ namespace Lanravia.BLL
                 {
                     op.Creat<Models.LanguageInfo>("状态", m => m.Status, Lanravia.Enum.DoNetControl.Switch)
                     .SetDefaultValue("")
-                    .SetOnShow("正常|停用", "请选择状态", "");
+                    .SetOnShow("正常|停用", "请选择状态");
                 })
                 ;
 			return GetFormValidator;

@@ -113,21 +113,21 @@ namespace Lanravia.BLL
             {
                 op.Creat("解封时间", "deblockingTime", DoNetControl.DateTimeBox)
                 .SetDefaultValue("")
-                .SetOnShow("请输入解封时间", "请输入解封时间", "")
+                .SetOnShow("请输入解封时间", "请输入解封时间")
                 .SetInputValidator(new InputValidator(FormValidType.Size, "0", "19", "请输入正确格式的时间", true, true));
             })
             .AddFormValidatorItem(op =>
             {
                 op.Creat("客户端ID", "clientId", DoNetControl.TextBox)
                 .SetDefaultValue("")
-                .SetOnShow("客户端ID可用来查找该客户端使用的IP地址", "请输入客户端ID", "")
+                .SetOnShow("客户端ID可用来查找该客户端使用的IP地址", "请输入客户端ID")
                 .SetInputValidator(new InputValidator(FormValidType.Size, "0", "100", "客户端ID请输入100字符以内", true, true));
             })
             .AddFormValidatorItem(op =>
             {
                 op.Creat("备注", "comment", DoNetControl.TextArea)
                 .SetDefaultValue("")
-                .SetOnShow("请输入备注", "请输入备注", "")
+                .SetOnShow("请输入备注", "请输入备注")
                 .SetInputValidator(new InputValidator(FormValidType.Size, "0", "200", "备注请输入200个以内的字符", true, true));
             })
 
