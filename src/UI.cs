@@ -170,6 +170,14 @@ namespace Lanravia
         }
 
         /// <summary>
+        /// 构建初始化属性（文本框）
+        /// </summary>
+        public static UIContextBase.FormValidatorItem Creat<T>(this UIContextBase.FormValidatorItem op, string title, System.Linq.Expressions.Expression<Func<T, object>> serviceFun) where T : IModels
+        {
+            return op.Creat<T>(title, serviceFun, DoNetControl.TextBox);
+        }
+
+        /// <summary>
         /// 增加表格列（align 对齐方式，width 宽度）
         /// </summary>
         public static UIContextBase.FlexiGrid<T> AddGridColumn<T>(this UIContextBase.FlexiGrid<T> grid, string displayName, string Name, GridServiceFun.ServiceExeFun<T> serviceFun, string align = "left", int width = 50) where T : class

@@ -110,28 +110,28 @@ namespace Lanravia.BLL
 			UIContextBase.FormValidator GetFormValidator = UIContextBase.SimpleFormValidator("基本信息", Command + "GetFormValidator").SetGroup(groupName)
                 .AddFormValidatorItem(op =>
                 {
-                    op.Creat<Models.LanguageInfo>("名称", m => m.Title, Lanravia.Enum.DoNetControl.TextBox)
+                    op.Creat<Models.LanguageInfo>("名称", m => m.Title)
                     .SetDefaultValue("")
                     .SetOnShow("请输入名称", "请输入名称", "名称不能留空")
                     .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "1", "100", "名称请输入1-100字符"));
                 })
                 .AddFormValidatorItem(op =>
                 {
-                    op.Creat<Models.LanguageInfo>("CultureName", m => m.CultureName, Lanravia.Enum.DoNetControl.TextBox)
+                    op.Creat<Models.LanguageInfo>("CultureName", m => m.CultureName)
                     .SetDefaultValue("")
                     .SetOnShow("请输入CultureName", "请输入CultureName", "CultureName不能留空")
                     .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "1", "20", "CultureName请输入1-20字符"));
                 })
                 .AddFormValidatorItem(op =>
                 {
-                    op.Creat<Models.LanguageInfo>("百度使用代码", m => m.BaiduCultureName, Lanravia.Enum.DoNetControl.TextBox)
+                    op.Creat<Models.LanguageInfo>("百度使用代码", m => m.BaiduCultureName)
                     .SetDefaultValue("")
                     .SetOnShow("请输入百度使用代码", "请输入百度使用代码", "百度使用代码不能留空")
                     .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "1", "20", "百度使用代码请输入1-20字符"));
                 })
                 .AddFormValidatorItem(op =>
                 {
-                    op.Creat<Models.LanguageInfo>("有道使用代码", m => m.YoudaoCultureName, Lanravia.Enum.DoNetControl.TextBox)
+                    op.Creat<Models.LanguageInfo>("有道使用代码", m => m.YoudaoCultureName)
                     .SetDefaultValue("")
                     .SetOnShow("请输入有道使用代码", "请输入有道使用代码", "有道使用代码不能留空")
                     .SetInputValidator(new InputValidator(Lanravia.Enum.FormValidType.Size, "1", "20", "有道使用代码请输入1-20字符"));
