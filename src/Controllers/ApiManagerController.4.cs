@@ -105,7 +105,7 @@ namespace Lanravia.Controllers
             AuthorizeIdentity<PermissionsAdmin> apiAuMod = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             // IDs come from the posted "id" form field. A missing or empty list is rejected with
             // code 10000 before any delete or log entry.
-            List<long> IDs = PostHelper.GetLongList("id", ',');
+            List<long> IDs = PostHelper.GetLongList("id");
             if (IDs == null || IDs.Count == 0)
             {
                 resultModel.Set(false, 10000L, "请选择要操作的信息");
@@ -283,7 +283,7 @@ namespace Lanravia.Controllers
         {
             ResultModel resultModel = new ResultModel("OssStorageDeleteAPI");
             AuthorizeIdentity<PermissionsAdmin> apiAuMod = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
-            List<long> IDs = PostHelper.GetLongList("id", ',');
+            List<long> IDs = PostHelper.GetLongList("id");
             if (IDs == null || IDs.Count == 0)
             {
                 resultModel.Set(false, 10000L, "请选择要操作的信息");
@@ -325,7 +325,7 @@ namespace Lanravia.Controllers
         {
             ResultModel resultModel = new ResultModel("OssStorageDeleteListAPI");
             AuthorizeIdentity<PermissionsAdmin> apiAuMod = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
-            List<long> IDs = PostHelper.GetLongList("id", ',');
+            List<long> IDs = PostHelper.GetLongList("id");
             if (IDs == null || IDs.Count == 0)
             {
                 resultModel.Set(false, 10000L, "请选择要操作的信息");
@@ -569,7 +569,7 @@ namespace Lanravia.Controllers
         {
             ResultModel resultModel = new ResultModel("OssStorageMonitorDeleteAPI");
             AuthorizeIdentity<PermissionsAdmin> apiAuMod = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
-            List<long> IDs = PostHelper.GetLongList("id", ',');
+            List<long> IDs = PostHelper.GetLongList("id");
             if (IDs == null || IDs.Count == 0)
             {
                 resultModel.Set(false, 10000L, "请选择要操作的信息");
@@ -797,7 +797,7 @@ namespace Lanravia.Controllers
         {
             ResultModel resultModel = new ResultModel("AreaDeleteAPI");
             AuthorizeIdentity<PermissionsAdmin> apiAuMod = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
-            List<long> IDs = PostHelper.GetLongList("id", ',');
+            List<long> IDs = PostHelper.GetLongList("id");
             if (IDs == null || IDs.Count == 0)
             {
                 resultModel.Set(false, 10000L, "请选择要操作的信息");
