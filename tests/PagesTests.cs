@@ -13,7 +13,8 @@ namespace Lanravia.Tests
         {
             Site.Login();
             var failures = new List<string>();
-            var rows = Site.Db("select group_concat(concat(m.Url, ' ', ifnull((select group_concat(c.CheckKey) from permissionsmenu c where c.ParentId=m.ID), '')) separator '|') from permissionsmenu m where m.Url<>''").Split('|');
+            // 每个菜单页及与其列表同级的添加/修改键（菜单只有两层）
+            var rows = Site.Db("select group_concat(concat(m.Url, ' ', ifnull((select group_concat(c.CheckKey) from permissionsmenu c where c.ParentId=m.ParentId and c.ID<>m.ID and c.CheckKey in (concat(left(m.CheckKey, length(m.CheckKey) - 4), 'Add'), concat(left(m.CheckKey, length(m.CheckKey) - 4), 'Edit'))), '')) separator '|') from permissionsmenu m where m.Url<>''").Split('|');
             // 种子把这几个接口权限键也记成了菜单项/子项，它们没有页面
             var notPages = new[] { "OssStorageDeleteList", "WebInfoChannelTypeListChange", "EmailLogEdit" };
             foreach (var row in rows)

@@ -63,6 +63,19 @@ namespace Lanravia.Tests
         }
 
         [Fact]
+        public void LeftMenuGroupHeadersOpenNoPage()
+        {
+            Site.Login();
+            var main = Site.Get("/admin/Manager/Main").Content.ReadAsStringAsync().Result;
+            var headers = System.Text.RegularExpressions.Regex.Matches(main, "data-parent=\"0\"><a href=\"([^\"]*)\"");
+            Assert.NotEmpty(headers);
+            foreach (System.Text.RegularExpressions.Match header in headers)
+            {
+                Assert.Equal("javascript:void(0);", header.Groups[1].Value);
+            }
+        }
+
+        [Fact]
         public void DashboardShowsServerInfoWhateverTheActionCase()
         {
             Site.Login();
@@ -198,6 +211,9 @@ namespace Lanravia.Tests
                 Assert.NotEqual("0", Site.Db("select count(*) from permissionsmenu where WebInfoId=" + id));
                 // 添加后站点重启（改 Web.config 的时间），新网站的后台路由随之注册
                 Assert.True(WaitFor("/shellsys/Manager/Right", 200));
+                // 新网站的管理员同样能添加、修改
+                Assert.Equal(200, (int)Site.Get("/shellsys/Manager/CountryAdd").StatusCode);
+                Assert.Equal(200, (int)Site.Get("/shellsys/Manager/WebInfosEdit?id=" + id).StatusCode);
                 Assert.Equal(200, (int)Site.Get("/admin/Manager/WebInfosList").StatusCode);
                 Assert.Contains("壳站点", Site.Post("WebInfosList", F("page", "1"))["content"].ToString());
                 Assert.Equal(200, (int)Site.Get("/admin/Manager/WebInfosEdit?id=" + id).StatusCode);
