@@ -213,14 +213,22 @@ namespace Lanravia
                     }
                     // A blocked client gets 403 and skips the redirect lookup.
                     HttpContext.Current.Response.StatusCode = 403;
+                    HttpContext.Current.ApplicationInstance.CompleteRequest();
                     return;
                 }
                 //301
                 string path = IPUrlHelper.GetCurrentPage().ToLower();
                 if (LinkUrl301ToOtherManager.GetDictionary().TryGetValue(path, out (bool, string) data))
                 {
-                    // Item2 is the target URL and Item1 is passed as endResponse.
-                    HttpContext.Current.Response.Redirect(data.Item2, data.Item1);
+                    // Item2 is the target URL; Item1 (Is301) asks for a permanent redirect.
+                    if (data.Item1)
+                    {
+                        HttpContext.Current.Response.RedirectPermanent(data.Item2, true);
+                    }
+                    else
+                    {
+                        HttpContext.Current.Response.Redirect(data.Item2, true);
+                    }
                 }
             }
         }
@@ -228,7 +236,10 @@ namespace Lanravia
         public static void Application_PostMapRequestHandler(object sender, EventArgs e)
         {
             // Web API 的处理程序不带会话：换成带会话的（验证码、登录、UEditor 等读写会话）
-            if (HttpContext.Current?.Handler is System.Web.Http.WebHost.HttpControllerHandler && !(HttpContext.Current.Handler is System.Web.SessionState.IRequiresSessionState)) { HttpContext.Current.Handler = new RouteGlobalRegister.SessionControllerHandler(HttpContext.Current.Request.RequestContext.RouteData); }
+            if (HttpContext.Current?.Handler is System.Web.Http.WebHost.HttpControllerHandler && !(HttpContext.Current.Handler is System.Web.SessionState.IRequiresSessionState))
+            {
+                HttpContext.Current.Handler = new RouteGlobalRegister.SessionControllerHandler(HttpContext.Current.Request.RequestContext.RouteData);
+            }
         }
 
         public static class BeginRequestHelper

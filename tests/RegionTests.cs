@@ -100,6 +100,8 @@ namespace Lanravia.Tests
             Assert.True((bool)cities[0]["selected"]);
             Assert.Equal(area, (string)Assert.Single(Select("/api/web/GetAreaSelect", "cityId", city))["value"]);
             Assert.Empty(Select("/api/web/GetAreaSelect", "cityId", "99999999"));
+            // 没有的接口地址：404
+            Assert.Equal(404, (int)anonymous.PostAsync("/api/web/GetProvinces", new FormUrlEncodedContent(F("countryId", "1"))).Result.StatusCode);
         }
 
         [Fact]

@@ -47,8 +47,15 @@ namespace Lanravia.Tests
             var id = Site.Db("select ID from pageipsecurity where ipAddress='203.0.113.43'");
             try
             {
-                Assert.Equal(403, (int)GetAs("203.0.113.43", "/admin/Manager/Login").StatusCode);
+                var refused = GetAs("203.0.113.43", "/admin/Manager/Main");
+                Assert.Equal(403, (int)refused.StatusCode);
+                Assert.DoesNotContain("leftMenu", refused.Content.ReadAsStringAsync().Result);
                 Assert.Equal(200, (int)GetAs("203.0.113.44", "/admin/Manager/Login").StatusCode);
+                // 被封的地址发来的接口请求不执行
+                var post = new HttpRequestMessage(HttpMethod.Post, "/api/admin/ApiManager/PageIpSecurityAdd") { Content = new FormUrlEncodedContent(F("ipAddress", "203.0.113.45", "banType", "Forever")) };
+                post.Headers.Add("X-Forwarded-For", "203.0.113.43");
+                Assert.Equal(403, (int)Site.Client.SendAsync(post).Result.StatusCode);
+                Assert.DoesNotContain("203.0.113.45", Ok("PageIpSecurityList", "page", "1", "ipAddress", "203.0.113.45")["content"].ToString());
                 Assert.Equal(1001, Code("PageIpSecurityAdd", "ipAddress", "203.0.113.43", "banType", "Forever"));
                 Assert.Contains("203.0.113.43", Ok("PageIpSecurityList", "page", "1", "ipAddress", "203.0.113.4")["content"].ToString());
                 // 时限封禁已过解封时间：不再拒绝
@@ -90,8 +97,14 @@ namespace Lanravia.Tests
             Assert.Equal(1005, Code("LinkUrl301ToOtherAdd", "OldUrl", "zz-old-other.html", "Is301", "true", "NewUrl", "/"));
             Assert.Equal(1001, Code("LinkUrl301ToOtherAdd", "OldUrl", "/zz-old-page.html", "Is301", "true", "NewUrl", "/"));
             var moved = Site.Get("/Zz-Old-Page.html");
-            Assert.Equal(302, (int)moved.StatusCode);
+            Assert.Equal(301, (int)moved.StatusCode);
             Assert.Equal("/admin/Manager/Login", moved.Headers.Location.OriginalString);
+            // 未标 301 的规则临时跳转
+            Ok("LinkUrl301ToOtherAdd", "OldUrl", "/zz-old-temp.html", "Is301", "false", "NewUrl", "/admin/Manager/Login");
+            var temp = Site.Get("/zz-old-temp.html");
+            Assert.Equal(302, (int)temp.StatusCode);
+            Assert.Equal("/admin/Manager/Login", temp.Headers.Location.OriginalString);
+            Ok("LinkUrl301ToOtherDelete", "id", (string)Ok("LinkUrl301ToOtherList", "page", "1", "OldUrl", "zz-old-temp")["content"]["rows"][0]["ID"]);
             Assert.Contains("/zz-old-page.html", Ok("LinkUrl301ToOtherList", "page", "1", "OldUrl", "zz-old")["content"].ToString());
             Ok("LinkUrl301ToOtherDelete", "id", id);
             Assert.Equal(404, (int)Site.Get("/zz-old-page.html").StatusCode);
