@@ -237,6 +237,14 @@ namespace Lanravia
                  })
                 ;
         }
+
+        /// <summary>
+        /// 表单验证（分组"1"）
+        /// </summary>
+        public static UIContextBase.FormValidator GetFormValidator(long webId)
+        {
+            return GetFormValidator(webId, "1");
+        }
         #endregion
 
         #region 获取下拉列表

@@ -111,6 +111,14 @@ namespace Lanravia.BLL
             return formValidator;
         }
 
+        /// <summary>
+        /// 获取FormValidator表单（分组"1"）
+        /// </summary>
+        public static FormValidator GetFormValidator()
+        {
+            return GetFormValidator("1");
+        }
+
 
 
 

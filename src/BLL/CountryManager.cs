@@ -77,6 +77,14 @@ namespace Lanravia.BLL
                 .AddFormValidatorItem(op => { op.Creat("英文名称", "titleEn", DoNetControl.TextBox).SetDefaultValue("").SetOnShow("请输入英文名称", "请输入英文名称", "请输入英文名称").SetInputValidator(new InputValidator(FormValidType.Size, "1", "100", "英文名称请输入100字符以内")); })
                 ;
         }
+
+        /// <summary>
+        /// 获取表单验证（分组"1"）
+        /// </summary>
+        public static UIContextBase.FormValidator GetFormValidator()
+        {
+            return GetFormValidator("1");
+        }
         #endregion
 
         #region 生成静态Json

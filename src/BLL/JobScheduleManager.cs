@@ -224,6 +224,14 @@ namespace Lanravia.BLL
         }
 
         /// <summary>
+        /// 获取表单验证（分组"1"），postType为true时用于添加.
+        /// </summary>
+        public static UIContextBase.FormValidator GetFormValidator(bool postType = false)
+        {
+            return GetFormValidator("1", postType);
+        }
+
+        /// <summary>
         /// 获取作业计划任务类型列表
         /// </summary>
         /// <returns></returns>

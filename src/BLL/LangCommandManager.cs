@@ -70,6 +70,11 @@ namespace Lanravia.BLL
                         .SetOnShow("请选择原始语言", "请选择原始语言", "请选择原始语言")
                         .SetInputValidator(new InputValidator(FormValidType.Size, "1", int.MaxValue.ToString(), "请选择原始语言", true)));
         }
+        /// <summary> 表单验证（分组"1"） </summary>
+        public static FormValidator GetFormValidator()
+        {
+            return GetFormValidator("1");
+        }
 
         /// <summary> 移除语言包命令的缓存 </summary>
         public static void RemoveCache()

@@ -105,6 +105,14 @@ namespace Lanravia.BLL
         }
 
         /// <summary>
+        /// 表单验证（分组"1"）
+        /// </summary>
+        public static UIContextBase.FormValidator GetFormValidator()
+        {
+            return GetFormValidator("1");
+        }
+
+        /// <summary>
         /// 获取WEB默认语言列表
         /// </summary>
         /// <returns></returns>

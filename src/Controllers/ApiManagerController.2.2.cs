@@ -66,7 +66,7 @@ namespace Lanravia.Controllers
             // from the "id" post field.
             postModel.ID = PostHelper.GetInt("id", 0);
             var TypeDescription = "修改语言包命令[ID:" + postModel.ID.ToString() + "]";
-            UI.GetPostValue(postModel, LangCommandManager.GetFormValidator("1").formValidatorArray);
+            UI.GetPostValue(postModel, LangCommandManager.GetFormValidator().formValidatorArray);
             // Update's result replaces the one created above, so its success flag, code and
             // message are what the client sees.
             result = LangCommandManager.Update(postModel);
@@ -97,7 +97,7 @@ namespace Lanravia.Controllers
             var result = new ResultModel("LangCommandAddAPI");
             var adminIdentity = AuthorizeIHelper.GetPrincipal<PermissionsAdmin>();
             LangCommand postModel = new LangCommand();
-            UI.GetPostValue(postModel, LangCommandManager.GetFormValidator("1").formValidatorArray);
+            UI.GetPostValue(postModel, LangCommandManager.GetFormValidator().formValidatorArray);
             // Built after GetPostValue because Title is only filled by the form binding.
             var TypeDescription = "添加语言包命令[" + postModel.Title + "]";
             result = LangCommandManager.Insert(postModel);

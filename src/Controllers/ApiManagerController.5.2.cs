@@ -65,7 +65,7 @@ namespace Lanravia.Controllers
             // field.
             postModel.ID = PostHelper.GetInt("id", 0);
             var TypeDescription = "修改简繁补充翻译信息[ID:" + postModel.ID.ToString() + "]";
-            UI.GetPostValue(postModel, SimplifiedAndTraditionalConversionManager.GetFormValidator("1").formValidatorArray);
+            UI.GetPostValue(postModel, SimplifiedAndTraditionalConversionManager.GetFormValidator().formValidatorArray);
             // Update's result replaces the one created above, so its code and message reach the
             // client.
             result = SimplifiedAndTraditionalConversionManager.Update(postModel);

@@ -43,7 +43,7 @@ namespace Lanravia.Controllers
             string log = "修改定时任务信息[ID:" + postModel.ID.ToString() + "]";
 
             //读取表单数据
-            UI.GetPostValue(postModel, JobScheduleManager.GetFormValidator("1", false).formValidatorArray);
+            UI.GetPostValue(postModel, JobScheduleManager.GetFormValidator().formValidatorArray);
 
             result = JobScheduleManager.Update(postModel);
             // The audit entry is written after the update on both outcomes, with the admin's ID,
@@ -87,7 +87,7 @@ namespace Lanravia.Controllers
             JobSchedule postModel = new JobSchedule();
 
             //读取表单数据
-            UI.GetPostValue(postModel, JobScheduleManager.GetFormValidator("1", true).formValidatorArray);
+            UI.GetPostValue(postModel, JobScheduleManager.GetFormValidator(postType: true).formValidatorArray);
 
             //记录日志
             string log = "添加定时任务信息[" + postModel.JobName + "]";
@@ -703,7 +703,7 @@ namespace Lanravia.Controllers
             string log = "修改栏目设置信息[ID:" + postModel.ID.ToString() + "]";
 
             //读取表单数据
-            UI.GetPostValue(postModel, ChannelConfigManager.GetFormValidator(webId, "1").formValidatorArray);
+            UI.GetPostValue(postModel, ChannelConfigManager.GetFormValidator(webId).formValidatorArray);
 
             // Channel settings are the only section here whose validator, update, insert and
             // delete are all given webId.
@@ -742,7 +742,7 @@ namespace Lanravia.Controllers
             ChannelConfig postModel = new ChannelConfig();
 
             //读取表单数据
-            UI.GetPostValue(postModel, ChannelConfigManager.GetFormValidator(webId, "1").formValidatorArray);
+            UI.GetPostValue(postModel, ChannelConfigManager.GetFormValidator(webId).formValidatorArray);
 
             //记录日志
             string log = "添加栏目设置信息[" + postModel.Name + "]";

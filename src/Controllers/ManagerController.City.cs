@@ -60,14 +60,14 @@ namespace Lanravia.Controllers
                 // The validator carries the same key as this action's PageAdminValidate attribute.
                 // Key of the result lists the scripts the form needs, which are merged into the
                 // base list.
-                var origHtml = SystemUIHelper.ToSetHtml(CityManager.GetFormValidator("1").SetPostFormValidator("CityEdit").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
+                var origHtml = SystemUIHelper.ToSetHtml(CityManager.GetFormValidator().SetPostFormValidator("CityEdit").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
                 addModel.FormItemList = new HtmlString(origHtml.Value);
                 strScriptCss.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(origHtml.Key)));
             }
             else
             {
                 model = new Lanravia.Models.City();
-                var otherHtml = SystemUIHelper.ToSetHtml(CityManager.GetFormValidator("1").SetPostFormValidator("CityEdit").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
+                var otherHtml = SystemUIHelper.ToSetHtml(CityManager.GetFormValidator().SetPostFormValidator("CityEdit").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
                 addModel.FormItemList = new HtmlString(otherHtml.Value);
                 strScriptCss.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(otherHtml.Key)));
                 strScriptCss.Append(ScriptHelper.GetJqueryScript("Alert('未找到该信息！',3,'back',false,'error',true);") + Environment.NewLine);
@@ -94,7 +94,7 @@ namespace Lanravia.Controllers
             Lanravia.Models.City model = new Lanravia.Models.City();
             // The "lid" query parameter, 0 when absent, preselects the province of the new city.
             model.provinceId = lid;
-            var origHtml = SystemUIHelper.ToSetHtml(CityManager.GetFormValidator("1").SetPostFormValidator("CityAdd").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
+            var origHtml = SystemUIHelper.ToSetHtml(CityManager.GetFormValidator().SetPostFormValidator("CityAdd").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
             addModel.FormItemList = new HtmlString(origHtml.Value);
             strScriptCss.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(origHtml.Key)));
             addModel.ScriptCss = new HtmlString(strScriptCss.ToString());

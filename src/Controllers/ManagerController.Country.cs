@@ -60,14 +60,14 @@ namespace Lanravia.Controllers
                 // The validator is tagged with this action's PageAdminValidate key. Key of the
                 // result names the scripts this form needs, which are combined with the base
                 // required list.
-                var origHtml = SystemUIHelper.ToSetHtml(CountryManager.GetFormValidator("1").SetPostFormValidator("CountryEdit").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
+                var origHtml = SystemUIHelper.ToSetHtml(CountryManager.GetFormValidator().SetPostFormValidator("CountryEdit").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
                 addModel.FormItemList = new HtmlString(origHtml.Value);
                 strScriptCss.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(origHtml.Key)));
             }
             else
             {
                 model = new Lanravia.Models.Country();
-                var otherHtml = SystemUIHelper.ToSetHtml(CountryManager.GetFormValidator("1").SetPostFormValidator("CountryEdit").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
+                var otherHtml = SystemUIHelper.ToSetHtml(CountryManager.GetFormValidator().SetPostFormValidator("CountryEdit").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
                 addModel.FormItemList = new HtmlString(otherHtml.Value);
                 strScriptCss.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(otherHtml.Key)));
                 strScriptCss.Append(ScriptHelper.GetJqueryScript("Alert('未找到该信息！',3,'back',false,'error',true);") + Environment.NewLine);
@@ -92,7 +92,7 @@ namespace Lanravia.Controllers
             strScriptCss.Append(ScriptHelper.GetInIframeScript(addModel.GetSysUrl("main")));
             Lanravia.Models.Country model = new Lanravia.Models.Country();
             // A fresh Country gives the add form its initial field values.
-            var origHtml = SystemUIHelper.ToSetHtml(CountryManager.GetFormValidator("1").SetPostFormValidator("CountryAdd").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
+            var origHtml = SystemUIHelper.ToSetHtml(CountryManager.GetFormValidator().SetPostFormValidator("CountryAdd").SetLanguage(webInfo.Language, webInfo.AddEditTranslate), model);
             addModel.FormItemList = new HtmlString(origHtml.Value);
             strScriptCss.Append(ScriptHelper.GetScriptPath(SystemUIHelper.GetRequiredScriptList(true).Lanravia_AddRangeOrCover(origHtml.Key)));
             addModel.ScriptCss = new HtmlString(strScriptCss.ToString());
