@@ -161,6 +161,14 @@ namespace Lanravia
         }
 
         /// <summary>
+        /// 取得指定键的long值，如果没有找到，则返回0。
+        /// </summary>
+        public static long GetLongValue<TKey, TValue>(this IDictionary<TKey, TValue> dict, TKey key)
+        {
+            return GetLongValue(dict, key, 0);
+        }
+
+        /// <summary>
         /// 取得指定键的long值，如果没有找到，则返回默认值。
         /// </summary>
         public static long GetLongValue<TKey, TValue>(this IDictionary<TKey, TValue> dict, TKey key, long yuan)

@@ -40,8 +40,8 @@ namespace Lanravia.Models
                 actionName = filterContext.ActionDescriptor.ActionName;
                 // These values are looked up by these names among the action arguments, so they
                 // only matter for actions with parameters named this way.
-                webId = filterContext.ActionArguments.GetLongValue("webId", 0);
-                webInfoChannelTypeId = filterContext.ActionArguments.GetLongValue("webInfoChannelTypeId", 0);
+                webId = filterContext.ActionArguments.GetLongValue("webId");
+                webInfoChannelTypeId = filterContext.ActionArguments.GetLongValue("webInfoChannelTypeId");
             }
             /// <summary>
             /// 栏目Id

@@ -40,8 +40,8 @@ namespace Lanravia.Models
                 actionName = filterContext.ActionDescriptor.ActionName;
                 // These values are taken from the action parameters by these names, so they only
                 // apply to actions that declare such parameters.
-                webId = filterContext.ActionParameters.GetLongValue("webId", 0);
-                webInfoChannelTypeId = filterContext.ActionParameters.GetLongValue("webInfoChannelTypeId", 0);
+                webId = filterContext.ActionParameters.GetLongValue("webId");
+                webInfoChannelTypeId = filterContext.ActionParameters.GetLongValue("webInfoChannelTypeId");
             }
             /// <summary>
             /// 域名
