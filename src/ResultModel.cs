@@ -431,7 +431,7 @@ namespace Lanravia
             // the same names.
             if (sessionCookieConfig.IsSession)
             {
-                SessionHelper.Set("T_" + key + "_Session", cookiesData, 1440);
+                SessionHelper.Set<MyDictionary<string, string>>("T_" + key + "_Session", cookiesData, 1440);
             }
             // The cookie is also written when session storage is off, so sign-in data always lands
             // in at least one store.
@@ -500,7 +500,7 @@ namespace Lanravia
             // Returns null when nothing is stored under this key.
             if (SessionHelper.Get("T_" + key + "_Session") != null)
             {
-                cookiesDataObj = SessionHelper.Get<MyDictionary<string, string>>("T_" + key + "_Session", null);
+                cookiesDataObj = SessionHelper.Get<MyDictionary<string, string>>("T_" + key + "_Session");
             }
             return cookiesDataObj;
         }

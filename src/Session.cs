@@ -93,6 +93,14 @@ namespace Lanravia
             }
         }
 
+        /// <summary>
+        /// 设置Session（指定类型）
+        /// </summary>
+        public static void Set<T>(String Sessionname, T Sessionvalue, int expires = 1440)
+        {
+            Set(Sessionname, (object)Sessionvalue, expires);
+        }
+
 
         /// <summary>
         /// 移除指定Session
@@ -158,6 +166,14 @@ namespace Lanravia
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// 获取Session指定值，没有时返回类型默认值
+        /// </summary>
+        public static T Get<T>(String Sessionname)
+        {
+            return Get<T>(Sessionname, default(T));
         }
 
         public static T Get<T>(String Sessionname, T defaultValue)

@@ -93,7 +93,7 @@ namespace Lanravia
         /// </summary>
         public static string GetCode(string name)
         {
-            var code = SessionHelper.Get<string>(name, null);
+            var code = SessionHelper.Get<string>(name);
 
             return code;
         }
