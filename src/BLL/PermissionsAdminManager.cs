@@ -39,7 +39,7 @@ namespace Lanravia.BLL
                 .AddGridColumn(new GridColumn("邮箱", "Email", GridServiceFun.Creat<PermissionsAdmin>(m => m.Email), false, "left", 200, false))
                 .AddGridColumn(new GridColumn("状态", "Status", GridServiceFun.Creat<PermissionsAdmin>(m => statusList.Lanravia_GetOrDefault(m.Status.ToString())), false, "center", 60, false))
                 .AddGridColumn(new GridColumn("角色名", "PermissionsRoleId", GridServiceFun.Creat<PermissionsAdmin>(m => roleList.Lanravia_GetOrDefault(m.PermissionsRoleId.ToString())), false, "center", 100, false))
-                .AddGridColumn(new GridColumn("职位", "PermissionsOrganizationList", GridServiceFun.Creat<PermissionsAdmin>(m => PermissionsOrganizationManager.GetPermissionsOrganizationTitles(m.PermissionsOrganizationList, ',')), false, "center", 200, false))
+                .AddGridColumn(new GridColumn("职位", "PermissionsOrganizationList", GridServiceFun.Creat<PermissionsAdmin>(m => PermissionsOrganizationManager.GetPermissionsOrganizationTitles(m.PermissionsOrganizationList)), false, "center", 200, false))
             ;     
 
 
@@ -863,7 +863,7 @@ namespace Lanravia.BLL
             {
                 Url.Set(false, 4000, "请选择要删除的信息！");
             }
-            else if (PermissionsAdminServices.DeleteList(idlist, null))
+            else if (PermissionsAdminServices.DeleteList(idlist))
             {
                 RemoveCache(true);
                 Url.Set(true, 4002, "操作成功！");

@@ -830,6 +830,14 @@ namespace Lanravia.BLL
             }
             return liTitle;
         }
+
+        /// <summary>
+        /// 把权限职位编号转换成职位标题(逗号分割)
+        /// </summary>
+        public static string GetPermissionsOrganizationTitles(string idList)
+        {
+            return GetPermissionsOrganizationTitles(idList, ',');
+        }
         #endregion
     }
 }

@@ -199,6 +199,14 @@ namespace Lanravia.DAL
             return keyvalue.Key;
         }
 
+        /// <summary>
+        /// 删除数据
+        /// </summary>
+        public static bool DeleteList(IList<long> idlist)
+        {
+            return DeleteList(idlist, null);
+        }
+
 
         #endregion
 
