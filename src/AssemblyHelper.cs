@@ -187,7 +187,7 @@ namespace Lanravia
         public static List<Type> GetBaseTypes(Type typeInfo)
         {
             // Cached per full name, so two types with the same full name share one entry.
-            List<Type> list = (List<Type>)CacheHelper.Get("AssemblyHelper_" + typeInfo.FullName);
+            List<Type> list = typeInfo.FullName == null ? null : (List<Type>)CacheHelper.Get("AssemblyHelper_" + typeInfo.FullName);
             if (list == null)
             {
                 list = new List<Type>();
@@ -213,7 +213,8 @@ namespace Lanravia
                 }
                 if (list != null)
                 {
-                    CacheHelper.Set("AssemblyHelper_" + typeInfo.FullName, list);
+                    if (typeInfo.FullName != null)
+                        CacheHelper.Set("AssemblyHelper_" + typeInfo.FullName, list);
                 }
                 else
                 {
