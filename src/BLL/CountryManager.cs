@@ -134,7 +134,7 @@ namespace Lanravia.BLL
                 ID = c.ID,
                 TitleCn = c.title,
                 TitleEN = c.titleEn,
-                List = ProvinceManager.GetDictionaryTo(0)?.Select(p => new ProvinceJson()
+                List = ProvinceManager.GetDictionaryTo(c.ID)?.Select(p => new ProvinceJson()
                 {
                     ID = p.Key,
                     Title = p.Value
@@ -199,7 +199,7 @@ namespace Lanravia.BLL
                 result.Set(false, 1001, "该名称已存在！", null);
                 return result;
             }
-            if (GetModelbyCode(model.CountryCode) != null)
+            if (!string.IsNullOrEmpty(model.CountryCode) && GetModelbyCode(model.CountryCode) != null)
             {
                 result.Set(false, 1004, "该国家代码已存在！", null);
                 return result;
@@ -247,7 +247,7 @@ namespace Lanravia.BLL
             // The duplicate checks run before the existence check, so an unknown ID whose code or
             // name is already used returns 2005 or 2001, not 2002. A match on the record itself is
             // not a duplicate.
-            Country ent = GetModelbyCode(model.CountryCode);
+            Country ent = string.IsNullOrEmpty(model.CountryCode) ? null : GetModelbyCode(model.CountryCode);
             if (ent != null && !(ent.ID == model.ID))
             {
                 result.Set(false, 2005, "该国家代码已存在！", null);
