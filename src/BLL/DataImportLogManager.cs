@@ -305,6 +305,10 @@ namespace Lanravia.BLL
                     msg.Set(false, 4003, "记录更新失败！");
                 }
             }
+            else
+            {
+                msg.Set(false, 4001, "文件删除失败！");
+            }
             return msg;
         }
         #endregion

@@ -461,6 +461,10 @@ namespace Lanravia.BLL
                     ret.Set(false, 4003, "记录更新失败！");
                 }
             }
+            else
+            {
+                ret.Set(false, 4001, "文件删除失败！");
+            }
 
             return ret;
         }
