@@ -709,7 +709,7 @@ namespace Lanravia.BLL
             }
 
             // Re-reads the role that the stored account currently holds. The block below keeps
-            // such accounts in their role and refuses the update when the stored record's Status
+            // such accounts in their role and refuses the update when the submitted Status
             // is false.
             _roleModel = PermissionsRoleManager.GetModelbyId(_PermissionsAdmin.PermissionsRoleId);
             if (_roleModel != null && _roleModel.CheckSystem())
@@ -720,7 +720,7 @@ namespace Lanravia.BLL
                     return Url;
                 }
 
-                if (_roleModel.CheckSystem() && (!_PermissionsAdmin.Status))
+                if (_roleModel.CheckSystem() && (!model.Status))
                 {
                     Url.Set(false, 2012, "系统角色管理员状态不可以锁定！");
                     return Url;
