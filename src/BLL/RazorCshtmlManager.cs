@@ -478,7 +478,7 @@ namespace Lanravia.BLL
             {
                 return resultModel.Set(false, 4000, "请选择要删除的信息！");
             }
-            if (DAL.RazorCshtmlServices.DeleteList(idlist))
+            if (DAL.RazorCshtmlServices.DeleteList(ls.Select(li => li.ID).ToList()))
             {
                 RemoveCache();
                 //删除对应文件
