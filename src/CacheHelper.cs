@@ -76,8 +76,9 @@ namespace Lanravia
         /// <returns></returns>
         public static T GetOrSet<T>(string cacheKey, Func<T> setFunction)
         {
-            T cacheValue = (T)_cache.Get(cacheKey);
-            if (cacheValue == null && setFunction != null)
+            object rawValue = _cache.Get(cacheKey);
+            T cacheValue = rawValue == null ? default(T) : (T)rawValue;
+            if (rawValue == null && setFunction != null)
             {
                 cacheValue = setFunction();
                 if (cacheValue != null)
