@@ -155,6 +155,7 @@ namespace Lanravia.Controllers
             Int64 count = 0;
 
             IList<WebInfo> modelList = WebInfoManager.GetAllList(0, null, m => m.ID, false);
+            count = modelList == null ? 0 : modelList.Count;
 
             result.Set(true, 0, "获取数据成功！", SystemUIHelper.ToResultJson(WebInfoManager.GetGrid(), page, count, modelList));
             return result.SetCurrentPostLang();
@@ -733,6 +734,7 @@ namespace Lanravia.Controllers
 
             // 获取列表
             IList<PermissionsAdmin> modelList = PermissionsAdminManager.GetAllList(0, where, m => m.ID, false);
+            count = modelList == null ? 0 : modelList.Count;
             // 转换成List
             result.Set(true, 0, "获取数据成功！", SystemUIHelper.ToResultJson(PermissionsAdminManager.GetGrid(), page, count, modelList));
             return result.SetCurrentPostLang();

@@ -468,6 +468,10 @@ namespace Lanravia.Controllers
             // The cast tells the compiler which GetAllList overload a bare null binds to. The null
             // means no filter.
             IList<PermissionsRole> list = PermissionsRoleManager.GetAllList(0, (System.Linq.Expressions.Expression<Func<PermissionsRole, bool>>)null, m => m.ID, false);
+            if (list != null)
+            {
+                rowCount = list.Count;
+            }
             resultModel.Set(true, 0, "获取数据成功！", SystemUIHelper.ToResultJson(PermissionsRoleManager.GetGrid(), page, rowCount, list));
             return resultModel.SetCurrentPostLang();
         }

@@ -194,6 +194,7 @@ namespace Lanravia.Controllers
                 where = where.And(li => li.Name.Contains(model.Name));
             }
             IList<WebInfoChannelType> list = WebInfoChannelTypeManager.GetAllList(0, where, m => m.ID, false);
+            count = list == null ? 0 : list.Count;
             result.Set(true, 0, "获取数据成功！", SystemUIHelper.ToResultJson(WebInfoChannelTypeManager.GetGrid(), pagenumber, count, list));
             return result.SetCurrentPostLang();
         }
