@@ -125,6 +125,7 @@ namespace Lanravia.Controllers
             Expression<Func<LinkUrl301ToOther, bool>> where = MyExtensions.True<LinkUrl301ToOther>();
             // Blank or whitespace-only OldUrl adds no condition. Otherwise rows whose OldUrl
             // contains the text anywhere are matched, not only exact URLs.
+            if (model == null) { model = new GetLinkUrl301ToOtherModel(); }
             if (!string.IsNullOrWhiteSpace(model.OldUrl))
             {
                 where = where.And(li => li.OldUrl.Contains(model.OldUrl));
@@ -410,6 +411,7 @@ namespace Lanravia.Controllers
             Expression<Func<PageClientIdSecurity, bool>> where = MyExtensions.True<PageClientIdSecurity>();
             // Blank or whitespace-only clientId adds no condition. Otherwise it is a substring
             // match on clientId.
+            if (model == null) { model = new GetPageClientIdSecurityModel(); }
             if (!string.IsNullOrWhiteSpace(model.clientId))
             {
                 where = where.And(li => li.clientId.Contains(model.clientId));
@@ -542,6 +544,7 @@ namespace Lanravia.Controllers
             Expression<Func<PageIpSecurity, bool>> where = MyExtensions.True<PageIpSecurity>();
             // The ipAddress and clientId filters combine with AND. A row must contain both posted
             // substrings to be listed.
+            if (model == null) { model = new GetPageIpSecurityModel(); }
             if (!string.IsNullOrWhiteSpace(model.ipAddress))
             {
                 where = where.And(li => li.ipAddress.Contains(model.ipAddress));

@@ -33,6 +33,7 @@ namespace Lanravia.Controllers
             Expression<Func<LangCommand, bool>> where = MyExtensions.True<LangCommand>();
             // Blank or whitespace-only filters are skipped; the rest are ANDed and matched as
             // substrings.
+            if (model == null) { model = new GetLangCommandListModel(); }
             if (!string.IsNullOrWhiteSpace(model.Command)) { where = MyExtensions.And(where, li => li.Command.Contains(model.Command)); }
             if (!string.IsNullOrWhiteSpace(model.Title)) { where = MyExtensions.And(where, li => li.Title.Contains(model.Title)); }
             // GetAllList fills totalCount with the filtered total used for paging, not with the

@@ -704,6 +704,7 @@ namespace Lanravia.Controllers
 
             // 构造过滤条件
             Expression<Func<PermissionsAdmin, bool>> where = MyExtensions.True<PermissionsAdmin>();
+            if (model == null) { model = new GetAdminListModel(); }
             if (!string.IsNullOrWhiteSpace(model.UserName))
             {
                 where = MyExtensions.And(where, li => li.UserName.Contains(model.UserName));

@@ -35,6 +35,7 @@ namespace Lanravia.Controllers
             //查询条件和排序
             Expression<Func<LangPackCollect, bool>> where = MyExtensions.True<LangPackCollect>();
             // Each filter applies only when supplied, and all supplied filters are ANDed together.
+            if (model == null) { model = new GetLangPackCollectListModel(); }
             if (!string.IsNullOrWhiteSpace(model.Code)) { where = MyExtensions.And(where, li => li.Code.Contains(model.Code)); }
             // A null long? compares false here, so null, 0 and negative values all mean no command
             // filter.

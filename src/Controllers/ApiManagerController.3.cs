@@ -86,6 +86,7 @@ namespace Lanravia.Controllers
             // allows.
             System.Linq.Expressions.Expression<Func<PermissionsLog, bool>> where = MyExtensions.True<PermissionsLog>().And(new OrganizationControlScope?(OrganizationControlScope.可查看数据));
             // A PermissionsAdminId of 0 or less means no admin filter.
+            if (model == null) { model = new GetPermissionsLogListModel(); }
             if (model.PermissionsAdminId > 0)
             {
                 where = where.And(li => li.AdminId == model.PermissionsAdminId);
@@ -578,6 +579,7 @@ namespace Lanravia.Controllers
             long rowCount = 0;
             System.Linq.Expressions.Expression<Func<OssBanStorageInfo, bool>> where = MyExtensions.True<OssBanStorageInfo>();
             // A null BanType means any ban type.
+            if (model == null) { model = new GetOssBanStorageInfoModel(); }
             if (model.BanType != null)
             {
                 where = where.And(m => m.BanType == model.BanType);

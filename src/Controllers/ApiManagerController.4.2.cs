@@ -31,6 +31,7 @@ namespace Lanravia.Controllers
             long totalCount = 0;
             //查询条件和排序
             Expression<Func<LanguageInfo, bool>> where = MyExtensions.True<LanguageInfo>();
+            model = model ?? new GetLanguageInfoListModel();
             // Blank filters are skipped; non-blank ones are ANDed and matched as substrings.
             if (!string.IsNullOrWhiteSpace(model.CultureName)) { where = MyExtensions.And(where, li => li.CultureName.Contains(model.CultureName)); }
             if (!string.IsNullOrWhiteSpace(model.Title)) { where = MyExtensions.And(where, li => li.Title.Contains(model.Title)); }

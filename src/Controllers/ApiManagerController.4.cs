@@ -220,6 +220,7 @@ namespace Lanravia.Controllers
 
             // A lifted comparison on a null OssStorageMonitorId is false, so null, 0 and negative
             // ids all leave the monitor filter off.
+            if (model == null) { model = new GetOssStorageModel(); }
             if (model.OssStorageMonitorId > 0)
             {
                 exp = exp.And(m => m.OssStorageMonitorId == model.OssStorageMonitorId);
@@ -484,6 +485,7 @@ namespace Lanravia.Controllers
             long RecordCount = 0L;
             System.Linq.Expressions.Expression<System.Func<OssStorageMonitor, bool>> exp = MyExtensions.True<OssStorageMonitor>();
 
+            if (model == null) { model = new GetOssStorageMonitorModel(); }
             if (!string.IsNullOrEmpty(model.UploadMode))
             {
                 // UploadMode must match exactly, unlike the substring filters in OssStorageList.
@@ -686,6 +688,7 @@ namespace Lanravia.Controllers
 
             // Unlike the other list filters, this uses IsNullOrWhiteSpace, so a title of only
             // spaces adds no filter.
+            if (model == null) { model = new GetAreaListModel(); }
             if (!string.IsNullOrWhiteSpace(model.title))
             {
                 exp = exp.And(li => li.title.Contains(model.title));

@@ -33,6 +33,7 @@ namespace Lanravia.Controllers
             //查询条件和排序
             Expression<Func<SimplifiedAndTraditionalConversion, bool>> where = MyExtensions.True<SimplifiedAndTraditionalConversion>();
             // TranslateLanguage is a nullable Language enum; null lists every language.
+            if (model == null) { model = new GetSimplifiedAndTraditionalConversionListModel(); }
             if (model.TranslateLanguage != null) { where = MyExtensions.And(where, li => li.TranslateLanguage == model.TranslateLanguage); }
             // Key matches as a substring of either the default text or the translated text.
             if (!string.IsNullOrWhiteSpace(model.Key)) { where = MyExtensions.And(where, li => li.DefaultValue.Contains(model.Key) || li.TranslateValue.Contains(model.Key)); }

@@ -84,6 +84,7 @@ namespace Lanravia.Controllers
 
             Expression<Func<City, bool>> condition = MyExtensions.True<City>();
 
+            if (model == null) { model = new GetCityListModel(); }
             if (!string.IsNullOrWhiteSpace(model.title))
             {
                 // The lambda captures model, so the title is read when the query runs. It matches
@@ -260,6 +261,7 @@ namespace Lanravia.Controllers
 
             Expression<Func<Country, bool>> condition = MyExtensions.True<Country>();
 
+            if (model == null) { model = new GetCountryListModel(); }
             if (!string.IsNullOrWhiteSpace(model.title))
             {
                 // One search text matches either title or titleEn.
@@ -499,6 +501,7 @@ namespace Lanravia.Controllers
 
             Expression<Func<Province, bool>> condition = MyExtensions.True<Province>();
 
+            if (model == null) { model = new GetProvinceListModel(); }
             if (!string.IsNullOrWhiteSpace(model.title))
             {
                 condition = condition.And(li => li.title.Contains(model.title));
@@ -659,6 +662,7 @@ namespace Lanravia.Controllers
             // The schedule filter is added only when the id, as a string, is a key of the schedule
             // id list. Any id that is not a key, including one left at its default, adds no
             // filter, so logs of every schedule are returned rather than none.
+            if (model == null) { model = new GetJobOperateLogListModel(); }
             if (JobOperateLogManager.GetJobScheduleIdList().ContainsKey(model.JobScheduleId+""))
             {
                 condition = condition.And(li => li.JobScheduleId == model.JobScheduleId);

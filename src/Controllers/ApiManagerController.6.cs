@@ -238,6 +238,7 @@ namespace Lanravia.Controllers
 
             // Each filter is ANDed onto an always-true start, and a null or blank field adds
             // nothing. An empty model therefore lists every keyword. Title is a substring match.
+            if (model == null) { model = new GetSearchKeysListModel(); }
             if (!string.IsNullOrWhiteSpace(model.Title))
             {
                 where = where.And(li => li.Title.Contains(model.Title));
@@ -497,6 +498,7 @@ namespace Lanravia.Controllers
 
             // These filter fields go to MoveOrderBy together with the id and the direction flag.
             // They are built the same way as in the list: a null or blank field adds no condition.
+            if (model == null) { model = new GetSearchKeysListModel(); }
             if (!string.IsNullOrWhiteSpace(model.Title))
             {
                 where = where.And(li => li.Title.Contains(model.Title));
@@ -646,6 +648,7 @@ namespace Lanravia.Controllers
             Expression<Func<ChannelConfig, bool>> where = MyExtensions.True<ChannelConfig>();
             // The channel type and the control flag are exact matches. Title and Name are
             // substring matches, and a blank value adds no filter.
+            if (model == null) { model = new GetChannelConfigModel(); }
             if (model.WebInfoChannelTypeId != null)
             {
                 where = where.And(li => li.WebInfoChannelTypeId == model.WebInfoChannelTypeId);

@@ -189,6 +189,7 @@ namespace Lanravia.Controllers
             where = where.And(li => li.TargetWebInfoId == realId);
             // A blank or whitespace-only name adds no filter. Otherwise the name is matched as a
             // substring.
+            if (model == null) { model = new GetWebInfoChannelTypeListModel(); }
             if (!string.IsNullOrWhiteSpace(model.Name))
             {
                 where = where.And(li => li.Name.Contains(model.Name));
@@ -433,6 +434,7 @@ namespace Lanravia.Controllers
             where = where.And(li => li.WebInfoChannelType.TargetWebInfoId == realId);
             // A type id of 0 or below adds no type filter, so parameters of every type for the
             // site are listed.
+            if (model == null) { model = new GetWebInfoChannelTypeListListModel(); }
             if (model.WebInfoChannelTypeId > 0)
             {
                 where = where.And(li => li.WebInfoChannelTypeId == model.WebInfoChannelTypeId);
@@ -650,6 +652,7 @@ namespace Lanravia.Controllers
             long count = 0;
             Expression<Func<EmailLog, bool>> where = MyExtensions.True<EmailLog>();
             // A blank ToEmail adds no filter. Otherwise the address is matched as a substring.
+            if (model == null) { model = new GetEmailLogListModel(); }
             if (!string.IsNullOrWhiteSpace(model.ToEmail))
             {
                 where = where.And(li => li.ToEmail.Contains(model.ToEmail));

@@ -109,6 +109,7 @@ namespace Lanravia.Controllers
             // And. With no conditions it matches every row.
             Expression<Func<EmailTemplate, bool>> predicate = x => true;
             // 拼接查询条件，根据情况这里可以自行更改
+            if (model == null) { model = new GetEmailTemplateListModel(); }
             if (!string.IsNullOrWhiteSpace(model.title))
             {
                 // Only a non-blank title adds a filter. Null, empty or whitespace titles list all
@@ -238,6 +239,7 @@ namespace Lanravia.Controllers
             Expression<Func<KindTemplate, bool>> predicate = x => true;
             // 拼接查询条件，根据情况这里可以自行更改
             predicate = predicate.And(li => li.webinfoId == webId);
+            if (model == null) { model = new GetKindTemplateListModel(); }
             if (!string.IsNullOrWhiteSpace(model.title))
             {
                 // The title filter narrows within the site already selected above.
@@ -366,6 +368,7 @@ namespace Lanravia.Controllers
             Expression<Func<RazorCshtml, bool>> predicate = x => true;
             // 拼接查询条件，根据情况这里可以自行更改
             predicate = predicate.And(li => li.WebInfoId == webId);
+            if (model == null) { model = new GetRazorCshtmlListModel(); }
             if (!string.IsNullOrWhiteSpace(model.title))
             {
                 predicate = predicate.And(li => li.Title.Contains(model.title));
@@ -521,6 +524,7 @@ namespace Lanravia.Controllers
             long total = 0;
             Expression<Func<SmsTemplate, bool>> predicate = x => true;
             // 拼接查询条件，根据情况这里可以自行更改
+            if (model == null) { model = new GetSmsTemplateListModel(); }
             if (!string.IsNullOrWhiteSpace(model.title))
             {
                 // Substring match on TemplateName. A blank title lists every SMS template.
