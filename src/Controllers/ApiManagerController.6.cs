@@ -511,6 +511,14 @@ namespace Lanravia.Controllers
             {
                 where = where.And(li => li.Status == model.Status);
             }
+            if (model.MinCount != null)
+            {
+                where = where.And(li => li.Count >= model.MinCount);
+            }
+            if (model.MaxCount != null)
+            {
+                where = where.And(li => li.Count <= model.MaxCount);
+            }
             if (model.MinTime != null)
             {
                 where = where.And(li => li.AddTime >= model.MinTime);
