@@ -493,6 +493,7 @@ namespace Lanravia.Controllers
             // filter below is joined to it with And. Request filters can therefore only narrow
             // what that scope admits.
             Expression<Func<UploadFileLog, bool>> condition = MyExtensions.True<UploadFileLog>().And(OrganizationControlScope.可查看数据);
+            if (model == null) { model = new GetUploadFileLogListModel(); }
             // A zero or negative admin id adds no admin filter.
             if (model.PermissionsAdminId > 0) { condition = condition.And(li => li.AdminId == model.PermissionsAdminId); }
             if (!string.IsNullOrWhiteSpace(model.AdminName)) { condition = condition.And(li => li.AdminName.Contains(model.AdminName)); }
