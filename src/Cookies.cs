@@ -273,7 +273,7 @@ namespace Lanravia
             if (values.ContainsKey(name))
             {
                 values.Remove(name);
-                Set(key, values);
+                Set(key, values, null, isEncode);
             }
 
         }
@@ -285,7 +285,7 @@ namespace Lanravia
         {
             if (HttpContext.Current != null)
             {
-                foreach (var key in HttpContext.Current.Request.Cookies.Keys)
+                foreach (var key in HttpContext.Current.Request.Cookies.AllKeys)
                 {
                     HttpContext.Current.Response.Cookies.Remove(key.ToString());
                     HttpCookie myCookie = new HttpCookie(key.ToString())
@@ -307,7 +307,7 @@ namespace Lanravia
         {
             if (HttpContext.Current != null)
             {
-                foreach (var key in HttpContext.Current.Request.Cookies.Keys)
+                foreach (var key in HttpContext.Current.Request.Cookies.AllKeys)
                 {
                     if (key.ToString().StartsWith(strStart))
                     {
