@@ -65,6 +65,7 @@ namespace Lanravia.DAL
             // including lower-case ones such as addTime.
             return new Dictionary<string, bool>() {
                 { "ID", true},
+                { "webinfoId", false },
                 { "Title", false },
                 { "Css", false },
                 { "Html", false },

@@ -63,6 +63,7 @@ namespace Lanravia.DAL
                 { "ID", true },
                 { "IsSession", false },
                 { "HttpOnly", false },
+                { "IsSecure", false },
                 { "SessionInfoExpires", false },
                 { "IsCookies", false },
                 { "CookieInfoExpires", false },
