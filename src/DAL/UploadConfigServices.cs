@@ -117,6 +117,38 @@ namespace Lanravia.DAL
                     false
                 },
                 { 
+                    "UserEvaluateImageMonthLimit",
+                    false
+                },
+                { 
+                    "UserEvaluateImageDayLimit",
+                    false
+                },
+                { 
+                    "UserWorkorderImageMonthLimit",
+                    false
+                },
+                { 
+                    "UserWorkorderImageDayLimit",
+                    false
+                },
+                { 
+                    "UserWorkorderVideoMonthLimit",
+                    false
+                },
+                { 
+                    "UserWorkorderVideoDayLimit",
+                    false
+                },
+                { 
+                    "UserImageSizeLimit",
+                    false
+                },
+                { 
+                    "UserVideoSizeLimit",
+                    false
+                },
+                { 
                     "addTime",
                     false
                 },
