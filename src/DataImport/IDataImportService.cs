@@ -50,6 +50,10 @@ namespace Lanravia.DataImport
                         r = ImportData(r, dt, isHastitle, isOnlyAdd, isKeepIdentity, pr?.UserModel);
                     }
                 }
+                else
+                {
+                    r.Set(false, 1001, "文件读取失败！");
+                }
             }
             return r;
         }
