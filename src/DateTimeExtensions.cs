@@ -125,13 +125,13 @@ namespace Lanravia
         }
 
         /// <summary>
-        /// 取得1970年1月1日00:00:00 到当前时间的秒数
+        /// 取得1970年1月1日00:00:00 到指定时间的秒数
         /// </summary>
         /// <param name="time"></param>
         /// <returns></returns>
         public static long Lanravia_DateTimeToUtc(this DateTime time)
         {
-            DateTime _now = TimeHelper.Now;
+            DateTime _now = time;
             _now = _now.ToUniversalTime();
             // Whole seconds since 1970-01-01; integer division drops the fraction, so 1.9 s
             // becomes 1.
