@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.Common;
 using System.Data.Entity.Infrastructure.Interception;
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 using System.Web;
 
 namespace Lanravia
@@ -14,20 +15,20 @@ namespace Lanravia
     public class EFIntercepterLogging : DbCommandInterceptor
     {
         /// <summary>
-        /// One watch per interceptor instance; each Executing/Executed pair restarts and stops it,
-        /// so ElapsedMilliseconds is the time since the most recent Restart.
+        /// One watch per command; each Executing/Executed pair restarts and stops the command's watch,
+        /// so ElapsedMilliseconds is the time since that command's most recent Restart.
         /// </summary>
-        private readonly Stopwatch _stopwatch = new Stopwatch();
+        private readonly ConditionalWeakTable<DbCommand, Stopwatch> _stopwatches = new ConditionalWeakTable<DbCommand, Stopwatch>();
 
         public override void ScalarExecuting(DbCommand command, DbCommandInterceptionContext<object> interceptionContext)
         {
-            _stopwatch.Restart();
+            _stopwatches.GetValue(command, c => new Stopwatch()).Restart();
             base.ScalarExecuting(command, interceptionContext);
         }
 
         public override void ScalarExecuted(DbCommand command, DbCommandInterceptionContext<object> interceptionContext)
         {
-            _stopwatch.Stop();
+            _stopwatches.GetValue(command, c => new Stopwatch()).Stop();
             SaveCmdSql(command, interceptionContext.Exception);
             base.ScalarExecuted(command, interceptionContext);
         }
@@ -35,13 +36,13 @@ namespace Lanravia
         public override void NonQueryExecuting(DbCommand command,
             DbCommandInterceptionContext<int> interceptionContext)
         {
-            _stopwatch.Restart();
+            _stopwatches.GetValue(command, c => new Stopwatch()).Restart();
             base.NonQueryExecuting(command, interceptionContext);
         }
 
         public override void NonQueryExecuted(DbCommand command, DbCommandInterceptionContext<int> interceptionContext)
         {
-            _stopwatch.Stop();
+            _stopwatches.GetValue(command, c => new Stopwatch()).Stop();
             SaveCmdSql(command, interceptionContext.Exception);
             base.NonQueryExecuted(command, interceptionContext);
         }
@@ -49,14 +50,14 @@ namespace Lanravia
         public override void ReaderExecuting(DbCommand command,
             DbCommandInterceptionContext<DbDataReader> interceptionContext)
         {
-            _stopwatch.Restart();
+            _stopwatches.GetValue(command, c => new Stopwatch()).Restart();
             base.ReaderExecuting(command, interceptionContext);
         }
 
         public override void ReaderExecuted(DbCommand command,
             DbCommandInterceptionContext<DbDataReader> interceptionContext)
         {
-            _stopwatch.Stop();
+            _stopwatches.GetValue(command, c => new Stopwatch()).Stop();
             SaveCmdSql(command, interceptionContext.Exception);
             base.ReaderExecuted(command, interceptionContext);
         }
@@ -80,7 +81,7 @@ namespace Lanravia
                     CommandType = command.CommandType,
                     CommandText = command.CommandText,
                     Parameters = GetParameters(command.Parameters),
-                    ElapsedMilliseconds = _stopwatch.ElapsedMilliseconds,
+                    ElapsedMilliseconds = _stopwatches.GetValue(command, c => new Stopwatch()).ElapsedMilliseconds,
                     Exception = exception
                 };
                 logs.Add(log);
