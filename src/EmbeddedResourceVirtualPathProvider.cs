@@ -27,7 +27,7 @@ namespace Lanravia
         private string GetResourceName(string virtualPath)
         {
             // 移除应用程序路径前缀，转换成资源名称格式
-            string resourcePath = virtualPath
+            string resourcePath = VirtualPathUtility.ToAppRelative(virtualPath)
                 .Replace("~", "")
                 .Replace("/", ".")
                 .Trim('.');
