@@ -95,7 +95,7 @@ namespace Lanravia
             {
                 foreach (var item in str)
                 {
-                    if (EncodingHelper.UrlEncode(item.ToString()).Length > 1)
+                    if (EncodingHelper.UrlEncode(item.ToString()) != item.ToString())
                     {
                         sb.Append(EncodingHelper.UrlEncode(item.ToString()).ToUpper());
                     }
@@ -352,7 +352,7 @@ namespace Lanravia
             try
             {
                 string strResult = "";
-                using (System.IO.FileStream file = new System.IO.FileStream(fileName, System.IO.FileMode.Open))
+                using (System.IO.FileStream file = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite))
                 {
                     strResult = GetMD5Hash(file);
                     file.Close();
