@@ -216,7 +216,7 @@ namespace Lanravia
             // discarded.
             try
             {
-                using (var ms = new MemoryStream())
+                var ms = new MemoryStream();
                 {
                     SyntaxTree syntaxTree = CSharpSyntaxTree.ParseText(code);
                     List<MetadataReference> _allBaseMetadataReferences = new List<MetadataReference>();
@@ -250,6 +250,7 @@ namespace Lanravia
 
                     if (result.Success)
                     {
+                        ms.Position = 0;
                         return ms;
                     }
                     else
