@@ -557,7 +557,7 @@ namespace Lanravia
             using (var sw = ExcelOutCSV(dt, fileName, ishastitle))
             {
                 // Encoding.UTF8.GetBytes adds no byte order mark.
-                var filebody = Encoding.UTF8.GetBytes(sw.ToString());
+                var filebody = Encoding.UTF8.GetPreamble().Concat(Encoding.UTF8.GetBytes(sw.ToString())).ToArray();
                 return dieFile(filebody, GetExcelFileName(ExcelType.csv, fileName));
             }
         }
@@ -606,7 +606,7 @@ namespace Lanravia
                         // Every field is quoted, and DBNull becomes an empty quoted field.
                         if (!Convert.IsDBNull(dr[j]))
                         {
-                            sw.Write("\"" + dr[j].ToString().Replace("\"", "\\\"") + "\"");
+                            sw.Write("\"" + dr[j].ToString().Replace("\"", "\"\"") + "\"");
                         }
                         else
                         {
@@ -640,13 +640,13 @@ namespace Lanravia
                 // Next(10000, 99999) gives five digits, from 10000 to 99998.
                 Random ran = new Random(Guid.NewGuid().GetHashCode());
                 title = TimeHelper.Now.ToString("yyyyMMddHHmmssffff");
-                title += ran.Next(10000, 99999).ToString() + ".xls";
+                title += ran.Next(10000, 99999).ToString() + "." + exceltype.ToString();
             }
-            // The check ignores case: "Report" becomes "Report.xlsx", and "Report.XLSX" is kept as
-            // given.
-            if (!title.ToLower().EndsWith("." + ExcelType.xlsx.ToString()))
+            // The check ignores case: for xlsx, "Report" becomes "Report.xlsx", and "Report.XLSX"
+            // is kept as given.
+            if (!title.ToLower().EndsWith("." + exceltype.ToString()))
             {
-                title += "." + ExcelType.xlsx.ToString();
+                title += "." + exceltype.ToString();
             }
             return title;
         }
@@ -1463,7 +1463,7 @@ namespace Lanravia
 
                                 // 计算列宽和行高（基于图片宽度和高度）
                                 // 列宽单位为1/256字符宽度，估算：1字符 ≈ 8.43图片宽度像素（可能误差较大，建议保留扩展空间）
-                                int colWidthInChars = (int)(image.Width * 256 / 8.43);
+                                int colWidthInChars = Math.Min((int)(image.Width * 256 / 8.43), 255 * 256);
                                 cell.Sheet.SetColumnWidth(colIndex, Math.Max(cell.Sheet.GetColumnWidth(colIndex), colWidthInChars));
 
                                 // 行高单位为1/20点，根据图片高度计算
@@ -1666,7 +1666,7 @@ namespace Lanravia
             {
                 // Formulas are evaluated here instead of read from a cached result. A numeric
                 // result is written with the current culture's number format.
-                NPOI.XSSF.UserModel.XSSFFormulaEvaluator eva = new NPOI.XSSF.UserModel.XSSFFormulaEvaluator(workbook);
+                NPOI.SS.UserModel.IFormulaEvaluator eva = workbook.GetCreationHelper().CreateFormulaEvaluator();
                 NPOI.SS.UserModel.CellValue H_1 = eva.Evaluate(li);
                 if (H_1.CellType == NPOI.SS.UserModel.CellType.Numeric)
                 {
@@ -1929,7 +1929,7 @@ namespace Lanravia
 
                                                 // 计算列宽和行高（基于图片宽度和高度）
                                                 // 列宽单位为1/256字符宽度，估算：1字符 ≈ 8.43图片宽度像素（可能误差较大，建议保留扩展空间）
-                                                int colWidthInChars = (int)(image.Width * 256 / 8.43);
+                                                int colWidthInChars = Math.Min((int)(image.Width * 256 / 8.43), 255 * 256);
                                                 // Each picture sets the column width and row height
                                                 // outright, so the last picture in a column decides
                                                 // its width. The 255-character width limit noted in
@@ -2163,7 +2163,7 @@ namespace Lanravia
                                                 }
                                                 // 计算列宽和行高（基于图片宽度和高度）
                                                 // 列宽单位为1/256字符宽度，估算：1字符 ≈ 8.43图片宽度像素（可能误差较大，建议保留扩展空间）
-                                                int colWidthInChars = (int)(image.Width * 256 / 8.43);
+                                                int colWidthInChars = Math.Min((int)(image.Width * 256 / 8.43), 255 * 256);
                                                 // The last picture in a column decides its width,
                                                 // and the same 255-character width limit applies.
                                                 sheet.SetColumnWidth(colindex, colWidthInChars);
