@@ -762,8 +762,8 @@ namespace Lanravia
         {
             bool Result = true;
 
-            // A path starting with "/" is a site file: it is copied, then the source is deleted. A
-            // failed delete is ignored and still reports success.
+            // A path starting with "/" is a site file: it is copied, then the source is deleted
+            // when isDel is set. A failed delete is ignored and still reports success.
             if (OrignFile.StartsWith("/"))
             {
                 try
@@ -776,7 +776,8 @@ namespace Lanravia
                     File.Copy(OrignFile, NewPath, isCover);
                     try
                     {
-                        File.Delete(OrignFile);
+                        if (isDel)
+                            File.Delete(OrignFile);
                     }
                     catch
                     {
@@ -855,7 +856,7 @@ namespace Lanravia
                 // such case.
                 if (srcPathName.IndexOf(System.IO.Path.DirectorySeparatorChar) == -1)
                 {
-                    CopyChildFolder(srcPath, aimPath, isCover);
+                    Result = CopyChildFolder(srcPath, aimPath, isCover);
                 }
                 else
                 {
@@ -890,7 +891,8 @@ namespace Lanravia
                             }
                             else
                             {
-                                CopyChildFolder(fileSysInfo.FullName, aimPath + fileSysInfo.Name, isCover);
+                                if (!CopyChildFolder(fileSysInfo.FullName, aimPath + fileSysInfo.Name, isCover))
+                                    Result = false;
                             }
                         }
                     }
@@ -955,7 +957,8 @@ namespace Lanravia
                         }
                         else
                         {
-                            CopyChildFolder(fileSysInfo.FullName, aimPath + fileSysInfo.Name, isCover);
+                            if (!CopyChildFolder(fileSysInfo.FullName, aimPath + fileSysInfo.Name, isCover))
+                                Result = false;
                         }
                     }
                 }
