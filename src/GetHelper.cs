@@ -294,6 +294,10 @@ namespace Lanravia
                 {
                     foreach (string k in context.Request.QueryString.Keys)
                     {
+                        if (k == null)
+                        {
+                            continue;
+                        }
                         if (valuePair.ContainsKey(k))
                         {
                             valuePair[k] = context.Request.QueryString[k];
@@ -376,6 +380,10 @@ namespace Lanravia
                 {
                     foreach (string k in context.Request.QueryString.Keys)
                     {
+                        if (k == null)
+                        {
+                            continue;
+                        }
                         vl.Lanravia_AddOrCover(k, context.Request.QueryString[k]);
                     }
                 }
@@ -398,6 +406,10 @@ namespace Lanravia
                 {
                     foreach (string k in context.Request.QueryString.Keys)
                     {
+                        if (k == null)
+                        {
+                            continue;
+                        }
                         vl.Lanravia_AddOrCover(k, context.Request.QueryString[k]);
                     }
                 }
