@@ -224,6 +224,8 @@ namespace Lanravia
             this.display = displayName;
             this.name = Name;
             this.sortable = sorTable;
+            this.align = Align;
+            this.width = Width;
             this.hide = Hide;
             this.pk = isPK;
             this.Controller = controller;
@@ -242,6 +244,8 @@ namespace Lanravia
             this.display = displayName;
             this.name = Name;
             this.sortable = sorTable;
+            this.align = Align;
+            this.width = Width;
             this.hide = Hide;
             this.pk = isPK;
             this.Url = url;
