@@ -57,9 +57,15 @@ namespace Lanravia
                 // RenderPartial reads the ambient HttpContext, so it is switched to the capturing
                 // context for the render and restored afterwards.
                 HttpContext.Current = ownerHttpContext;
-                using (ViewPage page = new ViewPage())
+                try
                 {
-                    new HtmlHelper(CreateViewContext(writer, fakeControllerContext), page).RenderPartial(viewName, viewData);
+                    using (ViewPage page = new ViewPage())
+                    {
+                        new HtmlHelper(CreateViewContext(writer, fakeControllerContext), page).RenderPartial(viewName, viewData);
+                    }
+                }
+                finally
+                {
                     HttpContext.Current = actualContext;
                 }
             }
