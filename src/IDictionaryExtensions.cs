@@ -71,7 +71,7 @@ namespace Lanravia
 
             // A null key returns the default instead of reaching TryGetValue, and an empty
             // dictionary skips the lookup.
-            if (dict.Count > 0 && key != null && dict.TryGetValue(key, out val))
+            if (dict != null && dict.Count > 0 && key != null && dict.TryGetValue(key, out val))
             {
                 return val;
             }
@@ -233,7 +233,7 @@ namespace Lanravia
                 return false;
             }
 
-            return dict[key].Equals(compare);
+            return object.Equals(dict[key], compare);
         }
 
         /// <summary>
