@@ -340,8 +340,8 @@ namespace Lanravia
 
             if (changeType == typeof(Uri))
             {
-                // A plain cast: anything but a Uri throws InvalidCastException here.
-                return (Uri)value;
+                // A Uri passes through; any other value is read as relative or absolute URI text.
+                return value is Uri ? value : new Uri(value + "", UriKind.RelativeOrAbsolute);
             }
 
             if (changeType == typeof(byte[]))
