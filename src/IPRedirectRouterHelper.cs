@@ -36,8 +36,8 @@ namespace Lanravia
     public class IPRedirectRouterHelper
     {
         /// <summary>
-        /// Filled only inside the GetModeList cache factory, so until that runs every lookup falls
-        /// back to the default router.
+        /// Filled inside the GetModeList cache factory, which GetCurrentRootUrl runs before each
+        /// lookup.
         /// </summary>
         private readonly static Dictionary<string, IIPRedirectRouter> routers = new Dictionary<string, IIPRedirectRouter>();
         public static Dictionary<string, string> GetModeList()
@@ -66,6 +66,7 @@ namespace Lanravia
 
         public static string GetCurrentRootUrl()
         {
+            GetModeList();
             // An unknown or unset mode uses a new default router on each call.
             return routers.Lanravia_GetOrDefault(WebConfigManager.GetConfigByCache().IPRedirectMode, new DefaultIPRedirectRouter()).GetIPRedirectUrl();
         }
