@@ -413,7 +413,7 @@ namespace Lanravia
                             rt.Set(false, name + "_input_onerrormin", onerrormin);
                         }
                     }
-                    if (string.Compare(value, max) == 1)
+                    if (!string.IsNullOrWhiteSpace(max) && string.Compare(value, max) == 1)
                     {
                         if (string.IsNullOrEmpty(onerrormax))
                         {
