@@ -23,10 +23,14 @@ namespace Lanravia
             {
                 int count = 0;
                 byte[] buffer = new byte[1024];
+                System.Text.Decoder decoder = encoder.GetDecoder();
+                char[] chars = new char[encoder.GetMaxCharCount(1024)];
                 while ((count = stream.Read(buffer, 0, 1024)) > 0)
                 {
-                    sb.Append(encoder.GetString(buffer, 0, count));
+                    int charCount = decoder.GetChars(buffer, 0, count, chars, 0);
+                    sb.Append(chars, 0, charCount);
                 }
+                sb.Append(chars, 0, decoder.GetChars(buffer, 0, 0, chars, 0, true));
                 stream.Flush();
                 stream.Close();
             }
