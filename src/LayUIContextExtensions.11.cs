@@ -368,7 +368,7 @@ namespace Lanravia
                 sb.AppendLine(" }");
                 sb.AppendFormat("{0}_editor.customConfig.onchangeTimeout = 200;", c.ID);
                 sb.AppendFormat("{0}_editor.create();", c.ID);
-                sb.AppendFormat("{0}_editor.txt.html({1}.replace(/\\r\\n/g,\"<br/>\").replace(/\\n/g,\"<br/>\"));", c.ID, UI.GetJavaEscapeValue(c.Value));
+                sb.AppendFormat("{0}_editor.txt.html({1}.replace(/\\r\\n/g,\"<br/>\").replace(/\\n/g,\"<br/>\"));", c.ID, UI.GetJavaEscapeValue(HttpUtility.HtmlEncode(c.Value)));
                 sb.AppendLine();
                 sb.AppendLine("	</script>");
                 return sb.ToString();
