@@ -169,7 +169,7 @@ namespace Lanravia
                 }
                 if (!string.IsNullOrEmpty(ajaxvalidator.error))
                 {
-                    sbJS.AppendFormat((",\"Error\":{0}"), ajaxvalidator.error);
+                    sbJS.AppendFormat((",\"error\":{0}"), ajaxvalidator.error);
                 }
 
                 if (!string.IsNullOrEmpty(ajaxvalidator.onwait))
