@@ -40,11 +40,12 @@ namespace Lanravia
             // Each row id is read from ID, then id, then Id. A falsy value such as 0 falls through
             // to the next name. With nothing selected, flexIDs is an empty string. getWhere values
             // are merged last, so they override any of these keys with the same name.
-            s.Append("{'excel':true,'page':obj.config.page.limit,'rp':obj.config.page.curr,'flexIDs':checkStatus.data.map(function(obj,index){return obj.ID?obj.ID:(obj.id?obj.id:obj.Id);}).join(',')},");
+            s.Append("{'excel':true,'page':obj.config.page.curr,'rp':obj.config.page.limit,'flexIDs':checkStatus.data.map(function(obj,index){return obj.ID?obj.ID:(obj.id?obj.id:obj.Id);}).join(',')},");
             s.AppendFormat("getWhere{0}());", tableid);
             s.AppendLine("var inputs = '';");
+            s.AppendLine(GetRowValueEncodeScript());
             s.AppendLine("$.each(param,function(name,value) {");
-            s.AppendLine("	inputs += '<input type=\"hidden\" name=\"' + name + '\" value=\"' + value + '\" />';");
+            s.AppendLine("	inputs += '<input type=\"hidden\" name=\"' + encAttr(name) + '\" value=\"' + encAttr(value) + '\" />';");
             s.AppendLine("});");//end each
             s.AppendLine("$('<form action=\"" + (UI.Replace(CommonMvc.GetItemSysApiUrl(c.controller, c.url))) + "\" method=\"post\" target=\"_blank\">' + inputs + '</form>').appendTo('body').submit().remove();");
             s.AppendLine();

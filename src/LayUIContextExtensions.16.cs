@@ -335,8 +335,9 @@ namespace Lanravia
             js.AppendFormat("getWhere{0}());", tableID);
 
             js.AppendLine("var inputs = '';");
+            js.AppendLine(GetRowValueEncodeScript());
             js.AppendLine("$.each(param,function(name,value) {");
-            js.AppendLine("	inputs += '<input type=\"hidden\" name=\"' + name + '\" value=\"' + value + '\" />';");
+            js.AppendLine("	inputs += '<input type=\"hidden\" name=\"' + encAttr(name) + '\" value=\"' + encAttr(value) + '\" />';");
             js.AppendLine("});");
             // A temporary form posts to the list URL in a new tab and is removed right away, so
             // the page keeps no leftover form.
