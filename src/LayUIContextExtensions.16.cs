@@ -331,7 +331,7 @@ namespace Lanravia
             // Export ids use the same ID/id/Id fallback as the row buttons. The where values are
             // merged last, so a filter key named excel, page, rp or flexIDs replaces the value set
             // here.
-            js.Append("{'excel':true,'page':obj.config.page.limit,'rp':obj.config.page.curr,'flexIDs':data.map(function(obj,index){return obj.ID?obj.ID:(obj.id?obj.id:obj.Id);}).join(',')},");
+            js.Append("{'excel':true,'page':obj.config.page.curr,'rp':obj.config.page.limit,'flexIDs':data.map(function(obj,index){return obj.ID?obj.ID:(obj.id?obj.id:obj.Id);}).join(',')},");
             js.AppendFormat("getWhere{0}());", tableID);
 
             js.AppendLine("var inputs = '';");
