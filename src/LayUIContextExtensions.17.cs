@@ -534,7 +534,7 @@ namespace Lanravia
                     after.AppendFormat("    Uploaderremoteimglist(\"#Uploaderremote{0}\",\"#Uploadershowbox{0} li .layui-upload-imagebox\",\"{1}\",\"{2}\",\"{3}\",\"{4}\"", c.ID, "img.layui-upload-image", "src", CommonMvc.GetItemSysApiUrl("ApiManager", "JqueryUploaderRemote"), (int)c.UploadType);
                     after.Append(",function(data,li,index,count){");
                     after.Append("       $(li).find(\"img.layui-upload-image\").hide().attr(\"src\",data.filename).show(100);" + Environment.NewLine);
-                    after.AppendFormat("         $(\"input[name='UploaderText_{0}']\").change();" + Environment.NewLine, c.ID);
+                    after.Append("         DoubleImageAndTexts_" + c.ID + "_get_" + randownjs + "();" + Environment.NewLine);
                     after.Append("       loadTips(\"第\"+index+\"张图片转存成功，总共\"+count+\"张图！\",null,false,null,true);" + Environment.NewLine);
                     after.Append("    }," + c.GetJqueryElement() + Environment.NewLine);
                     after.Append(");" + Environment.NewLine);
@@ -575,10 +575,9 @@ namespace Lanravia
                     after.AppendLine();
                     after.AppendLine(", done: function (url) { ");
                     after.Append("liimg.hide().attr(\"src\",url).show(100);");
-                    // Firing change on the text inputs reruns the serializer through the delegated
-                    // change handler, so the cropped image's new src is written to the hidden
+                    // Rerunning the serializer writes the cropped image's new src to the hidden
                     // value.
-                    after.AppendFormat("    $(\"input[name='UploaderText_{0}']\").change();", c.ID);
+                    after.Append("    DoubleImageAndTexts_" + c.ID + "_get_" + randownjs + "();");
                     after.AppendLine("}");
                     after.AppendLine("});");
                     after.AppendLine("});");
@@ -586,11 +585,11 @@ namespace Lanravia
                     after.AppendLine("});");
                 }
                 // This snippet runs after an .img_change upload. It relies on the variables that
-                // and data being in scope where the uploader inserts it. The trailing change event
+                // and data being in scope where the uploader inserts it. The trailing serializer call
                 // rebuilds the stored JSON.
                 StringBuilder onchange = new StringBuilder()
                     .Append("that.parents(\".layui-upload-imagebox\").eq(0).find(\".layui-upload-image\").attr(\"src\",data.filename).show(100);")
-                    .Append("$(\"input[name='UploaderText_" + c.ID + "']\").change();");
+                    .Append("DoubleImageAndTexts_" + c.ID + "_get_" + randownjs + "();");
                 StringBuilder shtml_out = new StringBuilder();
                 // The existing rows, the new-row script, the page script and the .img_change
                 // replace selector are handed to the shared uploader markup.
