@@ -83,7 +83,7 @@ namespace Lanravia
                 string strJsSetDefaultValue = "[]";
                 if (!string.IsNullOrWhiteSpace(c.Value))
                 {
-                    strJsSetDefaultValue = "eval('('+" + c.JsSetDefaultValue((c.Value)) + "+')')";
+                    strJsSetDefaultValue = "JSON.parse(" + c.JsSetDefaultValue((c.Value)) + ")";
                 }
 
 
@@ -623,7 +623,7 @@ namespace Lanravia
                 string strJsSetDefaultValue = "[]";
                 if (!string.IsNullOrWhiteSpace(c.Value))
                 {
-                    strJsSetDefaultValue = "eval('('+" + c.JsSetDefaultValue((c.Value)) + "+')')";
+                    strJsSetDefaultValue = "JSON.parse(" + c.JsSetDefaultValue((c.Value)) + ")";
                 }
 
 

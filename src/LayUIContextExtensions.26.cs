@@ -202,7 +202,7 @@ namespace Lanravia
                 string strJsSetDefaultValue = "[]";
                 if (!string.IsNullOrWhiteSpace(c.Value))
                 {
-                    strJsSetDefaultValue = "eval('('+" + c.JsSetDefaultValue((c.Value)) + "+')')";
+                    strJsSetDefaultValue = "JSON.parse(" + c.JsSetDefaultValue((c.Value)) + ")";
                 }
                 return Get_AddVueList_Html("增加", c.ID, c.Name, c.Title, strJsSetDefaultValue, c.MaxLength, c.Param, c.Class, c.Readonly, c.Disable, HtmlStringBuilder.ToString(), HtmlStringMethodBuilder.ToString());
             }
@@ -302,7 +302,7 @@ namespace Lanravia
                 string strJsSetDefaultValue = "[]";
                 if (!string.IsNullOrWhiteSpace(c.Value))
                 {
-                    strJsSetDefaultValue = "eval('('+" + c.JsSetDefaultValue((c.Value)) + "+')')";
+                    strJsSetDefaultValue = "JSON.parse(" + c.JsSetDefaultValue((c.Value)) + ")";
                 }
                 return Get_AddVueList_Html("增加", c.ID, c.Name, c.Title, strJsSetDefaultValue, c.MaxLength, c.Param, c.Class, c.Readonly, c.Disable, HtmlStringBuilder.ToString(), HtmlStringMethodBuilder.ToString());
             }
