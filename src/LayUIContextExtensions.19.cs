@@ -87,11 +87,14 @@ namespace Lanravia
             html.AppendLine("            that.isForceUpdate = true;");
             html.AppendLine("            let newList = [];");
             html.AppendLine("            for(let i=0;i<that.list.length;i++){");
-            html.AppendLine("                if(i==evt.newIndex){");
+            html.AppendLine("                if(i==evt.newIndex && evt.oldIndex>=evt.newIndex){");
             html.AppendLine("                    newList.push($.extend({},that.list[evt.oldIndex],{'Index':newList.length}));");
             html.AppendLine("                }");
             html.AppendLine("                if(i!=evt.oldIndex){");
             html.AppendLine("                    newList.push($.extend({},that.list[i],{'Index':newList.length}));");
+            html.AppendLine("                }");
+            html.AppendLine("                if(i==evt.newIndex && evt.oldIndex<evt.newIndex){");
+            html.AppendLine("                    newList.push($.extend({},that.list[evt.oldIndex],{'Index':newList.length}));");
             html.AppendLine("                }");
             html.AppendLine("            }");
             html.AppendLine("            that.list = $.extend(true,that.list,newList);");
@@ -209,7 +212,7 @@ let currentIndex=that.list.length;
                 string defaultValueStr = "[]";
                 if(!string.IsNullOrWhiteSpace(c.Value))
                 {
-                    defaultValueStr = "eval('('+" + c.JsSetDefaultValue(c.Value) + "+')')";
+                    defaultValueStr = "JSON.parse(" + c.JsSetDefaultValue(c.Value) + ")";
                 }
                 t.Append(
                     Get_AddVueList_Html("增加", c.ID, c.Name, c.Title, defaultValueStr, c.MaxLength, c.Param, c.Class, c.Readonly, c.Disable, builder.ToString(), otherJsTxt.ToString())
