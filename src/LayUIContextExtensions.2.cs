@@ -371,6 +371,7 @@ namespace Lanravia
                     html.AppendLine("     if(data.arr){");
                     html.AppendLine("         for(var i=0;i<data.arr.length;i++){");
                     html.AppendFormat("           let currSelectOption = {0}.find('option[value=\"'+data.arr[i].value+'\"]');", c.GetJqueryElement());
+                    html.AppendFormat("           if(currSelectOption.length==0){{ currSelectOption=$('<option></option>').val(data.arr[i].value).text(data.arr[i].name).appendTo({0}); }}", c.GetJqueryElement());
                     html.Append("           currSelectOption.prop('selected',true);");
                     html.Append("           currSelectOption.attr('selectedIndex',(i+1));");
                     html.AppendLine("         }");
@@ -380,8 +381,8 @@ namespace Lanravia
                 }
                 html.AppendLine(",data: " + JsonHelper.ToJsonString(xmSelectOptionList));
                 html.AppendLine(",disabled: " + (c.Disable || c.Readonly).ToString().ToLower());
-                // Trim is called on Value directly, so Value must be non-null here.
-                html.AppendLine(",initValue:" + c.Value.Trim(',').Split(',').Lanravia_ToJsonString() + "");
+                // A null Value is treated as an empty list string.
+                html.AppendLine(",initValue:" + (c.Value ?? "").Trim(',').Split(',').Lanravia_ToJsonString() + "");
                 html.AppendLine(",done:function(){ ");
                 html.AppendLine("}");
                 html.AppendLine("});");
