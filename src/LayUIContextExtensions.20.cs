@@ -289,9 +289,9 @@ namespace Lanravia
                     dStr.AppendLine();
                     dStr.AppendLine(", done: function (url) { ");
                     dStr.Append("liimg.hide().attr(\"src\",url).show(100);");
-                    // Firing change on the text inputs reaches the delegated handler bound below,
-                    // which re-serializes the list so the cropped URL lands in the stored JSON.
-                    dStr.AppendFormat("    $(\"input[name='UploaderText_{0}']\").change();", c.ID);
+                    // Calling the get function re-serializes the list so the cropped URL lands in
+                    // the stored JSON.
+                    dStr.Append("    SingleImageAndTexts_" + c.ID + "_get_" + eval + "();");
                     dStr.AppendLine("}");
                     dStr.AppendLine("});");
                     dStr.AppendLine("});");
@@ -300,10 +300,10 @@ namespace Lanravia
                 }
                 // Script the uploader runs when an existing image is replaced through .img_change.
                 // It expects that (the clicked element) and data (the upload result) to be in
-                // scope. It fires change so the new src is serialized.
+                // scope. It calls the get function so the new src is serialized.
                 StringBuilder imgstr = new StringBuilder()
                     .Append("that.parents(\".layui-upload-imagebox\").eq(0).find(\".layui-upload-image\").attr(\"src\",data.filename).show(100);")
-                    .Append("$(\"input[name='UploaderText_" + c.ID + "']\").change();");
+                    .Append("SingleImageAndTexts_" + c.ID + "_get_" + eval + "();");
                 StringBuilder pStr = new StringBuilder();
                 pStr.Append(Get_Uploader_UploadHtml(c.ID, c.Name, c.Title, c.Value, false, c.MaxLength, c.Param, c.Class, c.Readonly, c.Disable, false
                     , hStr.ToString(), true, c.UploadType, eStr.ToString(), dStr.ToString(), true, ".img_change", imgstr.ToString()));
@@ -461,7 +461,7 @@ namespace Lanravia
                                                 .Append("newList.push(newItem);")
                                             .Append("}else{")
                                                 .Append("list.forEach(item=>{")
-                                                    .Append("let newItem = {...item};")
+                                                    .Append("let newItem = {...item, Keys:{...item.Keys}};")
                                                     .Append("newItem[\"Keys\"][arr[deep].Key] = deepItem.Value;")
                                                     .Append("newItem[\"Checked\"]=item.Checked&&deepItem.Checked;")
                                                     .Append("newList.push(newItem);")
