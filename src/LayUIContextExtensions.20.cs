@@ -409,7 +409,7 @@ namespace Lanravia
                 // batch assignment. The list is embedded in the script as a JSON array.
                 var skuTableBody =
                     (c.Helper?.SkuTableConfig?.Tbody
-                        ?.FindAll(x => x.verify.Contains(SkuTableVueConfig.SkuTableTbodyVerify.identity))
+                        ?.FindAll(x => x.verify?.Contains(SkuTableVueConfig.SkuTableTbodyVerify.identity) == true)
                         .Select(x => x.field))?.ToList();
 
                 // Only checked rows reach the posted hidden input, through realData. Unchecked

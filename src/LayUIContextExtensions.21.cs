@@ -62,11 +62,11 @@ namespace Lanravia
                         case SkuTableTbodyType.Number:
                             // The verify rules are joined with '|' into lay-verify, so [required,
                             // number] becomes "required|number".
-                            sbHtml.Append($"<td><input type=\"number\" v-model=\"{vmodelPre}.{li.field}\" class=\"layui-input\" lay-verify=\"{string.Join("|", li.verify?.Select(x => x.ToString()))}\" maxlength=\"{li.maxlength}\" lay-reqtext=\"{li.reqtext}\"></td>");
+                            sbHtml.Append($"<td><input type=\"number\" v-model=\"{vmodelPre}.{li.field}\" class=\"layui-input\" lay-verify=\"{string.Join("|", li.verify?.Select(x => x.ToString()) ?? Enumerable.Empty<string>())}\" maxlength=\"{li.maxlength}\" lay-reqtext=\"{li.reqtext}\"></td>");
                             break;
                         // Decimal renders the same number input as Number.
                         case SkuTableTbodyType.Decimal:
-                            sbHtml.Append($"<td><input type=\"number\" v-model=\"{vmodelPre}.{li.field}\" class=\"layui-input\" lay-verify=\"{string.Join("|", li.verify?.Select(x => x.ToString()))}\" maxlength=\"{li.maxlength}\" lay-reqtext=\"{li.reqtext}\"></td>");
+                            sbHtml.Append($"<td><input type=\"number\" v-model=\"{vmodelPre}.{li.field}\" class=\"layui-input\" lay-verify=\"{string.Join("|", li.verify?.Select(x => x.ToString()) ?? Enumerable.Empty<string>())}\" maxlength=\"{li.maxlength}\" lay-reqtext=\"{li.reqtext}\"></td>");
                             break;
                         case SkuTableTbodyType.image:
                             // The hidden input holds the value and the lay-verify rules, so Layui
@@ -74,7 +74,7 @@ namespace Lanravia
                             // it. The img carries the field name and, through the ':' binding, the
                             // evaluated row index. A failed load swaps in the embedded placeholder
                             // image. The crop icon shows only once the field has a value.
-                            sbHtml.Append("<td>").Append($"<input type=\"hidden\" v-model=\"{vmodelPre}.{li.field}\" lay-verify=\"{string.Join("|", li.verify?.Select(x => x.ToString()))}\" maxlength=\"{li.maxlength}\" lay-reqtext=\"{li.reqtext}\" />").
+                            sbHtml.Append("<td>").Append($"<input type=\"hidden\" v-model=\"{vmodelPre}.{li.field}\" lay-verify=\"{string.Join("|", li.verify?.Select(x => x.ToString()) ?? Enumerable.Empty<string>())}\" maxlength=\"{li.maxlength}\" lay-reqtext=\"{li.reqtext}\" />").
                                 Append($"<img class=\"fairy-sku-img\" updateKey=\"{li.field}\" :updateIndex=\"{index}\" style=\"cursor: pointer;width:100px;max-width:100px;\" :src=\"{vmodelPre}.{li.field}\" onerror=\"this.src='data:image/png;base64,iVBORw0KGgoAAAANSUhEUgAAAA4AAAAOCAYAAAAfSC3RAAAAGXRFWHRTb2Z0d2FyZQBBZG9iZSBJbWFnZVJlYWR5ccllPAAAAyZpVFh0WE1MOmNvbS5hZG9iZS54bXAAAAAAADw/eHBhY2tldCBiZWdpbj0i77u/IiBpZD0iVzVNME1wQ2VoaUh6cmVTek5UY3prYzlkIj8+IDx4OnhtcG1ldGEgeG1sbnM6eD0iYWRvYmU6bnM6bWV0YS8iIHg6eG1wdGs9IkFkb2JlIFhNUCBDb3JlIDUuNi1jMDY3IDc5LjE1Nzc0NywgMjAxNS8wMy8zMC0yMzo0MDo0MiAgICAgICAgIj4gPHJkZjpSREYgeG1sbnM6cmRmPSJodHRwOi8vd3d3LnczLm9yZy8xOTk5LzAyLzIyLXJkZi1zeW50YXgtbnMjIj4gPHJkZjpEZXNjcmlwdGlvbiByZGY6YWJvdXQ9IiIgeG1sbnM6eG1wPSJodHRwOi8vbnMuYWRvYmUuY29tL3hhcC8xLjAvIiB4bWxuczp4bXBNTT0iaHR0cDovL25zLmFkb2JlLmNvbS94YXAvMS4wL21tLyIgeG1sbnM6c3RSZWY9Imh0dHA6Ly9ucy5hZG9iZS5jb20veGFwLzEuMC9zVHlwZS9SZXNvdXJjZVJlZiMiIHhtcDpDcmVhdG9yVG9vbD0iQWRvYmUgUGhvdG9zaG9wIENDIDIwMTUgKFdpbmRvd3MpIiB4bXBNTTpJbnN0YW5jZUlEPSJ4bXAuaWlkOjczN0RFNzU1MTk1RTExRTlBMEQ5OEEwMEM5NDNFOEE4IiB4bXBNTTpEb2N1bWVudElEPSJ4bXAuZGlkOjczN0RFNzU2MTk1RTExRTlBMEQ5OEEwMEM5NDNFOEE4Ij4gPHhtcE1NOkRlcml2ZWRGcm9tIHN0UmVmOmluc3RhbmNlSUQ9InhtcC5paWQ6NzM3REU3NTMxOTVFMTFFOUEwRDk4QTAwQzk0M0U4QTgiIHN0UmVmOmRvY3VtZW50SUQ9InhtcC5kaWQ6NzM3REU3NTQxOTVFMTFFOUEwRDk4QTAwQzk0M0U4QTgiLz4gPC9yZGY6RGVzY3JpcHRpb24+IDwvcmRmOlJERj4gPC94OnhtcG1ldGE+IDw/eHBhY2tldCBlbmQ9InIiPz5NHmJUAAAA+0lEQVR42pySPwsBYRzH7zk3KIP34CVIKSOrELLJdpuymyzew90kIwMZvACDsCldWZTFn5WQpPN5rlPXlXJ39en7/J57fn+fR9i2rYT5NNM0B2gC3n/6qHBQDMOwZNYg4LOQ3vcQld40/w6lC13Xbd/eHElC3G1JqL4DFWSNprz7BMpAFJ6YkW+jThaosuxAD/rY6R9lCmeq8IAmtKBA1A1OW9YjtIS9QvPYRZkcXo43EzqjF/mDQ5an7ALShTFk4eQOsgFTWeoNKl4nt68J0oYc1LHLbmtDp1IyLgPe4QCuMkIsyAWSuYbs5HD29DML8OTkHR9F2Ef+EWAAdwmkvBAtw94AAAAASUVORK5CYII=';\" alt=\"上传图片\" />").
                                 Append($"<div v-show=\"!!{vmodelPre}.{li.field}\" class=\"img_edit layui-icon\" @click=\"cropImg({vmodelPre},'{li.field}',{(li.Crop?.Width > 0 ? li.Crop.Width : 400)},{(li.Crop?.Height > 0 ? li.Crop.Height : 400)},{((li.Crop?.Scale ?? false) && li.Crop.Width > 0 && li.Crop.Height > 0 ? $"{li.Crop.Width}/{li.Crop.Height}" : "NaN")})\" style=\"left:auto;right:0px;\">{IconHelper.edit.ToString()}</div>").
                                 Append("</td>");
@@ -82,7 +82,7 @@ namespace Lanravia
                         // Any type without its own case falls back to a plain text input bound to
                         // the same model path.
                         default:
-                            sbHtml.Append($"<td><input type=\"text\" v-model=\"{vmodelPre}.{li.field}\" class=\"layui-input\" lay-verify=\"{string.Join("|", li.verify?.Select(x => x.ToString()))}\" maxlength=\"{li.maxlength}\" lay-reqtext=\"{li.reqtext}\"></td>");
+                            sbHtml.Append($"<td><input type=\"text\" v-model=\"{vmodelPre}.{li.field}\" class=\"layui-input\" lay-verify=\"{string.Join("|", li.verify?.Select(x => x.ToString()) ?? Enumerable.Empty<string>())}\" maxlength=\"{li.maxlength}\" lay-reqtext=\"{li.reqtext}\"></td>");
                             break;
                     }
                 }
