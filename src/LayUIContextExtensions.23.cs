@@ -629,7 +629,7 @@ namespace Lanravia
                 // Script run after an image is replaced, with that as the clicked trigger and data
                 // as the upload response. It swaps the src in that item.
                 StringBuilder js_completebuilder = new StringBuilder().AppendFormat("that.parents(\".layui-upload-item\").eq(0).find(\"img[name='UploaderImage{0}']\").attr(\"src\",data.filename);", c.ID)
-                    .AppendLine("   that.parents(\".layui-upload-item\").eq(0).find(\"input\").change();"
+                    .AppendLine("   that.parents(\".layui-upload-item\").eq(0).find(\"textarea\").change();"
                     );
 
                 StringBuilder builder = new StringBuilder();
