@@ -288,7 +288,7 @@ namespace Lanravia
                         buffer.AppendFormat(" value=\"{0}\"", EncodingHelper.ControlEncode(dic.Value));
 
                         buffer.Append(" autocomplete=\"off\"");
-                        buffer.AppendFormat(" title=\"{0}\" />", dic.Value);
+                        buffer.AppendFormat(" title=\"{0}\" />", dic.Title);
                     }
                 }
                 buffer.Append("</span>");
@@ -462,7 +462,7 @@ namespace Lanravia
                 StringBuilder buffer = new StringBuilder();
                 buffer.Append("        <li class=\"layui-upload-item\">" + Environment.NewLine);
                 buffer.Append("            <div class=\"layui-upload-imagebox\">" + Environment.NewLine);
-                buffer.AppendFormat("                <img id=\"ShowImage{0}\" src=\"{1}\" class=\"layui-upload-image\" border=\"0\"", c.ID, c.Value);
+                buffer.AppendFormat("                <img id=\"ShowImage{0}\" src=\"{1}\" class=\"layui-upload-image\" border=\"0\"", c.ID, EncodingHelper.ControlEncode(c.Value));
                 buffer.AppendFormat(" onerror=\"javascript:this.style.display='none';this.onerror=null;\"");
                 buffer.AppendFormat(" onload=\"javascript:DrawImage(this,200,200);\" />" + Environment.NewLine);
                 buffer.Append("            </div>" + Environment.NewLine);
@@ -496,7 +496,7 @@ namespace Lanravia
                 {
                     return string.Format("<a href=\"javascript:void(0);\" target=\"_blank\"  title=\"{1}\">{0}</a>", c.Title, c.Title);
                 }
-                return string.Format("<a href=\"{1}\" target=\"_blank\" title=\"{2}\">{0}</a>", c.Title, c.Value, c.Title);
+                return string.Format("<a href=\"{1}\" target=\"_blank\" title=\"{2}\">{0}</a>", c.Title, EncodingHelper.ControlEncode(c.Value), c.Title);
             }
             return "";
         }
