@@ -142,7 +142,7 @@ namespace Lanravia
                 sb.AppendLine("UE_" + c.Name + ".ready(function() {");
                 sb.AppendLine("UE_" + c.Name + ".setContent($('#" + c.ID + "').val());");
                 sb.AppendLine("UE_" + c.Name + ".addListener('contentChange',function() {");
-                sb.AppendLine("$('#" + c.Name + "').val(UE_" + c.Name + ".getContent());");
+                sb.AppendLine("$('#" + c.ID + "').val(UE_" + c.Name + ".getContent());");
                 sb.AppendLine("});");
                 sb.AppendLine("});");
                 sb.Append("\t});" + Environment.NewLine);
@@ -302,7 +302,7 @@ namespace Lanravia
                 StringBuilder sbItemHtml = new StringBuilder();
                 sbItemHtml.Append("        <li class=\"layui-upload-item layui-upload-item-full\">" + Environment.NewLine);
                 sbItemHtml.Append("            <div class=\"layui-upload-filebox\">" + Environment.NewLine);
-                sbItemHtml.AppendFormat("                <a id=\"Uploaderfile{0}\" href=\"{1}\" title=\"{1}\" class=\"layui-upload-filelink\" target=\"_blank\">{1}</a>" + Environment.NewLine, c.ID, c.Value);
+                sbItemHtml.AppendFormat("                <a id=\"Uploaderfile{0}\" href=\"{1}\" title=\"{1}\" class=\"layui-upload-filelink\" target=\"_blank\">{1}</a>" + Environment.NewLine, c.ID, System.Web.HttpUtility.HtmlEncode(c.Value));
                 sbItemHtml.Append("            </div>" + Environment.NewLine);
                 sbItemHtml.Append("            <div class=\"layui-upload-linkbox\">" + Environment.NewLine);
                 sbItemHtml.AppendFormat("                <a href=\"javascript:void(0);\" id=\"Uploaderdel{0}\" name=\"Uploaderdel{0}\" class=\"layui-btn layui-btn-xs layui-btn-danger layui-upload-deletebtn\">删除</a>" + Environment.NewLine, c.ID);
@@ -368,7 +368,7 @@ namespace Lanravia
                 StringBuilder sbItemHtml = new StringBuilder();
                 sbItemHtml.Append("        <li class=\"layui-upload-item layui-upload-item-full\">" + Environment.NewLine);
                 sbItemHtml.Append("            <div class=\"layui-upload-filebox\">" + Environment.NewLine);
-                sbItemHtml.AppendFormat("                <a id=\"UploaderExcel{0}\" href=\"{1}\" title=\"{1}\" class=\"layui-upload-filelink\" target=\"_blank\">{1}</a>" + Environment.NewLine, c.ID, c.Value);
+                sbItemHtml.AppendFormat("                <a id=\"UploaderExcel{0}\" href=\"{1}\" title=\"{1}\" class=\"layui-upload-filelink\" target=\"_blank\">{1}</a>" + Environment.NewLine, c.ID, System.Web.HttpUtility.HtmlEncode(c.Value));
                 sbItemHtml.Append("            </div>" + Environment.NewLine);
                 sbItemHtml.Append("            <div class=\"layui-upload-linkbox\">" + Environment.NewLine);
                 sbItemHtml.AppendFormat("                <a href=\"javascript:void(0);\" id=\"Uploaderdel{0}\" name=\"Uploaderdel{0}\" class=\"layui-btn layui-btn-xs layui-btn-danger layui-upload-deletebtn\">删除</a>" + Environment.NewLine, c.ID);
@@ -431,7 +431,7 @@ namespace Lanravia
                 StringBuilder sbItemHtml = new StringBuilder();
                 sbItemHtml.Append("        <li class=\"layui-upload-item\">" + Environment.NewLine);
                 sbItemHtml.Append("            <div class=\"layui-upload-imagebox\">" + Environment.NewLine);
-                sbItemHtml.AppendFormat("                <img id=\"UploaderImage{0}\" src=\"{1}\" class=\"layui-upload-image\" border=\"0\"", c.ID, c.Value);
+                sbItemHtml.AppendFormat("                <img id=\"UploaderImage{0}\" src=\"{1}\" class=\"layui-upload-image\" border=\"0\"", c.ID, System.Web.HttpUtility.HtmlEncode(c.Value));
                 sbItemHtml.AppendFormat(" onerror=\"javascript:this.style.display='none';this.onerror=null;\"");
                 sbItemHtml.AppendFormat(" onload=\"javascript:DrawImage(this,200,200);\" />" + Environment.NewLine);
                 sbItemHtml.Append("            </div>" + Environment.NewLine);
