@@ -99,7 +99,7 @@ namespace Lanravia
                 appendTextBox.Append(" />");
                 appendTextBox.Append("            </div>");
                 appendTextBox.Append("            <div class=\"layui-upload-textbox\">");
-                appendTextBox.AppendFormat("<input type=\"text\" placeholder=\"视频地址\" name=\"Uploaderdescription{0}\" maxlength=\"50\" class=\"layui-input layui-upload-text\" value=\"\" autocomplete=\"off\"", c.ID);
+                appendTextBox.AppendFormat("<input type=\"text\" placeholder=\"视频地址\" name=\"Uploaderdescription{0}\" maxlength=\"200\" class=\"layui-input layui-upload-text\" value=\"\" autocomplete=\"off\"", c.ID);
                 if (c.Readonly) { appendTextBox.Append(" readonly=\"readonly\""); }
                 if (c.Disable) { appendTextBox.Append(" disabled=\"disabled\""); }
                 appendTextBox.Append(" />");
