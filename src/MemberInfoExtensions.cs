@@ -45,7 +45,7 @@ namespace Lanravia
 
         public static string Lanravia_GetEnumDescription(this MemberInfo value)
         {
-            var name = System.Enum.GetName(value.GetType(), value);
+            var name = value.Name;
 
             if (name == null)
             {
