@@ -14,16 +14,34 @@ namespace Lanravia.Models
         /// <summary>
         /// 目标域Id
         /// </summary>
-        public long WebInfoId { get; private set; }
+        public long WebInfoId
+        {
+            get { return GetRequestLong("ApiValidateAttribute.WebInfoId"); }
+            private set { HttpContext.Current.Items["ApiValidateAttribute.WebInfoId"] = value; }
+        }
         /// <summary>
         /// 栏目Id
         /// </summary>
-        public long WebInfoChannelTypeId { get; private set; }
+        public long WebInfoChannelTypeId
+        {
+            get { return GetRequestLong("ApiValidateAttribute.WebInfoChannelTypeId"); }
+            private set { HttpContext.Current.Items["ApiValidateAttribute.WebInfoChannelTypeId"] = value; }
+        }
+
+        private static long GetRequestLong(string key)
+        {
+            object v = HttpContext.Current == null ? null : HttpContext.Current.Items[key];
+            return v is long ? (long)v : 0;
+        }
 
         /// <summary>
         /// 筛选器上下文信息
         /// </summary>
-        public ApiFilterContextInfo filterContextInfo { get; private set; }
+        public ApiFilterContextInfo filterContextInfo
+        {
+            get { return HttpContext.Current == null ? null : HttpContext.Current.Items["ApiValidateAttribute.filterContextInfo"] as ApiFilterContextInfo; }
+            private set { HttpContext.Current.Items["ApiValidateAttribute.filterContextInfo"] = value; }
+        }
         /// <summary>
         /// 筛选器上下文信息
         /// </summary>
