@@ -88,14 +88,14 @@ namespace Lanravia.Models
 
                         try
                         {
-                            if (urlReferrer.Substring(HttpContext.Current.Request.IsSecureConnection ? 8 : 7, serverName.Length).Equals(serverName) == false)
+                            if (new Uri(urlReferrer).Host.Equals(serverName, StringComparison.OrdinalIgnoreCase) == false)
                             {
                                 filterContext.HttpContext.Response.Redirect(CommonMvc.GetItemSysWebUrl("Manager", "main"), true);
                             }
                         }
                         catch
                         {
-                            // A missing or too-short referrer makes Substring throw, which also
+                            // A missing or malformed referrer makes the Uri parsing throw, which also
                             // sends the user to the main page.
                             filterContext.HttpContext.Response.Redirect(CommonMvc.GetItemSysWebUrl("Manager", "main"), true);
                         }
