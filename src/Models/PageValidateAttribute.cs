@@ -82,8 +82,9 @@ namespace Lanravia.Models
             // untouched.
             if (filterContext.HttpContext.User.Identity.IsAuthenticated == false)
             {
-                filterContextInfo = new PageFilterContextInfo(filterContext);
-                WebInfoChannelTypeId = filterContextInfo.webInfoChannelTypeId;
+                var contextInfo = new PageFilterContextInfo(filterContext);
+                filterContextInfo = contextInfo;
+                WebInfoChannelTypeId = contextInfo.webInfoChannelTypeId;
                 // The host is lowercased, as in ApiValidateAttribute, before it is looked up in
                 // the domain list.
                 string domainName = IPUrlHelper.GetAuthorityUrl().ToLower();
@@ -96,7 +97,7 @@ namespace Lanravia.Models
                 }
                 else
                 {
-                    WebInfoId = SetWebInfo(filterContextInfo.webId);
+                    WebInfoId = SetWebInfo(contextInfo.webId);
                 }
                 // The MVC base call comes after the site is set, and it is also skipped for
                 // authenticated users.
