@@ -83,7 +83,7 @@ namespace Lanravia
         /// </summary>
         public static void UpdateConfig()
         {
-            JsonHelper.SaveToFile(BundlerPath, BundlerList);
+            JsonHelper.SaveToFile(BundlerPath, GetList());
         }
 
     }
