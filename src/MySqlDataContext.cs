@@ -163,11 +163,11 @@ namespace Lanravia
 
                 if (linqWhere != null)
                 {
-                    retSum = dbset.Where(linqWhere).Sum(sum);
+                    retSum = dbset.Where(linqWhere).Select(sum).Sum(x => (long?)x) ?? 0;
                 }
                 else
                 {
-                    retSum = dbset.Sum(sum);
+                    retSum = dbset.Select(sum).Sum(x => (long?)x) ?? 0;
                 }
 
 
@@ -202,11 +202,11 @@ namespace Lanravia
                 DbSet<T> dbset = this.Set<T>();
                 if (linqWhere != null)
                 {
-                    retSum = dbset.Where(linqWhere).Sum(sum);
+                    retSum = dbset.Where(linqWhere).Select(sum).Sum(x => (decimal?)x) ?? 0m;
                 }
                 else
                 {
-                    retSum = dbset.Sum(sum);
+                    retSum = dbset.Select(sum).Sum(x => (decimal?)x) ?? 0m;
                 }
 
 
@@ -477,7 +477,7 @@ namespace Lanravia
 
 
 
-                if (count > 0)
+                if (count > 0 && linqOrder == null)
                 {
                     iList2 = iList2.Take(count);
                 }
@@ -503,6 +503,10 @@ namespace Lanravia
                     {
                         iList = iList == null ? null : iList.OrderBy(linqOrder).ToList();
 
+                    }
+                    if (count > 0 && iList != null && iList.Count > count)
+                    {
+                        iList = iList.Take(count).ToList();
                     }
                 }
 
