@@ -56,7 +56,7 @@ namespace Lanravia
         public static string RndNum(int length)
         {
             Random ran = new Random(Guid.NewGuid().GetHashCode());
-            return (ran.NextDouble() * Math.Pow(10, length)).ToString("0");
+            return Math.Floor(ran.NextDouble() * Math.Pow(10, length)).ToString("0").PadLeft(length, '0');
         }
 
         /// <summary>
@@ -234,7 +234,7 @@ namespace Lanravia
                 intLevel = Len(strOrigin) / 3;
                 strSection = DecodeHundred(strHundred, StrNO, Unit, StrTens);
 
-                if (strOrigin == Len(strOrigin).ToString() || intLevel == 0)
+                if (strOrigin == new string('0', Len(strOrigin)) || intLevel == 0)
                 {
                     //位值为0或最后一段不加单位字母
                     if (Len(strHundred) == 3)
@@ -252,16 +252,16 @@ namespace Lanravia
 
                 if (intLevel == 0)
                     strNumber = Convert.ToString(strNumber + " " + strSection).Trim();
-                else
+                else if (strSection.Length > 0)
                     strNumber = Convert.ToString(strNumber + " " + strSection + " " + Unit[intLevel - 1]).Trim();
 
 
-                if (Left(strNumber, 3) == Unit[7])
+                if (Left(strNumber, 3) == Unit[7].Trim())
                     strNumber = Convert.ToString(Right(strNumber, Len(strNumber) - 3)).Trim();
 
-                if (strOrigin == Len(strOrigin).ToString())
+                if (strOrigin == new string('0', Len(strOrigin)))
                 {
-                    return "";      //除完了
+                    break;      //除完了
                 }
             }
 
@@ -272,7 +272,7 @@ namespace Lanravia
             else
                 strCent = Unit[4];
 
-            return Numeric;
+            return Numeric + " " + strCent;
         }
 
         private static string DecodeHundred(string HundredString, string[] StrNO, string[] Unit, string[] StrTens)
@@ -362,6 +362,8 @@ namespace Lanravia
             var numStr = num.ToString();
 
             var charArr = new string[] { "零", "一", "二", "三", "四", "五", "六", "七", "八", "九" };
+            if (num == 0)
+                return charArr[0];
             var unitArr = new string[] { "", "十", "百", "千" };
             var unitArr2 = new string[] { "", "万", "亿", "万亿" };
 
