@@ -77,7 +77,7 @@ public class MyHttpHandles : IHttpHandler, IRequiresSessionState
           }
           // Covers only the bytes from the start offset to the end of the file.
           response.AddHeader("Content-Length", (length - startPosition).ToString());
-          if (startPosition != 0L)
+          if (request.Headers["Range"] != null)
             response.AddHeader("Content-Range", string.Format(" bytes {0}-{1}/{2}", startPosition, length - 1L, length));
           response.AddHeader("Connection", "Keep-Alive");
           response.ContentType = "application/octet-stream";
