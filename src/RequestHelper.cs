@@ -370,6 +370,8 @@ namespace Lanravia
             {
                 foreach (var key in context.Request.Form.Keys)
                 {
+                    if (key == null)
+                        continue;
                     if (dic.ContainsKey(key.ToString()))
                     {
                         dic[key.ToString()] = context.Request.Form[key.ToString()];
@@ -464,6 +466,8 @@ namespace Lanravia
             {
                 foreach (var key in context.Request.Form.Keys)
                 {
+                    if (key == null)
+                        continue;
                     dictionary.Lanravia_AddOrCover(key.ToString(), context.Request.Form[key.ToString()]);
                 }
             }
@@ -483,6 +487,8 @@ namespace Lanravia
             {
                 foreach (var key in context.Request.Form.Keys)
                 {
+                    if (key == null)
+                        continue;
                     dictionary.Lanravia_AddOrCover(key.ToString(), context.Request.Form[key.ToString()]);
                 }
             }
@@ -529,22 +535,28 @@ namespace Lanravia
         public static MyDictionary<string, object> GetMyDictionary(HttpContext context)
         {
             var dictionary = new MyDictionary<string, object>();
+            if (context == null)
+                context = HttpContext.Current;
 
-            if (HttpContext.Current != null)
+            if (context != null)
             {
-                if (HttpContext.Current.Request.QueryString != null)
+                if (context.Request.QueryString != null)
                 {
-                    foreach (var key in HttpContext.Current.Request.QueryString.AllKeys)
+                    foreach (var key in context.Request.QueryString.AllKeys)
                     {
-                        dictionary[key] = HttpContext.Current.Request.QueryString[key];
+                        if (key == null)
+                            continue;
+                        dictionary[key] = context.Request.QueryString[key];
                     }
                 }
 
-                if (HttpContext.Current.Request.Form != null)
+                if (context.Request.Form != null)
                 {
-                    foreach (var key in HttpContext.Current.Request.Form.AllKeys)
+                    foreach (var key in context.Request.Form.AllKeys)
                     {
-                        dictionary[key] = HttpContext.Current.Request.Form[key];
+                        if (key == null)
+                            continue;
+                        dictionary[key] = context.Request.Form[key];
                     }
                 }
             }
@@ -560,22 +572,28 @@ namespace Lanravia
         public static MyDictionary<string, string> GetMyDictionaryString(HttpContext context)
         {
             var dictionary = new MyDictionary<string, string>();
+            if (context == null)
+                context = HttpContext.Current;
 
-            if (HttpContext.Current != null)
+            if (context != null)
             {
-                if (HttpContext.Current.Request.QueryString != null)
+                if (context.Request.QueryString != null)
                 {
-                    foreach (var key in HttpContext.Current.Request.QueryString.AllKeys)
+                    foreach (var key in context.Request.QueryString.AllKeys)
                     {
-                        dictionary[key] = HttpContext.Current.Request.QueryString[key];
+                        if (key == null)
+                            continue;
+                        dictionary[key] = context.Request.QueryString[key];
                     }
                 }
 
-                if (HttpContext.Current.Request.Form != null)
+                if (context.Request.Form != null)
                 {
-                    foreach (var key in HttpContext.Current.Request.Form.AllKeys)
+                    foreach (var key in context.Request.Form.AllKeys)
                     {
-                        dictionary[key] = HttpContext.Current.Request.Form[key];
+                        if (key == null)
+                            continue;
+                        dictionary[key] = context.Request.Form[key];
                     }
                 }
             }
@@ -596,6 +614,8 @@ namespace Lanravia
                 {
                     foreach (var key in HttpContext.Current.Request.QueryString.AllKeys)
                     {
+                        if (key == null)
+                            continue;
                         dictionary[key] = HttpContext.Current.Request.QueryString[key];
                     }
                 }
@@ -604,6 +624,8 @@ namespace Lanravia
                 {
                     foreach (var key in HttpContext.Current.Request.Form.AllKeys)
                     {
+                        if (key == null)
+                            continue;
                         dictionary[key] = HttpContext.Current.Request.Form[key];
                     }
                 }
