@@ -2,6 +2,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using System.Web;
 using System.Web.SessionState;
 
@@ -24,11 +25,12 @@ namespace Lanravia
             {
                 if (context.Request.InputStream != null)
                 {
-                    // The using block disposes the request's input stream once the body has been
-                    // read.
-                    using (Stream stream = context.Request.InputStream)
+                    // The request's input stream is rewound before reading and left open once the
+                    // body has been read.
+                    Stream stream = context.Request.InputStream;
                     {
-                        StreamReader sRed = new StreamReader(stream);
+                        if (stream.CanSeek) stream.Position = 0;
+                        StreamReader sRed = new StreamReader(stream, Encoding.UTF8, true, 1024, true);
                         string sInput = sRed.ReadToEnd();
                         sRed.Close();
                         var setting = new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore };
@@ -51,9 +53,10 @@ namespace Lanravia
             {
                 if (context.Request.InputStream != null)
                 {
-                    using (Stream stream = context.Request.InputStream)
+                    Stream stream = context.Request.InputStream;
                     {
-                        StreamReader sRed = new StreamReader(stream);
+                        if (stream.CanSeek) stream.Position = 0;
+                        StreamReader sRed = new StreamReader(stream, Encoding.UTF8, true, 1024, true);
                         string sInput = sRed.ReadToEnd();
                         sRed.Close();
                         var setting = new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore };
