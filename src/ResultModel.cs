@@ -537,7 +537,7 @@ namespace Lanravia
     /// </summary>
     public class AuthorizeIdentity<TKey> : System.Security.Claims.ClaimsIdentity
     {
-        public AuthorizeIdentity(TKey user)
+        public AuthorizeIdentity(TKey user) : base(typeof(TKey).FullName)
         {
             if (user != null)
             {
