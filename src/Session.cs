@@ -184,7 +184,7 @@ namespace Lanravia
                 {
                     if (HttpContext.Current.Session != null)
                     {
-                        return (T)HttpContext.Current.Session[Sessionname];
+                        return (T)(HttpContext.Current.Session[Sessionname] ?? defaultValue);
                     }
                     else
                     {
