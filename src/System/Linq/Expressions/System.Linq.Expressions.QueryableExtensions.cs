@@ -61,8 +61,11 @@ namespace System.Linq.Expressions
                 // A null body gives an empty cache key.
                 var name = keySelector.Body == null ? "" : keySelector.Body.ToString();
 
-                if (cache.ContainsKey(name))
-                    return cache[name];
+                lock (cache)
+                {
+                    if (cache.ContainsKey(name))
+                        return cache[name];
+                }
                 // For x => x.Name the body text "x.Name" becomes "Name", and the trims strip a
                 // wrapper such as the ")" of "Convert(x.Age)". The body must contain a '.', since
                 // IndexOf returning -1 makes Substring throw.
@@ -179,8 +182,11 @@ namespace System.Linq.Expressions
                 // Dictionary keys cannot be null, so a null name is looked up and stored under the
                 // empty string.
                 propertyName = propertyName == null ? "" : propertyName;
-                if (cache.ContainsKey(propertyName))
-                    return cache[propertyName];
+                lock (cache)
+                {
+                    if (cache.ContainsKey(propertyName))
+                        return cache[propertyName];
+                }
                 try
                 {
                     var param = Expression.Parameter(typeof(T));
@@ -188,7 +194,8 @@ namespace System.Linq.Expressions
                     // is logged and null is returned with nothing cached, so the same name is
                     // rebuilt and logged again on every call.
                     var lambdaExpression = Expression.Lambda(Expression.Property(param, propertyName), param);
-                    cache[propertyName] = lambdaExpression;
+                    lock (cache)
+                        cache[propertyName] = lambdaExpression;
                     return lambdaExpression;
                 }
                 catch (Exception ex)
