@@ -445,7 +445,7 @@ namespace Lanravia
         {
             // The final null means no record is bound to the script. The overload below passes its
             // model in that slot instead.
-            return CurrentUIContext.GetFormValidatorJavaScript(c, Enum.FormTipMode.FixTip, submitOnce, errorFocus, forceValid, inIframe, ajaxForm, ajaxPrompt, onSuccess, onError, oneByOneVerify, null);
+            return CurrentUIContext.GetFormValidatorJavaScript(c, mode, submitOnce, errorFocus, forceValid, inIframe, ajaxForm, ajaxPrompt, onSuccess, onError, oneByOneVerify, null);
         }
 
         /// <summary>
@@ -468,7 +468,7 @@ namespace Lanravia
         {
             // In the context's signature the model comes last, after oneByOneVerify, not second as
             // in this wrapper's parameter list.
-            return CurrentUIContext.GetFormValidatorJavaScript(c, Enum.FormTipMode.FixTip, submitOnce, errorFocus, forceValid, inIframe, ajaxForm, ajaxPrompt, onSuccess, onError, oneByOneVerify, model);
+            return CurrentUIContext.GetFormValidatorJavaScript(c, mode, submitOnce, errorFocus, forceValid, inIframe, ajaxForm, ajaxPrompt, onSuccess, onError, oneByOneVerify, model);
         }
 
         /// <summary>
