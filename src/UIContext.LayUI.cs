@@ -417,7 +417,7 @@ namespace Lanravia
         /// </summary>
         public override string GetFormValidatorJavaScript(UIContextBase.FormValidator c, Lanravia.Enum.FormTipMode mode = Lanravia.Enum.FormTipMode.FixTip, bool submitOnce = false, bool errorFocus = true, bool forceValid = false, bool inIframe = true, string ajaxForm = "null", string ajaxPrompt = null, string onSuccess = null, string onError = null, bool oneByOneVerify = false, IModels model = null)
         {
-            return LayUIContextExtensions.GetFormValidatorJavaScript(c, Enum.FormTipMode.FixTip, submitOnce, errorFocus, forceValid, inIframe, ajaxForm, ajaxPrompt, onSuccess, onError, oneByOneVerify, model);
+            return LayUIContextExtensions.GetFormValidatorJavaScript(c, mode, submitOnce, errorFocus, forceValid, inIframe, ajaxForm, ajaxPrompt, onSuccess, onError, oneByOneVerify, model);
         }
 
 
