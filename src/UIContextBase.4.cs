@@ -123,6 +123,7 @@ namespace Lanravia
                 {
                     if (ChosenDisableList != null && ChosenDisableList.Count > 0)
                     {
+                        suc = false;
                         foreach (var item in ChosenDisableList)
                         {
                             if (!item.Disabled && item.Value == value)
@@ -1411,7 +1412,7 @@ namespace Lanravia
                 {
                     suc = true;
                 }
-                else if (_FunMode == Lanravia.Enum.FunMode.ChosenDisableList && ChosenDisableList != null && ChosenDisableList.Count > 0 && ChosenDisableList.Any(m => m.Disabled && Value == m.Value))
+                else if (_FunMode == Lanravia.Enum.FunMode.ChosenDisableList && ChosenDisableList != null && ChosenDisableList.Count > 0 && ChosenDisableList.Any(m => m.Disabled && value == m.Value))
                 {
                     suc = false;
                 }
