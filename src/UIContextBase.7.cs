@@ -1198,6 +1198,11 @@ namespace Lanravia
                                 SelectedWidth = Width;
                                 SelectedHeight = Height;
                             }
+                            else
+                            {
+                                SelectedWidth = t.SelectedWidth;
+                                SelectedHeight = t.SelectedHeight;
+                            }
                             _Texts = t.Texts;
                         }
                     }
