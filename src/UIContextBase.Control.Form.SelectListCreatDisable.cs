@@ -65,10 +65,10 @@ namespace Lanravia
                 }
                 else
                 {
-                    // Commas are added at both ends so only whole items match. Example: Value
+                    // Commas are added at both ends so only whole items match. Example: value
                     // "12,3" and disabled option "2" give ",12,3,", which does not contain ",2,",
                     // so it passes.
-                    if (this._FunMode == Lanravia.Enum.FunMode.ChosenDisableList && this.ChosenDisableList != null && this.ChosenDisableList.Count > 0 && this.ChosenDisableList.Any(m => m.Disabled && ("," + this.Value + ",").Contains("," + m.Value + ",")))
+                    if (this._FunMode == Lanravia.Enum.FunMode.ChosenDisableList && this.ChosenDisableList != null && this.ChosenDisableList.Count > 0 && this.ChosenDisableList.Any(m => m.Disabled && ("," + value + ",").Contains("," + m.Value + ",")))
                     {
                         ret = false;
                     }
