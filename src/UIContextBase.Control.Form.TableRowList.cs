@@ -106,7 +106,7 @@ namespace Lanravia
                 {
                     try
                     {
-                        GetListValue(value);
+                        Newtonsoft.Json.JsonConvert.DeserializeObject<List<TableRowListModel>>(value);
                     }
                     catch (Exception)
                     {
