@@ -537,7 +537,8 @@ namespace Lanravia
                     var ift = links.Count(x => !x.ToLower().StartsWith(domainUrl) && !x.ToLower().StartsWith(rootUrl));
                     if (ift > 0)
                     {
-                        result.Set(false, 6002, "要推送的链接不是配置域名下的链接！");
+                        isTrue = false;
+                        showMsg += "要推送的链接不是配置域名下的链接！<br />";
                         continue;
                     }
                     var ls = links.Select(x => !x.ToLower().StartsWith(domainUrl) ? (x.ToLower() == rootUrl ? item.SiteDomain : (item.SiteDomain + x.Substring(rootUrl.Length))) : x)?.ToList();
