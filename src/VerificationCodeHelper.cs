@@ -356,6 +356,7 @@ namespace Lanravia
 
                         //图像保存在内存里 
                         imageFrame.Save(fs, System.Drawing.Imaging.ImageFormat.Png);
+                        fs.Position = 0;
                         lstEncoder.AddFrame(Image.FromStream(fs));
                     }
                 }
