@@ -30,6 +30,7 @@ namespace Lanravia.ViewUI.ECharts.Options
         /// <summary>
         /// 描边类型
         /// </summary>
+        [JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
         public BorderType borderType { get; set; }
     }
 }
