@@ -67,6 +67,7 @@ namespace Lanravia.ViewUI.ECharts.Options
         /// <summary>
         /// 图形的icon类型，支持自定义
         /// </summary>
+        [JsonConverter(typeof(StringEnumConverter))]
         public LegendDataIcon icon { get; set; }
         /// <summary>
         /// 图例的文本样式
