@@ -154,15 +154,15 @@ namespace Lanravia.Web
                 foreach (var id in webIds)
                 {
                     string rName = GetRouteName(id, channelId);
-                    // The indexer returns null for an unknown name, so absent routes are skipped.
-                    if (RouteTable.Routes[rName] != null)
-                        RouteTable.Routes.Remove(RouteTable.Routes[rName]);
+                    // The lookup returns null for an unknown name, so absent routes are skipped.
+                    if (FindRoute(rName) != null)
+                        RouteTable.Routes.Remove(FindRoute(rName));
                     string pName = GetPagesRouteName(id, channelId);
-                    if (RouteTable.Routes[pName] != null)
-                        RouteTable.Routes.Remove(RouteTable.Routes[pName]);
+                    if (FindRoute(pName) != null)
+                        RouteTable.Routes.Remove(FindRoute(pName));
                     string childName = GetChildsRouteName(id, channelId);
-                    if (RouteTable.Routes[childName] != null)
-                        RouteTable.Routes.Remove(RouteTable.Routes[childName]);
+                    if (FindRoute(childName) != null)
+                        RouteTable.Routes.Remove(FindRoute(childName));
 
                 }
             }
@@ -187,9 +187,9 @@ namespace Lanravia.Web
                 {
                     // Only the article route goes; the channel's own routes stay.
                     var childName = GetChildRouteName(id, channelId, articleId);
-                    if (RouteTable.Routes[childName] != null)
+                    if (FindRoute(childName) != null)
                     {
-                        RouteTable.Routes.Remove(RouteTable.Routes[childName]);
+                        RouteTable.Routes.Remove(FindRoute(childName));
                     }
                 }
             }
@@ -218,6 +218,10 @@ namespace Lanravia.Web
         private static string GetChildRouteName(long realWebId, long channelId, long articleId)
         {
             return string.Format("route_{0}_{1}_childs_{2}", realWebId, channelId, articleId);
+        }
+        private static RouteBase FindRoute(string routeName)
+        {
+            return RouteTable.Routes[routeName] ?? RouteTable.Routes.OfType<System.Web.Routing.Route>().FirstOrDefault(r => r.DataTokens != null && routeName.Equals(r.DataTokens["routeName"]));
         }
 
 
@@ -299,14 +303,14 @@ namespace Lanravia.Web
             using (RouteTable.Routes.GetWriteLock())
             {
                 string rName = GetRouteName(webID, channelId);
-                if (RouteTable.Routes[rName] != null)
-                    RouteTable.Routes.Remove(RouteTable.Routes[rName]);
+                if (FindRoute(rName) != null)
+                    RouteTable.Routes.Remove(FindRoute(rName));
                 string pName = GetPagesRouteName(webID, channelId);
-                if (RouteTable.Routes[pName] != null)
-                    RouteTable.Routes.Remove(RouteTable.Routes[pName]);
+                if (FindRoute(pName) != null)
+                    RouteTable.Routes.Remove(FindRoute(pName));
                 string childName = GetChildsRouteName(webID, channelId);
-                if (RouteTable.Routes[childName] != null)
-                    RouteTable.Routes.Remove(RouteTable.Routes[childName]);
+                if (FindRoute(childName) != null)
+                    RouteTable.Routes.Remove(FindRoute(childName));
             }
         }
         /// <summary>
@@ -320,9 +324,9 @@ namespace Lanravia.Web
             using (RouteTable.Routes.GetWriteLock())
             {
                 var chName = GetChildRouteName(webID, channelId, articleId);
-                if (RouteTable.Routes[chName] != null)
+                if (FindRoute(chName) != null)
                 {
-                    RouteTable.Routes.Remove(RouteTable.Routes[chName]);
+                    RouteTable.Routes.Remove(FindRoute(chName));
                 }
             }
         }
@@ -335,9 +339,9 @@ namespace Lanravia.Web
         {
             using (RouteTable.Routes.GetWriteLock())
             {
-                if (RouteTable.Routes[routeName] != null)
+                if (FindRoute(routeName) != null)
                 {
-                    RouteTable.Routes.Remove(RouteTable.Routes[routeName]);
+                    RouteTable.Routes.Remove(FindRoute(routeName));
                 }
             }
         }
@@ -369,7 +373,12 @@ namespace Lanravia.Web
                 using (RouteTable.Routes.GetWriteLock())
                 {
                     // Anything after "#" is dropped, and a null url becomes an empty template.
-                    RouteCollectionExtensions.MapRoute(RouteTable.Routes, routeName, (url ?? "").Split('#')[0], new { dataWebID = dataWebId, realWebId = realWebId, controller = controllerName, action = actionName, articleId = objArticleId, channelId = objChannelId, keyText = objKkeyText, isPage = objIsPage });
+                    var mappedRoute = RouteCollectionExtensions.MapRoute(RouteTable.Routes, routeName, (url ?? "").Split('#')[0], new { dataWebID = dataWebId, realWebId = realWebId, controller = controllerName, action = actionName, articleId = objArticleId, channelId = objChannelId, keyText = objKkeyText, isPage = objIsPage });
+                    // The name is also kept in DataTokens, since moving the route below drops it
+                    // from the table's name map.
+                    if (mappedRoute.DataTokens == null)
+                        mappedRoute.DataTokens = new RouteValueDictionary();
+                    mappedRoute.DataTokens["routeName"] = routeName;
                     // MapRoute appends, so the new route is moved to index 0 to match before every
                     // route already in the table.
                     var lastRoute = RouteTable.Routes.LastOrDefault();
