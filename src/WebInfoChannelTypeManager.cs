@@ -439,7 +439,7 @@ namespace Lanravia
             // duplicate-name check. The ID assigned by Insert replaces whatever was copied.
             var copyModel = newModel.CopyToModel(new WebInfoChannelType());
             copyModel.ID = WebInfoChannelTypeServices.Insert(copyModel);
-            if (copyModel.ID > -1)
+            if (copyModel.ID > 0)
             {
                 // The filter uses the source id, not copyModel.ID.
                 var infoList = WebInfoChannelTypeListManager.GetAllList(0, li => li.WebInfoChannelTypeId == id,null);
