@@ -601,7 +601,7 @@ xm-select .xm-label .xm-label-block{
                     ret.Set(false, 10001, "绑定域名中请不要输入/字符！");
                     return ret;
                 }
-                model.YuMing = model.YuMing.ToLower();
+                model.YuMing = (model.YuMing ?? "").ToLower();
                 bool isHasYuMing = true;
                 var yuMingList = WebInfoManager.GetYuMingList();
                 // Only Environment.NewLine is turned into a separator here. An empty YuMing yields
@@ -761,7 +761,7 @@ xm-select .xm-label .xm-label-block{
                     ret.Set(false, 10001, "绑定域名中请不要输入/字符！");
                     return ret;
                 }
-                model.YuMing = model.YuMing.ToLower();
+                model.YuMing = (model.YuMing ?? "").ToLower();
                 bool isHasYuMing = true;
                 var yuMingList = WebInfoManager.GetYuMingList();
                 foreach (var it in model.YuMing.Replace(Environment.NewLine, "/").Split('/'))
