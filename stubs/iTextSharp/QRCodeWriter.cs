@@ -1,5 +1,5 @@
 // Stands in for iTextSharp.text.pdf.qrcode (iTextSharp's QR encoder), only what BarcodeQRCode2 calls;
-// the encoding is done by ZXing.Net. Cells are 0 for a dark module and -1 (255) for a light one.
+// the encoding is done by ZXing.Net. Cells are 1 for a dark module and 0 for a light one.
 using System.Collections.Generic;
 
 namespace iTextSharp.text.pdf.qrcode
@@ -52,7 +52,7 @@ namespace iTextSharp.text.pdf.qrcode
             sbyte[][] array = matrix.GetArray();
             for (int y = 0; y < bits.Height; y++)
                 for (int x = 0; x < bits.Width; x++)
-                    array[y][x] = bits[x, y] ? (sbyte)0 : (sbyte)-1;
+                    array[y][x] = bits[x, y] ? (sbyte)1 : (sbyte)0;
             return matrix;
         }
     }

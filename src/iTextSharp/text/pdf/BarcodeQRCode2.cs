@@ -70,8 +70,8 @@ namespace iTextSharp.text.pdf
                 // The rows of the array run down the image, so sarray.Length is the height.
                 for (var Y = 0; Y <= sarray.Length - 1; Y++)
                 {
-                    // Cells holding 0 are drawn black and any other value white.
-                    if (sarray[Y][X] == 0)
+                    // Cells holding 0 are drawn white and any other value black.
+                    if (sarray[Y][X] != 0)
                     {
                         gr.FillRectangle(Brushes.Black, X, Y, 1, 1);
                     }
