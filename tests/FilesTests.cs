@@ -107,6 +107,25 @@ namespace Lanravia.Tests
         }
 
         [Fact]
+        public void XlsImportReadsFormulaCells()
+        {
+            Site.Login();
+            var key = "Xls" + DateTime.Now.Ticks;
+            var book = new NPOI.HSSF.UserModel.HSSFWorkbook();
+            var sheet = book.CreateSheet("menus");
+            var rows = new[] { MenuColumns, MenuRow("公式菜单", key) };
+            for (int r = 0; r < rows.Length; r++)
+                for (int i = 0; i < rows[r].Length; i++)
+                    (sheet.GetRow(r) ?? sheet.CreateRow(r)).CreateCell(i).SetCellValue(rows[r][i]);
+            sheet.GetRow(1).GetCell(4).SetCellFormula("90+9");
+            var ms = new MemoryStream();
+            book.Write(ms);
+            ImportDone(Upload("menus.xls", ms.ToArray(), "excel"));
+            Assert.Equal("99", Site.Db("select PId from permissionsmenu where CheckKey=@p0", key));
+            DeleteMenu(key);
+        }
+
+        [Fact]
         public void AddOrUpdateModeUpdatesRowsById()
         {
             Site.Login();
