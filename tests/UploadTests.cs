@@ -137,6 +137,22 @@ namespace Lanravia.Tests
         }
 
         [Fact]
+        public void DownloadFromTheFirstByteNamesItsRange()
+        {
+            string url = UploadImage();
+            try
+            {
+                Config(Local, downLoadLimit: 10000);
+                var request = new HttpRequestMessage(HttpMethod.Get, url);
+                request.Headers.Range = new System.Net.Http.Headers.RangeHeaderValue(0, null);
+                var answer = Site.Client.SendAsync(request).Result;
+                Assert.Equal(206, (int)answer.StatusCode);
+                Assert.Equal("bytes 0-68/69", answer.Content.Headers.ContentRange?.ToString());
+            }
+            finally { Config(Local); }
+        }
+
+        [Fact]
         public void KindeditorUploadsAndListsTheFolder()
         {
             var up = Send("Kindeditor_UploadJSON?webId=1&dir=image", Form("imgFile", "k.png", Png));
