@@ -31,6 +31,14 @@ namespace Lanravia.Tests
         }
 
         [Fact]
+        public void CountryGridExportPostsTheShownPageAndItsSize()
+        {
+            var html = (string)SiteDomain.Instance.Run(a => { AdminRequest(); return BLL.CountryManager.GetGrid().ToHtml().Value; });
+            // 导出 Excel 按列表接口的 page（页码）与 rp（每页行数）取当前这一页
+            Assert.Contains("'page':obj.config.page.curr,'rp':obj.config.page.limit", html);
+        }
+
+        [Fact]
         public void ValidatorsRefuseOutOfBoundsPatternAndCompareFailures()
         {
             Site.Login();
