@@ -32,6 +32,18 @@ namespace Lanravia.Tests
         }
 
         [Fact]
+        public void CountriesWithoutCodeCanBeAddedAndEdited()
+        {
+            Site.Login();
+            Site.Db("delete from country where titleEn like 'Nocodeland%'");
+            foreach (var n in new[] { "1", "2" })
+                Site.Ok(Site.Post("CountryAdd", Site.F("title", "无代码国" + n, "titleEn", "Nocodeland" + n, "CountryCode", "", "PhoneCode", "")));
+            var id = Site.Db("select ID from country where titleEn='Nocodeland2'");
+            Site.Ok(Site.Post("CountryEdit", Site.F("id", id, "title", "无代码国3", "titleEn", "Nocodeland2", "CountryCode", "", "PhoneCode", "")));
+            Site.Ok(Site.Post("CountryDelete", Site.F("id", Site.Db("select group_concat(ID) from country where titleEn like 'Nocodeland%'"))));
+        }
+
+        [Fact]
         public void NoLoginPageRedirectsToLogin()
         {
             var anonymous = new System.Net.Http.HttpClient { BaseAddress = new System.Uri(Site.Url) };
