@@ -129,6 +129,21 @@ namespace Lanravia.Tests
         }
 
         [Fact]
+        public void SearchKeysMoveSwapsWithTheNeighbourTheCountFilterShows()
+        {
+            Site.Login();
+            Site.Db("delete from searchkeys where Title like 'zzkm%'");
+            foreach (var t in new[] { "zzkmA|3", "zzkmB|1", "zzkmC|3" })
+                Ok(Site.Post("SearchKeysAdd", F("WebInfoId", "1", "Title", t.Split('|')[0], "Count", t.Split('|')[1], "SortTime", "2024-01-01 10:00:00", "IsTop", "false", "Status", "true")));
+            var ids = Site.Db("select group_concat(ID order by Title) from searchkeys where Title like 'zzkm%'");
+            Ok(Site.Post("SearchKeysResetOrder", F("id", ids)));
+            // 列表按最小次数 2 筛选时只见 A、C：A 与 C 交换，隐藏的 B 不动
+            Ok(Site.Post("SearchKeysMove", F("id", ids.Split(',')[0], "move", "true", "Title", "zzkm", "MinCount", "2")));
+            Assert.Equal("zzkmC,zzkmB,zzkmA", Site.Db("select group_concat(Title order by SortTime) from searchkeys where Title like 'zzkm%'"));
+            Ok(Site.Post("SearchKeysDelete", F("id", ids)));
+        }
+
+        [Fact]
         public void ChannelConfigSwitchesCopyAndDelete()
         {
             Site.Login();
