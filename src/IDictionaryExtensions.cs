@@ -286,7 +286,7 @@ namespace Lanravia
         /// </summary>
         public static string ToUrl<TKey, TValue>(this IDictionary<TKey, TValue> dict, bool isEncode = true, bool isUpper = false)
         {
-            var myri = "";
+            var query = "";
 
             // A null or empty dictionary gives "". Otherwise pairs join in enumeration order, for
             // example "a=1&b=2".
@@ -310,14 +310,14 @@ namespace Lanravia
 
                     // Only values are encoded; keys are written as their ToString. A null value
                     // yields "key=".
-                    myri += "&" + paraValue.Key?.ToString() + "=" + value;
+                    query += "&" + paraValue.Key?.ToString() + "=" + value;
                 }
 
                 // Drops the "&" placed before the first pair.
-                myri = myri.Substring(1);
+                query = query.Substring(1);
             }
 
-            return myri;
+            return query;
         }
 
         /// <summary>
@@ -325,7 +325,7 @@ namespace Lanravia
         /// </summary>
         public static string ToUtf8Url<TKey, TValue>(this IDictionary<TKey, TValue> dict)
         {
-            var myri = "";
+            var query = "";
 
             if (dict != null && dict.Count > 0)
             {
@@ -333,13 +333,13 @@ namespace Lanravia
                 {
                     // Unlike ToUrl, values are not URL-encoded here.
                     var value = ToUtf8(paraValue.Value?.ToString() ?? "");
-                    myri += "&" + paraValue.Key?.ToString() + "=" + value;
+                    query += "&" + paraValue.Key?.ToString() + "=" + value;
                 }
 
-                myri = myri.Substring(1);
+                query = query.Substring(1);
             }
 
-            return myri;
+            return query;
         }
 
         static string ToUtf8(string str)

@@ -229,20 +229,20 @@ namespace Lanravia
                                         // The download is synchronous and buffered fully in
                                         // memory. The key becomes the attachment name, and the
                                         // stream is released when the message is disposed.
-                                        var ournedImage = new Attachment(new System.IO.MemoryStream(wc.DownloadData(item.Value)), item.Key);
-                                        ournedImage.ContentDisposition.Inline = true;
-                                        ournedImage.NameEncoding = Encoding.UTF8;
-                                        ournedImage.ContentId = item.Key; //当<img src="cid:logo.jpg"> 时指定 string photoID = "logo.jpg";
-                                        message.Attachments.Add(ournedImage);
+                                        var inlineImage = new Attachment(new System.IO.MemoryStream(wc.DownloadData(item.Value)), item.Key);
+                                        inlineImage.ContentDisposition.Inline = true;
+                                        inlineImage.NameEncoding = Encoding.UTF8;
+                                        inlineImage.ContentId = item.Key; //当<img src="cid:logo.jpg"> 时指定 string photoID = "logo.jpg";
+                                        message.Attachments.Add(inlineImage);
                                     }
                                 }
                                 else
                                 {
-                                    var ournedImage = new Attachment(item.Value);
-                                    ournedImage.ContentDisposition.Inline = true;
-                                    ournedImage.NameEncoding = Encoding.UTF8;
-                                    ournedImage.ContentId = item.Key; //当<img src="cid:logo.jpg"> 时指定 string photoID = "logo.jpg"; 
-                                    message.Attachments.Add(ournedImage);
+                                    var inlineImage = new Attachment(item.Value);
+                                    inlineImage.ContentDisposition.Inline = true;
+                                    inlineImage.NameEncoding = Encoding.UTF8;
+                                    inlineImage.ContentId = item.Key; //当<img src="cid:logo.jpg"> 时指定 string photoID = "logo.jpg"; 
+                                    message.Attachments.Add(inlineImage);
                                 }
                             }
                         }
@@ -260,10 +260,10 @@ namespace Lanravia
                                     using (var wc = new WebClient())
                                     {
                                         // The key is the file name the recipient sees.
-                                        var ournedImage = new Attachment(new System.IO.MemoryStream(wc.DownloadData(item.Value)), item.Key);
-                                        ournedImage.ContentDisposition.Inline = false;
-                                        ournedImage.NameEncoding = Encoding.UTF8;
-                                        message.Attachments.Add(ournedImage);
+                                        var inlineImage = new Attachment(new System.IO.MemoryStream(wc.DownloadData(item.Value)), item.Key);
+                                        inlineImage.ContentDisposition.Inline = false;
+                                        inlineImage.NameEncoding = Encoding.UTF8;
+                                        message.Attachments.Add(inlineImage);
                                     }
                                 }
                                 else

@@ -12,10 +12,10 @@ namespace Lanravia
                     var newList = new System.Collections.Generic.List<Models.KindTemplate>();
                     foreach (var item in data)
                     {
-                        var tine = item.CopyToModel<Models.KindTemplate>(new Models.KindTemplate());
-                        tine.webinfoId = newWebInfo.ID;
-                        tine.WebInfo = newWebInfo;
-                        newList.Add(tine);
+                        var copy = item.CopyToModel<Models.KindTemplate>(new Models.KindTemplate());
+                        copy.webinfoId = newWebInfo.ID;
+                        copy.WebInfo = newWebInfo;
+                        newList.Add(copy);
                     }
 
                     DAL.KindTemplateServices.Insert(newList);

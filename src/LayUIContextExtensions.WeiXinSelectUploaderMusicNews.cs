@@ -166,16 +166,16 @@ namespace Lanravia
         {
             if (c != null)
             {
-                UIContextBase.WeiXinSelectUploaderMusicModel Twx = new UIContextBase.WeiXinSelectUploaderMusicModel();
+                UIContextBase.WeiXinSelectUploaderMusicModel musicModel = new UIContextBase.WeiXinSelectUploaderMusicModel();
                 if (c.CheckValue(c.Value) && !string.IsNullOrEmpty(c.Value))
                 {
-                    Twx = JsonHelper.StringToJson<UIContextBase.WeiXinSelectUploaderMusicModel>(c.Value);
+                    musicModel = JsonHelper.StringToJson<UIContextBase.WeiXinSelectUploaderMusicModel>(c.Value);
                 }
                 StringBuilder TsbHtml = new StringBuilder();
                 {
                     TsbHtml.Append("        <li class=\"layui-upload-item\">");
                     TsbHtml.Append("            <div class=\"layui-upload-imagebox\">" + Environment.NewLine);
-                    TsbHtml.AppendFormat("                <img id=\"WeiXinSelectUploaderMusic{0}\" src=\"{1}\" class=\"layui-upload-image\" border=\"0\" alt=\"{2}\"", c.ID, HttpUtility.HtmlEncode(Twx.ThumbFilePath), HttpUtility.HtmlEncode(Twx.Title));
+                    TsbHtml.AppendFormat("                <img id=\"WeiXinSelectUploaderMusic{0}\" src=\"{1}\" class=\"layui-upload-image\" border=\"0\" alt=\"{2}\"", c.ID, HttpUtility.HtmlEncode(musicModel.ThumbFilePath), HttpUtility.HtmlEncode(musicModel.Title));
                     TsbHtml.Append(" onerror=\"javascript:this.style.display='none';this.onerror=null;\"");
                     TsbHtml.Append(" onload=\"javascript:DrawImage(this,200,200);\" />" + Environment.NewLine);
                     TsbHtml.Append("            </div>" + Environment.NewLine);

@@ -127,15 +127,15 @@ namespace Lanravia
         {
             if (c != null)
             {
-                UIContextBase.WeiXinSelectUploaderVideoModel thufm = new UIContextBase.WeiXinSelectUploaderVideoModel();
+                UIContextBase.WeiXinSelectUploaderVideoModel videoModel = new UIContextBase.WeiXinSelectUploaderVideoModel();
                 if (c.CheckValue(c.Value) && !string.IsNullOrEmpty(c.Value))
                 {
-                    thufm = JsonHelper.StringToJson<UIContextBase.WeiXinSelectUploaderVideoModel>(c.Value);
+                    videoModel = JsonHelper.StringToJson<UIContextBase.WeiXinSelectUploaderVideoModel>(c.Value);
                 }
                 System.Text.StringBuilder sbhtml = new System.Text.StringBuilder();
                 sbhtml.Append("        <li class=\"layui-upload-item layui-upload-item-full\">" + System.Environment.NewLine);
                 sbhtml.Append("            <div class=\"layui-upload-filebox\">" + System.Environment.NewLine);
-                sbhtml.AppendFormat("                <a id=\"WeiXinSelectUploaderVideo{0}\" href=\"{1}\" title=\"{2}\" class=\"layui-upload-filelink\" target=\"_blank\">{1}</a>" + System.Environment.NewLine, c.ID, HttpUtility.HtmlEncode(thufm.FilePath), HttpUtility.HtmlEncode(thufm.Title));
+                sbhtml.AppendFormat("                <a id=\"WeiXinSelectUploaderVideo{0}\" href=\"{1}\" title=\"{2}\" class=\"layui-upload-filelink\" target=\"_blank\">{1}</a>" + System.Environment.NewLine, c.ID, HttpUtility.HtmlEncode(videoModel.FilePath), HttpUtility.HtmlEncode(videoModel.Title));
                 sbhtml.Append("            </div>" + System.Environment.NewLine);
                 sbhtml.Append("            <div class=\"layui-upload-linkbox\">" + Environment.NewLine);
                 sbhtml.AppendFormat("                <a href=\"javascript:void(0);\" id=\"Uploaderdel{0}\" name=\"Uploaderdel{0}\" class=\"layui-btn layui-btn-xs layui-btn-danger layui-upload-deletebtn\">删除</a>" + System.Environment.NewLine, c.ID);

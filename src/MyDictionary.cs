@@ -399,17 +399,17 @@ namespace Lanravia
         /// <returns></returns>
         public MyDictionary<TKey, TValue> SortAscii()
         {
-            IList<string> lises = new List<string>();
+            IList<string> keys = new List<string>();
             MyDictionary<string, KeyValuePair<TKey, TValue>> asc = new MyDictionary<string, KeyValuePair<TKey, TValue>>();
             if (this != null)
             {
                 foreach (var item in this)
                 {
-                    lises.Add(item.Key.Lanravia_ToJsonString());
+                    keys.Add(item.Key.Lanravia_ToJsonString());
                     asc.Add(item.Key.Lanravia_ToJsonString(), item);
                 }
             }
-            var array = lises.ToArray();
+            var array = keys.ToArray();
             Array.Sort(array, string.CompareOrdinal);
             MyDictionary<TKey, TValue> idc = new MyDictionary<TKey, TValue>();
             if (this != null)

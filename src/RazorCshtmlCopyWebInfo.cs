@@ -12,10 +12,10 @@ namespace Lanravia
                     var newList = new System.Collections.Generic.List<Models.RazorCshtml>();
                     foreach (var item in data)
                     {
-                        var tine = item.CopyToModel<Models.RazorCshtml>(new Models.RazorCshtml());
-                        tine.WebInfoId = newWebInfo.ID;
-                        tine.WebInfo = newWebInfo;
-                        newList.Add(tine);
+                        var copy = item.CopyToModel<Models.RazorCshtml>(new Models.RazorCshtml());
+                        copy.WebInfoId = newWebInfo.ID;
+                        copy.WebInfo = newWebInfo;
+                        newList.Add(copy);
                     }
 
                     DAL.RazorCshtmlServices.Insert(newList);

@@ -60,12 +60,12 @@ namespace Lanravia
             /// </summary>
             public override bool CheckValue(string value)
             {
-                var jical = true;
+                var isOk = true;
                 if (!string.IsNullOrWhiteSpace(value) && !UploadHelper.CheckExtCan(UploadType, UploadHelper.GetFileExts(value)))
                 {
-                    jical = false;
+                    isOk = false;
                 }
-                return jical;
+                return isOk;
             }
 
             public override bool UpdateValue()

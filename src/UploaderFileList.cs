@@ -76,7 +76,7 @@ namespace Lanravia
             /// </summary>
             public override bool CheckValue(string value)
             {
-                var jical = true;
+                var isOk = true;
                 if (!string.IsNullOrWhiteSpace(value))
                 {
                     try
@@ -91,17 +91,17 @@ namespace Lanravia
                             {
                                 if (!UploadHelper.CheckExtCan(UploadType, UploadHelper.GetFileExts(item.Image)))
                                 {
-                                    jical = false;
+                                    isOk = false;
                                 }
                             }
                         }
                     }
                     catch (Exception)
                     {
-                        jical = false;
+                        isOk = false;
                     }
                 }
-                return jical;
+                return isOk;
             }
 
             public override bool UpdateValue()
@@ -111,11 +111,11 @@ namespace Lanravia
 
             public override string JsGetValue(string formId = "")
             {
-                var jicalStr = new System.Text.StringBuilder();
+                var script = new System.Text.StringBuilder();
                 // The list goes out as the element's raw string value, which is the JSON text, not
                 // a nested object.
-                jicalStr.AppendFormat("\"{0}\":{1}.val()" + Environment.NewLine, Name.Substring((formId ?? "")?.Length ?? 0), GetJqueryElement());
-                return jicalStr.ToString();
+                script.AppendFormat("\"{0}\":{1}.val()" + Environment.NewLine, Name.Substring((formId ?? "")?.Length ?? 0), GetJqueryElement());
+                return script.ToString();
             }
 
             public static UploaderFileList Simple(string name)

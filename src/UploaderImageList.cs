@@ -94,7 +94,7 @@ namespace Lanravia
             /// </summary>
             public override bool CheckValue(string value)
             {
-                var jical = true;
+                var isOk = true;
                 if (!string.IsNullOrWhiteSpace(value))
                 {
                     var arr = value.Split(new char[] { ',' });
@@ -102,11 +102,11 @@ namespace Lanravia
                     {
                         if (!string.IsNullOrWhiteSpace(item) && !UploadHelper.CheckExtCan(UploadType, UploadHelper.GetFileExts(item)))
                         {
-                            jical = false;
+                            isOk = false;
                         }
                     }
                 }
-                return jical;
+                return isOk;
             }
 
             public override bool UpdateValue()

@@ -116,7 +116,7 @@ namespace Lanravia
             /// </summary>
             public override bool CheckValue(string value)
             {
-                var jical = true;
+                var isOk = true;
                 if (!string.IsNullOrWhiteSpace(value))
                 {
                     try
@@ -135,21 +135,21 @@ namespace Lanravia
                                 // invalid.
                                 if (!UploadHelper.CheckExtCan(UploadType, UploadHelper.GetFileExts(item.Image)))
                                 {
-                                    jical = false;
+                                    isOk = false;
                                 }
                                 else if (this.UploadFileOption.TitleMaxLength > 0 && item.Title.Length > this.UploadFileOption.TitleMaxLength)
                                 {
-                                    jical = false;
+                                    isOk = false;
                                 }
                             }
                         }
                     }
                     catch (Exception)
                     {
-                        jical = false;
+                        isOk = false;
                     }
                 }
-                return jical;
+                return isOk;
             }
 
             public override bool UpdateValue()
@@ -159,10 +159,10 @@ namespace Lanravia
 
             public override string JsGetValue(string formId = "")
             {
-                var jicalStr = new System.Text.StringBuilder();
+                var script = new System.Text.StringBuilder();
                 // The list goes out as the element's raw JSON string.
-                jicalStr.AppendFormat("\"{0}\":{1}.val()" + Environment.NewLine, Name.Substring((formId ?? "")?.Length ?? 0), GetJqueryElement());
-                return jicalStr.ToString();
+                script.AppendFormat("\"{0}\":{1}.val()" + Environment.NewLine, Name.Substring((formId ?? "")?.Length ?? 0), GetJqueryElement());
+                return script.ToString();
             }
 
             public static UploaderImageText Simple(string name)
@@ -256,7 +256,7 @@ namespace Lanravia
             /// </summary>
             public override bool CheckValue(string value)
             {
-                var jical = true;
+                var isOk = true;
                 if (!string.IsNullOrWhiteSpace(value))
                 {
                     try
@@ -269,17 +269,17 @@ namespace Lanravia
                             {
                                 if (!UploadHelper.CheckExtCan(UploadType, UploadHelper.GetFileExts(item.Image)))
                                 {
-                                    jical = false;
+                                    isOk = false;
                                 }
                             }
                         }
                     }
                     catch (Exception)
                     {
-                        jical = false;
+                        isOk = false;
                     }
                 }
-                return jical;
+                return isOk;
             }
 
             public override bool UpdateValue()
@@ -289,9 +289,9 @@ namespace Lanravia
 
             public override string JsGetValue(string formId = "")
             {
-                var jicalStr = new System.Text.StringBuilder();
-                jicalStr.AppendFormat("\"{0}\":{1}.val()" + Environment.NewLine, Name.Substring((formId ?? "")?.Length ?? 0), GetJqueryElement());
-                return jicalStr.ToString();
+                var script = new System.Text.StringBuilder();
+                script.AppendFormat("\"{0}\":{1}.val()" + Environment.NewLine, Name.Substring((formId ?? "")?.Length ?? 0), GetJqueryElement());
+                return script.ToString();
             }
 
             public static UploaderImageText2 Simple(string name)

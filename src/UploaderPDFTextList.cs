@@ -81,7 +81,7 @@ namespace Lanravia
             /// </summary>
             public override bool CheckValue(string value)
             {
-                var jical = true;
+                var isOk = true;
                 if (!string.IsNullOrWhiteSpace(value))
                 {
                     try
@@ -97,21 +97,21 @@ namespace Lanravia
                                 // Title under a positive limit throws and is treated as invalid.
                                 if (!UploadHelper.CheckExtCan(UploadType, UploadHelper.GetFileExts(item.Image)))
                                 {
-                                    jical = false;
+                                    isOk = false;
                                 }
                                 else if (this.UploadFileOption.TitleMaxLength > 0 && item.Title.Length > this.UploadFileOption.TitleMaxLength)
                                 {
-                                    jical = false;
+                                    isOk = false;
                                 }
                             }
                         }
                     }
                     catch (Exception)
                     {
-                        jical = false;
+                        isOk = false;
                     }
                 }
-                return jical;
+                return isOk;
             }
 
             public override bool UpdateValue()
@@ -121,9 +121,9 @@ namespace Lanravia
 
             public override string JsGetValue(string formId = "")
             {
-                var jicalStr = new System.Text.StringBuilder();
-                jicalStr.AppendFormat("\"{0}\":{1}.val()" + Environment.NewLine, Name.Substring((formId ?? "")?.Length ?? 0), GetJqueryElement());
-                return jicalStr.ToString();
+                var script = new System.Text.StringBuilder();
+                script.AppendFormat("\"{0}\":{1}.val()" + Environment.NewLine, Name.Substring((formId ?? "")?.Length ?? 0), GetJqueryElement());
+                return script.ToString();
             }
 
             public static UploaderPDFTextList Simple(string name)

@@ -49,7 +49,7 @@ namespace Lanravia
             /// </summary>
             public override bool CheckValue(string value)
             {
-                var jical = true;
+                var isOk = true;
                 if (!string.IsNullOrWhiteSpace(value))
                 {
                     try
@@ -62,17 +62,17 @@ namespace Lanravia
                             {
                                 if (!UploadHelper.CheckExtCan(UploadType, UploadHelper.GetFileExts(item.Image)))
                                 {
-                                    jical = false;
+                                    isOk = false;
                                 }
                             }
                         }
                     }
                     catch (Exception)
                     {
-                        jical = false;
+                        isOk = false;
                     }
                 }
-                return jical;
+                return isOk;
             }
 
             public override bool UpdateValue()
@@ -82,10 +82,10 @@ namespace Lanravia
 
             public override string JsGetValue(string formId = "")
             {
-                var jicalStr = new System.Text.StringBuilder();
+                var script = new System.Text.StringBuilder();
                 // The list is sent as the element's raw JSON string, not as a nested object.
-                jicalStr.AppendFormat("\"{0}\":{1}.val()" + Environment.NewLine, Name.Substring((formId ?? "")?.Length ?? 0), GetJqueryElement());
-                return jicalStr.ToString();
+                script.AppendFormat("\"{0}\":{1}.val()" + Environment.NewLine, Name.Substring((formId ?? "")?.Length ?? 0), GetJqueryElement());
+                return script.ToString();
             }
 
             public static UploaderVideoList Simple(string name)

@@ -617,12 +617,12 @@ namespace Lanravia.BLL
 
                  if (LangCommandId > 0)
                  {
-                     var gareer = LangPackCollectManager.GetAllList(0, m => m.LangCommandId == LangCommandId && m.TranslateLanguage == language, m => m.ID);
+                     var packList = LangPackCollectManager.GetAllList(0, m => m.LangCommandId == LangCommandId && m.TranslateLanguage == language, m => m.ID);
 
                      // ToDictionary throws if two rows in one command and language share a Code.
                      // It relies on the (command, code, language) uniqueness that Insert and
                      // InsertOrUpdate check through GetModelbyCode.
-                     return gareer?.ToDictionary(x => x.Code, x => x.TranslateValue)
+                     return packList?.ToDictionary(x => x.Code, x => x.TranslateValue)
                              ?? new Dictionary<string, string>();
                  }
                  else

@@ -212,14 +212,14 @@ namespace Lanravia.BLL
             if (model.SqlBackupType != SqlBackupType.手动还原)
             {
                 string rootPath = "/App_Data/" + model.Title + "-";
-                string sectail = NumberHelper.RndDateTimeNum();
+                string fileName = NumberHelper.RndDateTimeNum();
                 // The random suffix is redrawn until no file with that name exists, so an earlier
                 // backup is never overwritten.
-                while (FileHelper.IsExist(rootPath + sectail + ".sql", false))
+                while (FileHelper.IsExist(rootPath + fileName + ".sql", false))
                 {
-                    sectail = NumberHelper.RndDateTimeNum();
+                    fileName = NumberHelper.RndDateTimeNum();
                 }
-                model.FilePath = rootPath + sectail + ".sql";
+                model.FilePath = rootPath + fileName + ".sql";
 
             }
 

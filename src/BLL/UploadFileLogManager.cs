@@ -383,7 +383,7 @@ namespace Lanravia.BLL
             try
             {
                 long oknum = 0;
-                long flaseum = 0;
+                long falseNum = 0;
                 IList<Type> allClassType = AssemblyHelper.GetItemClassTypes(typeof(UploadFileChange));
                 if (allClassType != null)
                 {
@@ -403,7 +403,7 @@ namespace Lanravia.BLL
                                 long okok = re.Item1;
                                 long okfalse = re.Item2;
                                 oknum = oknum + okok;
-                                flaseum = flaseum + okfalse;
+                                falseNum = falseNum + okfalse;
                             }
                             catch (Exception)
                             {
@@ -411,7 +411,7 @@ namespace Lanravia.BLL
                         }
                     }
                 }
-                r.Set(true, 0, ("信息转存完成," + oknum.ToString() + "条转存成功，" + flaseum.ToString() + "条转存失败！"));
+                r.Set(true, 0, ("信息转存完成," + oknum.ToString() + "条转存成功，" + falseNum.ToString() + "条转存失败！"));
             }
             catch (Exception e)
             {
