@@ -133,8 +133,7 @@ namespace Lanravia
                         {
                             foreach (var m in l)
                             {
-                                // itemType and WaterMarkType.Picture are compared as int values.
-                                if ((int)m.itemType == (int)Lanravia.Enum.WaterMarkItemType.Image)
+                                if (m.itemType == Lanravia.Enum.WaterMarkItemType.Image)
                                 {
                                     var exts = Lanravia.UploadHelper.GetFileExts(m.markUrl);
                                     if (!UploadHelper.CheckExtCan(UploadType, exts))

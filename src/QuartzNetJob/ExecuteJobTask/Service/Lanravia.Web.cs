@@ -31,9 +31,9 @@ public class MyHttpHandles : IHttpHandler, IRequiresSessionState
   {
     UploadConfig configByCache = UploadConfigManager.GetConfigByCache();
     // A missing config makes both sizes zero, which sends every file unthrottled.
-    long downLoadLimit = (long) ((configByCache != null ? configByCache.DownLoadLimitSize : 0) * 1024);
+    long downLoadLimit = (configByCache != null ? configByCache.DownLoadLimitSize : 0) * 1024;
     int startLimitDownSize = configByCache != null ? configByCache.StartLimitDownSize : 0;
-    long startLimit = (long) (startLimitDownSize * 1024);
+    long startLimit = startLimitDownSize * 1024;
     HttpRequest request = context.Request;
     HttpResponse response = context.Response;
     string name = new FileInfo(_fullPath).Name;
@@ -66,7 +66,7 @@ public class MyHttpHandles : IHttpHandler, IRequiresSessionState
           // DownLoadLimitSize 100 gives 102400 bytes a second, so 1000 * 10240 / 102400 = 100,
           // plus 1 is 101 ms, about ten packs a second. The added 1 keeps the wait at one
           // millisecond or more even when the limit is larger than the pack size.
-          int sleepTime = (int) Math.Floor(new Decimal(1000) * (Decimal) packSize / (Decimal) downLoadLimit) + 1;
+          int sleepTime = (int) Math.Floor(1000m * packSize / downLoadLimit) + 1;
           if (request.Headers["Range"] != null)
           {
             response.StatusCode = 206;
@@ -88,7 +88,7 @@ public class MyHttpHandles : IHttpHandler, IRequiresSessionState
           binaryReader.BaseStream.Seek(startPosition, SeekOrigin.Begin);
           // Example: 25000 remaining bytes gives 2 + 1 = 3 packs of 10240, 10240 and 4520. An
           // exact multiple such as 20480 also gives 3, and the last read returns no bytes.
-          int packCount = (int) Math.Floor((Decimal) (length - startPosition) / (Decimal) packSize) + 1;
+          int packCount = (int) Math.Floor((Decimal) (length - startPosition) / packSize) + 1;
           for (int index = 0; index < packCount; ++index)
           {
             if (response.IsClientConnected)
@@ -190,7 +190,7 @@ namespace QuartzNetJob.ExecuteJobTask.Service
         // An unknown job is logged with ID 0 under the scheduler's key names.
         if (modelbyJobName == null)
           JobScheduleHelper.Log(0L, context.JobDetail.Key.Name, context.JobDetail.Key.Group, "任务[" + context.JobDetail.Key.Name + "]执行失败：未找到该任务！", JobOperateStatus.Error);
-        else if ((int) modelbyJobName.JobStatus == 0)
+        else if (modelbyJobName.JobStatus == JobStatus.Stop)
         {
           JobScheduleHelper.Log(modelbyJobName.ID, modelbyJobName.JobName, modelbyJobName.JobGroup, "任务[" + modelbyJobName.JobName + "]执行失败：该任务已停止执行！", JobOperateStatus.Error);
         }
@@ -203,15 +203,15 @@ namespace QuartzNetJob.ExecuteJobTask.Service
             // An empty ParamData leaves an empty dictionary, so NoticeAdmin reads as false.
             if (!string.IsNullOrWhiteSpace(modelbyJobName.ParamData))
               myDictionary = JsonHelper.JsonToMyDictionary<string, string>(modelbyJobName.ParamData);
-            // Type 0 and Delete put the parameters in the query string, while Post and Put pass
+            // Get and Delete put the parameters in the query string, while Post and Put pass
             // them as a dictionary. A type matching no branch leaves Key false, so it is logged as
             // a failure with a null message.
-            if ((int) modelbyJobName.JobHttpType == 0)
+            if (modelbyJobName.JobHttpType == JobHttpType.Get)
               keyValuePair = HttpHelper.GetHttpHelper(true).GetWithStatus(HttpHelper.CombineUrl(modelbyJobName.ClassNameOrUrl, myDictionary.ToUrl(true)), 10);
             else if (modelbyJobName.JobHttpType == JobHttpType.Post)
-              keyValuePair = HttpHelper.GetHttpHelper(true).PostWithStatus(modelbyJobName.ClassNameOrUrl, (Dictionary<string, string>)myDictionary, 10);
+              keyValuePair = HttpHelper.GetHttpHelper(true).PostWithStatus(modelbyJobName.ClassNameOrUrl, myDictionary, 10);
             else if (modelbyJobName.JobHttpType == JobHttpType.Put)
-              keyValuePair = HttpHelper.GetHttpHelper(true).PutWithStatus(modelbyJobName.ClassNameOrUrl, (Dictionary<string, string>)myDictionary, 10);
+              keyValuePair = HttpHelper.GetHttpHelper(true).PutWithStatus(modelbyJobName.ClassNameOrUrl, myDictionary, 10);
             else if (modelbyJobName.JobHttpType == JobHttpType.Delete)
               keyValuePair = HttpHelper.GetHttpHelper(true).DeleteWithStatus(HttpHelper.CombineUrl(modelbyJobName.ClassNameOrUrl, myDictionary.ToUrl(true)), 10);
             if (keyValuePair.Key)
@@ -256,7 +256,7 @@ namespace QuartzNetJob.ExecuteJobTask.Service
         JobSchedule modelbyJobName = JobScheduleManager.GetModelbyJobName(context.JobDetail.Key.Group, context.JobDetail.Key.Name);
         if (modelbyJobName == null)
           JobScheduleHelper.Log(0L, context.JobDetail.Key.Name, context.JobDetail.Key.Group, "任务[" + context.JobDetail.Key.Name + "]执行失败：未找到该任务！", JobOperateStatus.Error);
-        else if ((int) modelbyJobName.JobStatus == 0)
+        else if (modelbyJobName.JobStatus == JobStatus.Stop)
         {
           JobScheduleHelper.Log(modelbyJobName.ID, modelbyJobName.JobName, modelbyJobName.JobGroup, "任务[" + modelbyJobName.JobName + "]执行失败：该任务已停止执行！", JobOperateStatus.Error);
         }
@@ -269,12 +269,12 @@ namespace QuartzNetJob.ExecuteJobTask.Service
             if (!string.IsNullOrWhiteSpace(modelbyJobName.ParamData))
               myDictionary = JsonHelper.JsonToMyDictionary<string, string>(modelbyJobName.ParamData);
             // Same flow as HttpClientJobTask except that GetHttpHelper receives false.
-            if ((int) modelbyJobName.JobHttpType == 0)
+            if (modelbyJobName.JobHttpType == JobHttpType.Get)
               keyValuePair = HttpHelper.GetHttpHelper(false).GetWithStatus(HttpHelper.CombineUrl(modelbyJobName.ClassNameOrUrl, myDictionary.ToUrl(true)), 10);
             else if (modelbyJobName.JobHttpType == JobHttpType.Post)
-              keyValuePair = HttpHelper.GetHttpHelper(false).PostWithStatus(modelbyJobName.ClassNameOrUrl, (Dictionary<string, string>)myDictionary, 10);
+              keyValuePair = HttpHelper.GetHttpHelper(false).PostWithStatus(modelbyJobName.ClassNameOrUrl, myDictionary, 10);
             else if (modelbyJobName.JobHttpType == JobHttpType.Put)
-              keyValuePair = HttpHelper.GetHttpHelper(false).PutWithStatus(modelbyJobName.ClassNameOrUrl, (Dictionary<string, string>)myDictionary, 10);
+              keyValuePair = HttpHelper.GetHttpHelper(false).PutWithStatus(modelbyJobName.ClassNameOrUrl, myDictionary, 10);
             else if (modelbyJobName.JobHttpType == JobHttpType.Delete)
               keyValuePair = HttpHelper.GetHttpHelper(false).DeleteWithStatus(HttpHelper.CombineUrl(modelbyJobName.ClassNameOrUrl, myDictionary.ToUrl(true)), 10);
             if (keyValuePair.Key)
@@ -316,7 +316,7 @@ namespace QuartzNetJob.ExecuteJobTask.Service
         JobSchedule modelbyJobName = JobScheduleManager.GetModelbyJobName(context.JobDetail.Key.Group, context.JobDetail.Key.Name);
         if (modelbyJobName == null)
           JobScheduleHelper.Log(0L, context.JobDetail.Key.Name, context.JobDetail.Key.Group, "任务[" + context.JobDetail.Key.Name + "]执行失败：未找到该任务！", JobOperateStatus.Error);
-        else if ((int) modelbyJobName.JobStatus == 0)
+        else if (modelbyJobName.JobStatus == JobStatus.Stop)
         {
           JobScheduleHelper.Log(modelbyJobName.ID, modelbyJobName.JobName, modelbyJobName.JobGroup, "任务[" + modelbyJobName.JobName + "]执行失败：该任务已停止执行！", JobOperateStatus.Error);
         }
