@@ -39,8 +39,7 @@ namespace Lanravia
 
         private static MyDictionary<string, Enum.ScriptType> Get_TextAreaEval_RequiredScriptList()
         {
-            MyDictionary<string, Enum.ScriptType> myObject = null;
-            return myObject;
+            return null;
         }
 
         #endregion
@@ -80,8 +79,7 @@ namespace Lanravia
 
         private static MyDictionary<string, Enum.ScriptType> Get_TextBox_RequiredScriptList()
         {
-            MyDictionary<string, Enum.ScriptType> myObject = null;
-            return myObject;
+            return null;
         }
         #endregion
 

@@ -1398,8 +1398,7 @@ namespace Lanravia
             {
                 // Accepts every value, null and empty included. This control applies no format
                 // rule here.
-                bool isOk = true;
-                return isOk;
+                return true;
             }
 
             /// <summary>
