@@ -586,7 +586,7 @@ namespace Lanravia
             ResultModel result = new ResultModel(Command);
             if (model == null)
             {
-                result.Set(false, 1000, "获取信息失败！");
+                result.Set(false, (int)Enum.ErrorType.HandleError, "获取信息失败！");
                 return result;
             }
 
@@ -621,11 +621,11 @@ namespace Lanravia
                         // The cache is cleared only after the store write succeeds, so a failed
                         // insert or update leaves the previously cached settings in force.
                         RemoveCache();
-                        result.Set(true, 1002, "操作成功！", model);
+                        result.Set(true, (int)Enum.ErrorType.IsSuccess, "操作成功！", model);
                     }
                     else
                     {
-                        result.Set(false, 1003, "操作失败！");
+                        result.Set(false, (int)Enum.ErrorType.SystemError, "操作失败！");
                     }
                 }
                 else

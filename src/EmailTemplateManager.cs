@@ -101,7 +101,7 @@ namespace Lanravia
             ResultModel result = new ResultModel(Command);
             if (model == null)
             {
-                result.Set(false, 1000, "获取信息失败！", null, false);
+                result.Set(false, (int)ErrorType.HandleError, "获取信息失败！", null, false);
                 return result;
             }
             result = GetFormValidator("1").Check(model);
@@ -129,11 +129,11 @@ namespace Lanravia
             if (model.ID > 0)
             {
                 RemoveCache();
-                result.Set(true, 1002, "操作成功！", model, false);
+                result.Set(true, (int)ErrorType.IsSuccess, "操作成功！", model, false);
             }
             else
             {
-                result.Set(false, 1003, "操作失败！", null, false);
+                result.Set(false, (int)ErrorType.SystemError, "操作失败！", null, false);
             }
             return result;
         }

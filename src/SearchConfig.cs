@@ -119,7 +119,7 @@ namespace Lanravia
 
             if (model == null)
             {
-                rm.Set(false, 1000, "获取信息失败！");
+                rm.Set(false, (int)Enum.ErrorType.HandleError, "获取信息失败！");
             }
             else
             {
@@ -148,11 +148,11 @@ namespace Lanravia
                         #region   删除缓存   RemoveCache();
                         RemoveCache();
                         #endregion
-                        rm.Set(true, 1002, "操作成功！", model);
+                        rm.Set(true, (int)Enum.ErrorType.IsSuccess, "操作成功！", model);
                     }
                     else
                     {
-                        rm.Set(false, 1003, "操作失败！");
+                        rm.Set(false, (int)Enum.ErrorType.SystemError, "操作失败！");
                     }
                 }
                 else

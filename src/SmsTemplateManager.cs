@@ -221,7 +221,7 @@ namespace Lanravia
             ResultModel result = new ResultModel(Command);
             if (model == null)
             {
-                result.Set(false, 1000, "获取信息失败！");
+                result.Set(false, (int)Enum.ErrorType.HandleError, "获取信息失败！");
                 return result;
             }
             // Validation runs before any lookup. The returned result replaces the local one, so
@@ -315,7 +315,7 @@ namespace Lanravia
                 }
                 else
                 {
-                    result.Set(false, 1003, "操作失败！");
+                    result.Set(false, (int)Enum.ErrorType.SystemError, "操作失败！");
                     return result;
                 }
             }

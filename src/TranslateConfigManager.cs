@@ -162,7 +162,7 @@ namespace Lanravia
             ResultModel result = new ResultModel(Command);
             if (model == null)
             {
-                result.Set(false, 1000, "获取信息失败！");
+                result.Set(false, (int)Enum.ErrorType.HandleError, "获取信息失败！");
                 return result;
             }
             result = GetFormValidator("1").Check(model, false);
@@ -185,12 +185,12 @@ namespace Lanravia
                 if (model.ID > 0)
                 {
                     RemoveCache();
-                    result.Set(true, 1002, "操作成功！", model);
+                    result.Set(true, (int)Enum.ErrorType.IsSuccess, "操作成功！", model);
                     return result;
                 }
                 else
                 {
-                    result.Set(false, 1003, "操作失败！");
+                    result.Set(false, (int)Enum.ErrorType.SystemError, "操作失败！");
                     return result;
                 }
             }

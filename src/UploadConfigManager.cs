@@ -101,7 +101,7 @@ namespace Lanravia
             ResultModel res = new ResultModel(Command, 0, false); ;
             if ( model == null)
             {
-                res.Set(false, 1000, "获取信息失败！", null, false);
+                res.Set(false, (int)ErrorType.HandleError, "获取信息失败！", null, false);
             }
             else
             {
@@ -130,11 +130,11 @@ namespace Lanravia
                             // The cache is cleared only after a successful write, so a failed save
                             // leaves the cached settings in place.
                             UploadConfigManager.RemoveCache();
-                            res.Set(true, 1002, "操作成功！", model, false);
+                            res.Set(true, (int)ErrorType.IsSuccess, "操作成功！", model, false);
                         }
                         else
                         {
-                            res.Set(false, 1003, "操作失败！", null, false);
+                            res.Set(false, (int)ErrorType.SystemError, "操作失败！", null, false);
                         }
                     }
                     else //修改

@@ -178,7 +178,7 @@ namespace Lanravia
             ResultModel res = new ResultModel(Command);
             if (model == null)
             {
-                res.Set(false, 1000, "获取信息失败！");
+                res.Set(false, (int)ErrorType.HandleError, "获取信息失败！");
                 return res;
             }
             // Group "1" must match the one passed at 210 so that the copied items are the ones
@@ -211,11 +211,11 @@ namespace Lanravia
                     // On the first save the job schedule is always restarted so it picks up the
                     // chosen job database.
                     RemoveCache(true, model.IsReset);
-                    res.Set(true, 1002, "操作成功！", model);
+                    res.Set(true, (int)ErrorType.IsSuccess, "操作成功！", model);
                 }
                 else
                 {
-                    res.Set(false, 1003, "操作失败！");
+                    res.Set(false, (int)ErrorType.SystemError, "操作失败！");
                 }
             }
             else

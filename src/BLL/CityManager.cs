@@ -159,7 +159,7 @@ namespace Lanravia.BLL
             // result unchanged.
             if (model == null)
             {
-                result.Set(false, 1000, "获取信息失败！");
+                result.Set(false, (int)ErrorType.HandleError, "获取信息失败！");
                 return result;
             }
 
@@ -181,11 +181,11 @@ namespace Lanravia.BLL
             // untouched.
             if (model.ID <= 0)
             {
-                result.Set(false, 1003, "操作失败！");
+                result.Set(false, (int)ErrorType.SystemError, "操作失败！");
                 return result;
             }
             RemoveCache(model.provinceId);
-            result.Set(true, 1002, "操作成功！", model);
+            result.Set(true, (int)ErrorType.IsSuccess, "操作成功！", model);
             return result;
         }
 

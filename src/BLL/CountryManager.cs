@@ -179,7 +179,7 @@ namespace Lanravia.BLL
             ResultModel result = new ResultModel(Command, 0, false);
             if (model == null)
             {
-                result.Set(false, 1000, "获取信息失败！", null);
+                result.Set(false, (int)ErrorType.HandleError, "获取信息失败！", null);
                 return result;
             }
 
@@ -217,12 +217,12 @@ namespace Lanravia.BLL
             //结果返回
             if (model.ID <= 0)
             {
-                result.Set(false, 1003, "操作失败！", null);
+                result.Set(false, (int)ErrorType.SystemError, "操作失败！", null);
                 return result;
             }
             //业务逻辑代码
             RemoveCache();
-            result.Set(true, 1002, "操作成功！", model);
+            result.Set(true, (int)ErrorType.IsSuccess, "操作成功！", model);
             return result;
         }
         /// <summary>

@@ -156,7 +156,7 @@ namespace Lanravia.BLL
             ResultModel msg = new ResultModel(Command);
             if (model == null)
             {
-                msg.Set(false, 1000, "获取信息失败！");
+                msg.Set(false, (int)ErrorType.HandleError, "获取信息失败！");
                 return msg;
             }
             //参数校验
@@ -187,7 +187,7 @@ namespace Lanravia.BLL
                 }
                 else
                 {
-                    msg.Set(false, 1003, "操作失败！");
+                    msg.Set(false, (int)ErrorType.SystemError, "操作失败！");
                 }
             }
             return msg;

@@ -124,7 +124,7 @@ namespace Lanravia.BLL
             var result = new ResultModel(JobOperateLogManager.Command);
             if (model == null)
             {
-                result.Set(false, 1000, "获取信息失败！");
+                result.Set(false, (int)ErrorType.HandleError, "获取信息失败！");
             }
             else
             {
@@ -140,11 +140,11 @@ namespace Lanravia.BLL
                     if (model.ID > 0)
                     {
                         JobOperateLogManager.RemoveCache();
-                        result.Set(true, 1002, "操作成功！", model);
+                        result.Set(true, (int)ErrorType.IsSuccess, "操作成功！", model);
                     }
                     else
                     {
-                        result.Set(false, 1003, "操作失败！");
+                        result.Set(false, (int)ErrorType.SystemError, "操作失败！");
                     }
                 }
             }

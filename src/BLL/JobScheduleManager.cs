@@ -341,7 +341,7 @@ namespace Lanravia.BLL
             var result = new ResultModel(Command);
             if (model == null)
             {
-                result.Set(false, 1000, "获取信息失败！");
+                result.Set(false, (int)ErrorType.HandleError, "获取信息失败！");
                 return result;
             }
             // A null EndTime means no end. When set, it must be strictly later than BeginTime, so
@@ -377,11 +377,11 @@ namespace Lanravia.BLL
                 if (model.ID > 0)
                 {
                     RemoveCache(model);
-                    result.Set(true, 1002, "操作成功！", model);
+                    result.Set(true, (int)ErrorType.IsSuccess, "操作成功！", model);
                 }
                 else
                 {
-                    result.Set(false, 1003, "操作失败！");
+                    result.Set(false, (int)ErrorType.SystemError, "操作失败！");
                 }
             }
             return result;

@@ -94,7 +94,7 @@ namespace Lanravia.BLL
             var rest = new ResultModel(Command);
             if (model == null)
             {
-                rest.Set(false, 1000, "获取信息失败！");
+                rest.Set(false, (int)ErrorType.HandleError, "获取信息失败！");
             }
             else
             {

@@ -304,7 +304,7 @@ namespace Lanravia.BLL
             ResultModel vmm = new ResultModel(Command);
             if (model == null)
             {
-                vmm.Set(false, 1000, "获取信息失败！");
+                vmm.Set(false, (int)ErrorType.HandleError, "获取信息失败！");
             }
             else
             {
@@ -373,7 +373,7 @@ namespace Lanravia.BLL
             ResultModel vmm = new ResultModel(Command);
             if (model == null)
             {
-                vmm.Set(false, 1000, "获取信息失败！");
+                vmm.Set(false, (int)ErrorType.HandleError, "获取信息失败！");
             }
             else
             {

@@ -168,7 +168,7 @@ namespace Lanravia.BLL
             ResultModel rm = new ResultModel(Command, 0);
             if (model == null)
             {
-                rm.Set(false, 1000, "获取信息失败！");
+                rm.Set(false, (int)Enum.ErrorType.HandleError, "获取信息失败！");
                 return rm;
             }
             // The lock keeps the CultureName lookup and the following write together, so two

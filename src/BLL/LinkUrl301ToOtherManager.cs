@@ -79,7 +79,7 @@ namespace Lanravia.BLL
         public static ResultModel Insert(LinkUrl301ToOther model)
         {
             ResultModel result = new ResultModel(Command);
-            if (model == null) { result.Set(false, 1000, "获取信息失败！"); return result; }
+            if (model == null) { result.Set(false, (int)ErrorType.HandleError, "获取信息失败！"); return result; }
             // Check returns a new result object, so the module name is set on it again before the
             // later Set calls.
             result = GetFormValidator("1").Check(model);
@@ -94,8 +94,8 @@ namespace Lanravia.BLL
             model.ID = LinkUrl301ToOtherServices.Insert(model);
             // The cache is cleared only when the insert returns an ID, so a failed write leaves
             // the cached map as it was.
-            if (model.ID > 0) { RemoveCache(); result.Set(true, 1002, "操作成功！", model); return result; }
-            result.Set(false, 1003, "操作失败！");
+            if (model.ID > 0) { RemoveCache(); result.Set(true, (int)ErrorType.IsSuccess, "操作成功！", model); return result; }
+            result.Set(false, (int)ErrorType.SystemError, "操作失败！");
             return result;
         }
         /// <summary>

@@ -149,7 +149,7 @@ namespace Lanravia.BLL
 
             if (model == null)
             {
-                result.Set(false, 1000, "获取信息失败！");
+                result.Set(false, (int)ErrorType.HandleError, "获取信息失败！");
                 return result;
             }
 

@@ -223,7 +223,7 @@ namespace Lanravia.BLL
         public static ResultModel Insert(OssStorage model)
         {
             var ret = new ResultModel(Command);
-            if (model == null) { ret.Set(false, 1000, "获取信息失败！"); return ret; }
+            if (model == null) { ret.Set(false, (int)ErrorType.HandleError, "获取信息失败！"); return ret; }
 
             // Validation group "1" is also the one Update uses to decide which fields to copy.
             ret = GetFormValidator("1").Check(model);
@@ -281,12 +281,12 @@ namespace Lanravia.BLL
             // database.
             if (Lanravia.DAL.OssStorageServices.Excel(list))
             {
-                ret.Set(true, 1002, "操作成功！", list.Count);
+                ret.Set(true, (int)ErrorType.IsSuccess, "操作成功！", list.Count);
                 return ret;
             }
             else
             {
-                ret.Set(false, 1003, "操作失败！");
+                ret.Set(false, (int)ErrorType.SystemError, "操作失败！");
                 return ret;
             }
         }

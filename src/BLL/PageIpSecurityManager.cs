@@ -172,7 +172,7 @@ namespace Lanravia.BLL
             ResultModel result = new ResultModel(Command);
             if (model == null)
             {
-                result.Set(false, 1000, "获取信息失败！");
+                result.Set(false, (int)ErrorType.HandleError, "获取信息失败！");
                 return result;
             }
             #region 数据验证
@@ -212,13 +212,13 @@ namespace Lanravia.BLL
             // A non-positive ID from the service is treated as a failed insert.
             if (model.ID <= 0)
             {
-                result.Set(false, 1003, "操作失败！");
+                result.Set(false, (int)ErrorType.SystemError, "操作失败！");
                 return result;
             }
             // The cache is cleared only after the row is stored, so a failed insert leaves the
             // cached list as it was.
             RemoveCache(new List<string>() { model.ipAddress });
-            result.Set(true, 1002, "操作成功！", model);
+            result.Set(true, (int)ErrorType.IsSuccess, "操作成功！", model);
             return result;
         }
         /// <summary>

@@ -454,7 +454,7 @@ namespace Lanravia.BLL
             ResultModel Url = new ResultModel(Command, 0);
             if (model == null)
             {
-                Url.Set(false, 1000, "获取信息失败！");
+                Url.Set(false, (int)ErrorType.HandleError, "获取信息失败！");
                 return Url;
             }
             PermissionsRole roleModel = PermissionsRoleManager.GetModelbyId(model.PermissionsRoleId);

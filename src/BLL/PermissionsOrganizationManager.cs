@@ -267,7 +267,7 @@ namespace Lanravia.BLL
         public static ResultModel Insert(PermissionsOrganization model)
         {
             ResultModel result = new ResultModel(Command);
-            if (model == null) { result.Set(false, 1000, "获取信息失败！"); return result; }
+            if (model == null) { result.Set(false, (int)ErrorType.HandleError, "获取信息失败！"); return result; }
             result = GetFormValidator("1").Check(model);
             if (!result.success) { return result; }
             result.Set(Command);
@@ -284,11 +284,11 @@ namespace Lanravia.BLL
                 // RemoveCache with its default reset renumbers the whole tree, so the new row
                 // receives its LeftId, RightId, Leveled and Count.
                 RemoveCache();
-                result.Set(true, 1002, "操作成功！", model);
+                result.Set(true, (int)ErrorType.IsSuccess, "操作成功！", model);
             }
             else
             {
-                result.Set(false, 1003, "操作失败！");
+                result.Set(false, (int)ErrorType.SystemError, "操作失败！");
             }
             return result;
         }
@@ -297,7 +297,7 @@ namespace Lanravia.BLL
         public static ResultModel Update(PermissionsOrganization model)
         {
             ResultModel result = new ResultModel(Command);
-            if (model == null) { result.Set(false, 1000, "获取信息失败！"); return result; }
+            if (model == null) { result.Set(false, (int)ErrorType.HandleError, "获取信息失败！"); return result; }
             var oldModel = GetModelbyId(model.ID);
             if (oldModel == null) { result.Set(false, 2003, "未找到该信息！"); return result; }
             result = GetFormValidator("1").Check(model);
@@ -324,11 +324,11 @@ namespace Lanravia.BLL
                 // A changed ParentId or PId moves the node in the tree, so the full renumbering in
                 // RemoveCache has to run after the write.
                 RemoveCache();
-                result.Set(true, 1002, "操作成功！", oldModel);
+                result.Set(true, (int)ErrorType.IsSuccess, "操作成功！", oldModel);
             }
             else
             {
-                result.Set(false, 1003, "操作失败！");
+                result.Set(false, (int)ErrorType.SystemError, "操作失败！");
             }
             return result;
         }

@@ -80,7 +80,7 @@ namespace Lanravia.BLL
             var data = new ResultModel(Command);
             if (model == null)
             {
-                data.Set(false, 1000, "获取信息失败！");
+                data.Set(false, (int)Enum.ErrorType.HandleError, "获取信息失败！");
                 return data;
             }
             // The validator's result replaces data, so a failed check returns its own codes and
@@ -103,11 +103,11 @@ namespace Lanravia.BLL
             if (model.ID > 0)
             {
                 RemoveCache();
-                data.Set(true, 1002, "操作成功！", model);
+                data.Set(true, (int)Enum.ErrorType.IsSuccess, "操作成功！", model);
             }
             else
             {
-                data.Set(false, 1003, "操作失败！");
+                data.Set(false, (int)Enum.ErrorType.SystemError, "操作失败！");
             }
             return data;
         }

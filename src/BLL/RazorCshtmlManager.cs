@@ -277,7 +277,7 @@ namespace Lanravia.BLL
             ResultModel resultModel = new ResultModel(Command);
             if (model == null)
             {
-                resultModel.Set(false, 1000, "获取信息失败！");
+                resultModel.Set(false, (int)ErrorType.HandleError, "获取信息失败！");
                 return resultModel;
             }
 
@@ -333,12 +333,12 @@ namespace Lanravia.BLL
                 // ChangeRazorCshtml only writes the file.
                 RemoveCache();
                 ChangeRazorCshtml(model.WebInfoId, model);
-                resultModel.Set(true, 1002, "操作成功！", model);
+                resultModel.Set(true, (int)ErrorType.IsSuccess, "操作成功！", model);
                 return resultModel;
             }
             else
             {
-                resultModel.Set(false, 1003, "操作失败！");
+                resultModel.Set(false, (int)ErrorType.SystemError, "操作失败！");
                 return resultModel;
             }
         }

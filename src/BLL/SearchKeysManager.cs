@@ -224,7 +224,7 @@ namespace Lanravia.BLL
             ResultModel msgModel = new ResultModel(Command);
             if (model == null)
             {
-                msgModel.Set(false, 1000, "获取信息失败！");
+                msgModel.Set(false, (int)Enum.ErrorType.HandleError, "获取信息失败！");
                 return msgModel;
             }
 
@@ -259,11 +259,11 @@ namespace Lanravia.BLL
                 if (model.ID > 0)
                 {
                     RemoveCache();
-                    msgModel.Set(true, 1002, "操作成功！", model);
+                    msgModel.Set(true, (int)Enum.ErrorType.IsSuccess, "操作成功！", model);
                 }
                 else
                 {
-                    msgModel.Set(false, 1003, "操作失败！");
+                    msgModel.Set(false, (int)Enum.ErrorType.SystemError, "操作失败！");
                 }
             }
 

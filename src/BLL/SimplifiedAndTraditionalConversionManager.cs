@@ -144,7 +144,7 @@ namespace Lanravia.BLL
             ResultModel rm = new ResultModel(Command, 0);
             if (model == null)
             {
-                rm.Set(false, 1000, "获取信息失败！");
+                rm.Set(false, (int)ErrorType.HandleError, "获取信息失败！");
                 return rm;
             }
             // Validation runs before the duplicate lookup, so the query never sees a model that

@@ -166,7 +166,7 @@ namespace Lanravia.BLL
 
             if (model == null)
             {
-                ret.Set(false, 1000, "获取信息失败！");
+                ret.Set(false, (int)ErrorType.HandleError, "获取信息失败！");
                 return ret;
             }
 
@@ -234,7 +234,7 @@ namespace Lanravia.BLL
             }
             else
             {
-                ret.Set(false, 1003, "操作失败！");
+                ret.Set(false, (int)ErrorType.SystemError, "操作失败！");
             }
 
             return ret;
