@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Lanravia.Tests
 {
-    /// <summary>数据导入、数据库备份/还原与验证码（JOBS 26-30）</summary>
+    /// <summary>数据导入、数据库备份/还原与验证码</summary>
     public class FilesTests
     {
         /// <summary>经上传接口上传文件，返回站点内地址</summary>

@@ -10,7 +10,7 @@ using static Lanravia.Tests.Site;
 namespace Lanravia.Tests
 {
     /// <summary>
-    /// Jobs 31-35, 46-52 against the stand-ins that scripts/start.sh starts (SMTP 2525, SMS/translate/push 18080; data under $RUN/standins).
+    /// Email, SMS, translation and URL push against the stand-ins that scripts/start.sh starts (SMTP 2525, SMS/translate/push 18080; data under $RUN/standins).
     /// </summary>
     public class OutsideTests
     {

@@ -7,7 +7,7 @@ using static Lanravia.Tests.Site;
 namespace Lanravia.Tests
 {
     /// <summary>
-    /// Rules the jobs rest on (issues 3-5): a manager's grid and form, the validators, and the Simplified/Traditional conversion
+    /// Rules the jobs rest on: a manager's grid and form, the validators, and the Simplified/Traditional conversion
     /// of a site's texts with its supplement rows.
     /// </summary>
     public class RulesTests

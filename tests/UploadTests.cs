@@ -10,7 +10,7 @@ using Xunit;
 namespace Lanravia.Tests
 {
     /// <summary>
-    /// Uploads and storage (jobs 36-42): the started site with Local, and with QiNiu against the stand-in store on 127.0.0.1:9090.
+    /// Uploads and storage: the started site with Local, and with QiNiu against the stand-in store on 127.0.0.1:9090.
     /// </summary>
     public class UploadTests
     {
