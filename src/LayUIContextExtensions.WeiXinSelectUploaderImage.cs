@@ -27,7 +27,6 @@ namespace Lanravia
                 IList<Lanravia.WaterMarkListModel> l = UIContextBase.WaterMarkList.GetListValue((c.Value ?? "").Trim());
                 StringBuilder txt = new StringBuilder();
                 string RndDateTime = NumberHelper.RndDateTimeNum();
-                string encFn = "Uploaderhtmlenc_" + c.ID + "_" + RndDateTime;
 
                 bool isRemoteImage = false;
 
@@ -85,7 +84,7 @@ namespace Lanravia
                 sbscript.Append("     Uploaderwatermark_" + c.ID + "_get_" + RndDateTime + "();" + System.Environment.NewLine);
                 sbscript.Append("}" + System.Environment.NewLine);
 
-                sbscript.Append("function " + encFn + "(s){return String(s).replace(/&/g,'&amp;').replace(/\"/g,'&quot;').replace(/'/g,'&#39;').replace(/</g,'&lt;').replace(/>/g,'&gt;');}" + System.Environment.NewLine);
+                sbscript.Append(GetRowValueEncodeScript() + System.Environment.NewLine);
                 sbscript.Append("function setWaterMarkList(data)" + System.Environment.NewLine);
                 sbscript.Append("{" + System.Environment.NewLine);
                 sbscript.Append("var html='';" + System.Environment.NewLine);
@@ -98,33 +97,33 @@ namespace Lanravia
 
                 sbscript.Append("<li class=\"layui-upload-item Uploadershowwaterimg\">");
                 sbscript.Append("            <div class=\"layui-upload-imagebox\" style=\"background:#ccc;\">");
-                sbscript.AppendFormat("                <img name=\"UploaderImage{0}\" src=\"'+{1}(data[i].markUrl)+'\" class=\"layui-upload-image\" border=\"0\"", c.ID, encFn);
+                sbscript.AppendFormat("                <img name=\"UploaderImage{0}\" src=\"'+encAttr(data[i].markUrl)+'\" class=\"layui-upload-image\" border=\"0\"", c.ID);
                 sbscript.AppendFormat(" onerror=\"javascript:this.style.display=\\'none\\';this.onerror=null;\"");
                 sbscript.AppendFormat(" onload=\"javascript:DrawImage(this,200,200);\" />");
                 sbscript.Append("            </div>");
                 sbscript.Append("            <div class=\"layui-upload-textbox\">");
-                sbscript.AppendFormat("相对宽度: <input type=\"text\" name=\"Uploaderwidthitems\" value=\"'+{1}(data[i].width)+'\" class=\"layui-input layui-upload-text layui-input-floatbox\" maxlength=\"10\" autocomplete=\"off\"", c.ID, encFn);
+                sbscript.AppendFormat("相对宽度: <input type=\"text\" name=\"Uploaderwidthitems\" value=\"'+encAttr(data[i].width)+'\" class=\"layui-input layui-upload-text layui-input-floatbox\" maxlength=\"10\" autocomplete=\"off\"", c.ID);
                 if (c.Readonly) { sbscript.Append(" readonly=\"readonly\""); }
                 if (c.Disable) { sbscript.Append(" disabled=\"disabled\""); }
                 sbscript.Append(" />");
                 sbscript.Append("            </div>");
 
                 sbscript.Append("            <div class=\"layui-upload-textbox\">");
-                sbscript.AppendFormat("相对高度: <input type=\"text\" name=\"Uploaderheightitems\" value=\"'+{1}(data[i].height)+'\" class=\"layui-input layui-upload-text layui-input-floatbox\" maxlength=\"10\" autocomplete=\"off\"", c.ID, encFn);
+                sbscript.AppendFormat("相对高度: <input type=\"text\" name=\"Uploaderheightitems\" value=\"'+encAttr(data[i].height)+'\" class=\"layui-input layui-upload-text layui-input-floatbox\" maxlength=\"10\" autocomplete=\"off\"", c.ID);
                 if (c.Readonly) { sbscript.Append(" readonly=\"readonly\""); }
                 if (c.Disable) { sbscript.Append(" disabled=\"disabled\""); }
                 sbscript.Append(" />");
                 sbscript.Append("            </div>");
 
                 sbscript.Append("            <div class=\"layui-upload-textbox\">");
-                sbscript.AppendFormat("x&nbsp;&nbsp;坐&nbsp;&nbsp;标: <input type=\"text\" name=\"UploadercoordXitems\" value=\"'+{1}(data[i].coordX)+'\" class=\"layui-input layui-upload-text layui-input-floatbox\" maxlength=\"10\" autocomplete=\"off\"", c.ID, encFn);
+                sbscript.AppendFormat("x&nbsp;&nbsp;坐&nbsp;&nbsp;标: <input type=\"text\" name=\"UploadercoordXitems\" value=\"'+encAttr(data[i].coordX)+'\" class=\"layui-input layui-upload-text layui-input-floatbox\" maxlength=\"10\" autocomplete=\"off\"", c.ID);
                 if (c.Readonly) { sbscript.Append(" readonly=\"readonly\""); }
                 if (c.Disable) { sbscript.Append(" disabled=\"disabled\""); }
                 sbscript.Append(" />");
                 sbscript.Append("            </div>");
 
                 sbscript.Append("            <div class=\"layui-upload-textbox\">");
-                sbscript.AppendFormat("y&nbsp;&nbsp;坐&nbsp;&nbsp;标: <input type=\"text\" name=\"UploadercoordYitems\" value=\"'+{1}(data[i].coordY)+'\" class=\"layui-input layui-upload-text layui-input-floatbox\" maxlength=\"10\" autocomplete=\"off\"", c.ID, encFn);
+                sbscript.AppendFormat("y&nbsp;&nbsp;坐&nbsp;&nbsp;标: <input type=\"text\" name=\"UploadercoordYitems\" value=\"'+encAttr(data[i].coordY)+'\" class=\"layui-input layui-upload-text layui-input-floatbox\" maxlength=\"10\" autocomplete=\"off\"", c.ID);
                 if (c.Readonly) { sbscript.Append(" readonly=\"readonly\""); }
                 if (c.Disable) { sbscript.Append(" disabled=\"disabled\""); }
                 sbscript.Append(" />");
@@ -138,7 +137,7 @@ namespace Lanravia
                 sbscript.AppendFormat("                <a href=\"javascript:void(0);\" name=\"Uploaderdel{0}\" class=\"layui-btn layui-btn-xs layui-btn-danger layui-upload-deletebtn\">删除</a>", c.ID);
                 sbscript.Append("            </div>");
                 sbscript.Append("<div style=\"clear:both;\">");
-                sbscript.Append("<input type=\"hidden\" name=\"UploaderitemTypeitems\" value=\"'+" + encFn + "(data[i].itemType)+'\" />");
+                sbscript.Append("<input type=\"hidden\" name=\"UploaderitemTypeitems\" value=\"'+encAttr(data[i].itemType)+'\" />");
                 sbscript.Append("</div>");
                 sbscript.Append("<div class=\"img_move layui-icon\">" + Lanravia.IconHelper.snowflake.ToString() + "</div>");
                 sbscript.Append("</li>");
@@ -415,8 +414,7 @@ namespace Lanravia
 
 
                 System.Text.StringBuilder sbscript = new StringBuilder();
-                string encFn = "WeiXinSelecthtmlenc_" + c.ID;
-                sbscript.Append("function " + encFn + "(s){return String(s).replace(/&/g,'&amp;').replace(/\"/g,'&quot;').replace(/'/g,'&#39;').replace(/</g,'&lt;').replace(/>/g,'&gt;');}" + System.Environment.NewLine);
+                sbscript.Append(GetRowValueEncodeScript() + System.Environment.NewLine);
                 sbscript.AppendFormat("    Uploaderdelimg(\"#Uploaderdel{0}\",\"#{0}\",\"#WeiXinSelectUploaderImage{0}\");" + System.Environment.NewLine, c.ID);
 
                 sbscript.AppendFormat("    bindUploaderSelectUpload(\"#UploaderSelect_{0}_btn\",\"#UploaderSelectBox_{0}\",\"#Search_{0}\",\"{1}\",{2}", c.ID, CommonMvc.GetItemSysApiUrl("WeChat_ApiManager", "GetWeiXinForeverMediaList"),"function(){return {'WeiXinMediaType':'image','Title':$('#" + c.ID + "Title').val(),'appId':'"+HttpContext.Current.Items["WeiXinAppId"]?.ToString()+"'}}");
@@ -429,18 +427,18 @@ namespace Lanravia
 
                 sbscript.AppendFormat(" $(\"#UploaderSelectBox_{0} .UploaderSelectBoxSearchContent\").append('", c.ID);
                 sbscript.Append("<li class=\"layui-upload-item\"");
-                sbscript.Append(" Title=\"'+" + encFn + "(msg.content.rows[indd].Title)+'\"");
-                sbscript.Append(" FilePath=\"'+" + encFn + "(msg.content.rows[indd].FilePath)+'\"");
-                sbscript.Append(" WeiXinUrl=\"'+" + encFn + "(msg.content.rows[indd].WeiXinUrl)+'\"");
-                sbscript.Append(" MediaId=\"'+" + encFn + "(msg.content.rows[indd].MediaId)+'\"");
+                sbscript.Append(" Title=\"'+encAttr(msg.content.rows[indd].Title)+'\"");
+                sbscript.Append(" FilePath=\"'+encAttr(msg.content.rows[indd].FilePath)+'\"");
+                sbscript.Append(" WeiXinUrl=\"'+encAttr(msg.content.rows[indd].WeiXinUrl)+'\"");
+                sbscript.Append(" MediaId=\"'+encAttr(msg.content.rows[indd].MediaId)+'\"");
                 sbscript.Append(">");
                 sbscript.Append("            <div class=\"layui-upload-imagebox\">");
-                sbscript.AppendFormat("                <img src=\"'+{1}(msg.content.rows[indd].FilePath)+'\" alt=\"'+{1}(msg.content.rows[indd].Title)+'\"  class=\"layui-upload-image\" border=\"0\"", c.ID, encFn);
+                sbscript.AppendFormat("                <img src=\"'+encAttr(msg.content.rows[indd].FilePath)+'\" alt=\"'+encAttr(msg.content.rows[indd].Title)+'\"  class=\"layui-upload-image\" border=\"0\"", c.ID);
                 sbscript.AppendFormat(" onerror=\"javascript:this.style.display=\\'none\\';this.onerror=null;\"");
                 sbscript.AppendFormat(" onload=\"javascript:DrawImage(this,200,200);\" />");
                 sbscript.Append("            </div>");
                 sbscript.Append("            <div class=\"layui-upload-textbox\">");
-                sbscript.Append("'+" + encFn + "(msg.content.rows[indd].Title)+'");
+                sbscript.Append("'+encAttr(msg.content.rows[indd].Title)+'");
                 sbscript.Append("            </div>");
                 sbscript.Append("         </li>");
                 sbscript.AppendFormat("');" + System.Environment.NewLine);
