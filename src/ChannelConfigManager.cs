@@ -386,7 +386,7 @@ namespace Lanravia
             // The stored row is loaded and the posted values are applied onto it, so the entity
             // passed to Services.Update is the one read from the database, not the posted model.
             mod = GetModelbyId(model.ID);
-            if (mod == null)
+            if (mod == null || !GetWebInfoChannelType(webId).ContainsKey(mod.WebInfoChannelTypeId.ToString()))
             {
                 res.Set(false, 20004, "未找到该信息！");
                 return res;

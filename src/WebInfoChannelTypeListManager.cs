@@ -459,7 +459,7 @@ namespace Lanravia
         /// 批量转移信息到其他分类
         /// </summary>
         /// <returns></returns>
-        public static ResultModel ChangeChannel(long newChannelId, IList<long> idlist)
+        public static ResultModel ChangeChannel(long newChannelId, IList<long> idlist, long webId)
         {
             var before = new ResultModel(Command);
             if (idlist == null || idlist.Count == 0)
@@ -468,14 +468,15 @@ namespace Lanravia
                 return before;
             }
 
-            var l = GetAllList(0, li => idlist.Contains(li.ID));
+            long realChannelTypeWebId = WebInfoManager.GetRealChannelTypeWebId(webId);
+            var l = GetAllList(0, li => idlist.Contains(li.ID) && li.WebInfoChannelType.TargetWebInfoId == realChannelTypeWebId);
             if (l == null || l.Count == 0)
             {
                 before.Set(false, 8002, "请选择要转移的信息！", null);
                 return before;
             }
             var newChannel = WebInfoChannelTypeManager.GetModelbyId(newChannelId);
-            if (newChannel == null)
+            if (newChannel == null || newChannel.TargetWebInfoId != realChannelTypeWebId)
             {
                 before.Set(false, 8003, "请选择要转移到的栏目类型！", null);
                 return before;
@@ -499,7 +500,7 @@ namespace Lanravia
         /// 批量复制信息
         /// </summary>
         /// <returns></returns>
-        public static ResultModel CopyList(IList<long> idlist)
+        public static ResultModel CopyList(IList<long> idlist, long webId)
         {
             var before = new ResultModel(Command);
             if (idlist == null || idlist.Count == 0)
@@ -508,7 +509,8 @@ namespace Lanravia
                 return before;
             }
 
-            var l = GetAllList(0, li => idlist.Contains(li.ID));
+            long realChannelTypeWebId = WebInfoManager.GetRealChannelTypeWebId(webId);
+            var l = GetAllList(0, li => idlist.Contains(li.ID) && li.WebInfoChannelType.TargetWebInfoId == realChannelTypeWebId);
             if (l == null || l.Count == 0)
             {
                 before.Set(false, 5002, "请选择要复制的信息！", null);

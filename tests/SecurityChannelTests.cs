@@ -159,6 +159,10 @@ namespace Lanravia.Tests
             Ok(Site.Post("ChannelConfigIsDisplay", F("id", id, "status", "false")));
             Assert.Equal("0", Site.Db("select IsDisplay+0 from channelconfig where ID=@p0", id));
             Assert.Equal(6000, Code("ChannelConfigIsRequired", "id", "0", "status", "true"));
+            // 修改页只开本站栏目类型（或默认类型 0）下的字段
+            Assert.Contains("未找到该信息！", Site.Get("/admin/Manager/ChannelConfigEdit?id=" + id).Content.ReadAsStringAsync().Result);
+            Site.Db("update channelconfig set WebInfoChannelTypeId=0 where ID=@p0", id);
+            Assert.DoesNotContain("未找到该信息！", Site.Get("/admin/Manager/ChannelConfigEdit?id=" + id).Content.ReadAsStringAsync().Result);
             Ok(Site.Post("ChannelConfigCopy", F("id", id)));
             Assert.Equal("2|2", Site.Db("select concat(count(*),'|',sum(IsRequired)) from channelconfig where Name='zzcc'"));
             Ok(Site.Post("ChannelConfigDelete", F("id", Site.Db("select group_concat(ID) from channelconfig where Name='zzcc'"))));
@@ -216,6 +220,14 @@ namespace Lanravia.Tests
             var one = two.Split(',')[0];
             // 转移目标取自列表的搜索条件
             Assert.Equal(8003, Code("WebInfoChannelTypeListChange", "id", one));
+            // 别的站点的栏目类型及其参数：不复制、不转移，也不作转移目标
+            Site.Db("delete from webinfochanneltype where Name='zzForeignType'");
+            var other = Site.Db("set foreign_key_checks=0; insert into webinfochanneltype (Name,TargetWebInfoId) values ('zzForeignType',987654); select last_insert_id()");
+            var foreign = Site.Db("insert into webinfochanneltypelist (WebInfoChannelTypeId,Name,Title,Param,DefaultValue) values (@p0,'zzp','zzp','',''); select last_insert_id()", other);
+            Assert.Equal(5002, Code("WebInfoChannelTypeListCopy", "id", foreign));
+            Assert.Equal(8002, Code("WebInfoChannelTypeListChange", "id", foreign, "WebInfoChannelTypeId", to));
+            Assert.Equal(8003, Code("WebInfoChannelTypeListChange", "id", one, "WebInfoChannelTypeId", other));
+            Site.Db("delete from webinfochanneltype where ID=@p0", other);
             Ok(Site.Post("WebInfoChannelTypeListChange", F("id", one, "WebInfoChannelTypeId", to)));
             Assert.Equal(to, Site.Db("select WebInfoChannelTypeId from webinfochanneltypelist where ID=@p0", one));
             Ok(Site.Post("WebInfoChannelTypeListDelete", F("id", one)));

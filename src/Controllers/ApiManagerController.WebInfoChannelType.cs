@@ -571,7 +571,7 @@ namespace Lanravia.Controllers
                 string operateMassage = "复制栏目参数[ID:" + JsonHelper.ToJsonString(idList) + "]资料";
                 // CopyList receives every posted id at once, and one audit entry covers the whole
                 // list.
-                result = WebInfoChannelTypeListManager.CopyList(idList);
+                result = WebInfoChannelTypeListManager.CopyList(idList, webId);
                 if (result.success)
                 {
                     Lanravia.BLL.PermissionsLogManager.Insert(Lanravia.PermissionsLogType.WebInfoChannelTypeListLogType.WebInfoChannelTypeList, admin.UserModel.ID, admin.UserModel.UserName, admin.UserModel.Name, "成功" + operateMassage);
@@ -609,7 +609,7 @@ namespace Lanravia.Controllers
                 // grid posts without its tableId prefix. A missing field gives 0.
                 long webinfochanneltypeId = PostHelper.GetLong("WebInfoChannelTypeId", 0);
                 string operateMassage = "修改栏目类型分类[ID:" + JsonHelper.ToJsonString(idList) + "]资料";
-                result = WebInfoChannelTypeListManager.ChangeChannel(webinfochanneltypeId, idList);
+                result = WebInfoChannelTypeListManager.ChangeChannel(webinfochanneltypeId, idList, webId);
                 if (result.success)
                 {
                     // The id list is attached to the audit entry as extra detail in both branches.

@@ -61,7 +61,8 @@ namespace Lanravia.Controllers
             var rowId = GetHelper.GetLong("id", 0);
             var viewmodel = ChannelConfigManager.GetModelbyId(rowId);
 
-            if (viewmodel != null)
+            // 只能修改本站栏目类型（或默认栏目类型）下的字段
+            if (viewmodel != null && ChannelConfigManager.GetWebInfoChannelType(webId).ContainsKey(viewmodel.WebInfoChannelTypeId.ToString()))
             {
                 //表单验证绑定
                 var editFormValidator = ChannelConfigManager.GetFormValidator(webId, "1");
