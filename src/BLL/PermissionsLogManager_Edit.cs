@@ -196,8 +196,8 @@ namespace Lanravia.BLL
         }
 
         /// <summary>
-        /// Builds the same record and returns the same codes, 1000 and 1001, as the non-generic
-        /// Insert.
+        /// Builds the same record, with data stored as JSON in Data, and returns the same codes,
+        /// 1000 and 1001, as the non-generic Insert.
         /// </summary>
         public static ResultModel Insert<T>(object adminLogType, long adminId, string userName, string name, string description, T data) where T : class
         {
@@ -209,7 +209,7 @@ namespace Lanravia.BLL
                 AdminName = userName,
                 Name = name,
                 Description = description,
-                Data = "",
+                Data = data == null ? "" : JsonHelper.ToJsonString(data),
                 AddTime = TimeHelper.Now,
                 AddIp = IPUrlHelper.GetIP(),
             };
