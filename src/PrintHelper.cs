@@ -78,12 +78,12 @@ namespace Lanravia
         /// <returns></returns>
         public static ActionResult dieJson(object str, bool clear = true)
         {
-            // JsonRequestBehavior stays at its MVC default, under which MVC refuses to return this
-            // result for a GET request.
+            // GET requests are allowed, as for the other die* results.
             return new JsonResult()
             {
                 ContentType = "application/json;charset=utf-8",
-                Data = str
+                Data = str,
+                JsonRequestBehavior = JsonRequestBehavior.AllowGet
             };
         }
 
