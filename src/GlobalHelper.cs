@@ -23,8 +23,7 @@ namespace Lanravia
         {
             //获取数据库访问拦截器
             DbInterception.Add(new EFIntercepterLogging());
-            // One try wraps the whole loop, so an exception in any register stops the remaining
-            // ones without a trace.
+            // Each register has its own try, so one that fails is logged and the rest still start.
             try
             {
                 IList<Type> roomList = AssemblyHelper.GetItemClassTypes(typeof(IGlobalRegister));
@@ -37,8 +36,15 @@ namespace Lanravia
                         {
                             // New instances are created here and again at Application_End, so a
                             // register can't keep state in its fields between start and end.
-                            var valkue = (IGlobalRegister)Activator.CreateInstance(type);
-                            valkue?.Application_Start(sender, e);
+                            try
+                            {
+                                var valkue = (IGlobalRegister)Activator.CreateInstance(type);
+                                valkue?.Application_Start(sender, e);
+                            }
+                            catch (Exception ex)
+                            {
+                                LogHelper.Write(type.FullName + " 启动失败：" + ex);
+                            }
                         }
                     }
                 }
@@ -153,8 +159,8 @@ namespace Lanravia
             }
             try
             {
-                // The registers' end handlers run only after all activation jobs, inside one try
-                // as at start.
+                // The registers' end handlers run only after all activation jobs, each in its own
+                // try as at start.
                 IList<Type> roomList = AssemblyHelper.GetItemClassTypes(typeof(IGlobalRegister));
                 if (roomList != null)
                 {
@@ -162,8 +168,15 @@ namespace Lanravia
                     {
                         if (!type.IsAbstract && !type.IsGenericType)
                         {
-                            var valkue = (IGlobalRegister)Activator.CreateInstance(type);
-                            valkue?.Application_End(sender, e);
+                            try
+                            {
+                                var valkue = (IGlobalRegister)Activator.CreateInstance(type);
+                                valkue?.Application_End(sender, e);
+                            }
+                            catch (Exception ex)
+                            {
+                                LogHelper.Write(type.FullName + " 关闭失败：" + ex);
+                            }
                         }
                     }
                 }
