@@ -135,7 +135,7 @@ namespace Lanravia
             {
                 op.Name = EncodingHelper.GetMd5(op.Name);
             }
-            stri = stri.AppendFormat("alter table `{0}` drop foreign key `{1}`", op.DependentTable, op.Name);
+            stri = stri.AppendFormat("alter table `{0}` drop foreign key `{1}`", TrimSchemaPrefix(op.DependentTable), TrimSchemaPrefix(op.Name));
             return new MigrationStatement()
             {
                 Sql = stri.ToString()
@@ -150,7 +150,7 @@ namespace Lanravia
             {
                 op.Name = EncodingHelper.GetMd5(op.Name);
             }
-            stri = stri.AppendFormat("alter table `{0}` drop index `{1}`", op.Table, op.Name);
+            stri = stri.AppendFormat("alter table `{0}` drop index `{1}`", TrimSchemaPrefix(op.Table), op.Name);
             return new MigrationStatement()
             {
                 Sql = stri.ToString()
