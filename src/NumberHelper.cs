@@ -91,7 +91,7 @@ namespace Lanravia
         public static long X32ToTen(string str)
         {
             //参与转换的其他进制可为其他值，字符长度必须匹配进制值
-            string scale = "0123456789ABCDEFGHJKLMNPRSTVTXYZ";
+            string scale = "0123456789ABCDEFGHJKLMNPRSTVWXYZ";
             //进制位数
             int sLen = scale.Length;
             //数值
