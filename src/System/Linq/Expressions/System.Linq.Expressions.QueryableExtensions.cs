@@ -18,7 +18,7 @@ namespace System.Linq.Expressions
         /// </summary>  
         public static IQueryable<T> Lanravia_OrderBy<T>(this IQueryable<T> queryable, System.Collections.Generic.Dictionary<string, bool> orderBy) where T : class
         {
-            return QueryableHelper<T>.OrderBy(queryable, orderBy);
+            return QueryableHelper<T>.OrderBy(queryable, orderBy) ?? queryable;
         }
         /// <summary> 
         /// IQueryable<T> 动态排序扩展类 
@@ -39,7 +39,7 @@ namespace System.Linq.Expressions
         /// </summary>  
         public static IQueryable<T> Lanravia_OrderBy<T, TKey>(this IQueryable<T> queryable, Dictionary<Expression<Func<T, TKey>>, bool> orderBy) where T : class
         {
-            return QueryableHelper<T>.OrderBy<TKey>(queryable, orderBy);
+            return QueryableHelper<T>.OrderBy<TKey>(queryable, orderBy) ?? queryable;
         }
         /// <summary> 
         /// IQueryable<T> 动态排序扩展类 
@@ -115,7 +115,7 @@ namespace System.Linq.Expressions
                                 // Only used keys are counted, so the first non-null selector
                                 // starts the sort with OrderBy and later ones refine it with
                                 // ThenBy, in the dictionary's enumeration order. If every key is
-                                // null, null is returned.
+                                // null, null is returned and Lanravia_OrderBy keeps the source.
                                 index++;
                             }
                         }
@@ -168,7 +168,8 @@ namespace System.Linq.Expressions
                                     result = Queryable.ThenBy(result, (dynamic)lambdaExpression);
                             }
                             // Blank names are skipped without taking the first position. If every
-                            // name is blank, or the dictionary is null or empty, null is returned.
+                            // name is blank, or the dictionary is null or empty, null is returned
+                            // and Lanravia_OrderBy keeps the source.
                             index++;
                         }
                     }
