@@ -67,8 +67,12 @@ namespace Lanravia
         /// </summary>
         /// <param name="Sessionname"></param>
         /// <param name="Sessionvalue"></param>
-        public static void Set(String Sessionname, object Sessionvalue, int expires = 1440)
+        public static void Set(String Sessionname, object Sessionvalue, int? expires = null)
         {
+            if (expires == null)
+            {
+                expires = _SessionOption.Expires;
+            }
             if (HttpContext.Current != null)
             {
                 if (!string.IsNullOrWhiteSpace(Sessionname) && Sessionvalue != null)
@@ -82,7 +86,7 @@ namespace Lanravia
                         expires = 1440;
                     }
                     HttpContext.Current.Session.Add(Sessionname, Sessionvalue);
-                    HttpContext.Current.Session.Timeout = expires;//sessionid的累计一次过期时间
+                    HttpContext.Current.Session.Timeout = expires.Value;//sessionid的累计一次过期时间
                     if (HttpContext.Current.Response.Cookies.AllKeys.Contains("ASP.NET_SessionId"))
                     {
                         HttpContext.Current.Response.Cookies["ASP.NET_SessionId"].Secure = _SessionOption.Secure;
@@ -96,7 +100,7 @@ namespace Lanravia
         /// <summary>
         /// 设置Session（指定类型）
         /// </summary>
-        public static void Set<T>(String Sessionname, T Sessionvalue, int expires = 1440)
+        public static void Set<T>(String Sessionname, T Sessionvalue, int? expires = null)
         {
             Set(Sessionname, (object)Sessionvalue, expires);
         }
